@@ -1,0 +1,173 @@
+using Common.ToolSDK;
+using System;
+using UnityEngine;
+using Quaterex.ProjectM.SDK;
+
+public class IOSI4Provider : MonoBehaviour, ISDKProvider {
+	void ISDKProvider.StartInit()
+	{
+		Debug.WriteLine("iOSI4SDKProvider ISDKProvider.StartInit()");
+
+		if (Application.platform == RuntimePlatform.IPhonePlayer) {
+		}
+	}
+	
+	void ISDKProvider.StartSDKLogin()
+	{
+		Debug.WriteLine("iOSI4SDKProvider ISDKProvider.StartSDKLogin()");
+
+		if (Application.platform == RuntimePlatform.IPhonePlayer) {
+		}
+	}
+	
+	void ISDKProvider.CreateGameRole(string roledId, string roleName, string roleLevel, int serverId, string serverName)
+	{
+		Debug.Log("iOSI4SDKProvider::CreateGameRole   Do without");
+	}
+    
+    void ISDKProvider.SwitchAccount()
+    {
+        if(Application.platform == RuntimePlatform.IPhonePlayer) 
+        {
+        }
+    }
+
+    void ISDKProvider.StartSDKRecharge(int rechargeId, int gameCurrency, int needPayRMB, string gameOrderId)
+	{
+		Debug.WriteLine("iOSI4SDKProvider ISDKProvider.StartSDKLogin()");
+
+		if (Application.platform == RuntimePlatform.IPhonePlayer) {
+		}
+    }
+	#region public method
+	string ISDKProvider.GetChannelName()
+	{
+		return "I4IOS";
+	}
+	string ISDKProvider.GetDeviceId()
+	{
+		return null;
+	}
+	void ISDKProvider.EnterGameForum()
+	{
+		
+	}
+	void ISDKProvider.ShowSDKToolbar(bool show)
+	{
+		
+	}
+	void ISDKProvider.AntiAddictionQuery()
+	{
+		
+	}
+
+	void ISDKProvider.RealNameRegister()
+	{
+		
+	}
+
+	void ISDKProvider.ExitGame()
+	{
+		
+	}
+
+    void ISDKProvider.ShowUserCenter()
+    {
+      
+    }
+    void ISDKProvider.SpecialiCloudProcess()
+    {
+        
+    }
+	#endregion public method
+
+
+    void Awake()
+    {
+        
+    }
+
+	public void OnSDKInitEnd(string msg)
+	{
+		Debug.WriteLine("I4SDK init end " + msg);
+		string[] param = msg.Split(new char[]{'&'});
+		int result = -1;
+		foreach(string content in param)
+		{
+			if (content.Contains("result=")) 
+			{
+				result = int.Parse(content.Replace("result=",string.Empty));
+			}
+		}	
+
+		SDKManager.instance.OnInitEnd(result,string.Empty);
+	}
+
+    public void OnSDKLoginEnd(string msg)
+    {
+        Debug.WriteLine("I4SDK login end");
+        string[] param = msg.Split(new char[]{'&'});
+        int result = -1;
+        string userName = string.Empty;
+        string pToken = string.Empty;
+        foreach (string content in param)
+        {
+            if (content.Contains("result="))
+            {
+                result = int.Parse(content.Replace("result=",string.Empty));
+            }
+            if (content.Contains("uid="))
+            {
+                userName = content.Replace("uid=",string.Empty);
+            }
+            if(content.Contains("paramToken="))
+            {
+                pToken = content.Replace("paramToken=",string.Empty);
+            }
+        }
+        string token = "?token=" + pToken;
+        
+
+        SDKManager.instance.OnSDKLoginEnd(result,userName,token);
+    }
+
+	public void OnSDKPaymentEnd(string msg)
+	{   
+		Debug.WriteLine("TDSDK Payment end " + msg);
+		string[] param = msg.Split(new char[]{'&'});
+		int result = 1;
+		foreach(string content in param)
+		{
+			if (content.Contains("result=")) 
+			{
+				result = int.Parse(content.Replace("result=",string.Empty));
+				break;
+			}
+		}
+
+		SDKManager.instance.OnSDKRechargeEnd((SDKManager.SDKRechargeRet)result);
+	}
+
+    public void OnAppReturn(string msg)
+    {
+        Debug.WriteLine("ISDKProvider.OnHomeButtonPause");
+        SDKManager.instance.OnAppReturn();
+    }
+
+    public void OnPlayerLogoutPlatform(string msg)
+    {
+        Debug.WriteLine("ISDKProvider.OnPlayerLogoutPlatform");
+        SDKManager.instance.OnPlayerLogoutPlatform();
+    }
+
+    public void OnPlayerLeavePlatform(string msg)
+    {
+        Debug.WriteLine("ISDKProvider.OnPlayerLeavePlatform");
+        SDKManager.instance.OnPlayerLeavePlatform();
+    }
+   
+	public void OnMemoryLow()
+	{
+		SDKManager.instance.OnMemoryLow();
+	}
+}

@@ -1,0 +1,136 @@
+using Common.ToolSDK;
+using System;
+using UnityEngine;
+using Quaterex.ProjectM.SDK;
+
+public class IOSKYSDKProvider : MonoBehaviour, ISDKProvider
+{ 
+    void ISDKProvider.StartInit()
+    {
+        Debug.WriteLine("IOSKYSDKProvider ISDKProvider.StartInit()");
+        if (Application.platform == RuntimePlatform.IPhonePlayer) {
+        }
+    }
+
+    void ISDKProvider.StartSDKLogin()
+    {
+        Debug.WriteLine("IOSKYSDKProvider ISDKProvider.StartSDKLogin()");
+        if (Application.platform == RuntimePlatform.IPhonePlayer) {
+        }
+    }
+
+    void ISDKProvider.CreateGameRole(string roledId, string roleName, string roleLevel, int serverId, string serverName)
+    {
+        Debug.Log("IOSKYSDKProvider::CreateGameRole   Do without");
+    }
+    
+    void ISDKProvider.SwitchAccount()
+    {
+    }
+    
+    void ISDKProvider.StartSDKRecharge(int rechargeId, int gameCurrency, int needPayRMB, string gameOrderId)
+    {
+        Debug.WriteLine("IOSKYSDKProvider ISDKProvider.StartSDKLogin()");
+        
+        if (Application.platform == RuntimePlatform.IPhonePlayer) {
+        }
+    }
+    
+    string ISDKProvider.GetDeviceId()
+    {
+        return null;
+    }
+
+
+	void ISDKProvider.EnterGameForum()
+	{
+		
+	}
+	void ISDKProvider.ShowSDKToolbar(bool show)
+	{
+		
+	}
+	void ISDKProvider.AntiAddictionQuery()
+	{
+		
+	}
+
+	void ISDKProvider.RealNameRegister()
+	{
+		
+	}
+
+	void ISDKProvider.ExitGame()
+	{
+		
+	}
+
+    void ISDKProvider.ShowUserCenter()
+    {
+        
+    }
+    void ISDKProvider.SpecialiCloudProcess()
+    {
+        
+    }
+
+	string ISDKProvider.GetChannelName()
+	{
+		return "KYIOS";
+	}
+    void Awake()
+    {
+        
+    }
+    
+    public void OnSDKLoginEnd(string msg)
+    {
+        Debug.WriteLine("IOSKYSDKProvider login end");
+        string[] param = msg.Split(new char[]{'&'});
+        int result = -1;
+        string userName = string.Empty;
+        string pToken = string.Empty;
+        foreach (string content in param)
+        {
+            if (content.Contains("result="))
+            {
+                result = int.Parse(content.Replace("result=",string.Empty));
+            }
+            if(content.Contains("tokenKey="))
+            {
+                pToken = content.Replace("tokenKey=",string.Empty);
+            }
+        }
+        string token = "?token=" + pToken;
+        
+        SDKManager.instance.OnSDKLoginEnd(result,userName,token);
+    }
+    
+    public void OnSDKPaymentEnd(string msg)
+    {   
+        Debug.WriteLine("IOSKYSDKProvider Payment end " + msg);
+        string[] param = msg.Split(new char[]{'&'});
+        int result = 1;
+        foreach(string content in param)
+        {
+            if (content.Contains("result=")) 
+            {
+                result = int.Parse(content.Replace("result=",string.Empty));
+                break;
+            }
+        }
+        
+        SDKManager.instance.OnSDKRechargeEnd((SDKManager.SDKRechargeRet)result);
+    }
+    
+    public void OnPlayerLogoutPlatform(string msg)
+    {
+        Debug.WriteLine("IOSKYSDKProvider OnPlayerLogoutPlatform");
+        SDKManager.instance.OnPlayerLogoutPlatform();
+    }
+    
+	public void OnMemoryLow()
+	{
+		SDKManager.instance.OnMemoryLow();
+	}
+}

@@ -1,0 +1,2 @@
+namespace Ice.LibClient{public enum ConnectionConst{CACHE_MAX_MESSAGE=1000,CACHE_MAX_BYTE=131072}public enum ConnectionState{NONE,CONNECTING,ESTABLISHED,CLOSED}}
+namespace Ice.LibClient.Protocol{using System;public interface IProtoProvider{Type GetTypeById(int vId);int GetIdByType(Type vType);}public enum LocalMsgId{CCMSG_CONNECTION_READY=90001,CCMSG_CONNECTION_BREAK=90002,CCMSG_CONNECTION_FAILURE=90003,CCMSG_CONNECTION_SEND_FAILURE=90004,CCMSG_CONNECTION_RECV_FAILURE=90005}}

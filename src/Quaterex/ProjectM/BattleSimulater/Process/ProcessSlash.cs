@@ -1,0 +1,35 @@
+using System;
+using Quaterex.ProjectM.Config;
+using Quaterex.ProjectM.BattleSimulater;
+using Quaterex.ProjectM.LogicData;
+
+namespace Quaterex.ProjectM.BattleSimulater.Process
+{
+	/// <summary>
+	/// Melee attack. Its timing data must hold exactly one OnHit event with index 0.
+	/// </summary>
+	class ProcessSlash : ProcessBase
+	{
+		internal ProcessSlash(FightActorNs.FightActor ownerActor, ProcessSource source)
+			: base(ownerActor, source)
+		{
+			m_processType = FightProcessType.Slash;
+		}
+
+		/// <summary>
+		/// Adds nothing beyond the base start.
+		/// </summary>
+		internal override void OnStart()
+		{
+			base.OnStart();
+		}
+
+		internal override void CheckProcessData()
+		{
+			if (m_processData.EventList.Count != 1 || m_processData.EventList[0].EventType != ProcessEventType.OnHit || m_processData.EventList[0].Index != 0)
+			{
+				throw new ProjectMException("检查ProcessData错误，Type: ProcessSlash, Reason: 该类型的ProcessData只能有一个event，且event类型必须为OnHit, Index必须为0");
+			}
+		}
+	}
+}

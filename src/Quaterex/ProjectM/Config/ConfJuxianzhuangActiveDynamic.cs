@@ -1,0 +1,17 @@
+using System;
+
+namespace Quaterex.ProjectM.Config
+{
+    /// <summary>
+    /// Row that holds only its ActiveId key.
+    /// </summary>
+    [Serializable]
+     public class ConfJuxianzhuangActiveDynamic
+    {
+        // <summary>
+        // ActiveId
+        // </summary>
+        public int ActiveId;
+
+    }
+}

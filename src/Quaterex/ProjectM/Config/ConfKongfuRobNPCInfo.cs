@@ -1,0 +1,17 @@
+using System;
+
+namespace Quaterex.ProjectM.Config
+{
+    /// <summary>
+    /// Row that holds only its ID key.
+    /// </summary>
+    [Serializable]
+     public class ConfKongfuRobNPCInfo
+    {
+        // <summary>
+        // ID
+        // </summary>
+        public int ID;
+
+    }
+}
