@@ -15,6 +15,7 @@ namespace Quaterex.ProjectM.Config
     public DaoChangActivityInfoRefRewardInfo RewardInfo = new DaoChangActivityInfoRefRewardInfo();
   }
 
+#if DAOCHANG_SECOND_COPY
   [Serializable]
   public sealed class ConfDaoChangActivityInfo
   {
@@ -31,6 +32,7 @@ namespace Quaterex.ProjectM.Config
     /// </summary>
     public DaoChangActivityInfoRewardInfo RewardInfo = new DaoChangActivityInfoRewardInfo();
   }
+#endif
 
   [Serializable]
   public class DaoChangActivityInfoRewardInfo
@@ -52,12 +54,14 @@ namespace Quaterex.ProjectM.Config
     public int BattleId;
   }
 
+#if DAOCHANG_SECOND_COPY
   [Serializable]
   public sealed class ConfDaoChangRewardDetailData
   {
     public int RewardDetailId;
     public List<DaoChangRewardDetailDataContent> Content = new List<DaoChangRewardDetailDataContent>();
   }
+#endif
 
   [Serializable]
   public class DaoChangRewardDetailDataContent

@@ -863,13 +863,13 @@ namespace Quaterex.ProjectM.Tasks
                 case AdventrueEventType.SliverBox:
                 case AdventrueEventType.GoldenBox:
                 {
-                    ConfStringTableInfo stringTableInfo = LogicDataHelper.ConfigDataLoader.GetStringTableInfo("AdventureBoxEventInfo", "AdventureBoxEventInfo");
+                    ConfStringTable stringTableInfo = LogicDataHelper.ConfigDataLoader.GetStringTableInfo("AdventureBoxEventInfo", "AdventureBoxEventInfo");
                     TipsBoxTask.Show(stringTableInfo.Value);
                     break;
                 }
                 case AdventrueEventType.Fight:
                 {
-                    ConfStringTableInfo stringTableInfo = LogicDataHelper.ConfigDataLoader.GetStringTableInfo("AdventureFightEventInfo", "AdventureFightEventInfo");
+                    ConfStringTable stringTableInfo = LogicDataHelper.ConfigDataLoader.GetStringTableInfo("AdventureFightEventInfo", "AdventureFightEventInfo");
                     TipsBoxTask.Show(stringTableInfo.Value);
                     break;
                 }
@@ -879,7 +879,7 @@ namespace Quaterex.ProjectM.Tasks
                 case AdventrueEventType.MoveForward:
                 case AdventrueEventType.MoveBackward:
                 {
-                    ConfStringTableInfo stringTableInfo = LogicDataHelper.ConfigDataLoader.GetStringTableInfo("AdventureOtherEventInfo", "AdventureOtherEventInfo");
+                    ConfStringTable stringTableInfo = LogicDataHelper.ConfigDataLoader.GetStringTableInfo("AdventureOtherEventInfo", "AdventureOtherEventInfo");
                     TipsBoxTask.Show(stringTableInfo.Value);
                     break;
                 }
