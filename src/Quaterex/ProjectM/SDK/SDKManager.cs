@@ -1,0 +1,150 @@
+using System;
+using System.Collections;
+using System.Net;
+using Quaterex.ProjectM.Core;
+
+namespace Quaterex.ProjectM.SDK
+{
+    /// <summary>
+    /// The one front to the platform SDK: it forwards to the provider that StartInit was given and
+    /// raises its results as events. Without a provider (the settings' WorkWithPlatformSDK off)
+    /// the calls to the SDK do nothing.
+    /// </summary>
+    public class SDKManager
+    {
+        public enum SDKInitRet
+        {
+            Success,
+            Fail,
+        }
+
+        private static SDKManager _instance;
+
+        public static SDKManager instance
+        {
+            get { return _instance ?? (_instance = new SDKManager()); }
+        }
+
+        private ISDKProvider _provider;
+
+        public event Action<int, string> EventOnInitEnd;
+
+        /// <summary>
+        /// (result, uid, the query the login agent takes)
+        /// </summary>
+        public event Action<int, string, string> EventOnSDKLoginEnd;
+
+        /// <summary>
+        /// (result, uid, the auth token for the game server)
+        /// </summary>
+        public event Action<int, string, string> EventOnLoginAgentLoginEnd;
+
+        public event Action EventOnLeavePlatform;
+
+        public bool Inited { get; private set; }
+
+        /// <summary>
+        /// The provider behaviour placed in the boot scene, or null.
+        /// </summary>
+        public ISDKProvider FindSDKProvider()
+        {
+            foreach (UnityEngine.MonoBehaviour behaviour in UnityEngine.Object.FindObjectsOfType<UnityEngine.MonoBehaviour>())
+            {
+                if (behaviour is ISDKProvider)
+                {
+                    return (ISDKProvider)behaviour;
+                }
+            }
+            return null;
+        }
+
+        public void StartInit(ISDKProvider provider)
+        {
+            this._provider = provider;
+            provider.StartInit();
+        }
+
+        public void OnInitEnd(int ret, string msg)
+        {
+            Inited = ret == (int)SDKInitRet.Success;
+            if (EventOnInitEnd != null)
+            {
+                EventOnInitEnd(ret, msg);
+            }
+        }
+
+        public void StartSDKLogin()
+        {
+            if (this._provider != null)
+            {
+                this._provider.StartSDKLogin();
+            }
+        }
+
+        public void SwitchAccount()
+        {
+            if (this._provider != null)
+            {
+                this._provider.SwitchAccount();
+            }
+        }
+
+        public void OnSDKLoginEnd(int ret, string uid, string loginAgentLoginString)
+        {
+            if (EventOnSDKLoginEnd != null)
+            {
+                EventOnSDKLoginEnd(ret, uid, loginAgentLoginString);
+            }
+        }
+
+        /// <summary>
+        /// Exchanges the SDK's login for a game-server token: GET of the settings' LoginAgentUrl
+        /// followed by the query; the answer's body is the token.
+        /// </summary>
+        public void StartLoginAgentLogin(string uid, string query)
+        {
+            Quaterex_CoroutineManager.instance.StartCoroutine(LoginAgentLogin(uid, query), null);
+        }
+
+        private IEnumerator LoginAgentLogin(string uid, string query)
+        {
+            WebClient client = new WebClient();
+            System.Threading.Tasks.Task<string> download = client.DownloadStringTaskAsync(GameClient.instance.preferences.LoginAgentUrl + query);
+            while (!download.IsCompleted)
+            {
+                yield return null;
+            }
+            client.Dispose();
+            bool ok = download.Status == System.Threading.Tasks.TaskStatus.RanToCompletion && !string.IsNullOrEmpty(download.Result);
+            if (EventOnLoginAgentLoginEnd != null)
+            {
+                EventOnLoginAgentLoginEnd(ok ? 0 : -1, uid, ok ? download.Result : null);
+            }
+        }
+
+        public void CreateGameRole(string roleId, string roleName, string roleLevel, int serverId, string serverName)
+        {
+            if (this._provider != null)
+            {
+                this._provider.CreateGameRole(roleId, roleName, roleLevel, serverId, serverName);
+            }
+        }
+
+        public void ShowSDKToolbar(bool show)
+        {
+            if (this._provider != null)
+            {
+                this._provider.ShowSDKToolbar(show);
+            }
+        }
+
+        /// <summary>
+        /// Sends the player to get the new package; true when the game should quit for it. The
+        /// package page is the platform's, so without an SDK there is none and the game stays.
+        /// </summary>
+        public bool GotoRedownloadPackage()
+        {
+            return false;
+        }
+    }
+}
