@@ -12,6 +12,8 @@ namespace Quaterex.ProjectM.ClientLogicData
         {
         }
 
+        public ulong CardInstanceId { get; set; }
+
         /// <summary>
         /// ushort, because the main scene both shows it as an int and collects it as a uint.
         /// </summary>

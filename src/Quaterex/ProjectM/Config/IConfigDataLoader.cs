@@ -14,6 +14,8 @@ namespace Quaterex.ProjectM.Config
 
         ConfCardInfo GetCardInfo(int CardId);
 
+        ConfPlayerLevelInfo GetPlayerLevelInfo(int level);
+
         Dictionary<int, ConfCardInfo> GetCardInfoMap();
 
         ConfCardPictureInfo GetCardPictureInfo(int cardPictureId);

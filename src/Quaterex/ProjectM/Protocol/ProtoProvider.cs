@@ -13,6 +13,15 @@ namespace Quaterex.ProjectM.Protocol
     {
         private static readonly KeyValuePair<int, Type>[] Messages = new KeyValuePair<int, Type>[]
         {
+            // Login: 1000
+            Message(1001, typeof(LoginByAuthTokenReq)),
+            Message(1002, typeof(LoginByAuthTokenAck)),
+            Message(1003, typeof(PlayerInfoReq)),
+            Message(1004, typeof(PlayerInfoNtf)),
+            Message(1005, typeof(PlayerCardListNtf)),
+            Message(1006, typeof(PlayerItemListNtf)),
+            Message(1007, typeof(ConfigDataMD5Ntf)),
+            Message(1008, typeof(PlayerInitEndNtf)),
             // Guild: 1100
             Message(1101, typeof(GuildInfoReq)),
             Message(1102, typeof(GuildInfoAck)),
