@@ -11,7 +11,7 @@ namespace GameServer
 {
     /// <summary>
     /// /serverlist: ServerList.json with every server at this stand-in's address;
-    /// /patch/FileListMD5.txt, /patch/FileList.txt and /patch/PATH: the update (see QuaterexDownloadManager).
+    /// /FileListMD5.txt, /FileList.txt and /DataRoot/...: the update (see QuaterexDownloadManager).
     /// </summary>
     public class HttpService
     {
@@ -71,12 +71,8 @@ namespace GameServer
                 }
                 return Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(list));
             }
-            if (!path.StartsWith("/patch/", StringComparison.Ordinal))
-            {
-                return null;
-            }
             string fileList = this._server.Data.MakeFileList();
-            string relativePath = Uri.UnescapeDataString(path.Substring("/patch/".Length));
+            string relativePath = Uri.UnescapeDataString(path.TrimStart('/'));
             if (relativePath == "FileList.txt")
             {
                 return Encoding.UTF8.GetBytes(fileList);

@@ -165,7 +165,14 @@ namespace Quaterex.ProjectM.Core
             bool isSuccess = true;
             foreach (ProConfigDataMD5 file in ntf.FileList)
             {
-                byte[] data = ResourceManager.instance.LoadBytesFile(ConfigDataPath + file.FileName);
+                byte[] data = null;
+                try
+                {
+                    data = ResourceManager.instance.LoadBytesFile(ConfigDataPath + file.FileName);
+                }
+                catch (System.IO.IOException)
+                {
+                }
                 if (data == null || QuaterexDownloadManager.GetMD5(data) != file.MD5)
                 {
                     Debug.LogWarning("PlayerContext: design table differs from the server's: " + file.FileName);

@@ -104,9 +104,14 @@ namespace Quaterex.ProjectM.Core
             File.WriteAllText(file, text, Encoding.UTF8);
         }
 
+        /// <summary>
+        /// A data file that the update downloaded (QuaterexDownloadManager) stands in for the shipped one.
+        /// </summary>
         private string GetShippedFilePath(string path)
         {
-            return Path.Combine(Application.streamingAssetsPath, path.TrimStart('/', '\\'));
+            string relativePath = path.TrimStart('/', '\\');
+            string downloaded = Application.persistentDataPath == null ? null : Path.Combine(Application.persistentDataPath, relativePath);
+            return File.Exists(downloaded) ? downloaded : Path.Combine(Application.streamingAssetsPath, relativePath);
         }
     }
 }
