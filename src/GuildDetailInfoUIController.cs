@@ -64,13 +64,13 @@ public class GuildDetailInfoUIController : UIControllerBase
         UIEventListener.Get(GuildResignButton.gameObject).onClick += OnGuildResignButtonClick;
     }
     /// <summary>
-    /// Rows are appended to whatever is already in use, so callers run HideAndClean first on a
-    /// refresh, or the member list doubles.
+    /// The rows of the last update go back to the pool first, so a refresh shows each member once.
     /// </summary>
     internal void UpdateGuildDetailInfo(Quaterex.ProjectM.Protocol.ProGuildDetailInfo proGuildDetailInfo, Dictionary<string, Quaterex.ProjectM.Core.SpriteInfo> spriteDict) {
         // Init reactivates this screen and closes every sub-panel, so a refresh never leaves a
         // popup open over new data.
         Init();
+        FreeAllItem<GuildMemberInfoUIController>();
         // The needed exp is fixed at zero here, so the label reads like "350/0".
         int upgradeExpNeed = 0;
         ProvideExpLabell.text = string.Format("{0}/{1}",proGuildDetailInfo.Exp, upgradeExpNeed);
@@ -83,8 +83,8 @@ public class GuildDetailInfoUIController : UIControllerBase
         for (int i = 0; i < proGuildDetailInfo.MemberList.Count; i++) {
             GuildMemberInfoUIController item = AllocateListItem<GuildMemberInfoUIController>(MemberInfoUIPrefab.gameObject, GuildMemberItemListRoot.gameObject);
             item.SetGuildMemberInfo(proGuildDetailInfo.MemberList[i], spriteDict);
-            // Subscribes on every allocation; a reused row only loses this handler through the
-            // ClearContext call in FreeAllItem.
+            // A reused row still holds this handler from its last allocation.
+            item.EventOnDetailInfoButtonClick -= OnGuildMemberInfoUIButtonClick;
             item.EventOnDetailInfoButtonClick += OnGuildMemberInfoUIButtonClick;
         }
         // Tells the NGUI grid to lay out the new children on its next update instead of right

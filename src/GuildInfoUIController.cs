@@ -24,6 +24,8 @@ public class GuildInfoUIController : UIControllerBase
     public event System.Action EventOnCreateGuildButtonClick;
     [HideInInspector]
     public event System.Action EventOnSearchButtonClick;
+    [HideInInspector]
+    public event System.Action<string> EventOnJoinButtonClick;
 
     public void Awake() {
         // No click handler is attached to MainUIButton here, so EventOnMainUIButtonClick is never
@@ -36,21 +38,23 @@ public class GuildInfoUIController : UIControllerBase
         EventOnMainUIButtonClick = null;
         EventOnCreateGuildButtonClick = null;
         EventOnSearchButtonClick = null;
+        EventOnJoinButtonClick = null;
     }
 
     internal void UpdateGuildList(List<Quaterex.ProjectM.Protocol.ProGuildBriefInfo> proGuildBriefInfo) {
-        // With an empty list only the placeholder label is shown and no rows are allocated; rows
-        // already in use stay as they are.
+        // The rows of the last list go back to the pool first; with an empty list only the
+        // placeholder label is shown.
+        FreeAllItem<GuildItemUIController>();
         if (proGuildBriefInfo.Count <= 0) {
             NoneLabel.gameObject.SetActive(true);
             return;
         }
         NoneLabel.gameObject.SetActive(false);
-        // Rows are added to those already in use, so HideAndClean is expected before a new list
-        // arrives.
         for (int i = 0; i < proGuildBriefInfo.Count; i++) {
             GuildItemUIController item = AllocateListItem<GuildItemUIController>(GuildItemUIPrefab.gameObject, GuildItemUIRoot.gameObject);
             item.SetGuildItemInfo(proGuildBriefInfo[i]);
+            item.EventOnJoinButtonClick -= OnJoinButtonClick;
+            item.EventOnJoinButtonClick += OnJoinButtonClick;
         }
     }
     internal void HideAndClean() {
@@ -110,6 +114,12 @@ public class GuildInfoUIController : UIControllerBase
     private void OnSearchButtonClick(GameObject go) {
         if (EventOnSearchButtonClick != null) {
             EventOnSearchButtonClick();
+        }
+    }
+
+    private void OnJoinButtonClick(string guildId) {
+        if (EventOnJoinButtonClick != null) {
+            EventOnJoinButtonClick(guildId);
         }
     }
 }

@@ -23,6 +23,8 @@ namespace GameServer
         /// </summary>
         public Player Player;
 
+        public readonly GuildHandlers Guilds;
+
         private readonly Dictionary<Type, Action<Session, object>> _handlers = new Dictionary<Type, Action<Session, object>>();
         private readonly List<Session> _sessions = new List<Session>();
         private TcpListener _listener;
@@ -31,6 +33,7 @@ namespace GameServer
         {
             this.Data = data;
             LoginHandlers.Register(this);
+            this.Guilds = GuildHandlers.Register(this);
         }
 
         public int Port { get; private set; }

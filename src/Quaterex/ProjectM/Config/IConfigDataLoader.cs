@@ -63,6 +63,8 @@ namespace Quaterex.ProjectM.Config
         string CheckAndReplaceMaskWordInfo(string info);
 
         string GetRandomName();
+
+        ConfSoundPathTable GetSoundPathWithId(string _id);
     }
 }
 

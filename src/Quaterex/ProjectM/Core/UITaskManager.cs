@@ -6,7 +6,7 @@ namespace Quaterex.ProjectM.Core
     /// <summary>
     /// Screen tasks by name, one per name, and the loading screen.
     /// </summary>
-    public class UITaskManager
+    public partial class UITaskManager
     {
         private static UITaskManager _instance;
 

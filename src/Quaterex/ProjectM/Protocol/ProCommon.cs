@@ -81,11 +81,21 @@ namespace Quaterex.ProjectM.Protocol
     }
 
     /// <summary>
-    /// One guild log entry. No file reads its fields yet.
+    /// One guild log entry: what happened (GuildEventType), to which member, and when (DateTime ticks,
+    /// as ProGuildMemberInfo.LastOnlineTime).
     /// </summary>
     [Serializable, ProtoContract(Name = @"ProGuildEventInfo")]
     public class ProGuildEventInfo : IExtensible
     {
+        [ProtoMember(1, IsRequired = true, Name = @"EventType", DataFormat = DataFormat.TwosComplement)]
+        public int EventType { get; set; }
+
+        [ProtoMember(2, IsRequired = true, Name = @"MemberName", DataFormat = DataFormat.Default)]
+        public string MemberName { get; set; }
+
+        [ProtoMember(3, IsRequired = true, Name = @"EventTime", DataFormat = DataFormat.TwosComplement)]
+        public long EventTime { get; set; }
+
         private IExtension extensionObject;
 
         IExtension IExtensible.GetExtensionObject(bool createIfMissing)

@@ -185,6 +185,7 @@ namespace Quaterex.ProjectM.Protocol
         private int _SevenDayProvideExp;
         private long _LastOnlineTime;
         private int _BattleTeamCardId;
+        private string _UserId;
         private IExtension extensionObject;
 
         public ProGuildMemberInfo() { }
@@ -247,6 +248,16 @@ namespace Quaterex.ProjectM.Protocol
         {
             get { return _BattleTeamCardId; }
             set { _BattleTeamCardId = value; }
+        }
+
+        /// <summary>
+        /// The member's id, which GuildPromotionReq and GuildMemberObserveReq name.
+        /// </summary>
+        [ProtoMember(9, IsRequired = true, Name = @"UserId", DataFormat = DataFormat.Default)]
+        public string UserId
+        {
+            get { return _UserId; }
+            set { _UserId = value; }
         }
         #endregion
     }

@@ -249,6 +249,7 @@ namespace Quaterex.ProjectM.Tasks
             // Opens the detail popup for the clicked member. The close handler calls
             // ShowMemberInfo with no arguments to hide it again.
             ProGuildMemberInfo memberInfo = ctrl.proGuildMemberInfo;
+            _selectedMemberInfo = memberInfo;
             // 显示成员详细信息
             _guildDetailInfoUIController.ShowMemberInfo(memberInfo, _spriteDict);
         }

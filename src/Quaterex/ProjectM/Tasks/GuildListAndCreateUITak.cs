@@ -15,7 +15,7 @@ namespace Quaterex.ProjectM.Tasks
     /// Screen task that lists guilds and lets the player found one; _mode picks which view
     /// UpdateDynamicDataToViewImpl fills.
     /// </summary>
-    public class GuildListAndCreateUITak : UITaskBaseWithLoading
+    public partial class GuildListAndCreateUITak : UITaskBaseWithLoading
     {
         #region Attribute
 
@@ -120,6 +120,8 @@ namespace Quaterex.ProjectM.Tasks
                 // Both create buttons share one name; the list button binds the parameterless
                 // overload and the create panel binds the one that takes a name.
                 _guildListUIController.GuildCreatUIRoot.EventOnCreateButtonClick += this.OnCreateGuildButtonClick;
+                _guildListUIController.GuildListUIRoot.EventOnSearchButtonClick += this.OnSearchButtonClick;
+                _guildListUIController.GuildListUIRoot.EventOnJoinButtonClick += this.OnJoinButtonClick;
             }
 
             // The view is filled before input is unblocked, so no click reaches the controller
@@ -178,6 +180,9 @@ namespace Quaterex.ProjectM.Tasks
                     // the same order.
                     playerContext.GuildCtx.proGuildDetailInfo.MemberList.Sort(sortProGuildMemberInfo);
                     _guildListUIController.UpdateGuildDetailInfo(playerContext.GuildCtx.proGuildDetailInfo,_spriteDict);
+                    // The detail view is GuildDetailInfoUITak's screen.
+                    Stop();
+                    UITaskManager.Instance.StartUITask<GuildDetailInfoUITak>(typeof(GuildDetailInfoUITak).Name, (task) => task.SetupForStart(name));
                     break;
                 }
                 default:

@@ -39,9 +39,8 @@ namespace Quaterex.ProjectM.Tasks
         }
         private void OnGuildCreateAck(GuildCreateAck ack)
         {
-            // isSuccess marks only that an acknowledgement came back; the screen reads result to
-            // tell a real success from a rejection.
-            isSuccess = true;
+            // Only Result 0 is a success; on a rejection the screen reads result for its tip.
+            isSuccess = ack.Result == 0;
             result = ack.Result;
             Stop();
         }
