@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.BattleSimulater.Process;
 using Quaterex.ProjectM.BattleSimulater.BattleEvent;
-using Quaterex.ProjectM.BattleSimulater.Formula;
 using Quaterex.ProjectM.LogicData;
 using Quaterex.ProjectM.BattleSimulater.FightActorNs;
 using Quaterex.ProjectM.BattleSimulater.Buf;

@@ -4,7 +4,6 @@ using Quaterex.ProjectM.BattleSimulater.Process;
 using Quaterex.ProjectM.BattleSimulater.BattleEvent;
 using Quaterex.ProjectM.BattleSimulater.FightActorNs;
 using Quaterex.ProjectM.BattleSimulater.Buf;
-using Quaterex.ProjectM.BattleSimulater.Formula;
 
 namespace Quaterex.ProjectM.BattleSimulater.Skill
 {
