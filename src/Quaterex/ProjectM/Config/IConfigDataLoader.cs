@@ -61,6 +61,20 @@ namespace Quaterex.ProjectM.Config
         string CheckAndReplaceMaskWordInfo(string info);
 
         string GetRandomName();
+
+        ConfBattleInfo GetBattleInfo(int battleId);
+
+        ConfBattleWaveInfo GetBattleWaveInfo(int battleWaveId);
+
+        ConfBattleWaveMonsterInfo GetBattleWaveMonsterInfo(int waveMonsterInfoId);
+
+        ConfMonsterInfo GetMonsterInfo(int monsterId);
+
+        ConfPassiveSkillInfo GetPassiveSkillInfo(int passiveSkillId);
+
+        ConfFlyObjectInfo GetFlyObjectInfo(int flyObjectId);
+
+        ConfPveLevelInfo GetPveLevelInfo(int levelId);
     }
 }
 

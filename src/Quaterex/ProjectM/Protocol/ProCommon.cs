@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Quaterex.ProjectM.Protocol
@@ -44,16 +45,24 @@ namespace Quaterex.ProjectM.Protocol
     }
 
     /// <summary>
-    /// One slot of a team on show (arena, robbery, guild member). No file reads its fields yet;
-    /// whatever the server sends is kept through IExtensible.
+    /// One slot of a team on show (arena, robbery, guild member): the card in it, in slot order.
+    /// The PVP battle reads CardId; whatever else the server sends is kept through IExtensible.
     /// </summary>
     [Serializable, ProtoContract(Name = @"ProBattleSlotInfo")]
     public class ProBattleSlotInfo : IExtensible
     {
+        private int _CardId;
         private IExtension extensionObject;
 
         IExtension IExtensible.GetExtensionObject(bool createIfMissing)
         { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+
+        [ProtoMember(1, IsRequired = true, Name = @"CardId", DataFormat = DataFormat.TwosComplement)]
+        public int CardId
+        {
+            get { return _CardId; }
+            set { _CardId = value; }
+        }
     }
 
     /// <summary>
@@ -69,15 +78,39 @@ namespace Quaterex.ProjectM.Protocol
     }
 
     /// <summary>
-    /// One player input of a PVE battle record. No file reads its fields yet.
+    /// One player input of a PVE battle record: the battle time (ms) it ran at, its
+    /// PlayerInputCmdType as an int and its int parameters.
     /// </summary>
     [Serializable, ProtoContract(Name = @"ProPlayerInputCmd")]
     public class ProPlayerInputCmd : IExtensible
     {
+        private int _Time;
+        private int _CmdType;
+        private readonly List<int> _ParamList = new List<int>();
         private IExtension extensionObject;
 
         IExtension IExtensible.GetExtensionObject(bool createIfMissing)
         { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+
+        [ProtoMember(1, IsRequired = true, Name = @"Time", DataFormat = DataFormat.TwosComplement)]
+        public int Time
+        {
+            get { return _Time; }
+            set { _Time = value; }
+        }
+
+        [ProtoMember(2, IsRequired = true, Name = @"CmdType", DataFormat = DataFormat.TwosComplement)]
+        public int CmdType
+        {
+            get { return _CmdType; }
+            set { _CmdType = value; }
+        }
+
+        [ProtoMember(3, Name = @"ParamList", DataFormat = DataFormat.TwosComplement)]
+        public List<int> ParamList
+        {
+            get { return _ParamList; }
+        }
     }
 
     /// <summary>

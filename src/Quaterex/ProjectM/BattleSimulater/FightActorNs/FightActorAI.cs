@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Quaterex.ProjectM.Config;
+using Quaterex.ProjectM.BattleSimulater.Skill;
 
 namespace Quaterex.ProjectM.BattleSimulater.FightActorNs
 {
