@@ -91,26 +91,36 @@ namespace Quaterex.ProjectM.BattleSimulater.FightActorNs
             }
 
             /// <summary>
-            /// The nearest enemy in the grids within radius of the owner's base place (any distance
-            /// when radius is 0); else back to the base place.
+            /// The enemy in the grids nearest the owner, of those within radius of its base place
+            /// (any when radius is 0); null when none is.
             /// </summary>
-            protected Vector2D? GetGuardDest(int radius)
+            protected FightActor GetNearestEnemy(int radius)
             {
                 FightActor nearest = null;
                 foreach (FightActor enemy in GetEnemiesInGrids())
                 {
-                    long distance = Vector2D.DistancePow(m_owner.BaseLocation, enemy.CurrLocation);
-                    if ((radius == 0 || distance <= (long)radius * radius)
-                        && (nearest == null || distance < Vector2D.DistancePow(m_owner.BaseLocation, nearest.CurrLocation)))
+                    if ((radius == 0 || Vector2D.DistancePow(m_owner.BaseLocation, enemy.CurrLocation) <= (long)radius * radius)
+                        && (nearest == null || Vector2D.DistancePow(m_owner.CurrLocation, enemy.CurrLocation) < Vector2D.DistancePow(m_owner.CurrLocation, nearest.CurrLocation)))
                     {
                         nearest = enemy;
                     }
                 }
+                return nearest;
+            }
+
+            /// <summary>
+            /// To the nearest enemy within radius of the base place (see GetNearestEnemy); else back
+            /// to the base place.
+            /// </summary>
+            protected Vector2D? GetGuardDest(int radius)
+            {
+                FightActor nearest = GetNearestEnemy(radius);
                 return nearest != null ? nearest.CurrLocation : StayAt(m_owner.BaseLocation);
             }
 
             /// <summary>
-            /// The owner's base column, on the line of the enemy nearest along X.
+            /// On the line of the enemy nearest along X, as far forward from the base column as the
+            /// normal skill's reach (the front of its target rectangle) needs.
             /// </summary>
             protected Vector2D? GetShooterDest()
             {
@@ -122,7 +132,14 @@ namespace Quaterex.ProjectM.BattleSimulater.FightActorNs
                         nearest = enemy;
                     }
                 }
-                return StayAt(new Vector2D(m_owner.BaseLocation.X, nearest != null ? nearest.CurrLocation.Y : m_owner.CurrLocation.Y));
+                if (nearest == null || m_owner.m_normalSkill == null)
+                {
+                    return StayAt(m_owner.BaseLocation);
+                }
+                int direction = BattleFieldDefine.TeamDirections[m_owner.TeamId];
+                ConfActiveSkillInfo conf = m_owner.m_normalSkill.ConfActiveSkillInfo;
+                int x = nearest.CurrLocation.X - direction * (conf.TargetParam1 + conf.TargetParam2 / 2 - nearest.CollisionRadius);
+                return StayAt(new Vector2D((x - m_owner.BaseLocation.X) * direction > 0 ? x : m_owner.BaseLocation.X, nearest.CurrLocation.Y));
             }
 
             /// <summary>
@@ -145,6 +162,9 @@ namespace Quaterex.ProjectM.BattleSimulater.FightActorNs
             }
         }
 
+        /// <summary>
+        /// Walks on along its line, or to the nearest enemy once one is in the grids.
+        /// </summary>
         internal class FightActorAIMonserForward : FightActorAIBase
         {
             public FightActorAIMonserForward(FightActor owner, ConfAIInfo confAIInfo)
@@ -154,7 +174,8 @@ namespace Quaterex.ProjectM.BattleSimulater.FightActorNs
 
             protected override Vector2D? GetMoveDest()
             {
-                return GetForwardDest();
+                FightActor nearest = GetNearestEnemy(0);
+                return nearest != null ? nearest.CurrLocation : GetForwardDest();
             }
         }
 
