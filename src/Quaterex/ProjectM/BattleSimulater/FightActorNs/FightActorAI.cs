@@ -9,8 +9,9 @@ namespace Quaterex.ProjectM.BattleSimulater.FightActorNs
     {
         /// <summary>
         /// Chooses, each tick the owner is free: a player's command, the active skill when the
-        /// battle allows it, the normal skill when it has something to hit (standing still while it
-        /// cools down), else a move to where the kind of AI wants to be.
+        /// battle allows it (and, for a heal, someone is hurt), the normal skill when it has
+        /// something to hit (standing still while it cools down), else a move to where the kind of
+        /// AI wants to be.
         /// </summary>
         public abstract class FightActorAIBase
         {
@@ -43,7 +44,7 @@ namespace Quaterex.ProjectM.BattleSimulater.FightActorNs
                 {
                     m_owner.PreferTarget = null;
                 }
-                if (m_owner.m_battle.IsActiveSkillReady(m_owner) && m_owner.CastActiveSkill())
+                if (m_owner.m_battle.IsActiveSkillReady(m_owner) && IsActiveSkillWanted() && m_owner.CastActiveSkill())
                 {
                     return;
                 }
@@ -65,6 +66,15 @@ namespace Quaterex.ProjectM.BattleSimulater.FightActorNs
                 {
                     m_owner.StayIdle();
                 }
+            }
+
+            /// <summary>
+            /// A heal only when a friend in its reach is hurt; any other skill whenever it can.
+            /// </summary>
+            protected bool IsActiveSkillWanted()
+            {
+                ActiveSkill skill = m_owner.m_activeSkill;
+                return skill.ConfActiveSkillInfo.SkillType != ActiveSkillType.Heal || HasHurtTarget(skill);
             }
 
             /// <summary>
