@@ -1,0 +1,266 @@
+// Stand-in for NGUI: input side (UICamera.Notify, event listener, button, toggle, input field, bars).
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UICamera : MonoBehaviour
+{
+    public static GameObject currentTouch;
+    public bool useMouse = true;
+    public bool useTouch = true;
+
+    // What NGUI does for an event on an object: the message goes to its scripts if it is active.
+    public static void Notify(GameObject go, string funcName, object obj)
+    {
+        if (go != null && go.activeInHierarchy)
+        {
+            go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
+        }
+    }
+}
+
+public class UIEventListener : MonoBehaviour
+{
+    public delegate void VoidDelegate(GameObject go);
+    public delegate void BoolDelegate(GameObject go, bool state);
+    public delegate void FloatDelegate(GameObject go, float delta);
+    public delegate void VectorDelegate(GameObject go, Vector2 delta);
+    public delegate void ObjectDelegate(GameObject go, GameObject obj);
+
+    public object parameter;
+    public VoidDelegate onSubmit;
+    public VoidDelegate onClick;
+    public VoidDelegate onDoubleClick;
+    public BoolDelegate onHover;
+    public BoolDelegate onPress;
+    public BoolDelegate onSelect;
+    public FloatDelegate onScroll;
+    public VectorDelegate onDrag;
+    public ObjectDelegate onDrop;
+
+    void OnSubmit() { if (this.onSubmit != null) this.onSubmit(this.gameObject); }
+    void OnClick() { if (this.onClick != null) this.onClick(this.gameObject); }
+    void OnDoubleClick() { if (this.onDoubleClick != null) this.onDoubleClick(this.gameObject); }
+    void OnHover(bool isOver) { if (this.onHover != null) this.onHover(this.gameObject, isOver); }
+    void OnPress(bool isPressed) { if (this.onPress != null) this.onPress(this.gameObject, isPressed); }
+    void OnSelect(bool selected) { if (this.onSelect != null) this.onSelect(this.gameObject, selected); }
+    void OnScroll(float delta) { if (this.onScroll != null) this.onScroll(this.gameObject, delta); }
+    void OnDrag(Vector2 delta) { if (this.onDrag != null) this.onDrag(this.gameObject, delta); }
+    void OnDrop(GameObject go) { if (this.onDrop != null) this.onDrop(this.gameObject, go); }
+
+    public static UIEventListener Get(GameObject go)
+    {
+        UIEventListener listener = go.GetComponent<UIEventListener>();
+        return listener != null ? listener : go.AddComponent<UIEventListener>();
+    }
+}
+
+public class UIButton : MonoBehaviour
+{
+    public static UIButton current;
+    public List<EventDelegate> onClick = new List<EventDelegate>();
+    [SerializeField] private bool mIsEnabled = true;
+
+    // A disabled button takes no touch (its collider is off in NGUI).
+    public bool isEnabled { get { return this.enabled && this.mIsEnabled; } set { this.mIsEnabled = value; } }
+
+    protected virtual void OnClick()
+    {
+        if (current == null && this.isEnabled)
+        {
+            current = this;
+            try
+            {
+                EventDelegate.Execute(this.onClick);
+            }
+            finally
+            {
+                current = null;
+            }
+        }
+    }
+}
+
+public class UIToggle : MonoBehaviour
+{
+    private static readonly List<UIToggle> list = new List<UIToggle>();
+    public static UIToggle current;
+    public int group;
+    public bool startsActive;
+    public bool optionCanBeNone;
+    public List<EventDelegate> onChange = new List<EventDelegate>();
+    [SerializeField] private bool mIsActive;
+    private bool mStarted;
+
+    public bool value
+    {
+        get { return this.mStarted ? this.mIsActive : this.startsActive; }
+        set
+        {
+            if (!this.mStarted)
+            {
+                this.startsActive = value;
+            }
+            else if (this.group == 0 || value || this.optionCanBeNone)
+            {
+                this.Set(value);
+            }
+        }
+    }
+
+    void OnEnable() { list.Add(this); }
+    void OnDisable() { list.Remove(this); }
+
+    void Start()
+    {
+        if (!this.mStarted)
+        {
+            this.mIsActive = !this.startsActive;
+            this.mStarted = true;
+            this.Set(this.startsActive);
+        }
+    }
+
+    void OnClick()
+    {
+        if (this.enabled)
+        {
+            this.value = !this.value;
+        }
+    }
+
+    // A toggle switched on turns off the others of its group; onChange runs with current set to it.
+    public void Set(bool state)
+    {
+        if (!this.mStarted)
+        {
+            this.mIsActive = state;
+            this.startsActive = state;
+            return;
+        }
+        if (this.mIsActive == state)
+        {
+            return;
+        }
+        if (this.group != 0 && state)
+        {
+            foreach (UIToggle t in list.ToArray())
+            {
+                if (t != this && t.group == this.group)
+                {
+                    t.Set(false);
+                }
+            }
+        }
+        this.mIsActive = state;
+        if (current == null)
+        {
+            current = this;
+            try
+            {
+                EventDelegate.Execute(this.onChange);
+            }
+            finally
+            {
+                current = null;
+            }
+        }
+    }
+}
+
+public class UIInput : MonoBehaviour
+{
+    public static UIInput current;
+    public UILabel label;
+    public int characterLimit;
+    public List<EventDelegate> onSubmit = new List<EventDelegate>();
+    public List<EventDelegate> onChange = new List<EventDelegate>();
+    [SerializeField] protected string mValue = "";
+
+    public string value
+    {
+        get { return this.mValue; }
+        set
+        {
+            value = value ?? "";
+            if (this.characterLimit > 0 && value.Length > this.characterLimit)
+            {
+                value = value.Substring(0, this.characterLimit);
+            }
+            if (value == this.mValue)
+            {
+                return;
+            }
+            this.mValue = value;
+            if (this.label != null)
+            {
+                this.label.text = value;
+            }
+            UIInput was = current;
+            current = this;
+            try
+            {
+                EventDelegate.Execute(this.onChange);
+            }
+            finally
+            {
+                current = was;
+            }
+        }
+    }
+
+    public void Submit()
+    {
+        UIInput was = current;
+        current = this;
+        try
+        {
+            EventDelegate.Execute(this.onSubmit);
+        }
+        finally
+        {
+            current = was;
+        }
+    }
+}
+
+public class UIProgressBar : MonoBehaviour
+{
+    public static UIProgressBar current;
+    public List<EventDelegate> onChange = new List<EventDelegate>();
+    [SerializeField] protected float mValue = 1f;
+
+    public float value
+    {
+        get { return this.mValue; }
+        set
+        {
+            float v = Mathf.Clamp01(value);
+            if (v == this.mValue)
+            {
+                return;
+            }
+            this.mValue = v;
+            UIProgressBar was = current;
+            current = this;
+            try
+            {
+                EventDelegate.Execute(this.onChange);
+            }
+            finally
+            {
+                current = was;
+            }
+        }
+    }
+}
+
+public class UISlider : UIProgressBar
+{
+}
+
+public class UIScrollBar : UISlider
+{
+    [SerializeField] protected float mSize = 1f;
+
+    public float barSize { get { return this.mSize; } set { this.mSize = Mathf.Clamp01(value); } }
+}

@@ -1,0 +1,126 @@
+// Stand-in for NGUI: widgets (label, sprite, texture), atlases, panels and the UI root, holding their state.
+using System.Collections.Generic;
+using UnityEngine;
+
+public abstract class UIRect : MonoBehaviour
+{
+    public abstract float alpha { get; set; }
+}
+
+public class UIWidget : UIRect
+{
+    public enum Pivot
+    {
+        TopLeft,
+        Top,
+        TopRight,
+        Left,
+        Center,
+        Right,
+        BottomLeft,
+        Bottom,
+        BottomRight,
+    }
+
+    [SerializeField] protected Color mColor = Color.white;
+    [SerializeField] protected int mDepth;
+    [SerializeField] protected int mWidth = 100;
+    [SerializeField] protected int mHeight = 100;
+    public Pivot pivot = Pivot.Center;
+
+    public Color color { get { return this.mColor; } set { this.mColor = value; } }
+    public override float alpha { get { return this.mColor.a; } set { this.mColor.a = value; } }
+    public int depth { get { return this.mDepth; } set { this.mDepth = value; } }
+    public virtual int width { get { return this.mWidth; } set { this.mWidth = value; } }
+    public virtual int height { get { return this.mHeight; } set { this.mHeight = value; } }
+    public Vector2 localSize { get { return new Vector2(this.width, this.height); } }
+    public bool isVisible { get { return this.isActiveAndEnabled && this.mColor.a > 0.001f; } }
+    public virtual void MarkAsChanged() { }
+    public virtual void MakePixelPerfect() { }
+}
+
+public class UILabel : UIWidget
+{
+    [SerializeField] protected string mText = "";
+    public int fontSize = 20;
+
+    public string text { get { return this.mText; } set { this.mText = value ?? ""; } }
+}
+
+[System.Serializable]
+public class UISpriteData
+{
+    public string name = "Sprite";
+    public int x;
+    public int y;
+    public int width;
+    public int height;
+}
+
+public class UIAtlas : MonoBehaviour
+{
+    [SerializeField] private List<UISpriteData> mSprites = new List<UISpriteData>();
+
+    public List<UISpriteData> spriteList { get { return this.mSprites; } set { this.mSprites = value; } }
+
+    // A blank atlas (placeholder) holds every sprite asked of it.
+    public UISpriteData GetSprite(string name)
+    {
+        if (string.IsNullOrEmpty(name))
+        {
+            return null;
+        }
+        UISpriteData s = this.mSprites.Find(d => d.name == name);
+        if (s == null && this.gameObject.placeholder)
+        {
+            s = new UISpriteData { name = name };
+            this.mSprites.Add(s);
+        }
+        return s;
+    }
+
+    public List<string> GetListOfSprites() { return this.mSprites.ConvertAll(d => d.name); }
+}
+
+public class UISprite : UIWidget
+{
+    [SerializeField] private UIAtlas mAtlas;
+    [SerializeField] private string mSpriteName;
+    public float fillAmount = 1f;
+
+    public UIAtlas atlas { get { return this.mAtlas; } set { this.mAtlas = value; } }
+    public string spriteName { get { return this.mSpriteName; } set { this.mSpriteName = value; } }
+    public UISpriteData GetAtlasSprite() { return this.mAtlas == null ? null : this.mAtlas.GetSprite(this.mSpriteName); }
+}
+
+public class UITexture : UIWidget
+{
+    [SerializeField] private Texture mTexture;
+
+    public Texture mainTexture { get { return this.mTexture; } set { this.mTexture = value; } }
+}
+
+public class UIPanel : UIRect
+{
+    [SerializeField] private float mAlpha = 1f;
+    [SerializeField] private int mDepth;
+    public Vector2 clipOffset;
+    public Vector4 baseClipRegion;
+
+    public override float alpha { get { return this.mAlpha; } set { this.mAlpha = Mathf.Clamp01(value); } }
+    public int depth { get { return this.mDepth; } set { this.mDepth = value; } }
+    public float width { get { return this.GetViewSize().x; } }
+    public float height { get { return this.GetViewSize().y; } }
+    public void Refresh() { }
+
+    // The clip region's size, or the screen's when the panel does not clip.
+    public Vector2 GetViewSize()
+    {
+        return this.baseClipRegion.z > 0f ? new Vector2(this.baseClipRegion.z, this.baseClipRegion.w) : new Vector2(Screen.width, Screen.height);
+    }
+}
+
+public class UIRoot : MonoBehaviour
+{
+    public int manualHeight = 720;
+}

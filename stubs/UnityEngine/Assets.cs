@@ -1,0 +1,105 @@
+// Stand-in for the Unity engine (UnityEngine): camera, audio, art assets and renderers, holding only their state.
+namespace UnityEngine
+{
+    public enum CameraClearFlags
+    {
+        Skybox = 1,
+        SolidColor = 2,
+        Depth = 3,
+        Nothing = 4,
+    }
+
+    public class Camera : Behaviour
+    {
+        public float depth { get; set; }
+        public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
+        public Color backgroundColor { get; set; }
+        public bool orthographic { get; set; }
+        public float orthographicSize { get; set; } = 1f;
+        public float fieldOfView { get; set; } = 60f;
+        public int cullingMask { get; set; } = -1;
+
+        // Pixels from the bottom left, z the distance along the view; the camera looks down its forward axis.
+        public Vector3 WorldToScreenPoint(Vector3 p)
+        {
+            Vector3 v = Quaternion.Inverse(this.transform.rotation) * (p - this.transform.position);
+            float half = this.orthographic ? this.orthographicSize : Mathf.Max(v.z, 1E-05f) * (float)System.Math.Tan(this.fieldOfView * Mathf.Deg2Rad / 2f);
+            float px = Screen.height / 2f / half;
+            return new Vector3(Screen.width / 2f + v.x * px, Screen.height / 2f + v.y * px, v.z);
+        }
+
+        public static Camera main
+        {
+            get
+            {
+                foreach (Object o in EngineLoop.FindActive(typeof(Camera)))
+                {
+                    if (((Camera)o).tag == "MainCamera")
+                    {
+                        return (Camera)o;
+                    }
+                }
+                return null;
+            }
+        }
+    }
+
+    public class AudioClip : Object
+    {
+        public float length { get { return 0f; } }
+    }
+
+    public class AudioListener : Behaviour
+    {
+    }
+
+    // Plays nothing: a clip "plays" for its length, which is 0 for a blank clip, unless it loops.
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip { get; set; }
+        public bool playOnAwake { get; set; } = true;
+        public bool loop { get; set; }
+        public float volume { get; set; } = 1f;
+        public bool mute { get; set; }
+        public bool isPlaying { get; private set; }
+        public void Play() { this.isPlaying = this.clip != null && this.loop; }
+        public void Stop() { this.isPlaying = false; }
+        public void Pause() { this.isPlaying = false; }
+        public void PlayOneShot(AudioClip clip) { }
+        public void PlayOneShot(AudioClip clip, float volumeScale) { }
+    }
+
+    public class AnimationClip : Object
+    {
+        public float length { get; set; }
+    }
+
+    public class Texture : Object
+    {
+        public int width { get; set; }
+        public int height { get; set; }
+    }
+
+    public class Texture2D : Texture
+    {
+    }
+
+    public class Shader : Object
+    {
+    }
+
+    public class Material : Object
+    {
+        public Color color { get; set; } = Color.white;
+        public Texture mainTexture { get; set; }
+        public Shader shader { get; set; }
+    }
+
+    public class ParticleSystem : Component
+    {
+        public bool playOnAwake { get; set; } = true;
+        public bool isPlaying { get; private set; }
+        public void Play() { this.isPlaying = true; }
+        public void Stop() { this.isPlaying = false; }
+    }
+}

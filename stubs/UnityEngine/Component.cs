@@ -1,0 +1,97 @@
+using System;
+using System.Collections;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        internal GameObject m_gameObject;
+
+        public GameObject gameObject { get { return this.m_gameObject; } }
+        public Transform transform { get { return this.m_gameObject == null ? null : this.m_gameObject.transform; } }
+        public string tag { get { return this.m_gameObject.tag; } set { this.m_gameObject.tag = value; } }
+        internal override string GetName() { return this.m_gameObject == null ? null : this.m_gameObject.name; }
+        internal override void SetName(string v) { this.m_gameObject.name = v; }
+        public bool CompareTag(string t) { return this.m_gameObject.CompareTag(t); }
+        public T GetComponent<T>() { return this.m_gameObject.GetComponent<T>(); }
+        public Component GetComponent(Type type) { return this.m_gameObject.GetComponent(type); }
+        public T[] GetComponents<T>() { return this.m_gameObject.GetComponents<T>(); }
+        public T GetComponentInChildren<T>() { return this.m_gameObject.GetComponentInChildren<T>(false); }
+        public T GetComponentInChildren<T>(bool includeInactive) { return this.m_gameObject.GetComponentInChildren<T>(includeInactive); }
+        public T[] GetComponentsInChildren<T>() { return this.m_gameObject.GetComponentsInChildren<T>(false); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive) { return this.m_gameObject.GetComponentsInChildren<T>(includeInactive); }
+        public T GetComponentInParent<T>() { return this.m_gameObject.GetComponentInParent<T>(); }
+        public T[] GetComponentsInParent<T>(bool includeInactive) { return this.m_gameObject.GetComponentsInParent<T>(includeInactive); }
+        public void SendMessage(string methodName) { this.m_gameObject.SendMessage(methodName); }
+        public void SendMessage(string methodName, object value) { this.m_gameObject.SendMessage(methodName, value); }
+        public void SendMessage(string methodName, object value, SendMessageOptions options) { this.m_gameObject.SendMessage(methodName, value, options); }
+        public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { this.m_gameObject.BroadcastMessage(methodName, value, options); }
+    }
+
+    public class Behaviour : Component
+    {
+        internal bool m_enabled = true;
+
+        // A placeholder supplies the component with this enabled state (NGUI tweens wait to be played).
+        internal virtual bool enabledWhenSupplied { get { return true; } }
+
+        public bool enabled
+        {
+            get { return this.m_enabled; }
+            set
+            {
+                if (value == this.m_enabled)
+                {
+                    return;
+                }
+                this.m_enabled = value;
+                EngineLoop.EnabledChanged(this);
+            }
+        }
+
+        public bool isActiveAndEnabled { get { return this.m_enabled && this.m_gameObject != null && this.m_gameObject.activeInHierarchy; } }
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        internal bool awoken;
+        internal bool started;
+        internal bool onEnableCalled;
+
+        public Coroutine StartCoroutine(IEnumerator routine) { return EngineLoop.StartCoroutine(this, routine); }
+
+        public void StopCoroutine(Coroutine routine) { EngineLoop.StopCoroutines(this, c => c == routine); }
+        public void StopCoroutine(IEnumerator routine) { EngineLoop.StopCoroutines(this, c => c.routine == routine); }
+        public void StopAllCoroutines() { EngineLoop.StopCoroutines(this, c => true); }
+        public static void print(object message) { Debug.Log(message); }
+    }
+
+    public class YieldInstruction
+    {
+    }
+
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal MonoBehaviour owner;
+        internal IEnumerator routine;
+        internal object wait;
+        internal float resumeAt;
+        internal int steppedFrame = -1;
+        internal bool done;
+        internal Coroutine parent;
+    }
+
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal float seconds;
+        public WaitForSeconds(float seconds) { this.seconds = seconds; }
+    }
+
+    public sealed class WaitForEndOfFrame : YieldInstruction
+    {
+    }
+
+    public sealed class WaitForFixedUpdate : YieldInstruction
+    {
+    }
+}
