@@ -300,7 +300,7 @@ namespace UnityEngine
             }
             foreach (Transform child in go.transform.children.ToArray())
             {
-                if (child.m_gameObject.m_active && go.activeInHierarchy == active)
+                if (child.m_gameObject.m_active)
                 {
                     Walk(child.m_gameObject, active);
                 }
