@@ -4,7 +4,6 @@ using UnityEngine;
 
 public class UICamera : MonoBehaviour
 {
-    public static GameObject currentTouch;
     public bool useMouse = true;
     public bool useTouch = true;
 
@@ -22,30 +21,15 @@ public class UIEventListener : MonoBehaviour
 {
     public delegate void VoidDelegate(GameObject go);
     public delegate void BoolDelegate(GameObject go, bool state);
-    public delegate void FloatDelegate(GameObject go, float delta);
     public delegate void VectorDelegate(GameObject go, Vector2 delta);
-    public delegate void ObjectDelegate(GameObject go, GameObject obj);
 
-    public object parameter;
-    public VoidDelegate onSubmit;
     public VoidDelegate onClick;
-    public VoidDelegate onDoubleClick;
-    public BoolDelegate onHover;
     public BoolDelegate onPress;
-    public BoolDelegate onSelect;
-    public FloatDelegate onScroll;
     public VectorDelegate onDrag;
-    public ObjectDelegate onDrop;
 
-    void OnSubmit() { if (this.onSubmit != null) this.onSubmit(this.gameObject); }
     void OnClick() { if (this.onClick != null) this.onClick(this.gameObject); }
-    void OnDoubleClick() { if (this.onDoubleClick != null) this.onDoubleClick(this.gameObject); }
-    void OnHover(bool isOver) { if (this.onHover != null) this.onHover(this.gameObject, isOver); }
     void OnPress(bool isPressed) { if (this.onPress != null) this.onPress(this.gameObject, isPressed); }
-    void OnSelect(bool selected) { if (this.onSelect != null) this.onSelect(this.gameObject, selected); }
-    void OnScroll(float delta) { if (this.onScroll != null) this.onScroll(this.gameObject, delta); }
     void OnDrag(Vector2 delta) { if (this.onDrag != null) this.onDrag(this.gameObject, delta); }
-    void OnDrop(GameObject go) { if (this.onDrop != null) this.onDrop(this.gameObject, go); }
 
     public static UIEventListener Get(GameObject go)
     {
@@ -171,8 +155,6 @@ public class UIInput : MonoBehaviour
 {
     public static UIInput current;
     public UILabel label;
-    public int characterLimit;
-    public List<EventDelegate> onSubmit = new List<EventDelegate>();
     public List<EventDelegate> onChange = new List<EventDelegate>();
     [SerializeField] protected string mValue = "";
 
@@ -182,10 +164,6 @@ public class UIInput : MonoBehaviour
         set
         {
             value = value ?? "";
-            if (this.characterLimit > 0 && value.Length > this.characterLimit)
-            {
-                value = value.Substring(0, this.characterLimit);
-            }
             if (value == this.mValue)
             {
                 return;
@@ -205,20 +183,6 @@ public class UIInput : MonoBehaviour
             {
                 current = was;
             }
-        }
-    }
-
-    public void Submit()
-    {
-        UIInput was = current;
-        current = this;
-        try
-        {
-            EventDelegate.Execute(this.onSubmit);
-        }
-        finally
-        {
-            current = was;
         }
     }
 }
@@ -260,7 +224,4 @@ public class UISlider : UIProgressBar
 
 public class UIScrollBar : UISlider
 {
-    [SerializeField] protected float mSize = 1f;
-
-    public float barSize { get { return this.mSize; } set { this.mSize = Mathf.Clamp01(value); } }
 }

@@ -9,24 +9,10 @@ public abstract class UIRect : MonoBehaviour
 
 public class UIWidget : UIRect
 {
-    public enum Pivot
-    {
-        TopLeft,
-        Top,
-        TopRight,
-        Left,
-        Center,
-        Right,
-        BottomLeft,
-        Bottom,
-        BottomRight,
-    }
-
     [SerializeField] protected Color mColor = Color.white;
     [SerializeField] protected int mDepth;
     [SerializeField] protected int mWidth = 100;
     [SerializeField] protected int mHeight = 100;
-    public Pivot pivot = Pivot.Center;
 
     public Color color { get { return this.mColor; } set { this.mColor = value; } }
     public override float alpha { get { return this.mColor.a; } set { this.mColor.a = value; } }
@@ -34,15 +20,11 @@ public class UIWidget : UIRect
     public virtual int width { get { return this.mWidth; } set { this.mWidth = value; } }
     public virtual int height { get { return this.mHeight; } set { this.mHeight = value; } }
     public Vector2 localSize { get { return new Vector2(this.width, this.height); } }
-    public bool isVisible { get { return this.isActiveAndEnabled && this.mColor.a > 0.001f; } }
-    public virtual void MarkAsChanged() { }
-    public virtual void MakePixelPerfect() { }
 }
 
 public class UILabel : UIWidget
 {
     [SerializeField] protected string mText = "";
-    public int fontSize = 20;
 
     public string text { get { return this.mText; } set { this.mText = value ?? ""; } }
 }
@@ -51,17 +33,11 @@ public class UILabel : UIWidget
 public class UISpriteData
 {
     public string name = "Sprite";
-    public int x;
-    public int y;
-    public int width;
-    public int height;
 }
 
 public class UIAtlas : MonoBehaviour
 {
     [SerializeField] private List<UISpriteData> mSprites = new List<UISpriteData>();
-
-    public List<UISpriteData> spriteList { get { return this.mSprites; } set { this.mSprites = value; } }
 
     // A blank atlas (placeholder) holds every sprite asked of it.
     public UISpriteData GetSprite(string name)
@@ -78,19 +54,15 @@ public class UIAtlas : MonoBehaviour
         }
         return s;
     }
-
-    public List<string> GetListOfSprites() { return this.mSprites.ConvertAll(d => d.name); }
 }
 
 public class UISprite : UIWidget
 {
     [SerializeField] private UIAtlas mAtlas;
     [SerializeField] private string mSpriteName;
-    public float fillAmount = 1f;
 
     public UIAtlas atlas { get { return this.mAtlas; } set { this.mAtlas = value; } }
     public string spriteName { get { return this.mSpriteName; } set { this.mSpriteName = value; } }
-    public UISpriteData GetAtlasSprite() { return this.mAtlas == null ? null : this.mAtlas.GetSprite(this.mSpriteName); }
 }
 
 public class UITexture : UIWidget
@@ -111,7 +83,6 @@ public class UIPanel : UIRect
     public int depth { get { return this.mDepth; } set { this.mDepth = value; } }
     public float width { get { return this.GetViewSize().x; } }
     public float height { get { return this.GetViewSize().y; } }
-    public void Refresh() { }
 
     // The clip region's size, or the screen's when the panel does not clip.
     public Vector2 GetViewSize()

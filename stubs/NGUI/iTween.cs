@@ -21,7 +21,6 @@ public class iTween : MonoBehaviour
     private Vector3 rotateBy;
     private bool rotate;
     private bool isLocal;
-    private bool ignoreTimeScale;
     private float time = 1f;
     private float delay;
     private float elapsed;
@@ -101,7 +100,6 @@ public class iTween : MonoBehaviour
         this.time = a.Contains("time") ? Num(a["time"]) : (a.Contains("speed") ? 1f : this.time);
         this.delay = a.Contains("delay") ? Num(a["delay"]) : 0f;
         this.isLocal = a["islocal"] is bool && (bool)a["islocal"];
-        this.ignoreTimeScale = a["ignoretimescale"] is bool && (bool)a["ignoretimescale"];
         this.ease = a["easetype"] is EaseType ? (EaseType)a["easetype"] : this.ease;
     }
 
@@ -111,7 +109,7 @@ public class iTween : MonoBehaviour
         {
             return;
         }
-        this.elapsed += this.ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
+        this.elapsed += Time.deltaTime;
         if (this.elapsed < this.delay)
         {
             return;

@@ -11,7 +11,6 @@ namespace UnityEngine
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
         public static bool isPlaying { get { return true; } }
         public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
         // Set by Quit; the player stops when it sees it.
         public static bool quitRequested { get; private set; }
         public static void Quit() { quitRequested = true; Debug.Log("Application.Quit"); }
@@ -35,18 +34,14 @@ namespace UnityEngine
         internal static bool inFixedStep;
         public static float time { get; internal set; }
         public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : m_deltaTime; } internal set { m_deltaTime = value; } }
-        public static float unscaledDeltaTime { get; internal set; }
-        public static float unscaledTime { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }
         public static int frameCount { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float timeScale { get; set; } = 1f;
 
         internal static void Reset()
         {
-            time = m_deltaTime = unscaledDeltaTime = unscaledTime = realtimeSinceStartup = 0f;
+            time = m_deltaTime = realtimeSinceStartup = 0f;
             frameCount = 0;
-            timeScale = 1f;
         }
     }
 

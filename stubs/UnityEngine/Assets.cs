@@ -17,7 +17,6 @@ namespace UnityEngine
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 1f;
         public float fieldOfView { get; set; } = 60f;
-        public int cullingMask { get; set; } = -1;
 
         // Pixels from the bottom left, z the distance along the view; the camera looks down its forward axis.
         public Vector3 WorldToScreenPoint(Vector3 p)
@@ -34,7 +33,7 @@ namespace UnityEngine
             {
                 foreach (Object o in EngineLoop.FindActive(typeof(Camera)))
                 {
-                    if (((Camera)o).tag == "MainCamera")
+                    if (((Camera)o).gameObject.tag == "MainCamera")
                     {
                         return (Camera)o;
                     }
@@ -60,39 +59,22 @@ namespace UnityEngine
         public bool playOnAwake { get; set; } = true;
         public bool loop { get; set; }
         public float volume { get; set; } = 1f;
-        public bool mute { get; set; }
         public bool isPlaying { get; private set; }
         public void Play() { this.isPlaying = this.clip != null && this.loop; }
         public void Stop() { this.isPlaying = false; }
-        public void Pause() { this.isPlaying = false; }
-        public void PlayOneShot(AudioClip clip) { }
         public void PlayOneShot(AudioClip clip, float volumeScale) { }
     }
 
     public class AnimationClip : Object
     {
-        public float length { get; set; }
     }
 
     public class Texture : Object
     {
-        public int width { get; set; }
-        public int height { get; set; }
     }
 
     public class Texture2D : Texture
     {
-    }
-
-    public class Shader : Object
-    {
-    }
-
-    public class Material : Object
-    {
-        public Color color { get; set; } = Color.white;
-        public Texture mainTexture { get; set; }
-        public Shader shader { get; set; }
     }
 
     public class ParticleSystem : Component
@@ -101,5 +83,10 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
         public void Play() { this.isPlaying = true; }
         public void Stop() { this.isPlaying = false; }
+    }
+
+    public class BoxCollider : Component
+    {
+        public Vector3 size { get; set; } = Vector3.one;
     }
 }

@@ -9,10 +9,8 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return this.m_gameObject; } }
         public Transform transform { get { return this.m_gameObject == null ? null : this.m_gameObject.transform; } }
-        public string tag { get { return this.m_gameObject.tag; } set { this.m_gameObject.tag = value; } }
         internal override string GetName() { return this.m_gameObject == null ? null : this.m_gameObject.name; }
         internal override void SetName(string v) { this.m_gameObject.name = v; }
-        public bool CompareTag(string t) { return this.m_gameObject.CompareTag(t); }
         public T GetComponent<T>() { return this.m_gameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return this.m_gameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return this.m_gameObject.GetComponents<T>(); }
@@ -21,11 +19,9 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>() { return this.m_gameObject.GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return this.m_gameObject.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return this.m_gameObject.GetComponentInParent<T>(); }
-        public T[] GetComponentsInParent<T>(bool includeInactive) { return this.m_gameObject.GetComponentsInParent<T>(includeInactive); }
         public void SendMessage(string methodName) { this.m_gameObject.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { this.m_gameObject.SendMessage(methodName, value); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) { this.m_gameObject.SendMessage(methodName, value, options); }
-        public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { this.m_gameObject.BroadcastMessage(methodName, value, options); }
     }
 
     public class Behaviour : Component

@@ -26,13 +26,11 @@ namespace UnityEngine
         public static void Frame(float deltaTime)
         {
             Time.frameCount++;
-            Time.unscaledDeltaTime = deltaTime;
             Time.realtimeSinceStartup += deltaTime;
-            Time.unscaledTime += deltaTime;
-            Time.deltaTime = deltaTime * Time.timeScale;
-            Time.time += Time.deltaTime;
+            Time.deltaTime = deltaTime;
+            Time.time += deltaTime;
             RunStarts();
-            fixedTime += Time.deltaTime;
+            fixedTime += deltaTime;
             Time.inFixedStep = true;
             while (fixedTime >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0f)
             {

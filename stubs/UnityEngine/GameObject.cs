@@ -46,7 +46,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return this; } }
         public int layer { get; set; }
         public string tag { get; set; } = "Untagged";
-        public bool CompareTag(string t) { return this.tag == t; }
         public bool activeSelf { get { return this.m_active; } }
 
         public bool activeInHierarchy
@@ -90,11 +89,6 @@ namespace UnityEngine
                 c = EngineLoop.Supply(this, type);
             }
             return c;
-        }
-
-        public Component GetComponent(string type)
-        {
-            return this.components.Find(c => c.GetType().Name == type);
         }
 
         public T[] GetComponents<T>() { return this.components.FindAll(c => c is T).ConvertAll(c => (T)(object)c).ToArray(); }
@@ -148,19 +142,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive)
-        {
-            List<T> list = new List<T>();
-            for (Transform t = this.m_transform; t != null; t = t.m_parent)
-            {
-                if (includeInactive || t.m_gameObject.activeInHierarchy)
-                {
-                    list.AddRange(t.m_gameObject.GetComponents<T>());
-                }
-            }
-            return list.ToArray();
         }
 
         internal Component Own(Type type)
@@ -225,60 +206,5 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value) { EngineLoop.Send(this, methodName, value, SendMessageOptions.RequireReceiver, false); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) { EngineLoop.Send(this, methodName, value, options, false); }
         public void SendMessage(string methodName, SendMessageOptions options) { EngineLoop.Send(this, methodName, null, options, false); }
-        public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { EngineLoop.Send(this, methodName, value, options, true); }
-
-        public static GameObject Find(string name)
-        {
-            foreach (GameObject root in EngineLoop.roots.ToArray())
-            {
-                if (!root.m_active)
-                {
-                    continue;
-                }
-                string path = name.TrimStart('/');
-                if (root.name == path)
-                {
-                    return root;
-                }
-                if (path.StartsWith(root.name + "/"))
-                {
-                    Transform t = root.transform.Find(path.Substring(root.name.Length + 1));
-                    if (t != null && t.gameObject.activeInHierarchy)
-                    {
-                        return t.gameObject;
-                    }
-                }
-                if (!name.Contains("/"))
-                {
-                    GameObject g = FindDeep(root, name);
-                    if (g != null)
-                    {
-                        return g;
-                    }
-                }
-            }
-            return null;
-        }
-
-        private static GameObject FindDeep(GameObject g, string name)
-        {
-            foreach (Transform child in g.m_transform.children)
-            {
-                if (!child.m_gameObject.m_active)
-                {
-                    continue;
-                }
-                if (child.name == name)
-                {
-                    return child.m_gameObject;
-                }
-                GameObject r = FindDeep(child.m_gameObject, name);
-                if (r != null)
-                {
-                    return r;
-                }
-            }
-            return null;
-        }
     }
 }

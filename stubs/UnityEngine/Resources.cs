@@ -8,7 +8,8 @@ namespace UnityEngine
 {
     public static class Resources
     {
-        // Folder of the assets: a ScriptableObject at "a/B" is read from "<RootPath>/a/B.json".
+        // Folder of the assets: a ScriptableObject at "a/B" (or "a/B.asset") is read from "<RootPath>/a/B.json".
+        // Without a type asked, the extension tells it: sound, picture, animation, else a prefab.
         public static string RootPath { get; set; }
         internal static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
 
@@ -40,30 +41,26 @@ namespace UnityEngine
         private static Object Make(string path, Type type)
         {
             string name = Path.GetFileNameWithoutExtension(path);
+            string ext = Path.GetExtension(path).ToLowerInvariant();
+            if (type == typeof(Object))
+            {
+                type = ext == ".mp3" || ext == ".wav" || ext == ".ogg" ? typeof(AudioClip) : (ext == ".png" || ext == ".jpg" || ext == ".tga" ? typeof(Texture2D) : (ext == ".anim" ? typeof(AnimationClip) : typeof(GameObject)));
+            }
             Object asset;
             if (typeof(ScriptableObject).IsAssignableFrom(type) && !type.IsAbstract)
             {
                 asset = ScriptableObject.CreateInstance(type);
-                string f = FileOf(path, ".json");
+                string f = FileOf(path, ".json") ?? (ext.Length > 0 ? FileOf(Path.ChangeExtension(path, null), ".json") : null);
                 if (f != null)
                 {
                     JsonConvert.PopulateObject(File.ReadAllText(f), asset);
                 }
             }
-            else if (type == typeof(TextAsset))
-            {
-                string f = FileOf(path, ".txt") ?? FileOf(path, ".json") ?? FileOf(path, ".bytes");
-                if (f == null)
-                {
-                    return null;
-                }
-                asset = new TextAsset(File.ReadAllBytes(f));
-            }
-            else if (type.IsAbstract || type == typeof(GameObject) || type == typeof(Object) || typeof(Component).IsAssignableFrom(type))
+            else if (type.IsAbstract || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {
                 GameObject g = new GameObject(name, false);
                 g.placeholder = true;
-                asset = type.IsAbstract || type == typeof(GameObject) || type == typeof(Object) ? (Object)g : g.GetComponent(type);
+                asset = type.IsAbstract || type == typeof(GameObject) ? (Object)g : g.GetComponent(type);
             }
             else
             {
@@ -72,23 +69,5 @@ namespace UnityEngine
             asset.name = name;
             return asset;
         }
-
-        public static void UnloadAsset(Object assetToUnload) { }
-        public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
-    }
-
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone { get { return true; } }
-        public float progress { get { return 1f; } }
-    }
-
-    public class TextAsset : Object
-    {
-        private readonly byte[] m_bytes;
-        public TextAsset() : this(new byte[0]) { }
-        internal TextAsset(byte[] bytes) { this.m_bytes = bytes; }
-        public byte[] bytes { get { return this.m_bytes; } }
-        public string text { get { return System.Text.Encoding.UTF8.GetString(this.m_bytes); } }
     }
 }

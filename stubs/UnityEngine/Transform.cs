@@ -31,9 +31,6 @@ namespace UnityEngine
 
         public Vector3 eulerAngles { get { return this.rotation.eulerAngles; } set { this.rotation = Quaternion.Euler(value); } }
         public Vector3 lossyScale { get { return this.m_parent == null ? this.m_localScale : Vector3.Scale(this.m_parent.lossyScale, this.m_localScale); } }
-        public Vector3 forward { get { return this.rotation * Vector3.forward; } }
-        public Vector3 up { get { return this.rotation * Vector3.up; } }
-        public Vector3 right { get { return this.rotation * Vector3.right; } }
 
         public Vector3 TransformPoint(Vector3 p) { return this.position + this.rotation * Vector3.Scale(this.lossyScale, p); }
 
@@ -44,9 +41,7 @@ namespace UnityEngine
             return new Vector3(s.x == 0f ? 0f : v.x / s.x, s.y == 0f ? 0f : v.y / s.y, s.z == 0f ? 0f : v.z / s.z);
         }
 
-        public void Translate(Vector3 v) { this.m_localPosition += this.m_localRotation * v; }
         public void Rotate(Vector3 eulers) { this.m_localRotation = this.m_localRotation * Quaternion.Euler(eulers); }
-        public void Rotate(float x, float y, float z) { this.Rotate(new Vector3(x, y, z)); }
 
         public Transform parent
         {
@@ -110,31 +105,6 @@ namespace UnityEngine
         public int childCount { get { return this.children.Count; } }
         public int GetChildCount() { return this.children.Count; }
         public Transform GetChild(int index) { return this.children[index]; }
-        public int GetSiblingIndex() { return this.m_parent == null ? 0 : this.m_parent.children.IndexOf(this); }
-
-        public void SetSiblingIndex(int index)
-        {
-            if (this.m_parent != null)
-            {
-                this.m_parent.children.Remove(this);
-                this.m_parent.children.Insert(System.Math.Min(index, this.m_parent.children.Count), this);
-            }
-        }
-
-        public void SetAsLastSibling() { this.SetSiblingIndex(int.MaxValue); }
-        public void SetAsFirstSibling() { this.SetSiblingIndex(0); }
-
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; t != null; t = t.m_parent)
-            {
-                if (t == p)
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
 
         // "a/b" walks child names; inside a placeholder a missing child is made blank.
         public Transform Find(string path)
@@ -161,14 +131,6 @@ namespace UnityEngine
         }
 
         public Transform FindChild(string path) { return this.Find(path); }
-
-        public void DetachChildren()
-        {
-            foreach (Transform c in this.children.ToArray())
-            {
-                c.parent = null;
-            }
-        }
 
         public IEnumerator GetEnumerator() { return this.children.ToArray().GetEnumerator(); }
     }
