@@ -604,7 +604,8 @@ namespace UnityEngine
             return f == null ? null : f.GetValue(o);
         }
 
-        // [AutoBind(path, range)]: path "A/B" below the component (field name when empty); InProject loads an asset.
+        // [AutoBind(path, range)]: Transform.Find(path) from the component (field name when empty); the other ranges
+        // look from the root first; InProject loads the asset at path.
         private static Object AutoBind(Component c, FieldInfo f, Attribute bind)
         {
             string path = (Member(bind, "path") ?? Member(bind, "name")) as string;
@@ -620,17 +621,13 @@ namespace UnityEngine
                 GameObject g = asset as GameObject;
                 return g == null || f.FieldType == typeof(GameObject) ? asset : g.GetComponent(f.FieldType);
             }
-            Transform from = r == "InChildren" ? c.transform : c.transform.root;
-            Transform found = path.Contains("/") ? null : Deep(from, path);
-            if (found == null && path.Contains("/") && from != c.transform)
+            Transform found = null;
+            if (r != "InChildren")
             {
-                found = from.Find(path);
+                Transform root = c.transform.root;
+                found = path.Contains("/") ? root.Find(path) : Deep(root, path);
             }
-            if (found == null)
-            {
-                found = c.transform.Find(path);
-            }
-            return Pick(found, f.FieldType);
+            return Pick(found ?? c.transform.Find(path), f.FieldType);
         }
 
         // The first object named so below, without making any.

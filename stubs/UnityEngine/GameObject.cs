@@ -103,7 +103,7 @@ namespace UnityEngine
             this.Collect(type, includeInactive, found, true);
             if (found.Count == 0)
             {
-                GameObject holder = this.PlaceholderBelow();
+                GameObject holder = this.PlaceholderBelow(includeInactive);
                 if (holder != null)
                 {
                     return holder.GetComponent(type);
@@ -120,7 +120,7 @@ namespace UnityEngine
             this.Collect(typeof(T), includeInactive, found, false);
             if (found.Count == 0)
             {
-                GameObject holder = this.PlaceholderBelow();
+                GameObject holder = this.PlaceholderBelow(includeInactive);
                 if (holder != null)
                 {
                     found.Add(holder.GetComponent(typeof(T)));
@@ -184,16 +184,20 @@ namespace UnityEngine
             }
         }
 
-        // This object when it is a placeholder, else the first placeholder root below it.
-        internal GameObject PlaceholderBelow()
+        // This object when it is a placeholder, else the first placeholder root below it (active ones unless asked).
+        internal GameObject PlaceholderBelow(bool includeInactive)
         {
+            if (!includeInactive && this.inScene && !this.activeInHierarchy)
+            {
+                return null;
+            }
             if (this.placeholder)
             {
                 return this;
             }
             foreach (Transform child in this.m_transform.children)
             {
-                GameObject g = child.m_gameObject.PlaceholderBelow();
+                GameObject g = child.m_gameObject.PlaceholderBelow(includeInactive);
                 if (g != null)
                 {
                     return g;
