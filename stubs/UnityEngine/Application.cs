@@ -12,7 +12,7 @@ namespace UnityEngine
         public static bool isPlaying { get { return true; } }
         public static int targetFrameRate { get; set; } = -1;
         // Set by Quit; the player stops when it sees it.
-        public static bool quitRequested { get; private set; }
+        public static bool quitRequested { get; internal set; }
         public static void Quit() { quitRequested = true; Debug.Log("Application.Quit"); }
         public static void OpenURL(string url) { Debug.Log("Application.OpenURL " + url); }
     }

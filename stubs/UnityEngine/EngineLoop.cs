@@ -13,7 +13,7 @@ namespace UnityEngine
         private static readonly List<MonoBehaviour> pendingStart = new List<MonoBehaviour>();
         private static readonly List<Coroutine> coroutines = new List<Coroutine>();
         private static readonly List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
-        private static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        private static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         private static float fixedTime;
         private static int bindDepth;
 
@@ -68,6 +68,7 @@ namespace UnityEngine
             Exceptions.Clear();
             fixedTime = 0f;
             Time.Reset();
+            Application.quitRequested = false;
             Resources.cache.Clear();
             PlayerPrefs.values = null;
         }
@@ -113,7 +114,7 @@ namespace UnityEngine
         // A message method of the script's class or its bases, private ones too (null when none).
         internal static MethodInfo FindMethod(Type type, string name, int args)
         {
-            string key = type.FullName + ":" + name + ":" + args;
+            var key = (type, name, args);
             MethodInfo m;
             if (!methods.TryGetValue(key, out m))
             {
