@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): camera, audio, art assets and renderers, holding only their state.
+// Stand-in for the Unity engine (UnityEngine): camera, audio, collider and art assets, holding only their state.
 namespace UnityEngine
 {
     public enum CameraClearFlags

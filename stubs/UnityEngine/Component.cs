@@ -1,3 +1,4 @@
+// Stand-in for the Unity engine (UnityEngine): Component, Behaviour and MonoBehaviour (messages, coroutines).
 using System;
 using System.Collections;
 
