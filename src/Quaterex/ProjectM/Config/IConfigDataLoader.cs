@@ -65,6 +65,20 @@ namespace Quaterex.ProjectM.Config
         string GetRandomName();
 
         ConfSoundPathTable GetSoundPathWithId(string _id);
+
+        ConfBattleInfo GetBattleInfo(int battleId);
+
+        ConfBattleWaveInfo GetBattleWaveInfo(int battleWaveId);
+
+        ConfBattleWaveMonsterInfo GetBattleWaveMonsterInfo(int waveMonsterInfoId);
+
+        ConfMonsterInfo GetMonsterInfo(int monsterId);
+
+        ConfPassiveSkillInfo GetPassiveSkillInfo(int passiveSkillId);
+
+        ConfFlyObjectInfo GetFlyObjectInfo(int flyObjectId);
+
+        ConfPveLevelInfo GetPveLevelInfo(int levelId);
     }
 }
 
