@@ -41,7 +41,7 @@ namespace Quaterex.ProjectM.Core
                 TaskManager.instance.Unregister(this);
                 return false;
             }
-            return state == TaskState.Running;
+            return state != TaskState.Stopped;
         }
 
         public void Stop()

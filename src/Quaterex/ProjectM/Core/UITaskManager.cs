@@ -43,11 +43,10 @@ namespace Quaterex.ProjectM.Core
                 onSetup(newTask);
             }
             _tasks[name] = newTask;
-            newTask.onStop += OnUITaskStop;
-            newTask.Start();
-            if (newTask.state == TaskState.Stopped && _tasks.ContainsKey(name) && _tasks[name] == newTask)
+            newTask.onStop += task => Forget(name, task);
+            if (!newTask.Start())
             {
-                _tasks.Remove(name);
+                Forget(name, newTask);
             }
             return newTask;
         }
@@ -71,12 +70,12 @@ namespace Quaterex.ProjectM.Core
             return task;
         }
 
-        private void OnUITaskStop(Task task)
+        private void Forget(string name, Task task)
         {
             Task current;
-            if (_tasks.TryGetValue(task.name, out current) && current == task)
+            if (_tasks.TryGetValue(name, out current) && current == task)
             {
-                _tasks.Remove(task.name);
+                _tasks.Remove(name);
             }
         }
 
