@@ -1,11 +1,12 @@
 using System;
 using System.IO;
-using UnityEngine;
+using System.Text;
 
 namespace Quaterex.ProjectM.Log
 {
     /// <summary>
-    /// Copies every engine log message into a file "{prefix}_{date}.txt" under the log folder.
+    /// The engine logs to standard output; this copies that output into a file "{prefix}_{date}.txt" under the
+    /// log folder.
     /// </summary>
     public class LogManager
     {
@@ -19,28 +20,51 @@ namespace Quaterex.ProjectM.Log
             }
         }
 
-        private StreamWriter _writer;
-
         /// <summary>
-        /// useUnityLog false turns the engine's log off, and with it what reaches the file.
+        /// With useUnityLog false the log goes to the file only.
         /// </summary>
         public void Initlize(bool useUnityLog, bool toFile, string dir, string prefix)
         {
-            UnityEngine.Debug.unityLogger.logEnabled = useUnityLog;
-            if (!toFile || _writer != null)
+            TextWriter console = useUnityLog ? Console.Out : TextWriter.Null;
+            if (!toFile)
             {
+                Console.SetOut(console);
                 return;
             }
             Directory.CreateDirectory(dir);
             string file = Path.Combine(dir, string.Format("{0}_{1:yyyyMMdd_HHmmss}.txt", prefix, DateTime.Now));
-            _writer = new StreamWriter(file, true);
-            _writer.AutoFlush = true;
-            Application.logMessageReceived += OnLogMessageReceived;
+            StreamWriter writer = new StreamWriter(file, true);
+            writer.AutoFlush = true;
+            Console.SetOut(new TeeWriter(console, writer));
         }
 
-        private void OnLogMessageReceived(string condition, string stackTrace, LogType type)
+        private class TeeWriter : TextWriter
         {
-            _writer.WriteLine(string.Format("{0:HH:mm:ss.fff} {1} {2}", DateTime.Now, type, condition));
+            private readonly TextWriter _first;
+            private readonly TextWriter _second;
+
+            public TeeWriter(TextWriter first, TextWriter second)
+            {
+                _first = first;
+                _second = second;
+            }
+
+            public override Encoding Encoding
+            {
+                get { return _second.Encoding; }
+            }
+
+            public override void Write(char value)
+            {
+                _first.Write(value);
+                _second.Write(value);
+            }
+
+            public override void Write(string value)
+            {
+                _first.Write(value);
+                _second.Write(value);
+            }
         }
     }
 }

@@ -10,7 +10,7 @@ namespace Quaterex.ProjectM.Core
     /// Loads assets and reads the files the client ships. A data path such as "/DataRoot/ConfigData/CardInfo.json"
     /// or "DataRoot/ConfigData/CardInfo.json" is taken relative to Application.streamingAssetsPath; persistent
     /// files lie under Application.persistentDataPath. Assets come from the engine's Resources: "Assets/X/Y.prefab"
-    /// is loaded as "X/Y", a GameObject, or an AudioClip for a sound file.
+    /// is loaded as "X/Y.prefab", whose extension tells the engine the asset's type.
     /// </summary>
     public class ResourceManager
     {
@@ -68,11 +68,7 @@ namespace Quaterex.ProjectM.Core
             {
                 return null;
             }
-            string ext = Path.GetExtension(path).ToLowerInvariant();
-            string key = path.StartsWith("Assets/") ? path.Substring("Assets/".Length) : path;
-            key = key.Substring(0, key.Length - ext.Length);
-            Type type = (ext == ".mp3" || ext == ".ogg" || ext == ".wav") ? typeof(AudioClip) : typeof(GameObject);
-            return Resources.Load(key, type);
+            return Resources.Load(path.StartsWith("Assets/") ? path.Substring("Assets/".Length) : path);
         }
 
         /// <summary>

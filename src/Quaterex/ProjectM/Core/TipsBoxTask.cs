@@ -71,7 +71,7 @@ namespace Quaterex.ProjectM.Core
 
         protected override void UpdateDynamicDataToViewImpl(string param = "")
         {
-            TipsBoxUICtrl.infoLabel.color = _type == TipsType.Error ? Color.red : Color.white;
+            TipsBoxUICtrl.infoLabel.color = _type == TipsType.Error ? new Color(1f, 0f, 0f) : Color.white;
             TipsBoxUICtrl.SetTipsInfo(_tips);
             TipsBoxUICtrl.StartTipsBoxAction();
         }
