@@ -22,3 +22,7 @@ namespace Quaterex.ProjectM.Utility
 namespace Quaterex.Common.Debug
 {
 }
+
+namespace Quaterex.Serialization
+{
+}
