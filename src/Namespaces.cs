@@ -22,3 +22,11 @@ namespace Quaterex.ProjectM.Utility
 namespace Quaterex.Common.Debug
 {
 }
+
+namespace UIEvent
+{
+}
+
+namespace Quaterex.Serialization
+{
+}

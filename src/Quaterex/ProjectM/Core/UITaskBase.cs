@@ -113,8 +113,7 @@ namespace Quaterex.ProjectM.Core
             }
             OnUserGuideEnd();
             Stop();
-            // Hook point: MainSceneUITask is not in the build yet. Once it is, the main screen starts here:
-            // UITaskManager.Instance.StartUITask<Quaterex.ProjectM.Tasks.MainSceneUITask>("MainSceneUITask");
+            UITaskManager.Instance.StartUITask<Quaterex.ProjectM.Tasks.MainSceneUITask>("MainSceneUITask");
         }
 
         protected virtual void OnLayerLoadFinished(string layerName, string eventName, string param)
