@@ -24,16 +24,19 @@ namespace Client.Tests
     {
         private readonly string _dataDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "StreamingAssets");
         private readonly int _port;
+        private readonly int _httpPort;
         private Server _server;
+        private HttpService _http;
 
         public LoginTests()
         {
             // A fresh program: no objects, and the client's singletons made anew.
             EngineLoop.Reset();
-            foreach (Type type in new Type[] { typeof(GameClient), typeof(UITaskManager), typeof(TaskManager), typeof(SceneManager) })
+            foreach (Type type in new Type[] { typeof(GameClient), typeof(UITaskManager), typeof(TaskManager), typeof(SceneManager), typeof(QuaterexDownloadManager) })
             {
                 type.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             }
+            LogicDataHelper.ConfigDataLoader = null;
             string run = Path.Combine(Path.GetTempPath(), "LoginTests", Guid.NewGuid().ToString("N"));
             Application.persistentDataPath = Path.Combine(run, "persistent");
             Application.temporaryCachePath = Path.Combine(run, "cache");
@@ -45,10 +48,17 @@ namespace Client.Tests
                 repo = repo.Parent;
             }
             Resources.RootPath = Path.Combine(repo.FullName, "src", "Assets", "Resources");
+            this._port = FreePort();
+            this._httpPort = FreePort();
+        }
+
+        private static int FreePort()
+        {
             TcpListener free = new TcpListener(IPAddress.Loopback, 0);
             free.Start();
-            this._port = ((IPEndPoint)free.LocalEndpoint).Port;
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
             free.Stop();
+            return port;
         }
 
         public void Dispose()
@@ -57,19 +67,35 @@ namespace Client.Tests
             {
                 this._server.Stop();
             }
+            if (this._http != null)
+            {
+                this._http.Stop();
+            }
         }
 
-        private void StartServer(string clientVersion)
+        private void StartServer(string clientVersion, string patchDir = null)
         {
-            this._server = new Server(new ServerData(clientVersion, this._dataDir, null));
+            this._server = new Server(new ServerData(clientVersion, this._dataDir, patchDir));
             this._server.Start(this._port);
+            this._http = new HttpService(this._server);
+            this._http.Start(this._httpPort);
         }
 
-        private LoginUIController StartClient(string account)
+        /// <summary>
+        /// The client with the shipped settings, pointed at the test's ports; change can alter them.
+        /// </summary>
+        private LoginUIController StartClient(string account, Action<ClientPref> change = null)
         {
             PlayerPrefs.SetString("AccountName", account);
             PlayerPrefs.SetString("Password", "secret");
-            GameClient.instance.preferences.ServerPort = this._port;
+            ClientPref preferences = GameClient.instance.preferences;
+            preferences.ServerPort = this._port;
+            preferences.ServerListUrl = string.Format("http://127.0.0.1:{0}/serverlist", this._httpPort);
+            preferences.DownloadRootURL = string.Format("http://127.0.0.1:{0}/", this._httpPort);
+            if (change != null)
+            {
+                change(preferences);
+            }
             new GameObject("GameBoot").AddComponent<GameBoot>();
             RunUntil(() => Root("LoginUI") != null);
             return Root("LoginUI").GetComponentInChildren<LoginUIController>(true);
@@ -149,6 +175,81 @@ namespace Client.Tests
             RunUntil(() => ui.ReconnectMsg.activeSelf);
             Assert.Equal(Text("OnLoginByAuthTokenAckClientVersionError"), ui.ReconnectMsgLabel.text);
             Assert.Null(this._server.Player);
+        }
+    
+        [Fact]
+        public void TheDownloadedServerListShowsItsServersAndOnlyAnOpenOneLogsIn()
+        {
+            StartServer("1.0.0");
+            LoginUIController ui = StartClient("dave", preferences => preferences.UsePrefIPPort = false);
+            RunUntil(() => ui.WaitForLogin.activeSelf);
+            Assert.Equal("TestServer", ui.LoginServerNameLabel.text);
+
+            Click(ui.SelectServerButton);
+            Assert.True(ui.ServerList.activeSelf);
+            Transform closed = ui.ServerGrid.transform.Find("Server3");
+            Assert.True(closed.GetComponent<LoginServerListItemUIController>().NotOpenMark.gameObject.activeSelf);
+            Click(closed.GetComponent<LoginServerListItemUIController>().RecentServer);
+            Assert.Equal("ClosedServer", ui.LoginServerNameLabel.text);
+            Click(ui.EnterGameButton);
+            Assert.True(ui.WaitForLogin.activeSelf);
+            Assert.Null(GameClient.instance.playerContext);
+
+            Click(ui.SelectServerButton);
+            Click(ui.ServerGrid.transform.Find("Server2").GetComponent<LoginServerListItemUIController>().RecentServer);
+            Click(ui.EnterGameButton);
+            RunUntil(() => UITaskManager.Instance.GetUITask("LoginTask") == null);
+            Assert.Equal(2, PlayerPrefs.GetInt("LastLoginServerId"));
+        }
+
+        /// <summary>
+        /// A patch folder in which one text of the string table differs from the shipped one.
+        /// </summary>
+        private string PatchStringTable(string table)
+        {
+            string patchDir = Path.Combine(Application.temporaryCachePath, "patch");
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(patchDir, table)));
+            File.WriteAllText(Path.Combine(patchDir, table), File.ReadAllText(Path.Combine(this._dataDir, table)).Replace("连接服务器失败", "Patched"));
+            return patchDir;
+        }
+
+        [Fact]
+        public void DesignTablesThatDifferFromTheServersBlockTheLoginWhenTheCheckIsForced()
+        {
+            StartServer("1.0.0", PatchStringTable(Path.Combine("DataRoot", "ConfigData", "StringTable.json")));
+            LoginUIController ui = StartClient("gina", preferences => preferences.ForceValidateConfigMD5 = true);
+            Click(ui.EnterGameButton);
+            RunUntil(() => ui.ReconnectMsg.activeSelf);
+            Assert.Equal(GameClient.instance.preferences.StrConfigMD5CheckFail, ui.ReconnectMsgLabel.text);
+            Assert.NotNull(UITaskManager.Instance.GetUITask("LoginTask"));
+        }
+
+        [Fact]
+        public void TheUpdateDownloadsChangedDataFilesAndTheClientLogsInWithThem()
+        {
+            string table = Path.Combine("DataRoot", "ConfigData", "StringTable.json");
+            StartServer("1.0.0", PatchStringTable(table));
+            LoginUIController ui = StartClient("erin", preferences =>
+            {
+                preferences.SkipUpdatePatchFiles = false;
+                preferences.ForceValidateConfigMD5 = true;
+            });
+            RunUntil(() => ui.UpdateConfirmMsg.activeSelf);
+            Click(ui.UpdateMsgConfirmButton);
+            RunUntil(() => ui.WaitForLogin.activeSelf);
+            Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, table)));
+
+            Click(ui.EnterGameButton);
+            RunUntil(() => UITaskManager.Instance.GetUITask("LoginTask") == null);
+            Assert.Equal("Patched", Text("OnConnectFail"));
+        }
+
+        [Fact]
+        public void AnUpdateForAnotherClientVersionAsksToRedownload()
+        {
+            StartServer("2.0.0");
+            LoginUIController ui = StartClient("frank", preferences => preferences.SkipUpdatePatchFiles = false);
+            RunUntil(() => ui.RedownloadMsg.activeSelf);
         }
     }
 }
