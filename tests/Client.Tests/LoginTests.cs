@@ -11,9 +11,6 @@ using Quaterex.ProjectM.LogicData;
 using UnityEngine;
 using Xunit;
 
-// The tests share the engine stand-in's static state (scene, frames, singletons), so they run one at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace Client.Tests
 {
     /// <summary>
