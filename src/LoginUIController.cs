@@ -213,7 +213,7 @@ public class LoginUIController : UIControllerBase
 
     public void SetUpdateSize(long byteCount)
     {
-        UpdateSizeLabel.text = string.Format("{0:F2} MB", byteCount / 1048576.0);
+        UpdateSizeLabel.text = string.Format("{0:F1} KB", byteCount / 1024.0);
     }
 
     public void SetUpdateMsg(string msg)
