@@ -23,6 +23,10 @@ namespace Quaterex.Common.Debug
 {
 }
 
+namespace UIEvent
+{
+}
+
 namespace Quaterex.Serialization
 {
 }
