@@ -45,7 +45,8 @@ namespace UnityEngine
 
     public class AudioClip : Object
     {
-        public float length { get { return 0f; } }
+        // Art is blank, so every clip lasts one second.
+        public float length { get { return 1f; } }
     }
 
     public class AudioListener : Behaviour
@@ -59,10 +60,15 @@ namespace UnityEngine
         public bool playOnAwake { get; set; } = true;
         public bool loop { get; set; }
         public float volume { get; set; } = 1f;
-        public bool isPlaying { get; private set; }
-        public void Play() { this.isPlaying = this.clip != null && this.loop; }
-        public void Stop() { this.isPlaying = false; }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
+        private bool m_looping;
+        private float m_oneShotEnd = -1f;
+        public bool isPlaying { get { return this.m_looping || Time.time < this.m_oneShotEnd; } }
+        public void Play() { this.m_looping = this.clip != null && this.loop; }
+        public void Stop() { this.m_looping = false; this.m_oneShotEnd = -1f; }
+        public void PlayOneShot(AudioClip clip, float volumeScale)
+        {
+            if (clip != null) { this.m_oneShotEnd = Mathf.Max(this.m_oneShotEnd, Time.time + clip.length); }
+        }
     }
 
     public class AnimationClip : Object

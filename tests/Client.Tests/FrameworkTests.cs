@@ -98,7 +98,7 @@ namespace Client.Tests
         }
 
         [Fact]
-        public void MusicPlaysOnlyWithTheMusicSettingOn()
+        public void MusicAndSoundPlayOnlyWithTheirSettingsOn()
         {
             AudioManager.Instance.Initlize();
             AudioSource music = Root("AudioRoot").GetComponent<AudioSource>();
@@ -113,6 +113,16 @@ namespace Client.Tests
             Frames(2);
             Assert.True(music.isPlaying);
             Assert.Equal("Theme", music.clip.name);
+
+            PlayerPrefs.SetInt("GameSound", 0);
+            AudioManager.Instance.PlaySound("Assets/Audio/Click.mp3");
+            Frames(2);
+            Assert.False(AudioManager.Instance.IsSoundPlaying());
+
+            PlayerPrefs.SetInt("GameSound", 1);
+            AudioManager.Instance.PlaySound("Assets/Audio/Click.mp3");
+            Frames(2);
+            Assert.True(AudioManager.Instance.IsSoundPlaying());
         }
     }
 }
