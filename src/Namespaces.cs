@@ -23,6 +23,14 @@ namespace Quaterex.Common.Debug
 {
 }
 
+namespace UIEvent
+{
+}
+
+namespace Quaterex.Serialization
+{
+}
+
 namespace Quaterex.ProjectM.LogicData.DropItem
 {
 }
