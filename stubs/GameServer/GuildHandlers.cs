@@ -162,11 +162,20 @@ namespace GameServer
             };
         }
 
+        /// <summary>
+        /// The player, asking, is online now at its present level.
+        /// </summary>
         private ProGuildDetailInfo ToDetailInfo(Guild guild)
         {
             if (guild == null)
             {
                 return null;
+            }
+            ProGuildMemberInfo self = guild.Members.Find(member => member.UserId == _server.Player.Name);
+            if (self != null)
+            {
+                self.Level = (uint)_server.Player.Level;
+                self.LastOnlineTime = DateTime.Now.Ticks;
             }
             ProGuildDetailInfo detail = new ProGuildDetailInfo
             {
