@@ -31,6 +31,3 @@ namespace Quaterex.Serialization
 {
 }
 
-namespace Quaterex.ProjectM.LogicData.DropItem
-{
-}
