@@ -64,6 +64,8 @@ namespace Quaterex.ProjectM.Config
 
         string GetRandomName();
 
+        string GetClientOnlySystemAnnouncement();
+
         ConfBattleInfo GetBattleInfo(int battleId);
 
         ConfBattleWaveInfo GetBattleWaveInfo(int battleWaveId);
