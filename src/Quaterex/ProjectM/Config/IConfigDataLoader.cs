@@ -18,6 +18,10 @@ namespace Quaterex.ProjectM.Config
 
         Dictionary<int, ConfCardInfo> GetCardInfoMap();
 
+        Dictionary<int, ConfKongfu> GetKongfuMap();
+
+        Dictionary<int, ConfEquip> GetEquipMap();
+
         ConfCardPictureInfo GetCardPictureInfo(int cardPictureId);
 
         ConfAvatarInfo GetAvatarInfo(int avatarInfoId);

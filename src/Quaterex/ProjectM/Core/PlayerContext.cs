@@ -48,6 +48,8 @@ namespace Quaterex.ProjectM.Core
             Register<PlayerInfoNtf>(OnPlayerInfoNtf);
             Register<PlayerCardListNtf>(OnPlayerCardListNtf);
             Register<PlayerItemListNtf>(OnPlayerItemListNtf);
+            RegisterBookHandlers();
+            RegisterChatHandlers();
         }
 
         #region Lifecycle and dispatch

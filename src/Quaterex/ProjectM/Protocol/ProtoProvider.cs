@@ -47,6 +47,13 @@ namespace Quaterex.ProjectM.Protocol
             Message(1206, typeof(DaoChangChallengeCountPurchaseAck)),
             Message(1207, typeof(DaoChangPVPFightResultVerifyReq)),
             Message(1208, typeof(DaoChangPVPFightResultVerifyAck)),
+            // Book: 2600
+            Message(2601, typeof(GalleryInfoReq)),
+            Message(2602, typeof(GalleryInfoAck)),
+            // Chat: 2700
+            Message(2701, typeof(UserChatReq)),
+            Message(2702, typeof(UserChatAck)),
+            Message(2703, typeof(UserChatInfoNtf)),
         };
 
         private static readonly Dictionary<int, Type> TypeById = new Dictionary<int, Type>();
