@@ -31,6 +31,8 @@ namespace GameServer
         {
             this.Data = data;
             LoginHandlers.Register(this);
+            BookHandlers.Register(this);
+            ChatHandlers.Register(this);
         }
 
         public int Port { get; private set; }
@@ -62,6 +64,31 @@ namespace GameServer
                     session.Close();
                 }
                 this._sessions.Clear();
+            }
+        }
+
+        /// <summary>
+        /// A push to every logged-in session; one that has closed is skipped.
+        /// </summary>
+        public void SendToAll(object msg)
+        {
+            lock (this._sessions)
+            {
+                foreach (Session session in this._sessions)
+                {
+                    try
+                    {
+                        if (session.Account != null)
+                        {
+                            session.Send(msg);
+                        }
+                    }
+                    catch (Exception exception)
+                    {
+                        // A closed session; its own loop removes it.
+                        Console.WriteLine("GameServer: push not sent: " + exception.Message);
+                    }
+                }
             }
         }
 
