@@ -163,6 +163,14 @@ namespace Quaterex.ProjectM.Core
             }
         }
 
+        /// <summary>
+        /// The first T at or under the object, inactive ones too; null when none.
+        /// </summary>
+        protected T GetController<T>(GameObject go) where T : Component
+        {
+            return go.GetComponentInChildren<T>(true);
+        }
+
         protected void BlockUIInput()
         {
             _blockUIInput = true;

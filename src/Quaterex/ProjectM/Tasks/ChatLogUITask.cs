@@ -104,8 +104,10 @@ namespace Quaterex.ProjectM.Tasks
 
 
 
-            // Notify handlers are added on each load but removed only in OnStop, so every extra
-            // load before a stop adds one more subscription.
+            // Notify handlers are set on each load (dropped first, so a reload does not add them
+            // twice) and removed in OnStop.
+            GameClient.instance.playerContext.EventOnUserChatInfoNtf -= OnUserChatInfoNtf;
+            GameClient.instance.playerContext.EventOnPlayerAnnouncementNtf -= OnSystemMessageNtf;
             GameClient.instance.playerContext.EventOnUserChatInfoNtf += OnUserChatInfoNtf;
             GameClient.instance.playerContext.EventOnPlayerAnnouncementNtf+=OnSystemMessageNtf;
 
