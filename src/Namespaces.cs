@@ -30,3 +30,11 @@ namespace UIEvent
 namespace Quaterex.Serialization
 {
 }
+
+namespace Quaterex.ProjectM.Logic
+{
+}
+
+namespace Quaterex.ProjectM.UI
+{
+}

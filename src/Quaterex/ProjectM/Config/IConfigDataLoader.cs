@@ -68,6 +68,8 @@ namespace Quaterex.ProjectM.Config
 
         string GetRandomName();
 
+        ConfSoundPathTable GetSoundPathWithId(string _id);
+
         ConfBattleInfo GetBattleInfo(int battleId);
 
         ConfBattleWaveInfo GetBattleWaveInfo(int battleWaveId);
