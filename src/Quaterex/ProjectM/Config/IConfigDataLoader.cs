@@ -18,6 +18,10 @@ namespace Quaterex.ProjectM.Config
 
         Dictionary<int, ConfCardInfo> GetCardInfoMap();
 
+        Dictionary<int, ConfKongfu> GetKongfuMap();
+
+        Dictionary<int, ConfEquip> GetEquipMap();
+
         ConfCardPictureInfo GetCardPictureInfo(int cardPictureId);
 
         ConfAvatarInfo GetAvatarInfo(int avatarInfoId);
@@ -65,6 +69,7 @@ namespace Quaterex.ProjectM.Config
         string GetRandomName();
 
         string GetClientOnlySystemAnnouncement();
+        ConfSoundPathTable GetSoundPathWithId(string _id);
 
         ConfBattleInfo GetBattleInfo(int battleId);
 
