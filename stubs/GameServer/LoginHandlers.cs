@@ -51,6 +51,7 @@ namespace GameServer
             session.Send(player.ToInfoNtf());
             session.Send(player.ToCardListNtf());
             session.Send(player.ToItemListNtf());
+            PveHandlers.SendPlayerPveInfo(session);
             session.Send(session.Server.Data.MakeConfigDataMD5Ntf());
             session.Send(new PlayerInitEndNtf());
         }

@@ -48,6 +48,7 @@ namespace Quaterex.ProjectM.Core
             Register<PlayerInfoNtf>(OnPlayerInfoNtf);
             Register<PlayerCardListNtf>(OnPlayerCardListNtf);
             Register<PlayerItemListNtf>(OnPlayerItemListNtf);
+            RegisterPveHandlers();
         }
 
         #region Lifecycle and dispatch
