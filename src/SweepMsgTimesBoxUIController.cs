@@ -128,6 +128,21 @@ public class SweepMsgTimesBoxUIController : UIControllerBase
         });
     }
 
+    /// <summary>
+    /// A PVE sweep's result: the title, one row per run, then the reveal.
+    /// </summary>
+    public void SetDropItemInfo(List<Quaterex.ProjectM.Protocol.ProFightDropInfo> fightInfoList, Dictionary<string, SpriteInfo> spriteDic)
+    {
+        SetTitleInfoForPveBattleSweep();
+        UpdateSweepUIItemByPveBattleInfo(fightInfoList, spriteDic);
+        StartSweepEffect();
+    }
+
+    public void SetDropItemInfo(Quaterex.ProjectM.Protocol.ProFightDropInfo fightInfo, Dictionary<string, SpriteInfo> spriteDic)
+    {
+        SetDropItemInfo(new List<Quaterex.ProjectM.Protocol.ProFightDropInfo> { fightInfo }, spriteDic);
+    }
+
     public void UpdateSweepUIItemByPveBattleInfo(List<Quaterex.ProjectM.Protocol.ProFightDropInfo> fightInfoList, Dictionary<string, SpriteInfo> spriteDic)
     {
         // Earlier clones are destroyed; the two templates themselves are never in this list.

@@ -12,6 +12,12 @@ public class SweepMsgUIController : UIControllerBase
 
     [AutoBind]
     public SweepMsgTimesBoxUIController SweepMsgTimesBox;
+
+    /// <summary>
+    /// The box for a single sweep: the same list, with one row.
+    /// </summary>
+    [AutoBind]
+    public SweepMsgTimesBoxUIController SweepMsg1TimeBox;
     #endregion
 
     #region methods
@@ -23,6 +29,12 @@ public class SweepMsgUIController : UIControllerBase
     public void InitMsgForMultiSweep()
     {
         SweepMsgTimesBox.gameObject.SetActive(true);
+    }
+
+    public void InitMsgForOnceSweep()
+    {
+        SweepMsg1TimeBox.gameObject.SetActive(true);
+        SweepMsgTimesBox.gameObject.SetActive(false);
     }
     #endregion
 }

@@ -1,0 +1,91 @@
+using System;
+using UnityEngine;
+using Quaterex.ProjectM.ClientLogicData;
+using Quaterex.ProjectM.Core;
+
+/// <summary>
+/// A level in the levels list: picture, name, stars, lock, the "new" sign and the selection; a
+/// tap raises EventOnLevelClick with the level id.
+/// </summary>
+public class PveInstanceLevelsLevelItemController : UIControllerBase
+{
+    [AutoBind]
+    public UISprite Picture;
+    [AutoBind]
+    public UILabel NameLabel;
+    [AutoBind]
+    public UILabel StarLabel;
+    [AutoBind]
+    public GameObject Lock;
+    [AutoBind]
+    public GameObject NewSign;
+    [AutoBind]
+    public GameObject Selected;
+    [AutoBind("Picture")]
+    public TweenScale ClickEffect;
+
+    public int LevelId { get; private set; }
+
+    public event Action<int> EventOnLevelClick;
+
+    void Awake()
+    {
+        UIEventListener.Get(gameObject).onClick += OnClick;
+        Selected.SetActive(false);
+        NewSign.SetActive(false);
+    }
+
+    public override void ClearContext()
+    {
+        base.ClearContext();
+        EventOnLevelClick = null;
+    }
+
+    public void SetLevel(ClientPveLevelInfo level, SpriteInfo picture)
+    {
+        LevelId = level.LevelId;
+        NameLabel.text = level.LevelName;
+        StarLabel.text = level.StarNum.ToString();
+        Lock.SetActive(level.IsLock);
+        if (picture != null)
+        {
+            Picture.atlas = picture.atlas;
+            Picture.spriteName = picture.spriteName;
+        }
+    }
+
+    public void SetSelected(bool selected)
+    {
+        Selected.SetActive(selected);
+    }
+
+    public void SetNewSign(bool isNew)
+    {
+        NewSign.SetActive(isNew);
+    }
+
+    /// <summary>
+    /// Restarts the press effect; onFinished, when given, runs once at its end.
+    /// </summary>
+    public void PlayClickEffect(Action onFinished)
+    {
+        if (onFinished != null)
+        {
+            ClickEffect.AddOnFinished(() =>
+            {
+                ClickEffect.onFinished.Clear();
+                onFinished();
+            });
+        }
+        ClickEffect.ResetToBeginning();
+        ClickEffect.enabled = true;
+    }
+
+    private void OnClick(GameObject go)
+    {
+        if (EventOnLevelClick != null)
+        {
+            EventOnLevelClick(LevelId);
+        }
+    }
+}
