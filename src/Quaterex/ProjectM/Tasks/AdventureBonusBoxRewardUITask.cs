@@ -1,0 +1,59 @@
+using System.Collections.Generic;
+using Quaterex.ProjectM.ClientLogicData;
+using Quaterex.ProjectM.Config;
+using Quaterex.ProjectM.ConfigDataLoader;
+using Quaterex.ProjectM.Core;
+using Quaterex.ProjectM.LogicData;
+
+namespace Quaterex.ProjectM.Tasks
+{
+    /// <summary>
+    /// A special way point's box: what it holds; "get" (once the point is reached and while the
+    /// box is there) claims it and shows what it gave.
+    /// </summary>
+    public class AdventureBonusBoxRewardUITask : SimpleFunctionalDlgUITask
+    {
+        public AdventureBonusBoxRewardUITask()
+            : base(typeof(AdventureBonusBoxRewardUITask).Name, "AdventureBonusBoxRewardUI")
+        {
+        }
+
+        public void SetupForStart(AdventureUISpecialWayPointController wayPoint)
+        {
+            ClientAdventrueContext adventure = GameClient.instance.playerContext.clientAdventrueInfo;
+            List<string> contents = new List<string>();
+            foreach (AdventrueLevelInfoContent content in (LogicDataHelper.ConfigDataLoader as ClientConfigDataLoader).GetAdventrueLevelInfo(wayPoint.Level).Content)
+            {
+                string icon;
+                string name;
+                bool isFragment = false;
+                PlayerContext.GetDetailFromItemIdAndType(content.Type, content.Id, out icon, out name, ref isFragment);
+                contents.Add(name + " x" + content.Num);
+            }
+            Dictionary<string, string> labels = new Dictionary<string, string>();
+            labels["ContentLabel"] = string.Join(", ", contents.ToArray());
+            bool canTake = wayPoint.Level <= adventure.CurrentLevel && !adventure.BonusTaken.Contains(wayPoint.Level);
+            SetupDlg("AdventureBonusBoxReward", canTake ? new string[] { "ButtonGet", "ButtonClose" } : new string[] { "ButtonClose" }, labels, buttonName =>
+            {
+                if (buttonName != "ButtonGet")
+                {
+                    return;
+                }
+                AdventureBonusBoxReqNetTask task = new AdventureBonusBoxReqNetTask(wayPoint.Level);
+                task.onStop += t =>
+                {
+                    if (task.isSuccess)
+                    {
+                        wayPoint.SetState("Taken");
+                        UITaskManager.Instance.StartUITask<GetItemUITask>(typeof(GetItemUITask).Name, getItemTask => getItemTask.SetupForStart(task.Msg.ItemList));
+                    }
+                    else
+                    {
+                        TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo(task.isRelogin ? "NetTaskFailRelogin" : "NetTaskFail", string.Empty).Value);
+                    }
+                };
+                task.Start();
+            });
+        }
+    }
+}
