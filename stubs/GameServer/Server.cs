@@ -33,6 +33,7 @@ namespace GameServer
             LoginHandlers.Register(this);
             BookHandlers.Register(this);
             ChatHandlers.Register(this);
+            PveHandlers.Register(this);
         }
 
         public int Port { get; private set; }

@@ -51,6 +51,7 @@ namespace Quaterex.ProjectM.Core
             RegisterMainSceneHandlers();
             RegisterBookHandlers();
             RegisterChatHandlers();
+            RegisterPveHandlers();
         }
 
         #region Lifecycle and dispatch
