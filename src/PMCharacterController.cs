@@ -1,3 +1,4 @@
+using Quaterex.ProjectM.Config;
 using UnityEngine;
 
 /// <summary>
@@ -9,4 +10,29 @@ public class PMCharacterController : MonoBehaviour
     /// The model's scale, which the labels over its head follow.
     /// </summary>
     public float CharacterModelScale = 1f;
+
+    /// <summary>
+    /// The shader the model is drawn with.
+    /// </summary>
+    public PMShaderManager.EShaderType ShaderType { get; private set; }
+
+    /// <summary>
+    /// The animation the model plays: a fight process type's name, or "Celebrate".
+    /// </summary>
+    public string PlayingAnimation { get; private set; }
+
+    public void AddShaderTypeToModel(PMShaderManager.EShaderType shaderType)
+    {
+        ShaderType = shaderType;
+    }
+
+    public void ShowCelebrateAnimation()
+    {
+        PlayingAnimation = "Celebrate";
+    }
+
+    public void ShowAnimation(FightProcessType type)
+    {
+        PlayingAnimation = type.ToString();
+    }
 }

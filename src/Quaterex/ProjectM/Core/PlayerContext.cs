@@ -49,6 +49,8 @@ namespace Quaterex.ProjectM.Core
             Register<PlayerCardListNtf>(OnPlayerCardListNtf);
             Register<PlayerItemListNtf>(OnPlayerItemListNtf);
             RegisterMainSceneHandlers();
+            RegisterSettingsHandlers();
+            RegisterSFExpressHandlers();
             RegisterBookHandlers();
             RegisterChatHandlers();
             RegisterPveHandlers();

@@ -115,6 +115,20 @@ namespace Quaterex.ProjectM.Protocol
             Message(3040, typeof(JuxianzhuangActiveInfoAck)),
             Message(3041, typeof(ArenaInfoReq)),
             Message(3042, typeof(ArenaInfoAck)),
+            // Settings: 3100
+            Message(3101, typeof(CouponExchangeReq)),
+            Message(3102, typeof(CouponExchangeAck)),
+            // SF express: 3200
+            Message(3201, typeof(SFExpressInfoReq)),
+            Message(3202, typeof(SFExpressInfoAck)),
+            Message(3203, typeof(SFExpressTaskListReq)),
+            Message(3204, typeof(SFExpressTaskListAck)),
+            Message(3205, typeof(SFExpressTaskSlotStartReq)),
+            Message(3206, typeof(SFExpressTaskSlotStartAck)),
+            Message(3207, typeof(SFExpressTaskSlotEndReq)),
+            Message(3208, typeof(SFExpressTaskSlotEndAck)),
+            Message(3209, typeof(SFExpressRefreshReq)),
+            Message(3210, typeof(SFExpressRefreshAck)),
         };
 
         private static readonly Dictionary<int, Type> TypeById = new Dictionary<int, Type>();

@@ -138,6 +138,38 @@ namespace Quaterex.ProjectM.SDK
             }
         }
 
+        public void AntiAddictionQuery()
+        {
+            if (this._provider != null)
+            {
+                this._provider.AntiAddictionQuery();
+            }
+        }
+
+        public void RealNameRegister()
+        {
+            if (this._provider != null)
+            {
+                this._provider.RealNameRegister();
+            }
+        }
+
+        public void EnterGameForum()
+        {
+            if (this._provider != null)
+            {
+                this._provider.EnterGameForum();
+            }
+        }
+
+        public void ShowUserCenter()
+        {
+            if (this._provider != null)
+            {
+                this._provider.ShowUserCenter();
+            }
+        }
+
         /// <summary>
         /// Sends the player to get the new package; true when the game should quit for it. The
         /// package page is the platform's, so without an SDK there is none and the game stays.
