@@ -5,7 +5,7 @@ using Quaterex.ProjectM.Protocol;
 
 namespace GameServer
 {
-    public class Player
+    public partial class Player
     {
         /// <summary>
         /// ConfInitCard.Location of a card that starts in the battle team, at its SlotIndex.
@@ -44,6 +44,7 @@ namespace GameServer
                 {
                     InstanceId = (ulong)(player.Cards.Count + 1),
                     CardId = initCard.CardId,
+                    Level = 1,
                     BattleTeamSlotIndex = initCard.Location == InitCardLocationBattleTeam ? initCard.SlotIndex : -1,
                 });
             }
@@ -55,7 +56,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Money goes to the purses, items to the bag; other kinds are not kept yet.
+        /// Money goes to the purses, items to the bag, the Cards area's kinds to AddCardsAreaItem.
         /// </summary>
         public void AddItem(ItemType type, int id, int count)
         {
@@ -71,6 +72,9 @@ namespace GameServer
                     uint owned;
                     Items.TryGetValue(id, out owned);
                     Items[id] = owned + (uint)count;
+                    break;
+                default:
+                    AddCardsAreaItem(type, id, count);
                     break;
             }
         }

@@ -31,6 +31,7 @@ namespace GameServer
         {
             this.Data = data;
             LoginHandlers.Register(this);
+            CardsHandlers.Register(this);
         }
 
         public int Port { get; private set; }

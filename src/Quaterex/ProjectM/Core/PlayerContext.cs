@@ -48,6 +48,8 @@ namespace Quaterex.ProjectM.Core
             Register<PlayerInfoNtf>(OnPlayerInfoNtf);
             Register<PlayerCardListNtf>(OnPlayerCardListNtf);
             Register<PlayerItemListNtf>(OnPlayerItemListNtf);
+
+            RegisterCardsHandlers();
         }
 
         #region Lifecycle and dispatch

@@ -115,6 +115,18 @@ namespace Quaterex.ProjectM.Protocol
         [ProtoMember(5, IsRequired = true, Name = @"BattleTeamSlotIndex", DataFormat = DataFormat.TwosComplement)]
         public int BattleTeamSlotIndex { get; set; }
 
+        [ProtoMember(6, IsRequired = true, Name = @"Level", DataFormat = DataFormat.TwosComplement)]
+        public int Level { get; set; }
+
+        [ProtoMember(7, IsRequired = true, Name = @"Exp", DataFormat = DataFormat.TwosComplement)]
+        public int Exp { get; set; }
+
+        /// <summary>
+        /// A locked card cannot be sold or decomposed.
+        /// </summary>
+        [ProtoMember(8, IsRequired = true, Name = @"IsLocked", DataFormat = DataFormat.Default)]
+        public bool IsLocked { get; set; }
+
         private IExtension extensionObject;
         IExtension IExtensible.GetExtensionObject(bool createIfMissing)
         { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
