@@ -13,7 +13,7 @@ namespace UnityEngine
         private static readonly List<MonoBehaviour> pendingStart = new List<MonoBehaviour>();
         private static readonly List<Coroutine> coroutines = new List<Coroutine>();
         private static readonly List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
-        private static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        private static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         private static float fixedTime;
         private static int bindDepth;
 
@@ -26,13 +26,11 @@ namespace UnityEngine
         public static void Frame(float deltaTime)
         {
             Time.frameCount++;
-            Time.unscaledDeltaTime = deltaTime;
             Time.realtimeSinceStartup += deltaTime;
-            Time.unscaledTime += deltaTime;
-            Time.deltaTime = deltaTime * Time.timeScale;
-            Time.time += Time.deltaTime;
+            Time.deltaTime = deltaTime;
+            Time.time += deltaTime;
             RunStarts();
-            fixedTime += Time.deltaTime;
+            fixedTime += deltaTime;
             Time.inFixedStep = true;
             while (fixedTime >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0f)
             {
@@ -70,6 +68,7 @@ namespace UnityEngine
             Exceptions.Clear();
             fixedTime = 0f;
             Time.Reset();
+            Application.quitRequested = false;
             Resources.cache.Clear();
             PlayerPrefs.values = null;
         }
@@ -115,7 +114,7 @@ namespace UnityEngine
         // A message method of the script's class or its bases, private ones too (null when none).
         internal static MethodInfo FindMethod(Type type, string name, int args)
         {
-            string key = type.FullName + ":" + name + ":" + args;
+            var key = (type, name, args);
             MethodInfo m;
             if (!methods.TryGetValue(key, out m))
             {
@@ -606,7 +605,8 @@ namespace UnityEngine
             return f == null ? null : f.GetValue(o);
         }
 
-        // [AutoBind(path, range)]: path "A/B" below the component (field name when empty); InProject loads an asset.
+        // [AutoBind(path, range)]: Transform.Find(path) from the component (field name when empty); the other ranges
+        // look from the root first; InProject loads the asset at path.
         private static Object AutoBind(Component c, FieldInfo f, Attribute bind)
         {
             string path = (Member(bind, "path") ?? Member(bind, "name")) as string;
@@ -622,17 +622,13 @@ namespace UnityEngine
                 GameObject g = asset as GameObject;
                 return g == null || f.FieldType == typeof(GameObject) ? asset : g.GetComponent(f.FieldType);
             }
-            Transform from = r == "InChildren" ? c.transform : c.transform.root;
-            Transform found = path.Contains("/") ? null : Deep(from, path);
-            if (found == null && path.Contains("/") && from != c.transform)
+            Transform found = null;
+            if (r != "InChildren")
             {
-                found = from.Find(path);
+                Transform root = c.transform.root;
+                found = path.Contains("/") ? root.Find(path) : Deep(root, path);
             }
-            if (found == null)
-            {
-                found = c.transform.Find(path);
-            }
-            return Pick(found, f.FieldType);
+            return Pick(found ?? c.transform.Find(path), f.FieldType);
         }
 
         // The first object named so below, without making any.

@@ -46,7 +46,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return this; } }
         public int layer { get; set; }
         public string tag { get; set; } = "Untagged";
-        public bool CompareTag(string t) { return this.tag == t; }
         public bool activeSelf { get { return this.m_active; } }
 
         public bool activeInHierarchy
@@ -92,11 +91,6 @@ namespace UnityEngine
             return c;
         }
 
-        public Component GetComponent(string type)
-        {
-            return this.components.Find(c => c.GetType().Name == type);
-        }
-
         public T[] GetComponents<T>() { return this.components.FindAll(c => c is T).ConvertAll(c => (T)(object)c).ToArray(); }
 
         public T GetComponentInChildren<T>() { return this.GetComponentInChildren<T>(false); }
@@ -109,7 +103,7 @@ namespace UnityEngine
             this.Collect(type, includeInactive, found, true);
             if (found.Count == 0)
             {
-                GameObject holder = this.PlaceholderBelow();
+                GameObject holder = this.PlaceholderBelow(includeInactive);
                 if (holder != null)
                 {
                     return holder.GetComponent(type);
@@ -126,7 +120,7 @@ namespace UnityEngine
             this.Collect(typeof(T), includeInactive, found, false);
             if (found.Count == 0)
             {
-                GameObject holder = this.PlaceholderBelow();
+                GameObject holder = this.PlaceholderBelow(includeInactive);
                 if (holder != null)
                 {
                     found.Add(holder.GetComponent(typeof(T)));
@@ -148,19 +142,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive)
-        {
-            List<T> list = new List<T>();
-            for (Transform t = this.m_transform; t != null; t = t.m_parent)
-            {
-                if (includeInactive || t.m_gameObject.activeInHierarchy)
-                {
-                    list.AddRange(t.m_gameObject.GetComponents<T>());
-                }
-            }
-            return list.ToArray();
         }
 
         internal Component Own(Type type)
@@ -203,16 +184,20 @@ namespace UnityEngine
             }
         }
 
-        // This object when it is a placeholder, else the first placeholder root below it.
-        internal GameObject PlaceholderBelow()
+        // This object when it is a placeholder, else the first placeholder root below it (active ones unless asked).
+        internal GameObject PlaceholderBelow(bool includeInactive)
         {
+            if (!includeInactive && this.inScene && !this.activeInHierarchy)
+            {
+                return null;
+            }
             if (this.placeholder)
             {
                 return this;
             }
             foreach (Transform child in this.m_transform.children)
             {
-                GameObject g = child.m_gameObject.PlaceholderBelow();
+                GameObject g = child.m_gameObject.PlaceholderBelow(includeInactive);
                 if (g != null)
                 {
                     return g;
@@ -225,60 +210,5 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value) { EngineLoop.Send(this, methodName, value, SendMessageOptions.RequireReceiver, false); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) { EngineLoop.Send(this, methodName, value, options, false); }
         public void SendMessage(string methodName, SendMessageOptions options) { EngineLoop.Send(this, methodName, null, options, false); }
-        public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { EngineLoop.Send(this, methodName, value, options, true); }
-
-        public static GameObject Find(string name)
-        {
-            foreach (GameObject root in EngineLoop.roots.ToArray())
-            {
-                if (!root.m_active)
-                {
-                    continue;
-                }
-                string path = name.TrimStart('/');
-                if (root.name == path)
-                {
-                    return root;
-                }
-                if (path.StartsWith(root.name + "/"))
-                {
-                    Transform t = root.transform.Find(path.Substring(root.name.Length + 1));
-                    if (t != null && t.gameObject.activeInHierarchy)
-                    {
-                        return t.gameObject;
-                    }
-                }
-                if (!name.Contains("/"))
-                {
-                    GameObject g = FindDeep(root, name);
-                    if (g != null)
-                    {
-                        return g;
-                    }
-                }
-            }
-            return null;
-        }
-
-        private static GameObject FindDeep(GameObject g, string name)
-        {
-            foreach (Transform child in g.m_transform.children)
-            {
-                if (!child.m_gameObject.m_active)
-                {
-                    continue;
-                }
-                if (child.name == name)
-                {
-                    return child.m_gameObject;
-                }
-                GameObject r = FindDeep(child.m_gameObject, name);
-                if (r != null)
-                {
-                    return r;
-                }
-            }
-            return null;
-        }
     }
 }
