@@ -34,6 +34,7 @@ namespace GameServer
             BookHandlers.Register(this);
             ChatHandlers.Register(this);
             PveHandlers.Register(this);
+            CardsHandlers.Register(this);
         }
 
         public int Port { get; private set; }

@@ -54,6 +54,8 @@ namespace Quaterex.ProjectM.Core
             RegisterBookHandlers();
             RegisterChatHandlers();
             RegisterPveHandlers();
+
+            RegisterCardsHandlers();
         }
 
         #region Lifecycle and dispatch
