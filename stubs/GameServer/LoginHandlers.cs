@@ -52,6 +52,7 @@ namespace GameServer
             session.Send(player.ToCardListNtf());
             session.Send(player.ToItemListNtf());
             PveHandlers.SendPlayerPveInfo(session);
+            MainSceneHandlers.SendPlayerMainSceneInfo(session);
             session.Send(session.Server.Data.MakeConfigDataMD5Ntf());
             session.Send(new PlayerInitEndNtf());
         }

@@ -215,6 +215,7 @@ namespace GameServer
                 {
                     ProPveInstanceLevelInfo level = FindLevel(session, started.InstanceId, started.Difficulty, levelId);
                     level.CompletedCountToday++;
+                    MainSceneHandlers.OnDailyTaskProgress(session, DailyTaskType.PVEInstance, 1);
                     level.StarNum = Math.Max(level.StarNum, (uint)ack.StarNum);
                     if (!level.IsCompleted)
                     {

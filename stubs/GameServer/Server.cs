@@ -31,6 +31,7 @@ namespace GameServer
         {
             this.Data = data;
             LoginHandlers.Register(this);
+            MainSceneHandlers.Register(this);
             BookHandlers.Register(this);
             ChatHandlers.Register(this);
             PveHandlers.Register(this);
