@@ -1,5 +1,4 @@
 using Quaterex.ProjectM.Config;
-using Quaterex.ProjectM.ConfigDataLoader;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.LogicData;
 
@@ -12,7 +11,7 @@ namespace Quaterex.ProjectM.CommonUtility
         /// </summary>
         public static void PlaySoundWithID(string soundId)
         {
-            ConfSoundPathTable sound = (LogicDataHelper.ConfigDataLoader as ClientConfigDataLoader).GetSoundPathWithId(soundId);
+            ConfSoundPathTable sound = LogicDataHelper.ConfigDataLoader.GetSoundPathWithId(soundId);
             if (sound != null)
             {
                 AudioManager.Instance.PlaySound(sound.Value);
@@ -20,11 +19,12 @@ namespace Quaterex.ProjectM.CommonUtility
         }
 
         /// <summary>
-        /// Plays the music of that id in SoundPathTable; an id not in the table changes nothing.
+        /// Plays the music of that id in SoundPathTable as the background music; an id not in the
+        /// table leaves the music as it is.
         /// </summary>
         public static void PlayBackgroundMusicWithID(string musicId)
         {
-            ConfSoundPathTable music = (LogicDataHelper.ConfigDataLoader as ClientConfigDataLoader).GetSoundPathWithId(musicId);
+            ConfSoundPathTable music = LogicDataHelper.ConfigDataLoader.GetSoundPathWithId(musicId);
             if (music != null)
             {
                 AudioManager.Instance.PlayBackGroundMusic(music.Value);

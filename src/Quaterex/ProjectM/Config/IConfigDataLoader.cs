@@ -18,6 +18,10 @@ namespace Quaterex.ProjectM.Config
 
         Dictionary<int, ConfCardInfo> GetCardInfoMap();
 
+        Dictionary<int, ConfKongfu> GetKongfuMap();
+
+        Dictionary<int, ConfEquip> GetEquipMap();
+
         ConfCardPictureInfo GetCardPictureInfo(int cardPictureId);
 
         ConfAvatarInfo GetAvatarInfo(int avatarInfoId);
@@ -63,6 +67,8 @@ namespace Quaterex.ProjectM.Config
         string CheckAndReplaceMaskWordInfo(string info);
 
         string GetRandomName();
+
+        ConfSoundPathTable GetSoundPathWithId(string _id);
 
         ConfBattleInfo GetBattleInfo(int battleId);
 

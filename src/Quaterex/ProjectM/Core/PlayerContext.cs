@@ -49,6 +49,8 @@ namespace Quaterex.ProjectM.Core
             Register<PlayerCardListNtf>(OnPlayerCardListNtf);
             Register<PlayerItemListNtf>(OnPlayerItemListNtf);
             RegisterPveHandlers();
+            RegisterBookHandlers();
+            RegisterChatHandlers();
         }
 
         #region Lifecycle and dispatch

@@ -78,6 +78,13 @@ namespace Quaterex.ProjectM.Protocol
             Message(1628, typeof(AdventureRefreshAck)),
             Message(1629, typeof(AdventureBonusBoxReq)),
             Message(1630, typeof(AdventureBonusBoxAck)),
+            // Book: 2600
+            Message(2601, typeof(GalleryInfoReq)),
+            Message(2602, typeof(GalleryInfoAck)),
+            // Chat: 2700
+            Message(2701, typeof(UserChatReq)),
+            Message(2702, typeof(UserChatAck)),
+            Message(2703, typeof(UserChatInfoNtf)),
         };
 
         private static readonly Dictionary<int, Type> TypeById = new Dictionary<int, Type>();
