@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using Quaterex.ProjectM;
 using Quaterex.ProjectM.BattleSimulater;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.ConfigDataLoader;
