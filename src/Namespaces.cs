@@ -31,3 +31,10 @@ namespace Quaterex.Serialization
 {
 }
 
+namespace Quaterex.ProjectM.Logic
+{
+}
+
+namespace Quaterex.ProjectM.UI
+{
+}

@@ -162,7 +162,7 @@ namespace Client.Tests
             Assert.True(ui.GuildCreatUIRoot.gameObject.activeSelf);
             Assert.Equal("50", ui.GuildCreatUIRoot.CostLabel.text);
             Click(ui.GuildCreatUIRoot.CreateButton);
-            RunUntil(() => Tip() == Text("LackOfGold"));
+            RunUntil(() => UITaskManager.Instance.GetUITask("LackMoneyMsgBoxUITask") != null);
 
             this._server.Player.GoldMoney = 100;
             PlayerInfoRefresh();

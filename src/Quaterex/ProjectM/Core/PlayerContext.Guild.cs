@@ -59,14 +59,6 @@ namespace Quaterex.ProjectM.Core
         }
 
         /// <summary>
-        /// The server's clock: the stand-in server runs on this machine and sends local DateTime ticks.
-        /// </summary>
-        public DateTime CurrentServerTime
-        {
-            get { return DateTime.Now; }
-        }
-
-        /// <summary>
         /// The normal and big picture of a card (CardInfo, then CardPictureInfo); both null when
         /// either row is missing.
         /// </summary>

@@ -1,14 +1,13 @@
 using System;
-using Quaterex.ProjectM.LogicData;
+using Quaterex.ProjectM.Tasks;
 
 namespace Quaterex.ProjectM.Core
 {
     public partial class UITaskManager
     {
         /// <summary>
-        /// True when the player has that much gold. Else the lack-of-gold tip shows and the caller's
-        /// screen stays: no screen of this version sends the player off to get gold, so neither
-        /// from nor onFail (the way back to that screen) is used yet.
+        /// True when the player has that much gold. Else the lack-of-gold box opens: its recharge
+        /// button pauses the caller's screen, and onFail brings it back after the recharge screen.
         /// </summary>
         public static bool CheckGold(int gold, UITaskBase from, Action onFail)
         {
@@ -16,7 +15,7 @@ namespace Quaterex.ProjectM.Core
             {
                 return true;
             }
-            TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo("LackOfGold", "LackOfGold").Value, TipsType.Error);
+            Instance.StartUITask<LackMoneyMsgBoxUITask>(typeof(LackMoneyMsgBoxUITask).Name, task => task.SetupForStart(onFail, from.Pause));
             return false;
         }
     }
