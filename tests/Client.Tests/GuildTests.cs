@@ -222,7 +222,7 @@ namespace Client.Tests
             playerContext.OnGuildCreateReq("Heroes");
             RunUntil(() => created);
             Guild guild = this._server.Guilds.FindGuildOf("hero");
-            this._server.Guilds.Join(guild, new ProGuildMemberInfo { UserId = "u2", Name = "Ann", Level = 12, BattleTeamCardId = 2, LastOnlineTime = DateTime.Now.AddHours(-3).Ticks });
+            this._server.Guilds.Join(guild, new ProGuildMemberInfo { UserId = "u2", Name = "Ann", Level = 12, BattleTeamCardId = 2, LastOnlineTime = DateTime.Now.AddHours(-3).AddMinutes(-10).Ticks });
             this._server.Guilds.Join(guild, new ProGuildMemberInfo { UserId = "u3", Name = "Bob", Level = 8, BattleTeamCardId = 1, LastOnlineTime = DateTime.Now.AddDays(-2).Ticks });
             RefreshGuildInfo(playerContext);
             UITaskManager.Instance.StartUITask<GuildDetailInfoUITak>("GuildDetailInfoUITak", task => task.SetupForStart());
