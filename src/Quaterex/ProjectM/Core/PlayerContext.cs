@@ -48,6 +48,12 @@ namespace Quaterex.ProjectM.Core
             Register<PlayerInfoNtf>(OnPlayerInfoNtf);
             Register<PlayerCardListNtf>(OnPlayerCardListNtf);
             Register<PlayerItemListNtf>(OnPlayerItemListNtf);
+            RegisterMainSceneHandlers();
+            RegisterSettingsHandlers();
+            RegisterSFExpressHandlers();
+            RegisterBookHandlers();
+            RegisterChatHandlers();
+            RegisterPveHandlers();
 
             RegisterCardsHandlers();
         }

@@ -6,13 +6,17 @@ using Quaterex.ProjectM.Protocol;
 namespace Quaterex.ProjectM.Tasks
 {
     /// <summary>
-    /// The battle team screen. This version holds only what BattleTeamChangeFormationNetTask reads of it:
-    /// the formation it shows, which is the player's team.
+    /// The battle team screen, as far as this version holds it: its layer, the way back, and what
+    /// BattleTeamChangeFormationNetTask reads of it: the formation it shows, which is the player's team.
     /// </summary>
-    public class BattleTeamUITask : UITaskBase
+    public class BattleTeamUITask : ReturnButtonUITask
     {
         public BattleTeamUITask()
             : base(typeof(BattleTeamUITask).Name)
+        {
+        }
+
+        public void SetupForStartByNormalSelfTeam(ulong cardInstanceId)
         {
         }
 
