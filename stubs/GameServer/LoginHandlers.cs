@@ -53,6 +53,7 @@ namespace GameServer
             session.Send(player.ToItemListNtf());
             PveHandlers.SendPlayerPveInfo(session);
             MainSceneHandlers.SendPlayerMainSceneInfo(session);
+            session.Send(player.ToCardsStateNtf());
             session.Send(session.Server.Data.MakeConfigDataMD5Ntf());
             session.Send(new PlayerInitEndNtf());
         }
