@@ -1,0 +1,251 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using GameServer;
+using Quaterex.ProjectM.ClientLogicData;
+using Quaterex.ProjectM.Config;
+using Quaterex.ProjectM.Core;
+using Quaterex.ProjectM.LogicData;
+using Quaterex.ProjectM.Protocol;
+using Quaterex.ProjectM.Tasks;
+using UnityEngine;
+using Xunit;
+
+namespace Client.Tests
+{
+    /// <summary>
+    /// The first-card pick, the avoid-battle box and the cards, equipment, kongfu and battle team net
+    /// tasks against the server stand-in after a login.
+    /// </summary>
+    public class CardsTests : IDisposable
+    {
+        private readonly string _dataDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "StreamingAssets");
+        private Server _server;
+
+        public CardsTests()
+        {
+            EngineLoop.Reset();
+            foreach (Type type in new Type[] { typeof(GameClient), typeof(UITaskManager), typeof(TaskManager), typeof(SceneManager), typeof(QuaterexDownloadManager) })
+            {
+                type.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            }
+            LogicDataHelper.ConfigDataLoader = null;
+            string run = Path.Combine(Path.GetTempPath(), "CardsTests", Guid.NewGuid().ToString("N"));
+            Application.persistentDataPath = Path.Combine(run, "persistent");
+            Application.temporaryCachePath = Path.Combine(run, "cache");
+            Directory.CreateDirectory(Application.persistentDataPath);
+            Application.streamingAssetsPath = this._dataDir;
+            DirectoryInfo repo = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!File.Exists(Path.Combine(repo.FullName, "src", "Client.csproj")))
+            {
+                repo = repo.Parent;
+            }
+            Resources.RootPath = Path.Combine(repo.FullName, "src", "Assets", "Resources");
+            this._server = new Server(new ServerData("1.0.0", this._dataDir, null));
+            this._server.Start(0);
+            this._server.Player = Player.Create("hero", this._server.Data);
+        }
+
+        public void Dispose()
+        {
+            this._server.Stop();
+        }
+
+        private Player Hero
+        {
+            get { return this._server.Player; }
+        }
+
+        private PlayerContext LogIn()
+        {
+            PlayerPrefs.SetString("AccountName", "hero");
+            PlayerPrefs.SetString("Password", "secret");
+            GameClient.instance.preferences.ServerPort = this._server.Port;
+            new GameObject("GameBoot").AddComponent<GameBoot>();
+            RunUntil(() => Root("LoginUI") != null);
+            UICamera.Notify(Root("LoginUI").GetComponentInChildren<LoginUIController>(true).EnterGameButton.gameObject, "OnClick", null);
+            RunUntil(() => UITaskManager.Instance.GetUITask("LoginTask") == null && GameClient.instance.playerContext.kongfuInfoList != null);
+            return GameClient.instance.playerContext;
+        }
+
+        private static void RunUntil(Func<bool> condition)
+        {
+            for (int i = 0; i < 1000 && !condition(); i++)
+            {
+                EngineLoop.Frame(1f / 30f);
+                Thread.Sleep(2);
+            }
+            Assert.True(condition());
+        }
+
+        private static GameObject Root(string name)
+        {
+            return EngineLoop.GetRootGameObjects().FirstOrDefault(go => go.name == name);
+        }
+
+        private static T Screen<T>(string layer) where T : Component
+        {
+            RunUntil(() => Root(layer) != null && Root(layer).GetComponentsInChildren<T>(true).Length > 0);
+            return Root(layer).GetComponentInChildren<T>(true);
+        }
+
+        private static T Run<T>(T task) where T : NetworkTransactionTask
+        {
+            task.Start();
+            RunUntil(() => task.state == TaskState.Stopped);
+            return task;
+        }
+
+        private static List<ulong> Ids(params ProCardInfo[] cards)
+        {
+            return cards.Select(card => card.InstanceId).ToList();
+        }
+
+        [Fact]
+        public void TheFirstCardPickAddsTheChosenCardToTheTeamOnce()
+        {
+            PlayerContext playerContext = LogIn();
+            bool stopped = false;
+            UITaskManager.Instance.StartUITask<CardSelectUITask>("CardSelectUITask", task => task.SetupForStart(() => stopped = true));
+            CardSelectUIController ui = Screen<CardSelectUIController>("CardSelectUIPrefab");
+            RunUntil(() => ui.Card2NameLabel.text == "唐宁");
+
+            UICamera.Notify(ui.Card2, "OnClick", null);
+            RunUntil(() => stopped && UITaskManager.Instance.GetUITask("MainSceneUITask") != null);
+            Assert.True(playerContext.CardSelectOneInThreeFlag);
+            Assert.Equal(7, playerContext.GetCardInfoByBattleTeamIndex(2).CardId);
+
+            Assert.False(Run(new CardSelectReqNetTask(0)).isSuccess);
+            Assert.Equal(1, Hero.Cards.Count(card => card.CardId == 7 || card.CardId == 6));
+        }
+
+        [Fact]
+        public void EnhanceOverflyEvolutionAndRebornChangeTheCardWithTheTablesCosts()
+        {
+            ProCardInfo card = Hero.AddCard(6);
+            ProCardInfo copy = Hero.AddCard(6);
+            Hero.GameMoney = 2100;
+            PlayerContext playerContext = LogIn();
+
+            Assert.True(Run(new CardEnhanceReqTask(card.InstanceId, true)).isSuccess);
+            Assert.Equal(5, card.Level);
+            Assert.Equal(-4, Run(new CardEnhanceReqTask(card.InstanceId)).Msg.Result);
+            Assert.True(Run(new CardOverflyReqTask(card.InstanceId)).isSuccess);
+            Assert.True(Run(new CardEvolutionReqTask(card.InstanceId)).isSuccess);
+            Assert.True(Run(new CardEnhanceReqTask(card.InstanceId)).isSuccess);
+            Assert.Equal(0, playerContext.gameMoney);
+
+            Assert.Equal(-2, Run(new CardEnhanceReqTask(card.InstanceId)).Msg.Result);
+            Assert.Equal(2, card.Level);
+            Assert.True(Run(new CardRebornNetTask(card.InstanceId)).isSuccess);
+            Assert.Equal(new object[] { 1, 1, 1u }, new object[] { card.Level, card.OverFlyLevel, card.EvolutionLevel });
+            Assert.DoesNotContain(copy, Hero.Cards);
+            Assert.Equal(100, playerContext.gameMoney);
+        }
+
+        [Fact]
+        public void LockSellDecomposeAndFragmentsAndStaleDataSendsBackToLogin()
+        {
+            ProCardInfo sold = Hero.AddCard(7);
+            ProCardInfo sacrificed = Hero.AddCard(8);
+            Hero.CardFragments[7] = 10;
+            PlayerContext playerContext = LogIn();
+
+            Run(new CardSetLockReqTask(sacrificed.InstanceId, true));
+            Assert.Equal(-5, Run(new CardDecomposeNetTask(Ids(sacrificed))).Ack.Result);
+            Run(new CardSetLockReqTask(sacrificed.InstanceId, false));
+            Assert.True(Run(new CardDecomposeNetTask(Ids(sacrificed))).isSuccess);
+            Assert.Equal(20, Hero.CardSoul);
+            Run(new CardSellNetTask(Ids(sold)));
+            Assert.Equal(5000 + 80 + 50, playerContext.gameMoney);
+            Run(new CardFragmentCombineNetTask(7));
+            Assert.Equal(0, Hero.CardFragments[7]);
+            Assert.Single(Hero.Cards, card => card.CardId == 7);
+
+            new CardDecomposeNetTask(Ids(sold)).Start();
+            RunUntil(() => UITaskManager.Instance.GetUITask("LoginTask") != null);
+        }
+
+        [Fact]
+        public void EquipmentAndKongfuGoOnTheTeamAndAreEnhancedReformedAndDecomposed()
+        {
+            Hero.AddItem(ItemType.Kongfu, 1, 2);
+            Hero.AddItem(ItemType.Equip, 3, 1);
+            PlayerContext playerContext = LogIn();
+            ClientCardInfo leader = playerContext.GetCardInfoByBattleTeamIndex(0);
+            Func<int, ulong> equip = id => playerContext.equipInfoList.First(e => e.EquipId == id).InstanceId;
+            List<ulong> taiji = playerContext.kongfuInfoList.Where(k => k.KongfuId == 1).Select(k => k.InstanceId).ToList();
+
+            Assert.False(Run(new EquipSetNetTask(leader, 1, equip(1))).isSuccess);
+            Assert.True(Run(new EquipSetNetTask(leader, 0, equip(3))).isSuccess);
+            Assert.True(Run(new EquipUnsetNetTask(leader, 0)).isSuccess);
+            Assert.True(Run(new AutoEquipReqNetTask { slotIndex = 0 }).isSuccess);
+            Assert.Equal(new[] { equip(1), equip(2), 0ul }, playerContext.battleTeamSlotInfoList[0].EquipList);
+            Assert.Equal(leader.CardInstanceId, playerContext.equipInfoList.First(e => e.EquipId == 1).OwnerCard.CardInstanceId);
+            Assert.False(Run(new EquipDecomposeNetTask(new List<ulong> { equip(1) })).isSuccess);
+            Assert.True(Run(new EquipDecomposeNetTask(new List<ulong> { equip(3) })).isSuccess);
+
+            Assert.True(Run(new KongfuSetNetTask(leader, 0, taiji[0])).isSuccess);
+            Assert.True(Run(new KongfuUnsetNetTask(leader, 0)).isSuccess);
+            Assert.True(Run(new KongfuEnhanceReqNetTask(taiji[0], taiji.Skip(1).ToList())).isSuccess);
+            Assert.True(Run(new KongfuReformReqNetTask(taiji[0])).isSuccess);
+            Assert.True(Run(new KongfuDecomposeNetTask(new List<ulong> { playerContext.kongfuInfoList.First(k => k.KongfuId == 2).InstanceId })).isSuccess);
+            KongfuInfo enhanced = playerContext.kongfuInfoList.Single();
+            Assert.Equal(new object[] { 1u, 1u }, new object[] { enhanced.EnhanceLevel, enhanced.ReformLevel });
+            Assert.Equal(1u, playerContext.GetItemCountById(3));
+            Assert.Equal(5000 + 80 - 200 - 300, playerContext.gameMoney);
+        }
+
+        [Fact]
+        public void TeamCardAccompanyCardAndFormationChangesAreKeptForTheNextPlayerData()
+        {
+            ProCardInfo newcomer = Hero.AddCard(6);
+            ProCardInfo helper = Hero.AddCard(7);
+            PlayerContext playerContext = LogIn();
+            ulong first = playerContext.GetCardInfoByBattleTeamIndex(0).CardInstanceId;
+            ulong armor = playerContext.equipInfoList.First(e => e.EquipId == 2).InstanceId;
+
+            Assert.False(Run(new BattleTeamCardChangeNetTask(3, 0, newcomer.InstanceId)).isSuccess);
+            Assert.True(Run(new BattleTeamCardChangeNetTask(2, 0, newcomer.InstanceId)).isSuccess);
+            Assert.True(Run(new BattleTeamChangeAccompanyCardNetTask(0, 0, helper.InstanceId)).isSuccess);
+            Assert.True(Run(new AccompanyEquipSetReqNetTask(0, 1, armor)).isSuccess);
+            Assert.True(Run(new AccompanyKongfuSetReqNetTask(0, 1, playerContext.kongfuInfoList.First(k => k.KongfuId == 2).InstanceId)).isSuccess);
+            Assert.True(Run(new AccompanyKongfuUnSetReqNetTask(0, 1)).isSuccess);
+            bool formationDone = false;
+            playerContext.EventOnBattleTeamChangeFormationAck += result => formationDone = result == 0;
+            playerContext.OnBattleTeamChangeFormation(new List<ulong> { first, Hero.GetTeamCard(1).InstanceId, newcomer.InstanceId }, new List<uint> { 2, 1, 0 }, new List<int> { 7, 4, 1 });
+            RunUntil(() => formationDone);
+
+            bool pushed = false;
+            playerContext.EventOnPlayerInitEndNtf += () => pushed = true;
+            GameClient.instance.serverConnection.SendMessage(new PlayerInfoReq());
+            RunUntil(() => pushed);
+            Assert.Equal(newcomer.InstanceId, playerContext.GetCardInfoByBattleTeamIndex(0).CardInstanceId);
+            ProBattleTeamSlotInfo moved = playerContext.battleTeamSlotInfoList[2];
+            Assert.Equal(new object[] { 7, helper.InstanceId, armor }, new object[] { moved.GridIndex, moved.AccompanyCardInstanceId, moved.AccompanyEquipList[1] });
+            Assert.Equal(first, playerContext.GetCardInfoByBattleTeamIndex(2).CardInstanceId);
+        }
+
+        [Fact]
+        public void TheAvoidBattleBoxBuysProtectionWithTheItemThenWithGold()
+        {
+            PlayerContext playerContext = LogIn();
+            bool got = false;
+            UITaskManager.Instance.StartUITask<KongfuRobAvoidBattleMsgBoxTask>("KongfuRobAvoidBattleMsgBoxTask", task => task.SetupForStart("CostByItem", () => got = true));
+            KongfuRobAvoidBattleMsgBoxUIController box = Screen<KongfuRobAvoidBattleMsgBoxUIController>("AvoidBattleMsgBoxPrefab");
+            RunUntil(() => box.ItemCountLabel.text == "1");
+            UICamera.Notify(box.ConfirmButton, "OnClick", null);
+            RunUntil(() => got);
+            Assert.Equal(0u, playerContext.GetItemCountById(2));
+            DateTime firstEnd = playerContext.avoidBattleEndTime;
+            Assert.InRange(firstEnd, DateTime.Now.AddMinutes(59), DateTime.Now.AddMinutes(61));
+
+            Assert.True(Run(new KongfuRobAvoidingFightReqNetTask()).isSuccess);
+            Assert.Equal(100 - 20, playerContext.goldMoney);
+            Assert.Equal(firstEnd.AddMinutes(60), playerContext.avoidBattleEndTime);
+        }
+    }
+}
