@@ -80,7 +80,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// One waiting reward: game money by the player's level; -1 when none waits.
+        /// One waiting reward: game money by the player's level; -1 when none waits. The client counts
+        /// the reward off itself, so no TimeRewardNumberNtf goes with it.
         /// </summary>
         private static void OnTimeRewardReq(Session session, TimeRewardReq req)
         {
@@ -97,7 +98,6 @@ namespace GameServer
             player.AddItem(ItemType.GameMoney, 0, money.Num);
             ack.ItemList.Add(money);
             session.Send(player.ToInfoNtf());
-            session.Send(new TimeRewardNumberNtf { Number = player.TimeRewardCount });
             session.Send(ack);
         }
 

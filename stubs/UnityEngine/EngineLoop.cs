@@ -545,6 +545,11 @@ namespace UnityEngine
                     {
                         if (!typeof(GameObject).IsAssignableFrom(f.FieldType) && !typeof(Component).IsAssignableFrom(f.FieldType))
                         {
+                            // A prefab's serialized list or array is never null once loaded; a placeholder's is empty.
+                            if (c.gameObject.placeholder && Serialized(f) && f.GetValue(c) == null && (f.FieldType.IsArray || (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))))
+                            {
+                                f.SetValue(c, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
+                            }
                             continue;
                         }
                         if ((Object)f.GetValue(c) != null)

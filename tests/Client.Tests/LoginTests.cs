@@ -22,7 +22,7 @@ namespace Client.Tests
         private readonly string _dataDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "StreamingAssets");
         private readonly int _port;
         private readonly int _httpPort;
-        private Server _server;
+        internal Server _server;
         private HttpService _http;
 
         public LoginTests()
@@ -70,7 +70,7 @@ namespace Client.Tests
             }
         }
 
-        private void StartServer(string clientVersion, string patchDir = null)
+        internal void StartServer(string clientVersion, string patchDir = null)
         {
             this._server = new Server(new ServerData(clientVersion, this._dataDir, patchDir));
             this._server.Start(this._port);
@@ -81,7 +81,7 @@ namespace Client.Tests
         /// <summary>
         /// The client with the shipped settings, pointed at the test's ports; change can alter them.
         /// </summary>
-        private LoginUIController StartClient(string account, Action<ClientPref> change = null)
+        internal LoginUIController StartClient(string account, Action<ClientPref> change = null)
         {
             PlayerPrefs.SetString("AccountName", account);
             PlayerPrefs.SetString("Password", "secret");
@@ -101,7 +101,7 @@ namespace Client.Tests
         /// <summary>
         /// Frames until the condition holds; the network answers between them.
         /// </summary>
-        private static void RunUntil(Func<bool> condition)
+        internal static void RunUntil(Func<bool> condition)
         {
             for (int i = 0; i < 1000 && !condition(); i++)
             {
@@ -111,17 +111,17 @@ namespace Client.Tests
             Assert.True(condition());
         }
 
-        private static GameObject Root(string name)
+        internal static GameObject Root(string name)
         {
             return EngineLoop.GetRootGameObjects().FirstOrDefault(go => go.name == name);
         }
 
-        private static void Click(UIButton button)
+        internal static void Click(UIButton button)
         {
             UICamera.Notify(button.gameObject, "OnClick", null);
         }
 
-        private static string Text(string stringId)
+        internal static string Text(string stringId)
         {
             return LogicDataHelper.ConfigDataLoader.GetStringTableInfo(stringId).Value;
         }
