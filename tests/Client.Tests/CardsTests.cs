@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Threading;
 using GameServer;
 using Quaterex.ProjectM.ClientLogicData;
 using Quaterex.ProjectM.Config;
@@ -22,68 +19,35 @@ namespace Client.Tests
     /// </summary>
     public class CardsTests : IDisposable
     {
-        private readonly string _dataDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "StreamingAssets");
-        private Server _server;
+        private readonly LoginTests _login = new LoginTests();
+        private readonly Player Hero;
 
         public CardsTests()
         {
-            EngineLoop.Reset();
-            foreach (Type type in new Type[] { typeof(GameClient), typeof(UITaskManager), typeof(TaskManager), typeof(SceneManager), typeof(QuaterexDownloadManager) })
-            {
-                type.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            }
-            LogicDataHelper.ConfigDataLoader = null;
-            string run = Path.Combine(Path.GetTempPath(), "CardsTests", Guid.NewGuid().ToString("N"));
-            Application.persistentDataPath = Path.Combine(run, "persistent");
-            Application.temporaryCachePath = Path.Combine(run, "cache");
-            Directory.CreateDirectory(Application.persistentDataPath);
-            Application.streamingAssetsPath = this._dataDir;
-            DirectoryInfo repo = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!File.Exists(Path.Combine(repo.FullName, "src", "Client.csproj")))
-            {
-                repo = repo.Parent;
-            }
-            Resources.RootPath = Path.Combine(repo.FullName, "src", "Assets", "Resources");
-            this._server = new Server(new ServerData("1.0.0", this._dataDir, null));
-            this._server.Start(0);
-            this._server.Player = Player.Create("hero", this._server.Data);
+            this._login.StartServer("1.0.0");
+            this.Hero = this._login._server.Player = Player.Create("hero", this._login._server.Data);
         }
 
         public void Dispose()
         {
-            this._server.Stop();
-        }
-
-        private Player Hero
-        {
-            get { return this._server.Player; }
+            this._login.Dispose();
         }
 
         private PlayerContext LogIn()
         {
-            PlayerPrefs.SetString("AccountName", "hero");
-            PlayerPrefs.SetString("Password", "secret");
-            GameClient.instance.preferences.ServerPort = this._server.Port;
-            new GameObject("GameBoot").AddComponent<GameBoot>();
-            RunUntil(() => Root("LoginUI") != null);
-            UICamera.Notify(Root("LoginUI").GetComponentInChildren<LoginUIController>(true).EnterGameButton.gameObject, "OnClick", null);
+            LoginTests.Click(this._login.StartClient("hero").EnterGameButton);
             RunUntil(() => UITaskManager.Instance.GetUITask("LoginTask") == null && GameClient.instance.playerContext.kongfuInfoList != null);
             return GameClient.instance.playerContext;
         }
 
         private static void RunUntil(Func<bool> condition)
         {
-            for (int i = 0; i < 1000 && !condition(); i++)
-            {
-                EngineLoop.Frame(1f / 30f);
-                Thread.Sleep(2);
-            }
-            Assert.True(condition());
+            LoginTests.RunUntil(condition);
         }
 
         private static GameObject Root(string name)
         {
-            return EngineLoop.GetRootGameObjects().FirstOrDefault(go => go.name == name);
+            return LoginTests.Root(name);
         }
 
         private static T Screen<T>(string layer) where T : Component
