@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using GameServer;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.ConfigDataLoader;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.LogicData;
+using Quaterex.ProjectM.Protocol;
 using UnityEngine;
 using Xunit;
 
@@ -150,6 +152,31 @@ namespace Client.Tests
             Assert.Equal(Player.InitTimeRewardCount - 1, Player.TimeRewardCount);
             Assert.False(_ui.Card0HaveReward.gameObject.activeSelf);
             LoginTests.RunUntil(() => _ui.GameMoneyLabel.text == (5000 + 300).ToString());
+        }
+
+        [Fact]
+        public void AFinishedDailyTaskGivesItsRewardAndAnOpenOneLeadsToItsScreen()
+        {
+            EnterMainScene(player =>
+            {
+                player.DailyTaskDay = DateTime.Today;
+                player.DailyTasks = new List<ProDailyTaskInfo>
+                {
+                    new ProDailyTaskInfo { Type = (int)DailyTaskType.PVEInstance, CurrentNum = 3 },
+                    new ProDailyTaskInfo { Type = (int)DailyTaskType.Gacha },
+                };
+            });
+            Click(_ui.DailyButton.gameObject);
+            Assert.True(LoginTests.Root("DailyTaskUI").GetComponentInChildren<DailyTaskListUIController>(true).gameObject.activeInHierarchy);
+
+            Click(Child("DailyTaskUI", "TaskItemPVEInstance").GetComponent<DailyTaskListItemController>().GetAwardButton.gameObject);
+            LoginTests.RunUntil(() => Shown("GetItemUI"));
+            Assert.Equal("500", LoginTests.Root("GetItemUI").GetComponentsInChildren<GetItemUIItemController>().Single().NumLabel.text);
+            Assert.True(Player.DailyTasks[0].RewardTaken);
+            Click(LoginTests.Root("GetItemUI").GetComponentInChildren<GetItemUIController>(true).ConfirmButton.gameObject);
+
+            Click(Child("DailyTaskUI", "TaskItemGacha").GetComponent<DailyTaskListItemController>().GoToButton.gameObject);
+            LoginTests.RunUntil(() => Shown("MallUI"));
         }
 
         [Fact]
