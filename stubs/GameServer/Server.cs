@@ -31,8 +31,11 @@ namespace GameServer
         {
             this.Data = data;
             LoginHandlers.Register(this);
+            MainSceneHandlers.Register(this);
             BookHandlers.Register(this);
             ChatHandlers.Register(this);
+            PveHandlers.Register(this);
+            CardsHandlers.Register(this);
         }
 
         public int Port { get; private set; }

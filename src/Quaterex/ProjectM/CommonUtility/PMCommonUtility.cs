@@ -17,5 +17,18 @@ namespace Quaterex.ProjectM.CommonUtility
                 AudioManager.Instance.PlaySound(sound.Value);
             }
         }
+
+        /// <summary>
+        /// Plays the music of that id in SoundPathTable as the background music; an id not in the
+        /// table leaves the music as it is.
+        /// </summary>
+        public static void PlayBackgroundMusicWithID(string musicId)
+        {
+            ConfSoundPathTable music = LogicDataHelper.ConfigDataLoader.GetSoundPathWithId(musicId);
+            if (music != null)
+            {
+                AudioManager.Instance.PlayBackGroundMusic(music.Value);
+            }
+        }
     }
 }

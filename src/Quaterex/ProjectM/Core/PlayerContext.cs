@@ -48,8 +48,14 @@ namespace Quaterex.ProjectM.Core
             Register<PlayerInfoNtf>(OnPlayerInfoNtf);
             Register<PlayerCardListNtf>(OnPlayerCardListNtf);
             Register<PlayerItemListNtf>(OnPlayerItemListNtf);
+            RegisterMainSceneHandlers();
+            RegisterSettingsHandlers();
+            RegisterSFExpressHandlers();
             RegisterBookHandlers();
             RegisterChatHandlers();
+            RegisterPveHandlers();
+
+            RegisterCardsHandlers();
         }
 
         #region Lifecycle and dispatch
