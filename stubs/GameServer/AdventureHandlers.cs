@@ -36,27 +36,32 @@ namespace GameServer
 
         public static ProAdventrueInfo GetAdventure(Session session)
         {
-            PveHandlers.PveState state = PveHandlers.GetState(session);
+            return GetAdventure(session.Server);
+        }
+
+        public static ProAdventrueInfo GetAdventure(Server server)
+        {
+            PveHandlers.PveState state = PveHandlers.GetState(server);
             if (state.Adventure == null)
             {
                 state.Adventure = new ProAdventrueInfo();
-                Reset(session, state.Adventure);
-                state.Adventure.RefreshCountLeftNum = Const(session, ConfigableConstId.AdventureRefreshNumMax);
+                Reset(server, state.Adventure);
+                state.Adventure.RefreshCountLeftNum = Const(server, ConfigableConstId.AdventureRefreshNumMax);
             }
             return state.Adventure;
         }
 
-        private static int Const(Session session, ConfigableConstId id)
+        private static int Const(Server server, ConfigableConstId id)
         {
-            return PveHandlers.Loader(session).GetConfigableConst(id).Value;
+            return PveHandlers.Loader(server).GetConfigableConst(id).Value;
         }
 
-        private static void Reset(Session session, ProAdventrueInfo info)
+        private static void Reset(Server server, ProAdventrueInfo info)
         {
             info.State = (int)AdventrueState.None;
             info.CurrentLevel = 0;
             info.Honour = 0;
-            info.RebornCountLeftNum = Const(session, ConfigableConstId.AdventureRebornNumMax);
+            info.RebornCountLeftNum = Const(server, ConfigableConstId.AdventureRebornNumMax);
             info.HonourBufList.Clear();
             info.BonusTaken.Clear();
             ClearEvent(info);
@@ -258,7 +263,7 @@ namespace GameServer
             if (ack.Result == 0)
             {
                 info.RefreshCountLeftNum--;
-                Reset(session, info);
+                Reset(session.Server, info);
             }
             Answer(session, ack);
         }

@@ -56,9 +56,14 @@ namespace GameServer
         /// </summary>
         internal static ClientConfigDataLoader Loader(Session session)
         {
+            return Loader(session.Server);
+        }
+
+        internal static ClientConfigDataLoader Loader(Server server)
+        {
             if (LogicDataHelper.ConfigDataLoader == null)
             {
-                string processData = session.Server.Data.GetFilePath(ServerData.ConfigDataDir + "ProcessData.json");
+                string processData = server.Data.GetFilePath(ServerData.ConfigDataDir + "ProcessData.json");
                 UnityEngine.Application.streamingAssetsPath = processData.Substring(0, processData.Length - (ServerData.ConfigDataDir + "ProcessData.json").Length);
                 LogicDataHelper.ConfigDataLoader = new ClientConfigDataLoader(PlayerContext.ConfigDataPath);
                 BattleSimulaterManager.ProcessDataLoader = new ClientProcessDataLoader(File.ReadAllText(processData));
@@ -68,11 +73,19 @@ namespace GameServer
 
         public static PveState GetState(Session session)
         {
+            return GetState(session.Server);
+        }
+
+        /// <summary>
+        /// The state of the server's player (made at the first login, or before it by a test).
+        /// </summary>
+        public static PveState GetState(Server server)
+        {
             PveState state;
-            if (!States.TryGetValue(session.Server.Player, out state))
+            if (!States.TryGetValue(server.Player, out state))
             {
                 state = new PveState();
-                ClientConfigDataLoader loader = Loader(session);
+                ClientConfigDataLoader loader = Loader(server);
                 foreach (ConfPveInstanceInfo conf in loader.GetPveInstanceInfoMap().Select(pair => pair.Value))
                 {
                     ProPveInstanceInfo info = new ProPveInstanceInfo { InstanceId = conf.InstanceId, IsLock = true };
@@ -82,12 +95,12 @@ namespace GameServer
                         LevelList(info, levelList.Difficulty).AddRange(levelList.SortLevelList.Select(id => new ProPveInstanceLevelInfo { LevelId = id, IsLock = true }));
                     }
                     state.Instances[conf.InstanceId] = info;
-                    if (conf.UnlockInstanceId == 0 && conf.UnlockLevel <= session.Server.Player.Level)
+                    if (conf.UnlockInstanceId == 0 && conf.UnlockLevel <= server.Player.Level)
                     {
                         Unlock(info);
                     }
                 }
-                States.Add(session.Server.Player, state);
+                States.Add(server.Player, state);
             }
             return state;
         }

@@ -230,6 +230,8 @@ namespace Quaterex.ProjectM.Core
         private void StartLoadDynamicRes()
         {
             _isDynamicResLoaded = false;
+            // Each collection starts empty: screens add their sprites without looking (PveInstanceLevelsTask).
+            _spriteDict.Clear();
             CollectAllSpriteForLoadDynamicRes(_spriteDict);
             HashSet<string> paths = new HashSet<string>();
             foreach (SpriteInfo info in _spriteDict.Values)
