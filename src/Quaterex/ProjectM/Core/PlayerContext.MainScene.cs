@@ -332,17 +332,17 @@ namespace Quaterex.ProjectM.Core
 
         #region Server time, strength and energy
 
-        private DateTime _serverTime = DateTime.Now;
-        private DateTime _serverTimeReceived = DateTime.Now;
+        private TimeSpan _serverTimeOffset;
         private DateTime _strengthRecoverTime;
         private DateTime _energyRecoverTime;
 
         /// <summary>
-        /// The server's clock: the last time it sent, moved on by the time passed here since.
+        /// The server's clock: this machine's, moved by the whole seconds the server's clock was
+        /// ahead of it when it last sent its time (the time the message took does not count).
         /// </summary>
         public DateTime CurrentServerTime
         {
-            get { return _serverTime + (DateTime.Now - _serverTimeReceived); }
+            get { return DateTime.Now + _serverTimeOffset; }
         }
 
         /// <summary>
@@ -396,8 +396,7 @@ namespace Quaterex.ProjectM.Core
 
         private void OnServerTimeNtf(ServerTimeNtf ntf)
         {
-            _serverTime = new DateTime(ntf.ServerTime);
-            _serverTimeReceived = DateTime.Now;
+            _serverTimeOffset = TimeSpan.FromSeconds(Math.Round((new DateTime(ntf.ServerTime) - DateTime.Now).TotalSeconds));
             _strengthRecoverTime = new DateTime(ntf.StrengthRecoverTime);
             _energyRecoverTime = new DateTime(ntf.EnergyRecoverTime);
         }
