@@ -27,13 +27,7 @@ namespace Client.Tests
 
         public LoginTests()
         {
-            // A fresh program: no objects, and the client's singletons made anew.
-            EngineLoop.Reset();
-            foreach (Type type in new Type[] { typeof(GameClient), typeof(UITaskManager), typeof(TaskManager), typeof(SceneManager), typeof(QuaterexDownloadManager) })
-            {
-                type.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            }
-            LogicDataHelper.ConfigDataLoader = null;
+            Restart();
             string run = Path.Combine(Path.GetTempPath(), "LoginTests", Guid.NewGuid().ToString("N"));
             Application.persistentDataPath = Path.Combine(run, "persistent");
             Application.temporaryCachePath = Path.Combine(run, "cache");
@@ -47,6 +41,19 @@ namespace Client.Tests
             Resources.RootPath = Path.Combine(repo.FullName, "src", "Assets", "Resources");
             this._port = FreePort();
             this._httpPort = FreePort();
+        }
+
+        /// <summary>
+        /// A fresh program: no objects, and the client's singletons made anew; the files stay.
+        /// </summary>
+        internal static void Restart()
+        {
+            EngineLoop.Reset();
+            foreach (Type type in new Type[] { typeof(GameClient), typeof(UITaskManager), typeof(TaskManager), typeof(SceneManager), typeof(QuaterexDownloadManager) })
+            {
+                type.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            }
+            LogicDataHelper.ConfigDataLoader = null;
         }
 
         private static int FreePort()

@@ -18,8 +18,8 @@ namespace Client.Tests
     /// </summary>
     public class MainSceneTests : IDisposable
     {
-        private readonly LoginTests _login = new LoginTests();
-        private MainSceneUIController _ui;
+        internal readonly LoginTests _login = new LoginTests();
+        internal MainSceneUIController _ui;
 
         public void Dispose()
         {
@@ -34,7 +34,7 @@ namespace Client.Tests
         /// <summary>
         /// Logs "alice" in and runs until the main scene takes input; change alters her first.
         /// </summary>
-        private void EnterMainScene(Action<Player> change = null)
+        internal void EnterMainScene(Action<Player> change = null)
         {
             _login.StartServer("1.0.0");
             Player player = Player.Create("alice", _login._server.Data);
@@ -50,23 +50,23 @@ namespace Client.Tests
             LoginTests.RunUntil(() => _ui.BJNameLable.text == player.Name);
         }
 
-        private static bool Shown(string layerName)
+        internal static bool Shown(string layerName)
         {
             GameObject root = LoginTests.Root(layerName);
             return root != null && SceneManager.instance.GetDepthInStack(root.GetComponent<QuaterexScreenLayer>()) >= 0;
         }
 
-        private static GameObject Child(string layerName, string name)
+        internal static GameObject Child(string layerName, string name)
         {
             return LoginTests.Root(layerName).GetComponentsInChildren<Transform>(true).First(t => t.name == name).gameObject;
         }
 
-        private static void Click(GameObject go)
+        internal static void Click(GameObject go)
         {
             UICamera.Notify(go, "OnClick", null);
         }
 
-        private static string Tip()
+        internal static string Tip()
         {
             GameObject root = LoginTests.Root("TipsBoxUI");
             TipsBoxUIController tips = root == null ? null : root.GetComponentInChildren<TipsBoxUIController>(true);
