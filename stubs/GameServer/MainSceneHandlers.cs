@@ -35,7 +35,6 @@ namespace GameServer
             server.Handle<JuxianzhuangActiveInfoReq>((session, req) => session.Send(new JuxianzhuangActiveInfoAck()));
             server.Handle<ArenaInfoReq>(OnArenaInfoReq);
             server.Handle<DaoChangInfoReq>((session, req) => session.Send(MakeDaoChangInfo(session.Server.Player)));
-            server.Handle<SFExpressInfoReq>((session, req) => session.Send(new SFExpressInfoAck()));
         }
 
         /// <summary>

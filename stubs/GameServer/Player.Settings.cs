@@ -1,4 +1,5 @@
 // Stand-in for the game server: the player's state of the settings area (coupons used, SF express, dao chang).
+using System;
 using System.Collections.Generic;
 
 namespace GameServer
@@ -6,5 +7,13 @@ namespace GameServer
     public partial class Player
     {
         public readonly HashSet<string> UsedCoupons = new HashSet<string>();
+
+        /// <summary>
+        /// Made at the first SF express request (SFExpressHandlers.Slots).
+        /// </summary>
+        public SFExpressSlot[] SFExpressSlots;
+        public DateTime SFExpressRefreshDay;
+        public int SFExpressFreeRefreshCount;
+        public int SFExpressGoldRefreshCount;
     }
 }

@@ -39,6 +39,7 @@ namespace GameServer
             PveHandlers.Register(this);
             CardsHandlers.Register(this);
             SettingsHandlers.Register(this);
+            SFExpressHandlers.Register(this);
             this.Guilds = GuildHandlers.Register(this);
         }
 

@@ -56,7 +56,7 @@ namespace Client.Tests
             return Root(layer).GetComponentInChildren<T>(true);
         }
 
-        private static T Run<T>(T task) where T : NetworkTransactionTask
+        internal static T Run<T>(T task) where T : NetworkTransactionTask
         {
             task.Start();
             RunUntil(() => task.state == TaskState.Stopped);
