@@ -34,7 +34,6 @@ namespace GameServer
             server.Handle<ActiveInstanceReq>((session, req) => session.Send(new ActiveInstanceAck()));
             server.Handle<JuxianzhuangActiveInfoReq>((session, req) => session.Send(new JuxianzhuangActiveInfoAck()));
             server.Handle<ArenaInfoReq>(OnArenaInfoReq);
-            server.Handle<DaoChangInfoReq>((session, req) => session.Send(MakeDaoChangInfo(session.Server.Player)));
         }
 
         /// <summary>
@@ -60,7 +59,7 @@ namespace GameServer
             loginNtf.AnnouncementList.AddRange(announcements.Where(a => a.Type == AnnouncementType.GameEvent).Select(a => new ProLoginAnnouncementInfo { Title = string.Empty, Content = a.Content }));
             session.Send(loginNtf);
             session.Send(MakeMainSceneInfo(session.Server.Data, player));
-            session.Send(MakeDaoChangInfo(player));
+            session.Send(DaoChangHandlers.MakeInfo(session));
             session.Send(new ServerTimeNtf { ServerTime = DateTime.Now.Ticks, StrengthRecoverTime = player.StrengthRecoverTime.Ticks, EnergyRecoverTime = player.EnergyRecoverTime.Ticks });
         }
 
@@ -224,11 +223,6 @@ namespace GameServer
         private static PlayerSignInfoAck MakeSignInfo(Player player)
         {
             return new PlayerSignInfoAck { SignedDays = player.SignedDays, TodaySigned = player.LastSignInDay == DateTime.Today };
-        }
-
-        private static DaoChangInfoAck MakeDaoChangInfo(Player player)
-        {
-            return new DaoChangInfoAck { State = (int)player.DaoChangState, ApplicationFinished = player.DaoChangApplied };
         }
 
         /// <summary>

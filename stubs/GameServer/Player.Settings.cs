@@ -15,5 +15,13 @@ namespace GameServer
         public DateTime SFExpressRefreshDay;
         public int SFExpressFreeRefreshCount;
         public int SFExpressGoldRefreshCount;
+
+        /// <summary>
+        /// The dao chang's challenges left and bought on DaoChangDay (its phase and application are
+        /// in Player.MainScene).
+        /// </summary>
+        public DateTime DaoChangDay;
+        public int DaoChangChallengeCount;
+        public int DaoChangPurchaseCount;
     }
 }

@@ -40,6 +40,7 @@ namespace GameServer
             CardsHandlers.Register(this);
             SettingsHandlers.Register(this);
             SFExpressHandlers.Register(this);
+            DaoChangHandlers.Register(this);
             this.Guilds = GuildHandlers.Register(this);
         }
 

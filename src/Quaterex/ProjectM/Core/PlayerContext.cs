@@ -51,6 +51,7 @@ namespace Quaterex.ProjectM.Core
             RegisterMainSceneHandlers();
             RegisterSettingsHandlers();
             RegisterSFExpressHandlers();
+            RegisterDaoChangHandlers();
             RegisterBookHandlers();
             RegisterChatHandlers();
             RegisterPveHandlers();
