@@ -184,9 +184,10 @@ namespace Quaterex.ProjectM.Core
 
         private static IEnumerable<KeyValuePair<int, ConfDailyTaskBonusBox>> GetDailyTaskBonusBoxes()
         {
-            for (int i = 0; LogicDataHelper.ConfigDataLoader.GetDailyTaskBonusBox(i) != null; i++)
+            ConfDailyTaskBonusBox box;
+            for (int i = 0; (box = LogicDataHelper.ConfigDataLoader.GetDailyTaskBonusBox(i)) != null; i++)
             {
-                yield return new KeyValuePair<int, ConfDailyTaskBonusBox>(i, LogicDataHelper.ConfigDataLoader.GetDailyTaskBonusBox(i));
+                yield return new KeyValuePair<int, ConfDailyTaskBonusBox>(i, box);
             }
         }
 
@@ -264,7 +265,7 @@ namespace Quaterex.ProjectM.Core
         /// <summary>
         /// The announcements to show once after login; canShowAnnouncement is set when there are any.
         /// </summary>
-        public List<ProLoginAnnouncementInfo> proLoginAnnouncementInfo { get; private set; }
+        public List<ProLoginAnnouncementInfo> proLoginAnnouncementInfo { get; private set; } = new List<ProLoginAnnouncementInfo>();
 
         public bool canShowAnnouncement { get; set; }
 
