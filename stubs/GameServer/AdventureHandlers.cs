@@ -9,8 +9,8 @@ namespace GameServer
 {
     /// <summary>
     /// The run walks the way points of the adventure level table, one a road. A road leads to an
-    /// event of the event table: a fight (the first PVE level's battle, its monsters at the
-    /// player's level plus the fight's difficulty), a box of game money, or an event that only
+    /// event of the event table: a fight (the battle of the first instance's first level, its
+    /// monsters at the player's level plus the fight's difficulty), a box of game money, or an event that only
     /// shows its text (the buffs, double honour) or moves the run one more point on or back. A
     /// won fight gives honour (FightHonour a star); honour buys the buffs offered at special way
     /// points (rows with content), whose boxes are claimed apart. A lost fight costs a reborn; with
@@ -85,9 +85,13 @@ namespace GameServer
             session.Send(ack);
         }
 
+        /// <summary>
+        /// New roads; the last event and what it gave stay to be shown.
+        /// </summary>
         private static void ChooseRoad(Session session, ProAdventrueInfo info)
         {
-            ClearEvent(info);
+            info.RoadEventList.Clear();
+            info.HonourExchangeBufList.Clear();
             info.State = (int)AdventrueState.ChooseRoad;
             List<int> events = Enumerable.Range((int)AdventrueEventType.CopperBox, (int)AdventrueEventType.MoveBackward)
                 .Where(type => PveHandlers.Loader(session).GetAdventrueEventInfo(type) != null).ToList();
@@ -137,7 +141,7 @@ namespace GameServer
                 case AdventrueEventType.Fight:
                     info.State = (int)AdventrueState.BeforeFight;
                     info.PveDifficulty = PveHandlers.Rand.Next(3);
-                    info.PveLevelId = PveHandlers.Loader(session).GetPveLevelInfo(1) != null ? 1 : 0;
+                    info.PveLevelId = FirstLevelId(session);
                     info.PveMonsterLevel = session.Server.Player.Level + info.PveDifficulty;
                     info.FightHonour = FightHonourPerDifficulty * (info.PveDifficulty + 1);
                     break;
@@ -154,6 +158,16 @@ namespace GameServer
                     break;
             }
             Answer(session, ack);
+        }
+
+        /// <summary>
+        /// The first level of the first instance's first difficulty, whose battle the fights use.
+        /// </summary>
+        private static int FirstLevelId(Session session)
+        {
+            ClientConfigDataLoader loader = PveHandlers.Loader(session);
+            ConfPveInstanceInfo first = loader.GetPveInstanceInfoMap().Select(pair => pair.Value).OrderBy(info => info.SortId).First();
+            return loader.GetPveLevelListInfo(first.InstanceDifficultList[0]).SortLevelList[0];
         }
 
         /// <summary>
@@ -187,7 +201,7 @@ namespace GameServer
 
         /// <summary>
         /// Gives the items and honour, then goes on: the end of the road, a special way point's
-        /// honour offer, or the next roads.
+        /// honour offer, or the next roads. The event and its items stay for the client to show.
         /// </summary>
         private static void OnGetRewardReq(Session session, AdventureGetRewardReq req)
         {
@@ -208,12 +222,10 @@ namespace GameServer
             ConfAdventrueLevelInfo point = loader.GetAdventrueLevelInfo(info.CurrentLevel);
             if (loader.GetAdventrueLevelInfo(info.CurrentLevel + 1) == null)
             {
-                ClearEvent(info);
                 info.State = (int)AdventrueState.CompleteSuccess;
             }
             else if (point != null && point.Content.Count > 0)
             {
-                ClearEvent(info);
                 info.State = (int)AdventrueState.ExchangeHonour;
                 for (int id = 1; loader.GetAdventrueHonourBufInfo(id) != null && info.HonourExchangeBufList.Count < HonourBufOfferCount; id++)
                 {

@@ -58,7 +58,7 @@ namespace Client.Tests
         public void Dispose()
         {
             this._server.Stop();
-            Assert.Empty(EngineLoop.Exceptions);
+            Assert.True(EngineLoop.Exceptions.Count == 0, string.Join("\n", EngineLoop.Exceptions));
         }
 
         private PveHandlers.PveState ServerPve
@@ -271,6 +271,107 @@ namespace Client.Tests
             RunUntil(() => box.StateLabel.text == "Taken");
             Assert.Equal(1u, ServerPve.Instances[1].EasyLevelStarBonusTaken);
             Assert.Equal(5500, this._server.Player.GameMoney);
+        }
+
+        private static void RunBattleToItsResult(string battleLayer)
+        {
+            RunUntil(() => UITaskManager.Instance.GetUITask(battleLayer == "PveBattleUI" ? "PveBattleTask" : "PvpBattleTask") != null);
+            BattleUIController view = Shown<BattleUIController>(battleLayer);
+            PveBattleTask pve = UITaskManager.Instance.GetUITask("PveBattleTask") as PveBattleTask;
+            RunUntil(() => view.ResultRoot.activeSelf || (pve != null && pve.Battle != null && pve.Battle.IsEnd), 0.5f);
+            RunUntil(() => view.ResultRoot.activeSelf);
+        }
+
+        [Fact]
+        public void TheAdventureRestartsChoosesRoadsGivesRewardsExchangesHonourAndFights()
+        {
+            ProAdventrueInfo serverRun = AdventureHandlers.GetAdventure(this._server);
+            serverRun.State = (int)Quaterex.ProjectM.Config.AdventrueState.CompleteSuccess;
+            LogInAndOpenChapters();
+            AdventrueInfoReqNetTask info = new AdventrueInfoReqNetTask();
+            info.Start();
+            RunUntil(() => info.isSuccess);
+            UITaskManager.Instance.StartUITask<AdventureUITask>(typeof(AdventureUITask).Name, task => task.SetupForStart(null));
+            AdventureUIIncidentController incident = Shown<AdventureUIController>("AdventureUIPrefab").IncidentRoot;
+            RunUntil(() => incident.ActivityWinRoot.gameObject.activeSelf);
+
+            Click(incident.ActivityWinRoot.transform.Find("RestartAdventureButton").gameObject);
+            RunUntil(() => incident.InitRoot.gameObject.activeSelf);
+            Assert.Equal(1, serverRun.RefreshCountLeftNum);
+            Click(incident.InitRoot.transform.Find("StartAdventureButton").gameObject);
+
+            // The server's roads: boxes, then fights, then boxes to the special way point 3.
+            foreach (int road in new[] { 1, 4, 1 })
+            {
+                RunUntil(() => incident.SelectingPathRoot.gameObject.activeSelf);
+                serverRun.RoadEventList.Clear();
+                serverRun.RoadEventList.AddRange(new[] { road, road, road });
+                Click(incident.SelectingPathRoot.transform.Find("Path0/PathButton").gameObject);
+                if (road == 4)
+                {
+                    RunUntil(() => incident.PreparingFightRoot.gameObject.activeSelf);
+                    Click(incident.PreparingFightRoot.transform.Find("StartBattleButton").gameObject);
+                    RunBattleToItsResult("PveBattleUI");
+                    Click(Ctrl<BattleUIController>("PveBattleUI").ConfirmButton.gameObject);
+                    incident = Shown<AdventureUIController>("AdventureUIPrefab").IncidentRoot;
+                }
+                RunUntil(() => incident.BattleWinRoot.gameObject.activeSelf);
+                Assert.Equal(road == 4, incident.BattleWinRoot.FightWinRoot.activeSelf);
+                Click(incident.BattleWinRoot.transform.Find("ContinueAdventureButton").gameObject);
+                ConfirmGetItem();
+            }
+            Assert.Equal(5200, this._server.Player.GameMoney);
+            RunUntil(() => incident.SelectingHonourBufRoot.gameObject.activeSelf);
+            int honour = serverRun.Honour;
+            Assert.True(honour >= 10);
+            Click(incident.SelectingHonourBufRoot.transform.Find("Buf0").gameObject);
+            RunUntil(() => incident.SelectingPathRoot.gameObject.activeSelf);
+            Assert.Equal(honour - 10, serverRun.Honour);
+            Assert.Equal(new[] { 1 }, serverRun.HonourBufList.ToArray());
+        }
+
+        [Fact]
+        public void TheGuidedBattleWaitsForTheGuideToBeTappedThrough()
+        {
+            LogInAndOpenChapters();
+            ClientPveInstanceInfo instance = Ctx.GetInstanceInfoById(1);
+            UITaskManager.Instance.StartUITask<UserGuidePveBattleTask>(typeof(UserGuidePveBattleTask).Name, task =>
+                task.SetupForStart(instance, instance.DifficultList[0], instance.DifficultList[0].LevelList[0]));
+            UserGuideBattleUIController guide = Shown<UserGuideBattleUIController>("BattleUserGuideUI");
+            PveBattleTask battle = (PveBattleTask)UITaskManager.Instance.GetUITask("UserGuidePveBattleTask");
+            RunUntil(() => battle.Battle != null && guide.labelGuide011.gameObject.activeInHierarchy);
+            for (int i = 0; i < 10; i++)
+            {
+                EngineLoop.Frame(0.5f);
+            }
+            Assert.Equal(0, battle.Battle.CurrTime);
+            for (int i = 0; i < 4; i++)
+            {
+                Click(guide.touchCollider);
+            }
+            Assert.False(guide.userGuide01.activeSelf);
+            RunUntil(() => battle.Battle.CurrTime > 0);
+        }
+
+        [Fact]
+        public void APvpFightEndsWithAWinnerAndEndsTheSameRunTwice()
+        {
+            LogInAndOpenChapters();
+            ProPVPFightInfo fightInfo = new ProPVPFightInfo { RandomSeed = 5 };
+            fightInfo.Team0.Add(new ProBattleSlotInfo { CardId = 1 });
+            fightInfo.Team0.Add(new ProBattleSlotInfo { CardId = 2 });
+            fightInfo.Team1.Add(new ProBattleSlotInfo { CardId = 3 });
+            int[] winners = new int[2];
+            for (int run = 0; run < 2; run++)
+            {
+                int index = run;
+                winners[index] = -1;
+                UITaskManager.Instance.StartUITask<PvpBattleTask>(typeof(PvpBattleTask).Name, task => task.SetupForStart(fightInfo, winner => winners[index] = winner));
+                RunBattleToItsResult("PvpBattleUI");
+                Click(Ctrl<BattleUIController>("PvpBattleUI").ConfirmButton.gameObject);
+                RunUntil(() => winners[index] >= 0 && Root("PvpBattleUI") == null);
+            }
+            Assert.Equal(winners[0], winners[1]);
         }
     }
 }
