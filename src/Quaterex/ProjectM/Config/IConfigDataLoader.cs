@@ -68,6 +68,7 @@ namespace Quaterex.ProjectM.Config
 
         string GetRandomName();
 
+        string GetClientOnlySystemAnnouncement();
         ConfSoundPathTable GetSoundPathWithId(string _id);
 
         ConfBattleInfo GetBattleInfo(int battleId);

@@ -48,9 +48,15 @@ namespace Quaterex.ProjectM.Core
             Register<PlayerInfoNtf>(OnPlayerInfoNtf);
             Register<PlayerCardListNtf>(OnPlayerCardListNtf);
             Register<PlayerItemListNtf>(OnPlayerItemListNtf);
-            RegisterPveHandlers();
+            RegisterMainSceneHandlers();
+            RegisterSettingsHandlers();
+            RegisterSFExpressHandlers();
             RegisterBookHandlers();
             RegisterChatHandlers();
+            RegisterPveHandlers();
+
+            RegisterCardsHandlers();
+            RegisterGuildHandlers();
         }
 
         #region Lifecycle and dispatch
