@@ -54,7 +54,7 @@ public class BookUIController : UIControllerBase
     [AutoBind]
     public UISprite BookBG;
 
-    public List<BookItemUIController> BookItemControllerList;
+    public List<BookItemUIController> BookItemControllerList = new List<BookItemUIController>();
 
     [HideInInspector]
     public event Action eventOnMainUIButtonClick;
@@ -120,6 +120,12 @@ public class BookUIController : UIControllerBase
     public void UpdateBookCardItems(List<BookItemInfo> bookItemList, int pageIndex, Dictionary<string, SpriteInfo> spriteDic, Action<ItemType, int, bool> onBookItemClick)
     {
         PageRoot.SetSelectedPoint(pageIndex);
+        // The slots are the prefab's inspector list; a blank placeholder prefab holds none, so its
+        // slot children BookItem0, BookItem1, ... stand in for as many as the page needs.
+        while (BookItemControllerList.Count < bookItemList.Count)
+        {
+            BookItemControllerList.Add(transform.Find("BookItem" + BookItemControllerList.Count).GetComponent<BookItemUIController>());
+        }
         for (int index = 0; index < BookItemControllerList.Count; index++)
         {
             BookItemUIController controller = BookItemControllerList[index];

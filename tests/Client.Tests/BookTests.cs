@@ -1,0 +1,202 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using GameServer;
+using Quaterex.ProjectM.Core;
+using Quaterex.ProjectM.LogicData;
+using Quaterex.ProjectM.Tasks;
+using UnityEngine;
+using Xunit;
+
+namespace Client.Tests
+{
+    /// <summary>
+    /// A player logged in through the login and opening screens to the main scene, against the server
+    /// stand-in, the client run by the engine stand-in's frames (used by the book and chat tests).
+    /// </summary>
+    internal sealed class MainSceneClient : IDisposable
+    {
+        private static readonly string DataDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "StreamingAssets");
+
+        public readonly Server Server;
+
+        public MainSceneClient()
+        {
+            EngineLoop.Reset();
+            foreach (Type type in new Type[] { typeof(GameClient), typeof(UITaskManager), typeof(TaskManager), typeof(SceneManager), typeof(QuaterexDownloadManager) })
+            {
+                type.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            }
+            LogicDataHelper.ConfigDataLoader = null;
+            string run = Path.Combine(Path.GetTempPath(), "MainSceneClient", Guid.NewGuid().ToString("N"));
+            Application.persistentDataPath = Path.Combine(run, "persistent");
+            Application.temporaryCachePath = Path.Combine(run, "cache");
+            Directory.CreateDirectory(Application.persistentDataPath);
+            Application.streamingAssetsPath = DataDir;
+            DirectoryInfo repo = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!File.Exists(Path.Combine(repo.FullName, "src", "Client.csproj")))
+            {
+                repo = repo.Parent;
+            }
+            Resources.RootPath = Path.Combine(repo.FullName, "src", "Assets", "Resources");
+            this.Server = new Server(new ServerData("1.0.0", DataDir, null));
+            this.Server.Player = Player.Create("alice", this.Server.Data);
+            // Not a brand-new player, so the main scene opens without the intro story and card pick.
+            this.Server.Player.Exp = 1;
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            this.Server.Start(port);
+            GameClient.instance.preferences.ServerPort = port;
+
+            new GameObject("GameBoot").AddComponent<GameBoot>();
+            RunUntil(() => Root("LoginUI") != null);
+            LoginUIController login = Root("LoginUI").GetComponentInChildren<LoginUIController>(true);
+            Click(login.EnterGameButton.gameObject);
+            login.AccountInput.value = "alice";
+            login.PasswardInput.value = "secret";
+            Click(login.LoginInputLoginButton.gameObject);
+            RunUntil(() => Root("OpeningUI") != null);
+            Click(Root("OpeningUI").GetComponentInChildren<UIButton>(true).gameObject);
+            this.MainScene = Shown<MainSceneUIController>("MainSceneUI");
+        }
+
+        public MainSceneUIController MainScene { get; private set; }
+
+        public PlayerContext Context
+        {
+            get { return GameClient.instance.playerContext; }
+        }
+
+        public void Dispose()
+        {
+            this.Server.Stop();
+            Assert.Empty(EngineLoop.Exceptions);
+        }
+
+        public static void RunUntil(Func<bool> condition)
+        {
+            for (int i = 0; i < 1000 && !condition(); i++)
+            {
+                EngineLoop.Frame(1f / 30f);
+                Thread.Sleep(1);
+            }
+            Assert.True(condition(), string.Join("\n", EngineLoop.Exceptions.Select(e => e.ToString())));
+        }
+
+        public static void Frames(int count)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                EngineLoop.Frame(1f / 30f);
+            }
+        }
+
+        public static GameObject Root(string name)
+        {
+            return EngineLoop.GetRootGameObjects().FirstOrDefault(go => go.name == name);
+        }
+
+        /// <summary>
+        /// The controller of a layer once the layer shows.
+        /// </summary>
+        public static T Shown<T>(string layer) where T : Component
+        {
+            Func<T> ctrl = () => Root(layer) == null ? null : Root(layer).GetComponentInChildren<T>(true);
+            RunUntil(() => ctrl() != null && ctrl().gameObject.activeInHierarchy);
+            return ctrl();
+        }
+
+        public static void Click(GameObject go)
+        {
+            UICamera.Notify(go, "OnClick", null);
+            Frames(1);
+        }
+
+        public static bool IsRunning(string taskName)
+        {
+            Task task = UITaskManager.Instance.GetUITask(taskName);
+            return task != null && task.state == TaskState.Running;
+        }
+    }
+
+    /// <summary>
+    /// The card book opened from the main scene's HandBook button.
+    /// </summary>
+    public class BookTests
+    {
+        private static BookItemUIController[] Slots(BookUIController book)
+        {
+            return book.BookItemControllerList.Where(slot => slot.gameObject.activeSelf).ToArray();
+        }
+
+        /// <summary>
+        /// The selected point's index among the shown page points, and how many are shown.
+        /// </summary>
+        private static Tuple<int, int> PagePoints(BookUIController book)
+        {
+            BookUIPagePointItemController[] points = book.PageRoot.PagePoint.transform.parent.GetComponentsInChildren<BookUIPagePointItemController>(false);
+            return Tuple.Create(Array.FindIndex(points, point => point.SelectedPoint.gameObject.activeSelf), points.Length);
+        }
+
+        private static void Swipe(GameObject go, float x)
+        {
+            UICamera.Notify(go, "OnPress", true);
+            UICamera.Notify(go, "OnDrag", new Vector2(x, 0f));
+            UICamera.Notify(go, "OnPress", false);
+            MainSceneClient.Frames(1);
+        }
+
+        [Fact]
+        public void BookShowsOwnedEntriesUnlockedTurnsPagesAndOpensDetails()
+        {
+            using (MainSceneClient client = new MainSceneClient())
+            {
+                MainSceneClient.Click(client.MainScene.HandBookButton.gameObject);
+                BookUIController book = MainSceneClient.Shown<BookUIController>("BookUIPrefab");
+                MainSceneClient.RunUntil(() => MainSceneClient.IsRunning("BookUITask"));
+
+                // Cards: the table's five, the player's two starting cards unlocked.
+                BookItemUIController[] slots = Slots(book);
+                Assert.Equal(client.Context.AllCardInfoList.Select(card => card.CharacterName), slots.Select(slot => slot.IconNameLabel.text));
+                Assert.Equal(new bool[] { false, false, true, true, true }, slots.Select(slot => slot.LockBG.activeSelf));
+                Assert.Equal("2/5", book.NumLabel.text);
+                Assert.Equal(Tuple.Create(0, 1), PagePoints(book));
+
+                // Equipment: twenty entries on two pages; a swipe left turns to the second, past the end it stays.
+                MainSceneClient.Click(book.UnselectedEquipTab.gameObject);
+                Assert.Equal("2/20", book.NumLabel.text);
+                Assert.Equal(Tuple.Create(0, 2), PagePoints(book));
+                Assert.Equal(18, Slots(book).Length);
+                Swipe(book.BookBG.gameObject, -40f);
+                Swipe(Slots(book)[0].Button.gameObject, -40f);
+                Assert.Equal(Tuple.Create(1, 2), PagePoints(book));
+                Assert.Equal(new string[] { "金戒", "珠串" }, Slots(book).Select(slot => slot.IconNameLabel.text));
+
+                // An equipment's detail opens over the book and goes back to it.
+                MainSceneClient.Click(Slots(book)[0].Button.gameObject);
+                MainSceneClient.RunUntil(() => MainSceneClient.IsRunning("EquipKongfuDetailUITask"));
+                MainSceneClient.Click(MainSceneClient.Shown<ReturnButtonUIController>("EquipKongfuDetailUIPrefab").ReturnButton.gameObject);
+                Assert.False(MainSceneClient.IsRunning("EquipKongfuDetailUITask"));
+
+                // A card's detail takes the book's place; its return brings the book back on the card tab.
+                MainSceneClient.Click(book.UnselectedCardTab.gameObject);
+                MainSceneClient.Click(Slots(book)[2].Button.gameObject);
+                MainSceneClient.RunUntil(() => MainSceneClient.IsRunning("CardInfoUITask"));
+                Assert.False(MainSceneClient.IsRunning("BookUITask"));
+                MainSceneClient.Click(MainSceneClient.Shown<ReturnButtonUIController>("CardInfoUIPrefab").ReturnButton.gameObject);
+                MainSceneClient.RunUntil(() => MainSceneClient.IsRunning("BookUITask"));
+                Assert.Equal("2/5", book.NumLabel.text);
+
+                MainSceneClient.Click(book.ReturnButton.gameObject);
+                MainSceneClient.RunUntil(() => MainSceneClient.IsRunning("MainSceneUITask"));
+                Assert.False(MainSceneClient.IsRunning("BookUITask"));
+            }
+        }
+    }
+}
