@@ -1,14 +1,10 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using GameServer;
 using Quaterex.ProjectM.ClientLogicData;
 using Quaterex.ProjectM.Core;
-using Quaterex.ProjectM.LogicData;
 using Quaterex.ProjectM.Protocol;
 using Quaterex.ProjectM.Tasks;
 using UnityEngine;
@@ -23,41 +19,24 @@ namespace Client.Tests
     /// </summary>
     public class PveTests : IDisposable
     {
-        private readonly string _dataDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "StreamingAssets");
-        private Server _server;
+        private readonly LoginTests _login = new LoginTests();
+        private readonly Server _server;
 
+        /// <summary>
+        /// alice has played before (some experience), so the main scene skips the new player's
+        /// story and card pick.
+        /// </summary>
         public PveTests()
         {
-            EngineLoop.Reset();
-            foreach (Type type in new Type[] { typeof(GameClient), typeof(UITaskManager), typeof(TaskManager), typeof(SceneManager), typeof(QuaterexDownloadManager) })
-            {
-                type.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            }
-            LogicDataHelper.ConfigDataLoader = null;
-            string run = Path.Combine(Path.GetTempPath(), "PveTests", Guid.NewGuid().ToString("N"));
-            Application.persistentDataPath = Path.Combine(run, "persistent");
-            Application.temporaryCachePath = Path.Combine(run, "cache");
-            Directory.CreateDirectory(Application.persistentDataPath);
-            Application.streamingAssetsPath = this._dataDir;
-            DirectoryInfo repo = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!File.Exists(Path.Combine(repo.FullName, "src", "Client.csproj")))
-            {
-                repo = repo.Parent;
-            }
-            Resources.RootPath = Path.Combine(repo.FullName, "src", "Assets", "Resources");
-            this._server = new Server(new ServerData("1.0.0", this._dataDir, null));
+            this._login.StartServer("1.0.0");
+            this._server = this._login._server;
             this._server.Player = Player.Create("alice", this._server.Data);
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            this._server.Start(port);
-            GameClient.instance.preferences.ServerPort = port;
+            this._server.Player.Exp = 1;
         }
 
         public void Dispose()
         {
-            this._server.Stop();
+            this._login.Dispose();
             Assert.True(EngineLoop.Exceptions.Count == 0, string.Join("\n", EngineLoop.Exceptions));
         }
 
@@ -72,22 +51,23 @@ namespace Client.Tests
         }
 
         /// <summary>
-        /// Logs alice in through the login and opening screens, then opens the chapter pick.
+        /// Logs alice in, then taps the main scene's PVE button (once the main scene takes input).
         /// </summary>
         private void LogInAndOpenChapters()
         {
-            new GameObject("GameBoot").AddComponent<GameBoot>();
-            RunUntil(() => Root("LoginUI") != null);
-            LoginUIController login = Root("LoginUI").GetComponentInChildren<LoginUIController>(true);
-            Click(login.EnterGameButton.gameObject);
-            login.AccountInput.value = "alice";
-            login.PasswardInput.value = "secret";
-            Click(login.LoginInputLoginButton.gameObject);
-            RunUntil(() => Root("OpeningUI") != null);
-            Click(Root("OpeningUI").GetComponentInChildren<UIButton>(true).gameObject);
-            RunUntil(() => UITaskManager.Instance.GetUITask("MainSceneUITask") != null);
-            UITaskManager.Instance.StartUITask<PveInstanceTask>(typeof(PveInstanceTask).Name);
-            RunUntil(() => Chapters != null && Chapters.chapterItemList.Count > 0);
+            LoginTests.Click(this._login.StartClient("alice").EnterGameButton);
+            RunUntil(() =>
+            {
+                if (Ctrl<UIButton>("OpeningUI") != null)
+                {
+                    Click(Ctrl<UIButton>("OpeningUI").gameObject);
+                }
+                if (IsRunning("MainSceneUITask") && Ctrl<MainSceneUIController>("MainSceneUI") != null)
+                {
+                    Click(Ctrl<MainSceneUIController>("MainSceneUI").PVEButton.gameObject);
+                }
+                return Chapters != null && Chapters.chapterItemList.Count > 0;
+            });
         }
 
         private void OpenLevels()
@@ -109,7 +89,7 @@ namespace Client.Tests
 
         private static GameObject Root(string name)
         {
-            return EngineLoop.GetRootGameObjects().FirstOrDefault(go => go.name == name);
+            return LoginTests.Root(name);
         }
 
         private static T Ctrl<T>(string layer) where T : Component
