@@ -21,6 +21,17 @@ namespace Client.Tests
                 .Select(row => row.GetComponent<ChatLogItemUIController>().ChatLogUIItem.text).ToArray();
         }
 
+        private static string Tip()
+        {
+            GameObject tips = MainSceneClient.Root("TipsBoxUI");
+            return tips == null ? null : tips.GetComponentInChildren<TipsBoxUIController>(true).infoLabel.text;
+        }
+
+        private static string Text(string stringId)
+        {
+            return LogicDataHelper.ConfigDataLoader.GetStringTableInfo(stringId).Value;
+        }
+
         private static void Send(ChatLogUIController chat, string text)
         {
             chat.ChatInput.value = text;
@@ -28,7 +39,7 @@ namespace Client.Tests
         }
 
         [Fact]
-        public void SentMessageComesBackTooSoonOrEmptyIsNotSentAndAPushWhileClosedMarksTheChat()
+        public void SentMessageComesBackRefusedOrEmptyOnesDoNotAndAPushWhileClosedMarksTheChat()
         {
             using (MainSceneClient client = new MainSceneClient())
             {
@@ -48,12 +59,15 @@ namespace Client.Tests
                 Assert.False(chat.SendEnableButton.gameObject.activeSelf);
                 Assert.True(chat.SendDisableButton.gameObject.activeSelf);
 
-                // The screen's ten seconds pass faster than the server's: the server refuses, the tip shows.
+                // The screen's ten seconds pass faster than the server's: too soon, then too long, each with its tip.
                 MainSceneClient.Frames(330);
                 Assert.True(chat.SendEnableButton.gameObject.activeSelf);
                 Send(chat, "again");
-                MainSceneClient.RunUntil(() => MainSceneClient.Root("TipsBoxUI") != null && MainSceneClient.Shown<TipsBoxUIController>("TipsBoxUI").infoLabel.text == LogicDataHelper.ConfigDataLoader.GetStringTableInfo("ChatTimeSoQuick").Value);
+                MainSceneClient.RunUntil(() => Tip() == Text("ChatTimeSoQuick"));
                 Assert.Equal(new string[] { row }, Rows(chat));
+                MainSceneClient.Frames(330);
+                Send(chat, new string('a', 51));
+                MainSceneClient.RunUntil(() => Tip() == Text("ChatMessageSoLength"));
 
                 // Another channel shows the log too; a push there is not added until the word channel is back.
                 UICamera.Notify(chat.SystemTipsToggle.gameObject, "OnClick", null);
