@@ -56,6 +56,7 @@ namespace Quaterex.ProjectM.Core
             RegisterPveHandlers();
 
             RegisterCardsHandlers();
+            RegisterGuildHandlers();
         }
 
         #region Lifecycle and dispatch
