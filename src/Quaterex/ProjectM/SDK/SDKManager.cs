@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Net;
 using Quaterex.ProjectM.Core;
+using Quaterex.ProjectM.Tasks;
 
 namespace Quaterex.ProjectM.SDK
 {
@@ -16,6 +17,21 @@ namespace Quaterex.ProjectM.SDK
         {
             Success,
             Fail,
+        }
+
+        public enum SDKLoginRet
+        {
+            Ok,
+            Cancel,
+        }
+
+        public enum SDKRechargeRet
+        {
+            Ok,
+            CancelByPlayer,
+            Submitted,
+            NotLogin,
+            OthersError,
         }
 
         private static SDKManager _instance;
@@ -41,21 +57,43 @@ namespace Quaterex.ProjectM.SDK
 
         public event Action EventOnLeavePlatform;
 
+        public event Action<SDKRechargeRet> EventOnSDKRechargeEnd;
+
         public bool Inited { get; private set; }
 
         /// <summary>
-        /// The provider behaviour placed in the boot scene, or null.
+        /// The provider a channel's build places in its boot scene; without one, the platform's own: the App
+        /// Store's on iOS, UC's on Android, the sample elsewhere (the editor and desktop players). Its channel
+        /// becomes the client's.
         /// </summary>
         public ISDKProvider FindSDKProvider()
         {
+            ISDKProvider provider = null;
             foreach (UnityEngine.MonoBehaviour behaviour in UnityEngine.Object.FindObjectsOfType<UnityEngine.MonoBehaviour>())
             {
                 if (behaviour is ISDKProvider)
                 {
-                    return (ISDKProvider)behaviour;
+                    provider = (ISDKProvider)behaviour;
+                    break;
                 }
             }
-            return null;
+            if (provider == null)
+            {
+                Type type = typeof(SampleSDKProvider);
+                if (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.IPhonePlayer)
+                {
+                    type = typeof(IOSAppStoreSDKProvider);
+                }
+                else if (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.Android)
+                {
+                    type = typeof(UCSDKProvider);
+                }
+                UnityEngine.GameObject go = new UnityEngine.GameObject(type.Name);
+                UnityEngine.Object.DontDestroyOnLoad(go);
+                provider = (ISDKProvider)go.AddComponent(type);
+            }
+            GameClient.instance.ChannelID = provider.GetChannelName();
+            return provider;
         }
 
         public void StartInit(ISDKProvider provider)
@@ -87,6 +125,70 @@ namespace Quaterex.ProjectM.SDK
             {
                 this._provider.SwitchAccount();
             }
+        }
+
+        public void StartSDKRecharge(int rechargeId, int gameCurrency, int needPayRmb, string gameOrderId)
+        {
+            if (this._provider != null)
+            {
+                this._provider.StartSDKRecharge(rechargeId, gameCurrency, needPayRmb, gameOrderId);
+            }
+        }
+
+        /// <summary>
+        /// The platform's answer to a payment. What it credits comes from the game server, never from here.
+        /// </summary>
+        public void OnSDKRechargeEnd(SDKRechargeRet ret)
+        {
+            Debug.Log("SDKManager OnSDKRechargeEnd " + ret);
+            if (EventOnSDKRechargeEnd != null)
+            {
+                EventOnSDKRechargeEnd(ret);
+            }
+        }
+
+        /// <summary>
+        /// The player logged out in the platform's own pages: the game goes back to its login.
+        /// </summary>
+        public void OnPlayerLogoutPlatform()
+        {
+            ReturnToLogin();
+        }
+
+        /// <summary>
+        /// The player closed the platform's pages.
+        /// </summary>
+        public void OnPlayerLeavePlatform()
+        {
+            if (EventOnLeavePlatform != null)
+            {
+                EventOnLeavePlatform();
+            }
+        }
+
+        public void OnAppReturn()
+        {
+            Debug.Log("SDKManager OnAppReturn");
+        }
+
+        public void OnMemoryLow()
+        {
+            Debug.LogWarning("SDKManager OnMemoryLow");
+            GC.Collect();
+        }
+
+        /// <summary>
+        /// The platform's account changed or its session ended: leaves the game for the login screen,
+        /// unless it is already there.
+        /// </summary>
+        public void ReturnToLogin()
+        {
+            if (UITaskManager.Instance.GetUITask(typeof(LoginTask).Name) != null)
+            {
+                return;
+            }
+            UITaskManager.Instance.PauseUITask(typeof(MainSceneUITask).Name);
+            LoginTask.ReturnToLogin();
         }
 
         public void OnSDKLoginEnd(int ret, string uid, string loginAgentLoginString)
