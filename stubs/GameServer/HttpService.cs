@@ -1,4 +1,4 @@
-// Stand-in for the game server's web side: the server list and the update files, over HTTP on 127.0.0.1.
+// Stand-in for the game server's web side: the server list, the update files and the login agent, over HTTP on 127.0.0.1.
 using System;
 using System.IO;
 using System.Net;
@@ -11,7 +11,8 @@ namespace GameServer
 {
     /// <summary>
     /// /serverlist: ServerList.json with every server at this stand-in's address;
-    /// /FileListMD5.txt, /FileList.txt and /DataRoot/...: the update (see QuaterexDownloadManager).
+    /// /FileListMD5.txt, /FileList.txt and /DataRoot/...: the update (see QuaterexDownloadManager);
+    /// /login and /billing: see LoginAgent.
     /// </summary>
     public class HttpService
     {
@@ -43,7 +44,7 @@ namespace GameServer
                 while (true)
                 {
                     HttpListenerContext context = this._listener.GetContext();
-                    byte[] body = GetBody(context.Request.Url.AbsolutePath);
+                    byte[] body = LoginAgent.Answer(context.Request.Url.AbsolutePath, context.Request.QueryString) ?? GetBody(context.Request.Url.AbsolutePath);
                     context.Response.StatusCode = body == null ? 404 : 200;
                     if (body != null)
                     {

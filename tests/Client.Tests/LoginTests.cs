@@ -29,7 +29,7 @@ namespace Client.Tests
         {
             // A fresh program: no objects, and the client's singletons made anew.
             EngineLoop.Reset();
-            foreach (Type type in new Type[] { typeof(GameClient), typeof(UITaskManager), typeof(TaskManager), typeof(SceneManager), typeof(QuaterexDownloadManager) })
+            foreach (Type type in new Type[] { typeof(GameClient), typeof(UITaskManager), typeof(TaskManager), typeof(SceneManager), typeof(QuaterexDownloadManager), typeof(Quaterex.ProjectM.SDK.SDKManager) })
             {
                 type.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             }
