@@ -1,14 +1,10 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using GameServer;
 using Quaterex.ProjectM.ClientLogicData;
 using Quaterex.ProjectM.Core;
-using Quaterex.ProjectM.LogicData;
 using Quaterex.ProjectM.Protocol;
 using Quaterex.ProjectM.Tasks;
 using UnityEngine;
@@ -23,42 +19,25 @@ namespace Client.Tests
     /// </summary>
     public class PveTests : IDisposable
     {
-        private readonly string _dataDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "StreamingAssets");
-        private Server _server;
+        private readonly LoginTests _login = new LoginTests();
+        private readonly Server _server;
 
+        /// <summary>
+        /// alice has played before (some experience), so the main scene skips the new player's
+        /// story and card pick.
+        /// </summary>
         public PveTests()
         {
-            EngineLoop.Reset();
-            foreach (Type type in new Type[] { typeof(GameClient), typeof(UITaskManager), typeof(TaskManager), typeof(SceneManager), typeof(QuaterexDownloadManager) })
-            {
-                type.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            }
-            LogicDataHelper.ConfigDataLoader = null;
-            string run = Path.Combine(Path.GetTempPath(), "PveTests", Guid.NewGuid().ToString("N"));
-            Application.persistentDataPath = Path.Combine(run, "persistent");
-            Application.temporaryCachePath = Path.Combine(run, "cache");
-            Directory.CreateDirectory(Application.persistentDataPath);
-            Application.streamingAssetsPath = this._dataDir;
-            DirectoryInfo repo = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!File.Exists(Path.Combine(repo.FullName, "src", "Client.csproj")))
-            {
-                repo = repo.Parent;
-            }
-            Resources.RootPath = Path.Combine(repo.FullName, "src", "Assets", "Resources");
-            this._server = new Server(new ServerData("1.0.0", this._dataDir, null));
+            this._login.StartServer("1.0.0");
+            this._server = this._login._server;
             this._server.Player = Player.Create("alice", this._server.Data);
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            this._server.Start(port);
-            GameClient.instance.preferences.ServerPort = port;
+            this._server.Player.Exp = 1;
         }
 
         public void Dispose()
         {
-            this._server.Stop();
-            Assert.Empty(EngineLoop.Exceptions);
+            this._login.Dispose();
+            Assert.True(EngineLoop.Exceptions.Count == 0, string.Join("\n", EngineLoop.Exceptions));
         }
 
         private PveHandlers.PveState ServerPve
@@ -72,22 +51,23 @@ namespace Client.Tests
         }
 
         /// <summary>
-        /// Logs alice in through the login and opening screens, then opens the chapter pick.
+        /// Logs alice in, then taps the main scene's PVE button (once the main scene takes input).
         /// </summary>
         private void LogInAndOpenChapters()
         {
-            new GameObject("GameBoot").AddComponent<GameBoot>();
-            RunUntil(() => Root("LoginUI") != null);
-            LoginUIController login = Root("LoginUI").GetComponentInChildren<LoginUIController>(true);
-            Click(login.EnterGameButton.gameObject);
-            login.AccountInput.value = "alice";
-            login.PasswardInput.value = "secret";
-            Click(login.LoginInputLoginButton.gameObject);
-            RunUntil(() => Root("OpeningUI") != null);
-            Click(Root("OpeningUI").GetComponentInChildren<UIButton>(true).gameObject);
-            RunUntil(() => UITaskManager.Instance.GetUITask("MainSceneUITask") != null);
-            UITaskManager.Instance.StartUITask<PveInstanceTask>(typeof(PveInstanceTask).Name);
-            RunUntil(() => Chapters != null && Chapters.chapterItemList.Count > 0);
+            LoginTests.Click(this._login.StartClient("alice").EnterGameButton);
+            RunUntil(() =>
+            {
+                if (Ctrl<UIButton>("OpeningUI") != null)
+                {
+                    Click(Ctrl<UIButton>("OpeningUI").gameObject);
+                }
+                if (IsRunning("MainSceneUITask") && Ctrl<MainSceneUIController>("MainSceneUI") != null)
+                {
+                    Click(Ctrl<MainSceneUIController>("MainSceneUI").PVEButton.gameObject);
+                }
+                return Chapters != null && Chapters.chapterItemList.Count > 0;
+            });
         }
 
         private void OpenLevels()
@@ -109,7 +89,7 @@ namespace Client.Tests
 
         private static GameObject Root(string name)
         {
-            return EngineLoop.GetRootGameObjects().FirstOrDefault(go => go.name == name);
+            return LoginTests.Root(name);
         }
 
         private static T Ctrl<T>(string layer) where T : Component
@@ -271,6 +251,107 @@ namespace Client.Tests
             RunUntil(() => box.StateLabel.text == "Taken");
             Assert.Equal(1u, ServerPve.Instances[1].EasyLevelStarBonusTaken);
             Assert.Equal(5500, this._server.Player.GameMoney);
+        }
+
+        private static void RunBattleToItsResult(string battleLayer)
+        {
+            RunUntil(() => UITaskManager.Instance.GetUITask(battleLayer == "PveBattleUI" ? "PveBattleTask" : "PvpBattleTask") != null);
+            BattleUIController view = Shown<BattleUIController>(battleLayer);
+            PveBattleTask pve = UITaskManager.Instance.GetUITask("PveBattleTask") as PveBattleTask;
+            RunUntil(() => view.ResultRoot.activeSelf || (pve != null && pve.Battle != null && pve.Battle.IsEnd), 0.5f);
+            RunUntil(() => view.ResultRoot.activeSelf);
+        }
+
+        [Fact]
+        public void TheAdventureRestartsChoosesRoadsGivesRewardsExchangesHonourAndFights()
+        {
+            ProAdventrueInfo serverRun = AdventureHandlers.GetAdventure(this._server);
+            serverRun.State = (int)Quaterex.ProjectM.Config.AdventrueState.CompleteSuccess;
+            LogInAndOpenChapters();
+            AdventrueInfoReqNetTask info = new AdventrueInfoReqNetTask();
+            info.Start();
+            RunUntil(() => info.isSuccess);
+            UITaskManager.Instance.StartUITask<AdventureUITask>(typeof(AdventureUITask).Name, task => task.SetupForStart(null));
+            AdventureUIIncidentController incident = Shown<AdventureUIController>("AdventureUIPrefab").IncidentRoot;
+            RunUntil(() => incident.ActivityWinRoot.gameObject.activeSelf);
+
+            Click(incident.ActivityWinRoot.transform.Find("RestartAdventureButton").gameObject);
+            RunUntil(() => incident.InitRoot.gameObject.activeSelf);
+            Assert.Equal(1, serverRun.RefreshCountLeftNum);
+            Click(incident.InitRoot.transform.Find("StartAdventureButton").gameObject);
+
+            // The server's roads: boxes, then fights, then boxes to the special way point 3.
+            foreach (int road in new[] { 1, 4, 1 })
+            {
+                RunUntil(() => incident.SelectingPathRoot.gameObject.activeSelf);
+                serverRun.RoadEventList.Clear();
+                serverRun.RoadEventList.AddRange(new[] { road, road, road });
+                Click(incident.SelectingPathRoot.transform.Find("Path0/PathButton").gameObject);
+                if (road == 4)
+                {
+                    RunUntil(() => incident.PreparingFightRoot.gameObject.activeSelf);
+                    Click(incident.PreparingFightRoot.transform.Find("StartBattleButton").gameObject);
+                    RunBattleToItsResult("PveBattleUI");
+                    Click(Ctrl<BattleUIController>("PveBattleUI").ConfirmButton.gameObject);
+                    incident = Shown<AdventureUIController>("AdventureUIPrefab").IncidentRoot;
+                }
+                RunUntil(() => incident.BattleWinRoot.gameObject.activeSelf);
+                Assert.Equal(road == 4, incident.BattleWinRoot.FightWinRoot.activeSelf);
+                Click(incident.BattleWinRoot.transform.Find("ContinueAdventureButton").gameObject);
+                ConfirmGetItem();
+            }
+            Assert.Equal(5200, this._server.Player.GameMoney);
+            RunUntil(() => incident.SelectingHonourBufRoot.gameObject.activeSelf);
+            int honour = serverRun.Honour;
+            Assert.True(honour >= 10);
+            Click(incident.SelectingHonourBufRoot.transform.Find("Buf0").gameObject);
+            RunUntil(() => incident.SelectingPathRoot.gameObject.activeSelf);
+            Assert.Equal(honour - 10, serverRun.Honour);
+            Assert.Equal(new[] { 1 }, serverRun.HonourBufList.ToArray());
+        }
+
+        [Fact]
+        public void TheGuidedBattleWaitsForTheGuideToBeTappedThrough()
+        {
+            LogInAndOpenChapters();
+            ClientPveInstanceInfo instance = Ctx.GetInstanceInfoById(1);
+            UITaskManager.Instance.StartUITask<UserGuidePveBattleTask>(typeof(UserGuidePveBattleTask).Name, task =>
+                task.SetupForStart(instance, instance.DifficultList[0], instance.DifficultList[0].LevelList[0]));
+            UserGuideBattleUIController guide = Shown<UserGuideBattleUIController>("BattleUserGuideUI");
+            PveBattleTask battle = (PveBattleTask)UITaskManager.Instance.GetUITask("UserGuidePveBattleTask");
+            RunUntil(() => battle.Battle != null && guide.labelGuide011.gameObject.activeInHierarchy);
+            for (int i = 0; i < 10; i++)
+            {
+                EngineLoop.Frame(0.5f);
+            }
+            Assert.Equal(0, battle.Battle.CurrTime);
+            for (int i = 0; i < 4; i++)
+            {
+                Click(guide.touchCollider);
+            }
+            Assert.False(guide.userGuide01.activeSelf);
+            RunUntil(() => battle.Battle.CurrTime > 0);
+        }
+
+        [Fact]
+        public void APvpFightEndsWithAWinnerAndEndsTheSameRunTwice()
+        {
+            LogInAndOpenChapters();
+            ProPVPFightInfo fightInfo = new ProPVPFightInfo { RandomSeed = 5 };
+            fightInfo.Team0.Add(new ProBattleSlotInfo { CardId = 1 });
+            fightInfo.Team0.Add(new ProBattleSlotInfo { CardId = 2 });
+            fightInfo.Team1.Add(new ProBattleSlotInfo { CardId = 3 });
+            int[] winners = new int[2];
+            for (int run = 0; run < 2; run++)
+            {
+                int index = run;
+                winners[index] = -1;
+                UITaskManager.Instance.StartUITask<PvpBattleTask>(typeof(PvpBattleTask).Name, task => task.SetupForStart(fightInfo, winner => winners[index] = winner));
+                RunBattleToItsResult("PvpBattleUI");
+                Click(Ctrl<BattleUIController>("PvpBattleUI").ConfirmButton.gameObject);
+                RunUntil(() => winners[index] >= 0 && Root("PvpBattleUI") == null);
+            }
+            Assert.Equal(winners[0], winners[1]);
         }
     }
 }
