@@ -9,9 +9,10 @@ namespace Quaterex.ProjectM.Tasks
 {
     /// <summary>
     /// The user guide. The statics tell a screen which guide (UserGuideData) is due at its location:
-    /// one not shown yet whose trigger has happened (an empty trigger always has). Launching one shows
-    /// its overlay layer; the screen is blocked until the overlay is up, and pauses this task by name
-    /// at its next press.
+    /// one not shown yet, past the player's guide step, whose trigger has happened (an empty trigger
+    /// always has). Launching one shows its overlay (UserGuideUIController, its panel and girl); the
+    /// screen is blocked until the overlay is up, and pauses this task by name at its next press,
+    /// which ends the guide: one that NeedNtfServer then sends its id as the player's step.
     /// </summary>
     public class UserGuideUITask : UITaskBase
     {
@@ -19,6 +20,7 @@ namespace Quaterex.ProjectM.Tasks
         private static readonly HashSet<int> _shownGuides = new HashSet<int>();
         private static string _paramInfo = string.Empty;
 
+        private ConfUserGuideData _guide;
         private Action _onUnblock;
 
         public UserGuideUITask()
@@ -42,7 +44,7 @@ namespace Quaterex.ProjectM.Tasks
             foreach (KeyValuePair<int, ConfUserGuideData> pair in (LogicDataHelper.ConfigDataLoader as ClientConfigDataLoader).GetUserGuideDataDict())
             {
                 ConfUserGuideData guide = pair.Value;
-                if (guide.Location == location && !_shownGuides.Contains(guide.UserGuideId) &&
+                if (guide.Location == location && !_shownGuides.Contains(guide.UserGuideId) && guide.UserGuideId > GameClient.instance.playerContext.UserGuideCurrStep &&
                     (string.IsNullOrEmpty(guide.Trigger) || _triggers.Contains(guide.Trigger)))
                 {
                     return guide;
@@ -81,7 +83,11 @@ namespace Quaterex.ProjectM.Tasks
             {
                 onBlock();
             }
-            UITaskManager.Instance.StartUITask<UserGuideUITask>(typeof(UserGuideUITask).Name, task => task._onUnblock = onUnblock);
+            UITaskManager.Instance.StartUITask<UserGuideUITask>(typeof(UserGuideUITask).Name, task =>
+            {
+                task._guide = guide;
+                task._onUnblock = onUnblock;
+            });
         }
 
         protected override void StartLoadLayerRes(ScreenLayerDelegate OnLayerLoadFinished)
@@ -93,12 +99,32 @@ namespace Quaterex.ProjectM.Tasks
         protected override void OnLoadResComplete()
         {
             SceneManager.instance.PushStack(_uiLayer);
+            if (_guideCtrl == null)
+            {
+                _guideCtrl = GetController<UserGuideUIController>(_uiLayer.gameObject);
+            }
+            _guideCtrl.SetUserGuideUI(_guide.ShowUserGuideUI ? _guide.UserGuideUIRootName : null, _guide.ShowUserGuideUI ? _guide.XiaomanUIRootName : null);
             UnblockUIInput();
             if (_onUnblock != null)
             {
                 _onUnblock();
                 _onUnblock = null;
             }
+        }
+
+        protected override void OnPause()
+        {
+            base.OnPause();
+            if (_guide.NeedNtfServer)
+            {
+                new UserGuideReqNetTask(_guide.UserGuideId).Start();
+            }
+        }
+
+        private UserGuideUIController _guideCtrl
+        {
+            get { return _uiCtrl as UserGuideUIController; }
+            set { _uiCtrl = value; }
         }
     }
 }
