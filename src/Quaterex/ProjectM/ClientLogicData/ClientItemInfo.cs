@@ -1,8 +1,7 @@
 using Quaterex.ProjectM.Config;
-using Quaterex.ProjectM.LogicData;
 using Quaterex.ProjectM.Protocol;
 
-namespace Quaterex.ProjectM.ClientLogicData
+namespace Quaterex.ProjectM.LogicData
 {
     /// <summary>
     /// A stack of owned items with its design row.

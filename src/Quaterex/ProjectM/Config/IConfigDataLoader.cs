@@ -50,6 +50,8 @@ namespace Quaterex.ProjectM.Config
 
         ConfStaticBox GetStaticBoxInfo(int sBoxId);
 
+        ConfMysteryShop GetMysteryShopItem(int shopItemId);
+
         ConfDailyTaskInfo GetDailyTaskInfo(DailyTaskType taskType);
 
         ConfDailyTaskBonusBox GetDailyTaskBonusBox(int boxIndex);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Quaterex.ProjectM.ClientLogicData;
+using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.LogicData;
 using Quaterex.ProjectM.Protocol;
 
@@ -75,6 +76,12 @@ namespace Quaterex.ProjectM.Core
 
         public int CardSoulShopFreeRefreshCount { get; private set; }
 
+        /// <summary>
+        /// The card soul the player has, and the card soul shop's goods, as the shop list last told.
+        /// </summary>
+        public int CardSoul { get; private set; }
+        public List<ConfMysteryShop> CardSoulShopItemList { get; private set; }
+
         private void OnPlayerCardsStateNtf(PlayerCardsStateNtf ntf)
         {
             kongfuInfoList = ntf.KongfuList.ConvertAll(pro => new KongfuInfo(pro.InstanceId, pro.KongfuId, pro.EnhanceLevel, pro.ReformLevel, pro));
@@ -104,6 +111,8 @@ namespace Quaterex.ProjectM.Core
         private void OnShopListAck(ShopListAck ack)
         {
             CardSoulShopFreeRefreshCount = ack.FreeRefreshNum;
+            CardSoul = ack.CardSoul;
+            CardSoulShopItemList = ack.ShopItemIdList.ConvertAll(id => LogicDataHelper.ConfigDataLoader.GetMysteryShopItem(id));
             Raise(EventOnShopListAck, ack);
         }
 

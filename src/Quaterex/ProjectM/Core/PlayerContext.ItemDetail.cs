@@ -46,5 +46,17 @@ namespace Quaterex.ProjectM.Core
         {
             return GetDetailFromItemIdAndType((ItemType)dropItem.Type, dropItem.Id, out icon, out name, ref isFragment);
         }
+
+        /// <summary>
+        /// As above, with an item's description (null for other kinds); isCard tells a card.
+        /// </summary>
+        public static bool GetDetailFromDropItemInfo(ProDropItemInfo dropItem, out string icon, out string name, out string desc, ref bool isCard)
+        {
+            bool isFragment = false;
+            isCard = (ItemType)dropItem.Type == ItemType.Card;
+            ConfItem item = (ItemType)dropItem.Type == ItemType.Item ? LogicDataHelper.ConfigDataLoader.GetItemInfo(dropItem.Id) : null;
+            desc = item != null ? item.DetailDesc : null;
+            return GetDetailFromDropItemInfo(dropItem, out icon, out name, ref isFragment);
+        }
     }
 }

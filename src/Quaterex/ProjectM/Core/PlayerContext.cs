@@ -57,6 +57,7 @@ namespace Quaterex.ProjectM.Core
 
             RegisterCardsHandlers();
             RegisterGuildHandlers();
+            RegisterMallHandlers();
         }
 
         #region Lifecycle and dispatch

@@ -278,7 +278,8 @@ namespace Quaterex.ProjectM.Protocol
     }
 
     /// <summary>
-    /// The shop; FreeRefreshNum is the free refreshes left.
+    /// The shop; FreeRefreshNum is the free refreshes left, ShopItemIdList the goods on sale (MysteryShop
+    /// rows) and CardSoul what the player has to pay with.
     /// </summary>
     [Serializable, ProtoContract(Name = @"ShopListAck")]
     public class ShopListAck : IExtensible
@@ -287,6 +288,10 @@ namespace Quaterex.ProjectM.Protocol
         public int Result { get; set; }
         [ProtoMember(2, IsRequired = true, Name = @"FreeRefreshNum", DataFormat = DataFormat.TwosComplement)]
         public int FreeRefreshNum { get; set; }
+        [ProtoMember(3, IsRequired = true, Name = @"CardSoul", DataFormat = DataFormat.TwosComplement)]
+        public int CardSoul { get; set; }
+        [ProtoMember(4, Name = @"ShopItemIdList", DataFormat = DataFormat.TwosComplement)]
+        public List<int> ShopItemIdList { get; } = new List<int>();
         private IExtension extensionObject;
         IExtension IExtensible.GetExtensionObject(bool createIfMissing)
         { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

@@ -187,6 +187,11 @@ namespace Quaterex.ProjectM.Protocol
             Message(2055, typeof(BattleTeamChangeFormationReq)),
             Message(2056, typeof(BattleTeamChangeFormationAck)),
             Message(2057, typeof(PlayerCardsStateNtf)),
+            // Mall: 2800
+            Message(2801, typeof(MallItemListReq)),
+            Message(2802, typeof(MallItemListAck)),
+            Message(2803, typeof(MallItemPurchaseReq)),
+            Message(2804, typeof(MallItemPurchaseAck)),
         };
 
         private static readonly Dictionary<int, Type> TypeById = new Dictionary<int, Type>();

@@ -243,6 +243,9 @@ namespace Quaterex.ProjectM.Tasks
         private void ResetSelectItemUIInfo(SelectMultiItemFactoryController.OperationType type)
         {
             _selectBuyUICtrl = _selectUIFactoryCtrl.GetSelectUIControllerByType(type);
+            _selectBuyUICtrl.EventOnConfirmButtonClick -= OnBuyNumConfirmButtonClick;
+            _selectBuyUICtrl.EventOnCancelButtonClick -= OnBuyNumCancelButtonClick;
+            _selectBuyUICtrl.EventOnUpdateBuyNumButtonClick -= OnUpdateSelectBuyNumButtonClick;
             _selectBuyUICtrl.EventOnConfirmButtonClick += OnBuyNumConfirmButtonClick;
             _selectBuyUICtrl.EventOnCancelButtonClick += OnBuyNumCancelButtonClick;
             _selectBuyUICtrl.EventOnUpdateBuyNumButtonClick += OnUpdateSelectBuyNumButtonClick;
@@ -396,7 +399,7 @@ namespace Quaterex.ProjectM.Tasks
                         {
                             Type = (int)_content.Type,
                             Id = _content.Id,
-                            Num = _content.Num
+                            Num = (int)_content.Num
                         });
                     }
                     task.SetupForStart(itemList);

@@ -1,6 +1,7 @@
 using Quaterex.ProjectM.ClientLogicData;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.Core;
+using Quaterex.ProjectM.LogicData;
 using Quaterex.ProjectM.Protocol;
 
 namespace Quaterex.ProjectM.Tasks
