@@ -54,7 +54,7 @@ namespace GameServer
             On<CardRebornReq>(server, (p, d, req) => new CardRebornAck { Result = CardReborn(p, d, req.InstanceId) });
             On<CardSellReq>(server, (p, d, req) => new CardSellAck { Result = CardSell(p, d, req.InstanceIdList) });
             On<CardFragmentCombineReq>(server, (p, d, req) => new CardFragmentCombineAck { Result = CardFragmentCombine(p, d, req.CardId) });
-            On<CardSoulShopListReq>(server, (p, d, req) => new ShopListAck { FreeRefreshNum = CardSoulShopFreeRefreshNum(p, d) });
+            On<CardSoulShopListReq>(server, (p, d, req) => MakeCardSoulShopList(p, d));
             On<EquipDecomposeReq>(server, (p, d, req) => new EquipDecomposeAck { Result = EquipDecompose(p, d, req.InstanceIdList) });
             On<EquipSetReq>(server, (p, d, req) => new EquipSetAck { Result = SetEquip(p, d, req.SlotIndex, false, req.EquipIndex, req.InstanceId) });
             On<EquipUnSetReq>(server, (p, d, req) => new EquipUnSetAck { Result = SetEquip(p, d, req.SlotIndex, false, req.EquipIndex, 0) });
@@ -302,6 +302,16 @@ namespace GameServer
             player.CardFragments[cardId] = owned - conf.FragmentCount;
             player.AddCard(cardId);
             return ResultOk;
+        }
+
+        /// <summary>
+        /// The card soul shop sells the MysteryShop rows priced in card soul.
+        /// </summary>
+        private static ShopListAck MakeCardSoulShopList(Player player, ServerData data)
+        {
+            ShopListAck ack = new ShopListAck { FreeRefreshNum = CardSoulShopFreeRefreshNum(player, data), CardSoul = player.CardSoul };
+            ack.ShopItemIdList.AddRange(data.LoadTable<int, ConfMysteryShop>("MysteryShop.json").Values.Where(row => row.CurrencyType == CurrencyType.CardSoul).Select(row => row.ID));
+            return ack;
         }
 
         /// <summary>

@@ -38,6 +38,7 @@ namespace GameServer
             ChatHandlers.Register(this);
             PveHandlers.Register(this);
             CardsHandlers.Register(this);
+            MallHandlers.Register(this);
             this.Guilds = GuildHandlers.Register(this);
         }
 
