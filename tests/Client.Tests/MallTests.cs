@@ -104,7 +104,7 @@ namespace Client.Tests
             Assert.Equal(new[] { "体力药水", "废石" }, Labels<MallListItemUIController>(ui.anyItemListPrefabUIController.ItemGrid, row => row.NameLabel));
             Click(ui.GiftButton);
             LoginTests.RunUntil(() => ui.Mode == "Gift");
-            Assert.Equal(new[] { "星级宝箱" }, Labels<MallListItemUIController>(ui.anyItemListPrefabUIController.ItemGrid, row => row.NameLabel));
+            Assert.Equal(new[] { "侠客礼包" }, Labels<MallListItemUIController>(ui.anyItemListPrefabUIController.ItemGrid, row => row.NameLabel));
             Click(ui.ItemButton);
             LoginTests.RunUntil(() => ui.Mode == "Item");
 
