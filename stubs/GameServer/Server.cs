@@ -41,6 +41,7 @@ namespace GameServer
             SettingsHandlers.Register(this);
             SFExpressHandlers.Register(this);
             DaoChangHandlers.Register(this);
+            MallHandlers.Register(this);
             this.Guilds = GuildHandlers.Register(this);
         }
 

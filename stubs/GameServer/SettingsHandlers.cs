@@ -17,7 +17,7 @@ namespace GameServer
         /// </summary>
         public static readonly Dictionary<string, int> Coupons = new Dictionary<string, int>
         {
-            { "WELCOME2015", 11 },
+            { "WELCOME2015", 3101 },
         };
 
         public static void Register(Server server)

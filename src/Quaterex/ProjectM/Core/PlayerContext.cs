@@ -58,6 +58,7 @@ namespace Quaterex.ProjectM.Core
 
             RegisterCardsHandlers();
             RegisterGuildHandlers();
+            RegisterMallHandlers();
         }
 
         #region Lifecycle and dispatch
