@@ -22,6 +22,7 @@ namespace GameServer
         public int GoldPrice;
         public int TodayBuyCountMax;
         public int TotalBuyCountMax;
+        public int OriginalGoldPrice;
     }
 
     public static class MallHandlers
@@ -106,6 +107,7 @@ namespace GameServer
                 MallItemId = row.ID, ItemType = (int)row.ItemType, ItemId = row.ItemId, ItemCount = row.ItemNum, GoldPrice = row.GoldPrice,
                 TodayBuyCount = Count(player, player.MallTodayBuyCounts, row.ID), TodayBuyCountMax = row.TodayBuyCountMax,
                 TotalBuyCount = Count(player, player.MallTotalBuyCounts, row.ID), TotalBuyCountMax = row.TotalBuyCountMax,
+                OriginalGoldPrice = row.OriginalGoldPrice,
             };
         }
 

@@ -22,14 +22,15 @@ namespace Quaterex.ProjectM.ClientLogicData
             this.TodayBuyCountMax = proInfo.TodayBuyCountMax;
             this.TotalBuyCount = proInfo.TotalBuyCount;
             this.TotalBuyCountMax = proInfo.TotalBuyCountMax;
+            this.OriginalGoldPrice = proInfo.OriginalGoldPrice;
             string icon;
             string name;
             bool isFragment = false;
             PlayerContext.GetDetailFromItemIdAndType(this.ItemType, this.ItemID, out icon, out name, ref isFragment);
             this.IconRes = icon ?? string.Empty;
             this.Name = name;
-            ConfItem item = this.ItemType == ItemType.Item ? LogicDataHelper.ConfigDataLoader.GetItemInfo(this.ItemID) : null;
-            this.DetailDesc = item != null ? item.DetailDesc : null;
+            this.confItemInfo = this.ItemType == ItemType.Item ? LogicDataHelper.ConfigDataLoader.GetItemInfo(this.ItemID) : null;
+            this.DetailDesc = confItemInfo != null ? confItemInfo.DetailDesc : null;
         }
 
         public int MallItemID { get; private set; }
@@ -41,6 +42,12 @@ namespace Quaterex.ProjectM.ClientLogicData
         public int TodayBuyCountMax { get; private set; }
         public int TotalBuyCount { get; private set; }
         public int TotalBuyCountMax { get; private set; }
+        public int OriginalGoldPrice { get; private set; }
+
+        /// <summary>
+        /// The item sold, null for other kinds.
+        /// </summary>
+        public ConfItem confItemInfo { get; private set; }
         public string IconRes { get; private set; }
         public string Name { get; private set; }
         public string DetailDesc { get; private set; }

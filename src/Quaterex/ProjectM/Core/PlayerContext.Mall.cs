@@ -58,6 +58,10 @@ namespace Quaterex.ProjectM.Core
                 {
                     MallGiftList = list;
                 }
+                else if (ack.Type == (int)MallItemType.VIPSpecialGift)
+                {
+                    VIPGiftList = list;
+                }
                 else
                 {
                     MallItemList = list;

@@ -32,6 +32,11 @@ namespace Quaterex.ProjectM.Protocol
         public int TotalBuyCount { get; set; }
         [ProtoMember(9, IsRequired = true, Name = @"TotalBuyCountMax", DataFormat = DataFormat.TwosComplement)]
         public int TotalBuyCountMax { get; set; }
+        /// <summary>
+        /// The price before the offer (the VIP gift boxes show both).
+        /// </summary>
+        [ProtoMember(10, IsRequired = false, Name = @"OriginalGoldPrice", DataFormat = DataFormat.TwosComplement)]
+        public int OriginalGoldPrice { get; set; }
         private IExtension extensionObject;
         IExtension IExtensible.GetExtensionObject(bool createIfMissing)
         { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

@@ -1,12 +1,26 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using Quaterex.ProjectM.ClientLogicData;
+using Quaterex.ProjectM.Config;
+using Quaterex.ProjectM.ConfigDataLoader;
+using Quaterex.ProjectM.Core;
+using Quaterex.ProjectM.LogicData;
 
 namespace Quaterex.ProjectM.Tasks
 {
     /// <summary>
-    /// The recharge screen (its "Recharge" and "VIPPrivilege" pages), as far as this version holds it: its layer and the way back.
+    /// The recharge screen (its "Recharge" and "VIPPrivilege" pages), as far as this version holds it:
+    /// its layer, the way back, and on the VIP page one VipPrivilegeUIController a VIP level (its child
+    /// "VipPrivilege" + level) with the level's row and the mall's entry for its gift box, fetched first.
     /// </summary>
     public class RechargeUITask : ReturnButtonUITask
     {
+        private const string VIPPrivilegeMode = "VIPPrivilege";
+
+        private string _mode;
+        private bool _isVIPGiftListFetched;
+
         public RechargeUITask()
             : base(typeof(RechargeUITask).Name)
         {
@@ -14,7 +28,93 @@ namespace Quaterex.ProjectM.Tasks
 
         public void SetupForStart(string mode, Action onReturn)
         {
+            _mode = mode;
             _onReturn = onReturn;
+        }
+
+        protected override bool IsNeedReloadDynamicRes()
+        {
+            return _mode == VIPPrivilegeMode;
+        }
+
+        /// <summary>
+        /// Each shown level's gift box icon and content icons.
+        /// </summary>
+        protected override void CollectAllSpriteForLoadDynamicRes(Dictionary<string, SpriteInfo> spriteDict)
+        {
+            foreach (KeyValuePair<ConfVIPPrivilege, ClientMallItemInfo> page in GetVIPPages())
+            {
+                List<string> icons = new List<string> { page.Value.confItemInfo.Icon };
+                foreach (StaticBoxContent content in GameClient.instance.playerContext.GetVIPPrivilegeGiftBox(page.Key.VIPLevel).Content)
+                {
+                    string icon;
+                    string itemName;
+                    bool isPackage = false;
+                    if (PlayerContext.GetDetailFromItemIdAndType(content.Type, content.Id, out icon, out itemName, ref isPackage))
+                    {
+                        icons.Add(icon);
+                    }
+                }
+                foreach (string icon in icons.Where(icon => !spriteDict.ContainsKey(icon)))
+                {
+                    spriteDict.Add(icon, new SpriteInfo(icon));
+                }
+            }
+        }
+
+        protected override void OnLoadResComplete()
+        {
+            base.OnLoadResComplete();
+            if (_mode != VIPPrivilegeMode)
+            {
+                return;
+            }
+            if (!_isVIPGiftListFetched)
+            {
+                BlockUIInput();
+                MallItemListReqNetTask task = new MallItemListReqNetTask(MallItemType.VIPSpecialGift);
+                task.onStop += delegate(Task stopped)
+                {
+                    UnblockUIInput();
+                    if (task.isSuccess)
+                    {
+                        _isVIPGiftListFetched = true;
+                        UpdateDynamicDataAndView();
+                    }
+                    else
+                    {
+                        TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo(task.isRelogin ? "NetTaskFailRelogin" : "NetTaskFail").Value, 2);
+                    }
+                };
+                task.Start();
+                return;
+            }
+            foreach (KeyValuePair<ConfVIPPrivilege, ClientMallItemInfo> page in GetVIPPages())
+            {
+                VipPrivilegeUIController pageCtrl = _baseController.transform.Find("VipPrivilege" + page.Key.VIPLevel).GetComponent<VipPrivilegeUIController>();
+                pageCtrl.InitWithInfo(page.Key, page.Value, page.Key.LevelUpRechargeNum, _spriteDict);
+            }
+        }
+
+        /// <summary>
+        /// The VIP levels in order whose gift box the mall sells, with its entry; none before the fetch.
+        /// </summary>
+        private List<KeyValuePair<ConfVIPPrivilege, ClientMallItemInfo>> GetVIPPages()
+        {
+            List<KeyValuePair<ConfVIPPrivilege, ClientMallItemInfo>> pages = new List<KeyValuePair<ConfVIPPrivilege, ClientMallItemInfo>>();
+            if (!_isVIPGiftListFetched)
+            {
+                return pages;
+            }
+            foreach (ConfVIPPrivilege vip in (LogicDataHelper.ConfigDataLoader as ClientConfigDataLoader).GetVIPPrivilegeMap().Values.OrderBy(vip => vip.VIPLevel))
+            {
+                ClientMallItemInfo giftBox = GameClient.instance.playerContext.VIPGiftList.Find(info => info.ItemID == vip.VIPGiftBoxID);
+                if (giftBox != null)
+                {
+                    pages.Add(new KeyValuePair<ConfVIPPrivilege, ClientMallItemInfo>(vip, giftBox));
+                }
+            }
+            return pages;
         }
     }
 }
