@@ -31,11 +31,11 @@ public class SettingsUIController : UIControllerBase
     public UIButton MainUIButton;
     [AutoBind]
     public GameObject CouponDialog;
-    [AutoBind]
+    [AutoBind("CouponDialog/CouponInput")]
     public UIInput CouponInput;
-    [AutoBind]
+    [AutoBind("CouponDialog/CouponCommitButton")]
     public UIButton CouponCommitButton;
-    [AutoBind]
+    [AutoBind("CouponDialog/CouponCancelButton")]
     public UIButton CouponCancelButton;
 
     public event Action EventOnAnnouncementButtonClick;
@@ -58,6 +58,8 @@ public class SettingsUIController : UIControllerBase
 
     private void Awake()
     {
+        // The coupon dialog is closed until its button opens it.
+        CouponDialog.SetActive(false);
         OnClick(AnnouncementButton, () => EventOnAnnouncementButtonClick);
         OnClick(CouponButton, () => EventOnCouponButtonClick);
         OnClick(ForumButton, () => EventOnForumButtonClick);
