@@ -161,11 +161,13 @@ namespace Client.Tests
                 BookUIController book = MainSceneClient.Shown<BookUIController>("BookUIPrefab");
                 MainSceneClient.RunUntil(() => MainSceneClient.IsRunning("BookUITask"));
 
-                // Cards: the table's five, the player's two starting cards unlocked.
+                // Cards: every card of the table, the server player's (the two starting cards) unlocked.
                 BookItemUIController[] slots = Slots(book);
+                int[] owned = client.Server.Player.Cards.Select(card => card.CardId).ToArray();
+                string cardCount = string.Format("2/{0}", client.Context.AllCardInfoList.Count);
                 Assert.Equal(client.Context.AllCardInfoList.Select(card => card.CharacterName), slots.Select(slot => slot.IconNameLabel.text));
-                Assert.Equal(new bool[] { false, false, true, true, true }, slots.Select(slot => slot.LockBG.activeSelf));
-                Assert.Equal("2/5", book.NumLabel.text);
+                Assert.Equal(client.Context.AllCardInfoList.Select(card => !owned.Contains(card.CardId)), slots.Select(slot => slot.LockBG.activeSelf));
+                Assert.Equal(cardCount, book.NumLabel.text);
                 Assert.Equal(Tuple.Create(0, 1), PagePoints(book));
 
                 // Equipment: twenty entries on two pages; a swipe left turns to the second, past the end it stays.
@@ -191,7 +193,7 @@ namespace Client.Tests
                 Assert.False(MainSceneClient.IsRunning("BookUITask"));
                 MainSceneClient.Click(MainSceneClient.Shown<ReturnButtonUIController>("CardInfoUIPrefab").ReturnButton.gameObject);
                 MainSceneClient.RunUntil(() => MainSceneClient.IsRunning("BookUITask"));
-                Assert.Equal("2/5", book.NumLabel.text);
+                Assert.Equal(cardCount, book.NumLabel.text);
 
                 MainSceneClient.Click(book.ReturnButton.gameObject);
                 MainSceneClient.RunUntil(() => MainSceneClient.IsRunning("MainSceneUITask"));
