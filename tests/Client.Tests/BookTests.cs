@@ -1,13 +1,7 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
-using System.Threading;
 using GameServer;
 using Quaterex.ProjectM.Core;
-using Quaterex.ProjectM.LogicData;
 using Quaterex.ProjectM.Tasks;
 using UnityEngine;
 using Xunit;
@@ -15,55 +9,25 @@ using Xunit;
 namespace Client.Tests
 {
     /// <summary>
-    /// A player logged in through the login and opening screens to the main scene, against the server
-    /// stand-in, the client run by the engine stand-in's frames (used by the book and chat tests).
+    /// A player past the new-player guide logged in to the main scene, through LoginTests' server and
+    /// client (used by the book and chat tests).
     /// </summary>
     internal sealed class MainSceneClient : IDisposable
     {
-        private static readonly string DataDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "StreamingAssets");
-
-        public readonly Server Server;
+        private readonly LoginTests _login = new LoginTests();
 
         public MainSceneClient()
         {
-            EngineLoop.Reset();
-            foreach (Type type in new Type[] { typeof(GameClient), typeof(UITaskManager), typeof(TaskManager), typeof(SceneManager), typeof(QuaterexDownloadManager) })
-            {
-                type.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            }
-            LogicDataHelper.ConfigDataLoader = null;
-            string run = Path.Combine(Path.GetTempPath(), "MainSceneClient", Guid.NewGuid().ToString("N"));
-            Application.persistentDataPath = Path.Combine(run, "persistent");
-            Application.temporaryCachePath = Path.Combine(run, "cache");
-            Directory.CreateDirectory(Application.persistentDataPath);
-            Application.streamingAssetsPath = DataDir;
-            DirectoryInfo repo = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!File.Exists(Path.Combine(repo.FullName, "src", "Client.csproj")))
-            {
-                repo = repo.Parent;
-            }
-            Resources.RootPath = Path.Combine(repo.FullName, "src", "Assets", "Resources");
-            this.Server = new Server(new ServerData("1.0.0", DataDir, null));
-            this.Server.Player = Player.Create("alice", this.Server.Data);
-            // Not a brand-new player, so the main scene opens without the intro story and card pick.
-            this.Server.Player.Exp = 1;
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            this.Server.Start(port);
-            GameClient.instance.preferences.ServerPort = port;
-
-            new GameObject("GameBoot").AddComponent<GameBoot>();
-            RunUntil(() => Root("LoginUI") != null);
-            LoginUIController login = Root("LoginUI").GetComponentInChildren<LoginUIController>(true);
-            Click(login.EnterGameButton.gameObject);
-            login.AccountInput.value = "alice";
-            login.PasswardInput.value = "secret";
-            Click(login.LoginInputLoginButton.gameObject);
-            RunUntil(() => Root("OpeningUI") != null);
-            Click(Root("OpeningUI").GetComponentInChildren<UIButton>(true).gameObject);
+            this._login.StartServer("1.0.0");
+            this._login._server.Player = Player.Create("alice", this._login._server.Data);
+            this._login._server.Player.UserGuideStep = 1;
+            LoginTests.Click(this._login.StartClient("alice").EnterGameButton);
             this.MainScene = Shown<MainSceneUIController>("MainSceneUI");
+        }
+
+        public Server Server
+        {
+            get { return this._login._server; }
         }
 
         public MainSceneUIController MainScene { get; private set; }
@@ -75,18 +39,13 @@ namespace Client.Tests
 
         public void Dispose()
         {
-            this.Server.Stop();
+            this._login.Dispose();
             Assert.Empty(EngineLoop.Exceptions);
         }
 
         public static void RunUntil(Func<bool> condition)
         {
-            for (int i = 0; i < 1000 && !condition(); i++)
-            {
-                EngineLoop.Frame(1f / 30f);
-                Thread.Sleep(1);
-            }
-            Assert.True(condition(), string.Join("\n", EngineLoop.Exceptions.Select(e => e.ToString())));
+            LoginTests.RunUntil(condition);
         }
 
         public static void Frames(int count)
@@ -99,7 +58,7 @@ namespace Client.Tests
 
         public static GameObject Root(string name)
         {
-            return EngineLoop.GetRootGameObjects().FirstOrDefault(go => go.name == name);
+            return LoginTests.Root(name);
         }
 
         /// <summary>
