@@ -2,8 +2,8 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// The way back of a screen whose own controller this version lacks (card info, equipment and kongfu
-/// detail): its return and main-screen buttons.
+/// The way back of a screen whose own controller this version lacks (ReturnButtonUITask): its return
+/// and main-screen buttons.
 /// </summary>
 public class ReturnButtonUIController : UIControllerBase
 {

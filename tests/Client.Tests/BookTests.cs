@@ -142,7 +142,7 @@ namespace Client.Tests
                 // An equipment's detail opens over the book and goes back to it.
                 MainSceneClient.Click(Slots(book)[0].Button.gameObject);
                 MainSceneClient.RunUntil(() => MainSceneClient.IsRunning("EquipKongfuDetailUITask"));
-                MainSceneClient.Click(MainSceneClient.Shown<ReturnButtonUIController>("EquipKongfuDetailUIPrefab").ReturnButton.gameObject);
+                MainSceneClient.Click(MainSceneClient.Shown<ReturnButtonUIController>("EquipKongfuDetailUI").ReturnButton.gameObject);
                 Assert.False(MainSceneClient.IsRunning("EquipKongfuDetailUITask"));
 
                 // A card's detail takes the book's place; its return brings the book back on the card tab.
@@ -150,13 +150,23 @@ namespace Client.Tests
                 MainSceneClient.Click(Slots(book)[2].Button.gameObject);
                 MainSceneClient.RunUntil(() => MainSceneClient.IsRunning("CardInfoUITask"));
                 Assert.False(MainSceneClient.IsRunning("BookUITask"));
-                MainSceneClient.Click(MainSceneClient.Shown<ReturnButtonUIController>("CardInfoUIPrefab").ReturnButton.gameObject);
+                MainSceneClient.Click(MainSceneClient.Shown<ReturnButtonUIController>("CardInfoUI").ReturnButton.gameObject);
                 MainSceneClient.RunUntil(() => MainSceneClient.IsRunning("BookUITask"));
                 Assert.Equal(cardCount, book.NumLabel.text);
 
                 MainSceneClient.Click(book.ReturnButton.gameObject);
                 MainSceneClient.RunUntil(() => MainSceneClient.IsRunning("MainSceneUITask"));
                 Assert.False(MainSceneClient.IsRunning("BookUITask"));
+
+                // Opened again: a kongfu detail's main-screen button leaves the book too.
+                MainSceneClient.Click(client.MainScene.HandBookButton.gameObject);
+                MainSceneClient.RunUntil(() => MainSceneClient.IsRunning("BookUITask"));
+                MainSceneClient.Click(book.UnselectedKongfuTab.gameObject);
+                MainSceneClient.Click(Slots(book)[0].Button.gameObject);
+                MainSceneClient.Click(MainSceneClient.Shown<ReturnButtonUIController>("EquipKongfuDetailUI").MainUIButton.gameObject);
+                MainSceneClient.RunUntil(() => MainSceneClient.IsRunning("MainSceneUITask"));
+                Assert.False(MainSceneClient.IsRunning("BookUITask"));
+                Assert.False(MainSceneClient.IsRunning("EquipKongfuDetailUITask"));
             }
         }
     }

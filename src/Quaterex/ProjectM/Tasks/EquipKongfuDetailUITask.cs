@@ -5,57 +5,38 @@ namespace Quaterex.ProjectM.Tasks
 {
     /// <summary>
     /// The equipment and kongfu detail screen, as far as this version holds it: its layer over the
-    /// opener's screen, and the way back. Return pauses it, uncovering the opener; the main-screen
-    /// button is the base one.
+    /// opener's screen and the way back; return pauses it, uncovering the opener, and the main-screen
+    /// button pauses the opener too.
     /// </summary>
-    public class EquipKongfuDetailUITask : UITaskBase
+    public class EquipKongfuDetailUITask : ReturnButtonUITask
     {
-        private ConfKongfu _kongfuInfo;
-        private ConfEquip _equipInfo;
+        private UITaskBase _srcTask;
 
         public EquipKongfuDetailUITask()
             : base(typeof(EquipKongfuDetailUITask).Name)
         {
         }
 
-        protected ReturnButtonUIController _baseController
-        {
-            get { return _uiCtrl as ReturnButtonUIController; }
-            set { _uiCtrl = value; }
-        }
-
         public void SetupForStart(ConfKongfu kongfuInfo, string srcButton, UITaskBase srcTask)
         {
-            _kongfuInfo = kongfuInfo;
-            _equipInfo = null;
+            _srcTask = srcTask;
         }
 
         public void SetupForStart(ConfEquip equipInfo, string srcButton, UITaskBase srcTask)
         {
-            _equipInfo = equipInfo;
-            _kongfuInfo = null;
+            _srcTask = srcTask;
         }
 
-        protected override void StartLoadLayerRes(ScreenLayerDelegate OnLayerLoadFinished)
+        protected override void OnUIMainUIButtonClick()
         {
-            _uiLayer = SceneManager.instance.FindOrCreateLayer("EquipKongfuDetailUIPrefab", ScreenLayerType.UI, ResourcePathHelper.GetResPath("EquipKongfuDetailUIPrefab"));
-            _uiLayer.events += OnLayerLoadFinished;
-        }
-
-        protected override void OnLoadResComplete()
-        {
-            Debug.Log("EquipKongfuDetailUITask::OnLoadResComplete " + (_kongfuInfo != null ? _kongfuInfo.Name : (_equipInfo != null ? _equipInfo.Name : string.Empty)));
-            SceneManager.instance.PushStack(_uiLayer);
-            if (_baseController == null)
+            if (!_blockUIInput && state == TaskState.Running && _srcTask != null && _srcTask.state == TaskState.Running)
             {
-                _baseController = GetController<ReturnButtonUIController>(_uiLayer.gameObject);
-                _baseController.EventOnReturnButtonClick += OnReturnButtonClick;
-                _baseController.EventOnMainUIButtonClick += OnUIMainUIButtonClick;
+                _srcTask.Pause();
             }
-            UnblockUIInput();
+            base.OnUIMainUIButtonClick();
         }
 
-        private void OnReturnButtonClick()
+        protected override void OnReturnButtonClick()
         {
             if (_blockUIInput || state != TaskState.Running)
             {
