@@ -16,11 +16,11 @@ public class PveInstanceLevelsLevelItemController : UIControllerBase
     [AutoBind]
     public UILabel StarLabel;
     [AutoBind]
-    public GameObject Lock;
+    public UISprite Lock;
     [AutoBind]
-    public GameObject NewSign;
+    public UISprite NewSign;
     [AutoBind]
-    public GameObject Selected;
+    public UISprite Selected;
     [AutoBind("Picture")]
     public TweenScale ClickEffect;
 
@@ -31,8 +31,8 @@ public class PveInstanceLevelsLevelItemController : UIControllerBase
     void Awake()
     {
         UIEventListener.Get(gameObject).onClick += OnClick;
-        Selected.SetActive(false);
-        NewSign.SetActive(false);
+        Selected.gameObject.SetActive(false);
+        NewSign.gameObject.SetActive(false);
     }
 
     public override void ClearContext()
@@ -46,7 +46,7 @@ public class PveInstanceLevelsLevelItemController : UIControllerBase
         LevelId = level.LevelId;
         NameLabel.text = level.LevelName;
         StarLabel.text = level.StarNum.ToString();
-        Lock.SetActive(level.IsLock);
+        Lock.gameObject.SetActive(level.IsLock);
         if (picture != null)
         {
             Picture.atlas = picture.atlas;
@@ -56,12 +56,12 @@ public class PveInstanceLevelsLevelItemController : UIControllerBase
 
     public void SetSelected(bool selected)
     {
-        Selected.SetActive(selected);
+        Selected.gameObject.SetActive(selected);
     }
 
     public void SetNewSign(bool isNew)
     {
-        NewSign.SetActive(isNew);
+        NewSign.gameObject.SetActive(isNew);
     }
 
     /// <summary>

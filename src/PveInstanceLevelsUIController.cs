@@ -53,9 +53,9 @@ public class PveInstanceLevelsUIController : UIControllerBase
     [AutoBind]
     public UIButton DifficultHellTab;
     [AutoBind("DifficultHardTab/Lock")]
-    public GameObject DifficultHardTabLock;
+    public UISprite DifficultHardTabLock;
     [AutoBind("DifficultHellTab/Lock")]
-    public GameObject DifficultHellTabLock;
+    public UISprite DifficultHellTabLock;
 
     public event Action EventOnReturnButtonClick;
     public event Action EventOnMainSceneButtonClick;
@@ -147,12 +147,12 @@ public class PveInstanceLevelsUIController : UIControllerBase
 
     public void SetDifficultHardTabLockState(bool isLock)
     {
-        DifficultHardTabLock.SetActive(isLock);
+        DifficultHardTabLock.gameObject.SetActive(isLock);
     }
 
     public void SetDifficultHellTabLockState(bool isLock)
     {
-        DifficultHellTabLock.SetActive(isLock);
+        DifficultHellTabLock.gameObject.SetActive(isLock);
     }
 
     /// <summary>

@@ -29,6 +29,7 @@ public class SweepMsgUIController : UIControllerBase
     public void InitMsgForMultiSweep()
     {
         SweepMsgTimesBox.gameObject.SetActive(true);
+        SweepMsg1TimeBox.gameObject.SetActive(false);
     }
 
     public void InitMsgForOnceSweep()

@@ -152,12 +152,12 @@ namespace Client.Tests
 
             Click(Chapters.enterChapterButton.gameObject);
             RunUntil(() => Levels != null && Levels.LevelCtrlList.Count == 2);
-            Assert.False(Levels.LevelCtrlList[0].Lock.activeSelf);
-            Assert.True(Levels.LevelCtrlList[1].Lock.activeSelf);
+            Assert.False(Levels.LevelCtrlList[0].Lock.gameObject.activeSelf);
+            Assert.True(Levels.LevelCtrlList[1].Lock.gameObject.activeSelf);
             Assert.Equal("山脚", Levels.SelectedLevelNameLabel.text);
             Assert.Equal("6", Levels.StrengthCostLabel.text);
             Assert.Equal("3", Levels.ChallengeCountLabel.text);
-            Assert.True(Levels.DifficultHardTabLock.activeSelf);
+            Assert.True(Levels.DifficultHardTabLock.gameObject.activeSelf);
         }
 
         [Fact]
@@ -185,7 +185,7 @@ namespace Client.Tests
 
             Click(view.ConfirmButton.gameObject);
             RunUntil(() => IsRunning("PveInstanceLevelsTask") && Levels.ChallengeCountLabel.text == "2");
-            Assert.False(Levels.LevelCtrlList[1].Lock.activeSelf);
+            Assert.False(Levels.LevelCtrlList[1].Lock.gameObject.activeSelf);
         }
 
         [Fact]
