@@ -158,44 +158,30 @@ namespace Quaterex.ProjectM.BattleSimulater.FightActorNs
         }
 
         /// <summary>
-        /// Holds its place and meets the enemies that come within the guard radius.
+        /// Holds its place and meets the enemies that come within the guard radius, as a PVE
+        /// melee card does.
         /// </summary>
-        internal class PvpFightActorAICardDefender : FightActorAIBase
+        internal class PvpFightActorAICardDefender : FightActorAICardDefault
         {
             public PvpFightActorAICardDefender(FightActor owner, ConfAIInfo confAIInfo)
                 : base(owner, confAIInfo)
             {
             }
-
-            protected override Vector2D? GetMoveDest()
-            {
-                return GetGuardDest(Formula.GetConst(ConfigableConstId.MeleeCardFightActorGuardRadius));
-            }
         }
 
-        internal class PvpFightActorAICardShooter : FightActorAIBase
+        internal class PvpFightActorAICardShooter : FightActorAICardShooter
         {
             public PvpFightActorAICardShooter(FightActor owner, ConfAIInfo confAIInfo)
                 : base(owner, confAIInfo)
             {
             }
-
-            protected override Vector2D? GetMoveDest()
-            {
-                return GetShooterDest();
-            }
         }
 
-        internal class PvpFightActorAICardHealer : FightActorAIBase
+        internal class PvpFightActorAICardHealer : FightActorAICardHealer
         {
             public PvpFightActorAICardHealer(FightActor owner, ConfAIInfo confAIInfo)
                 : base(owner, confAIInfo)
             {
-            }
-
-            protected override Vector2D? GetMoveDest()
-            {
-                return StayAt(m_owner.BaseLocation);
             }
         }
     }
