@@ -53,19 +53,6 @@ namespace Quaterex.ProjectM.BattleSimulater
             return m_teamKillCount[teamId];
         }
 
-        public FightActor GetActorById(int actorId)
-        {
-            foreach (List<FightActor> team in m_teamActorList)
-            {
-                FightActor actor = team.Find(elem => elem.ActorId == actorId);
-                if (actor != null)
-                {
-                    return actor;
-                }
-            }
-            return null;
-        }
-
         public void Start()
         {
             if (Listener != null)

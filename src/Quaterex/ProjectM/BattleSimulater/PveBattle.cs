@@ -80,11 +80,6 @@ namespace Quaterex.ProjectM.BattleSimulater
         public List<ProfessionType> TeamSkillBallList { get; private set; }
         public bool IsAutoFight { get; private set; }
 
-        public int CurrWaveIndex
-        {
-            get { return m_waveIndex; }
-        }
-
         /// <summary>
         /// ResultWin or ResultLose once the battle has ended, 0 before.
         /// </summary>
