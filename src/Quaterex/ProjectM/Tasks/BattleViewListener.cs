@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine;
 using Quaterex.ProjectM.BattleSimulater;
 using Quaterex.ProjectM.BattleSimulater.Buf;
 using Quaterex.ProjectM.BattleSimulater.FightActorNs;
@@ -9,9 +10,9 @@ using Quaterex.ProjectM.Config;
 namespace Quaterex.ProjectM.Tasks
 {
     /// <summary>
-    /// Shows a battle's events on the battle screen: fighters come and go, their places and HP
-    /// after each step, a buff's label over its fighter, the waves, and the boss wave's skill ball,
-    /// which flies in as the wave starts and out with the ball the wave gives.
+    /// Runs a battle by frame time and shows its events on the battle screen: fighters come and
+    /// go, their places and HP after each step, a buff's label over its fighter, the waves, and the
+    /// boss wave's skill ball, which flies in as the wave starts and out with the ball the wave gives.
     /// </summary>
     public class BattleViewListener : IPveBattleListener, IPvpBattleListener
     {
@@ -19,6 +20,7 @@ namespace Quaterex.ProjectM.Tasks
         private readonly int _waveCount;
         private readonly List<FightActor> _actors = new List<FightActor>();
         private bool _isBossWave;
+        private float _stepTime;
 
         public BattleViewListener(BattleUIController ctrl, int waveCount)
         {
@@ -27,10 +29,17 @@ namespace Quaterex.ProjectM.Tasks
         }
 
         /// <summary>
-        /// Called after each battle step.
+        /// Runs the battle one step per TickTime ms of this frame's time (until it ends), then
+        /// shows its fighters.
         /// </summary>
-        public void UpdateView()
+        public void RunFrame(BattleBase battle)
         {
+            _stepTime += Time.deltaTime * 1000f;
+            while (_stepTime >= BattleBase.TickTime && !battle.IsEnd)
+            {
+                _stepTime -= BattleBase.TickTime;
+                battle.Tick();
+            }
             foreach (FightActor actor in _actors)
             {
                 _ctrl.UpdateCharacter(actor.ActorId, actor.CurrLocation.X, actor.CurrLocation.Y, actor.CurrHP, actor.MaxHP);

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using UnityEngine;
 using Quaterex.ProjectM.BattleSimulater;
 using Quaterex.ProjectM.ClientLogicData;
 using Quaterex.ProjectM.CommonUtility;
@@ -26,7 +25,6 @@ namespace Quaterex.ProjectM.Tasks
 
         private PveBattle _battle;
         private BattleViewListener _viewListener;
-        private float _stepTime;
         private bool _isBattlePaused;
 
         public PveBattleTask()
@@ -109,7 +107,6 @@ namespace Quaterex.ProjectM.Tasks
             _battle.Start();
             _battle.AddPlayerInput(new PlayerInputCmd(PlayerInputCmdType.ChangeAutoFightState, 1));
             _battleCtrl.SetAutoFight(true);
-            _stepTime = 0f;
             OnBattleStarted();
             UnblockUIInput();
         }
@@ -136,13 +133,7 @@ namespace Quaterex.ProjectM.Tasks
             {
                 return true;
             }
-            _stepTime += Time.deltaTime * 1000f;
-            while (_stepTime >= BattleBase.TickTime && !_battle.IsEnd)
-            {
-                _stepTime -= BattleBase.TickTime;
-                _battle.Tick();
-            }
-            _viewListener.UpdateView();
+            _viewListener.RunFrame(_battle);
             if (_battle.IsEnd)
             {
                 EndBattle();

@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 using Quaterex.ProjectM.BattleSimulater;
 using Quaterex.ProjectM.CommonUtility;
 using Quaterex.ProjectM.Core;
@@ -18,7 +17,6 @@ namespace Quaterex.ProjectM.Tasks
         private Action<int> _onEnd;
         private PvpBattle _battle;
         private BattleViewListener _viewListener;
-        private float _stepTime;
 
         public PvpBattleTask()
             : base(typeof(PvpBattleTask).Name)
@@ -53,7 +51,6 @@ namespace Quaterex.ProjectM.Tasks
             _viewListener = new BattleViewListener(_battleCtrl, 1);
             _battle = new PvpBattle(_fightInfo, _viewListener);
             _battle.Start();
-            _stepTime = 0f;
             UnblockUIInput();
         }
 
@@ -63,13 +60,7 @@ namespace Quaterex.ProjectM.Tasks
             {
                 return true;
             }
-            _stepTime += Time.deltaTime * 1000f;
-            while (_stepTime >= BattleBase.TickTime && !_battle.IsEnd)
-            {
-                _stepTime -= BattleBase.TickTime;
-                _battle.Tick();
-            }
-            _viewListener.UpdateView();
+            _viewListener.RunFrame(_battle);
             if (_battle.IsEnd)
             {
                 _battleCtrl.ShowResult(_battle.WinTeamId == 0 ? "Win" : "Lose", 0);
