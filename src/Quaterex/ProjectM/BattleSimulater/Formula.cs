@@ -82,12 +82,11 @@ namespace Quaterex.ProjectM.BattleSimulater
         }
 
         /// <summary>
-        /// Plain: (attack * value + damageAdd) times the heal multipliers; at least 0.
+        /// A heal over time's tick: a normal skill's heal of power value.
         /// </summary>
         public static int CalcHotHeal(int attackFinal, int damageAdd, int healMulti, int value, int healRecvMulti)
         {
-            long heal = (long)attackFinal * value / 10000 + damageAdd;
-            return (int)Math.Max(0, heal * Math.Max(0, 10000 + healMulti + healRecvMulti) / 10000);
+            return CalcHeal(attackFinal, damageAdd, 0, healMulti, false, value, healRecvMulti);
         }
 
         /// <summary>
