@@ -20,9 +20,7 @@ namespace Quaterex.ProjectM.BattleSimulater
 
         public static long DistancePow(Vector2D src, Vector2D dest)
         {
-            long dx = src.X - dest.X;
-            long dy = src.Y - dest.Y;
-            return dx * dx + dy * dy;
+            return HighPrecisionVector2D.HighPrecisionDistancePow(new HighPrecisionVector2D(src.X, src.Y), new HighPrecisionVector2D(dest.X, dest.Y));
         }
 
         public static int Distance(Vector2D src, Vector2D dest)
