@@ -320,17 +320,11 @@ namespace Quaterex.ProjectM.Protocol
     }
 
     /// <summary>
-    /// The number of mails, and of those not read.
+    /// The mail list's answer. No file reads its fields yet.
     /// </summary>
     [Serializable, ProtoContract(Name = @"MailBriefInfoListAck")]
     public class MailBriefInfoListAck : IExtensible
     {
-        [ProtoMember(1, IsRequired = true, Name = @"MailCount", DataFormat = DataFormat.TwosComplement)]
-        public int MailCount { get; set; }
-
-        [ProtoMember(2, IsRequired = true, Name = @"UnreadCount", DataFormat = DataFormat.TwosComplement)]
-        public int UnreadCount { get; set; }
-
         private IExtension extensionObject;
         IExtension IExtensible.GetExtensionObject(bool createIfMissing)
         { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
@@ -348,19 +342,11 @@ namespace Quaterex.ProjectM.Protocol
     }
 
     /// <summary>
-    /// The ids of the running activities.
+    /// The running activities' answer. No file reads its fields yet.
     /// </summary>
     [Serializable, ProtoContract(Name = @"GameActivityInfoAck")]
     public class GameActivityInfoAck : IExtensible
     {
-        private readonly List<int> _ActivityIdList = new List<int>();
-
-        [ProtoMember(1, Name = @"ActivityIdList", DataFormat = DataFormat.TwosComplement)]
-        public List<int> ActivityIdList
-        {
-            get { return _ActivityIdList; }
-        }
-
         private IExtension extensionObject;
         IExtension IExtensible.GetExtensionObject(bool createIfMissing)
         { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
@@ -378,19 +364,11 @@ namespace Quaterex.ProjectM.Protocol
     }
 
     /// <summary>
-    /// The mall's item ids on sale.
+    /// The mall's answer. No file reads its fields yet.
     /// </summary>
     [Serializable, ProtoContract(Name = @"MallInfoAck")]
     public class MallInfoAck : IExtensible
     {
-        private readonly List<int> _MallItemIdList = new List<int>();
-
-        [ProtoMember(1, Name = @"MallItemIdList", DataFormat = DataFormat.TwosComplement)]
-        public List<int> MallItemIdList
-        {
-            get { return _MallItemIdList; }
-        }
-
         private IExtension extensionObject;
         IExtension IExtensible.GetExtensionObject(bool createIfMissing)
         { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
@@ -466,14 +444,11 @@ namespace Quaterex.ProjectM.Protocol
     }
 
     /// <summary>
-    /// The player's arena rank and challenges left today.
+    /// The player's arena challenges left today.
     /// </summary>
     [Serializable, ProtoContract(Name = @"ArenaInfoAck")]
     public class ArenaInfoAck : IExtensible
     {
-        [ProtoMember(1, IsRequired = true, Name = @"Rank", DataFormat = DataFormat.TwosComplement)]
-        public int Rank { get; set; }
-
         [ProtoMember(2, IsRequired = true, Name = @"ChallengeCount", DataFormat = DataFormat.TwosComplement)]
         public int ChallengeCount { get; set; }
 
@@ -520,14 +495,11 @@ namespace Quaterex.ProjectM.Protocol
     }
 
     /// <summary>
-    /// One Juxianzhuang event, by its table id.
+    /// One Juxianzhuang event. No file reads its fields yet.
     /// </summary>
     [Serializable, ProtoContract(Name = @"ProJuxianzhuangActiveInfo")]
     public class ProJuxianzhuangActiveInfo : IExtensible
     {
-        [ProtoMember(1, IsRequired = true, Name = @"ActiveId", DataFormat = DataFormat.TwosComplement)]
-        public int ActiveId { get; set; }
-
         private IExtension extensionObject;
         IExtension IExtensible.GetExtensionObject(bool createIfMissing)
         { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
