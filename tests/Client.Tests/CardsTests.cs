@@ -50,7 +50,7 @@ namespace Client.Tests
             return LoginTests.Root(name);
         }
 
-        private static T Screen<T>(string layer) where T : Component
+        internal static T Screen<T>(string layer) where T : Component
         {
             RunUntil(() => Root(layer) != null && Root(layer).GetComponentsInChildren<T>(true).Length > 0);
             return Root(layer).GetComponentInChildren<T>(true);

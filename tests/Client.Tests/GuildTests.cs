@@ -1,13 +1,7 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
-using System.Threading;
 using GameServer;
 using Quaterex.ProjectM.Core;
-using Quaterex.ProjectM.LogicData;
 using Quaterex.ProjectM.Protocol;
 using Quaterex.ProjectM.Tasks;
 using UnityEngine;
@@ -16,40 +10,22 @@ using Xunit;
 namespace Client.Tests
 {
     /// <summary>
-    /// The guild screens, started through UITaskManager after a login to the server stand-in.
+    /// The guild screens, started through UITaskManager after a login (LoginTests' server and client).
     /// </summary>
     public class GuildTests : IDisposable
     {
-        private readonly string _dataDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "StreamingAssets");
-        private Server _server;
+        private readonly LoginTests _login = new LoginTests();
+        private readonly Server _server;
 
         public GuildTests()
         {
-            EngineLoop.Reset();
-            foreach (Type type in new Type[] { typeof(GameClient), typeof(UITaskManager), typeof(TaskManager), typeof(SceneManager), typeof(QuaterexDownloadManager) })
-            {
-                type.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            }
-            LogicDataHelper.ConfigDataLoader = null;
-            string run = Path.Combine(Path.GetTempPath(), "GuildTests", Guid.NewGuid().ToString("N"));
-            Application.persistentDataPath = Path.Combine(run, "persistent");
-            Application.temporaryCachePath = Path.Combine(run, "cache");
-            Directory.CreateDirectory(Application.persistentDataPath);
-            Application.streamingAssetsPath = this._dataDir;
-            DirectoryInfo repo = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!File.Exists(Path.Combine(repo.FullName, "src", "Client.csproj")))
-            {
-                repo = repo.Parent;
-            }
-            Resources.RootPath = Path.Combine(repo.FullName, "src", "Assets", "Resources");
+            this._login.StartServer("1.0.0");
+            this._server = this._login._server;
         }
 
         public void Dispose()
         {
-            if (this._server != null)
-            {
-                this._server.Stop();
-            }
+            this._login.Dispose();
         }
 
         /// <summary>
@@ -57,55 +33,17 @@ namespace Client.Tests
         /// </summary>
         private PlayerContext LogIn(int vipLevel, int gold)
         {
-            this._server = new Server(new ServerData("1.0.0", this._dataDir, null));
-            this._server.Start(0);
             this._server.Player = Player.Create("hero", this._server.Data);
             this._server.Player.VIPLevel = vipLevel;
             this._server.Player.GoldMoney = gold;
-            PlayerPrefs.SetString("AccountName", "hero");
-            PlayerPrefs.SetString("Password", "secret");
-            GameClient.instance.preferences.ServerPort = this._server.Port;
-            new GameObject("GameBoot").AddComponent<GameBoot>();
-            RunUntil(() => Root("LoginUI") != null);
-            Click(Root("LoginUI").GetComponentInChildren<LoginUIController>(true).EnterGameButton);
-            RunUntil(() => UITaskManager.Instance.GetUITask("LoginTask") == null && GameClient.instance.playerContext.bjName != null);
+            LoginTests.Click(this._login.StartClient("hero").EnterGameButton);
+            LoginTests.RunUntil(() => UITaskManager.Instance.GetUITask("LoginTask") == null && GameClient.instance.playerContext.bjName != null);
             return GameClient.instance.playerContext;
-        }
-
-        private static void RunUntil(Func<bool> condition)
-        {
-            for (int i = 0; i < 1000 && !condition(); i++)
-            {
-                EngineLoop.Frame(1f / 30f);
-                Thread.Sleep(2);
-            }
-            Assert.True(condition());
-        }
-
-        private static GameObject Root(string name)
-        {
-            return EngineLoop.GetRootGameObjects().FirstOrDefault(go => go.name == name);
-        }
-
-        private static T Screen<T>(string layer) where T : Component
-        {
-            RunUntil(() => Root(layer) != null && Root(layer).GetComponentsInChildren<T>(true).Length > 0);
-            return Root(layer).GetComponentInChildren<T>(true);
-        }
-
-        private static void Click(UIButton button)
-        {
-            UICamera.Notify(button.gameObject, "OnClick", null);
-        }
-
-        private static string Text(string stringId)
-        {
-            return LogicDataHelper.ConfigDataLoader.GetStringTableInfo(stringId).Value;
         }
 
         private static string Tip()
         {
-            return Screen<TipsBoxUIController>("TipsBoxUI").infoLabel.text;
+            return CardsTests.Screen<TipsBoxUIController>("TipsBoxUI").infoLabel.text;
         }
 
         private static string[] Shown<T>(GameObject root, Func<T, string> text) where T : Component
@@ -121,15 +59,15 @@ namespace Client.Tests
             bool listed = false;
             playerContext.EventOnGuildInfoAck += ack => listed = true;
             playerContext.OnGuildInfoReq();
-            RunUntil(() => listed);
+            LoginTests.RunUntil(() => listed);
         }
 
         private GuildListAndCreateUIController StartGuildList(PlayerContext playerContext)
         {
             RefreshGuildInfo(playerContext);
             UITaskManager.Instance.StartUITask<GuildListAndCreateUITak>("GuildListAndCreateUITak", task => task.SetupForStart());
-            GuildListAndCreateUIController ui = Screen<GuildListAndCreateUIController>("GuildListAndCreateUIPrefab");
-            RunUntil(() => UITaskManager.Instance.GetUITask("GuildListAndCreateUITak").state == TaskState.Running && !ui.GuildListUIRoot.NoneLabel.gameObject.activeSelf);
+            GuildListAndCreateUIController ui = CardsTests.Screen<GuildListAndCreateUIController>("GuildListAndCreateUIPrefab");
+            LoginTests.RunUntil(() => UITaskManager.Instance.GetUITask("GuildListAndCreateUITak").state == TaskState.Running && !ui.GuildListUIRoot.NoneLabel.gameObject.activeSelf);
             return ui;
         }
 
@@ -148,8 +86,8 @@ namespace Client.Tests
             Assert.Equal("3/15", first.MemberCount.text);
 
             ui.GuildListUIRoot.SearchUIInput.value = "天龙";
-            Click(ui.GuildListUIRoot.SearchButton);
-            RunUntil(() => GuildNames(ui).Length == 1);
+            LoginTests.Click(ui.GuildListUIRoot.SearchButton);
+            LoginTests.RunUntil(() => GuildNames(ui).Length == 1);
             Assert.Equal("天龙会", GuildNames(ui)[0]);
         }
 
@@ -158,26 +96,26 @@ namespace Client.Tests
         {
             PlayerContext playerContext = LogIn(0, 10);
             GuildListAndCreateUIController ui = StartGuildList(playerContext);
-            Click(ui.GuildListUIRoot.CreateGuildButton);
+            LoginTests.Click(ui.GuildListUIRoot.CreateGuildButton);
             Assert.True(ui.GuildCreatUIRoot.gameObject.activeSelf);
             Assert.Equal("50", ui.GuildCreatUIRoot.CostLabel.text);
-            Click(ui.GuildCreatUIRoot.CreateButton);
-            RunUntil(() => UITaskManager.Instance.GetUITask("LackMoneyMsgBoxUITask") != null);
+            LoginTests.Click(ui.GuildCreatUIRoot.CreateButton);
+            LoginTests.RunUntil(() => UITaskManager.Instance.GetUITask("LackMoneyMsgBoxUITask") != null);
 
             this._server.Player.GoldMoney = 100;
             PlayerInfoRefresh();
-            Click(ui.GuildCreatUIRoot.CreateButton);
-            RunUntil(() => Tip() == string.Format(Text("GuildCreateVIPLevelFail"), 1));
+            LoginTests.Click(ui.GuildCreatUIRoot.CreateButton);
+            LoginTests.RunUntil(() => Tip() == string.Format(LoginTests.Text("GuildCreateVIPLevelFail"), 1));
 
             // The client's own checks pass; the server refuses the name in use.
             this._server.Player.VIPLevel = 1;
             PlayerInfoRefresh();
             ui.GuildCreatUIRoot.GuildNameUIInput.value = "天龙会";
-            Click(ui.GuildCreatUIRoot.CreateButton);
-            RunUntil(() => Tip() == Text("GuildCreateNameisOccupyed"));
+            LoginTests.Click(ui.GuildCreatUIRoot.CreateButton);
+            LoginTests.RunUntil(() => Tip() == LoginTests.Text("GuildCreateNameisOccupyed"));
             ui.GuildCreatUIRoot.GuildNameUIInput.value = string.Empty;
-            Click(ui.GuildCreatUIRoot.CreateButton);
-            RunUntil(() => Tip() == Text("GuildCreateNameFail"));
+            LoginTests.Click(ui.GuildCreatUIRoot.CreateButton);
+            LoginTests.RunUntil(() => Tip() == LoginTests.Text("GuildCreateNameFail"));
             EngineLoop.Frame(1f / 30f);
             Assert.Null(playerContext.GuildCtx.proGuildDetailInfo);
             Assert.Null(UITaskManager.Instance.GetUITask("GuildDetailInfoUITak"));
@@ -191,7 +129,7 @@ namespace Client.Tests
         {
             int vip = this._server.Player.VIPLevel;
             GameClient.instance.serverConnection.SendMessage(new PlayerInfoReq());
-            RunUntil(() => GameClient.instance.playerContext.VIPLevel == vip && GameClient.instance.playerContext.goldMoney == this._server.Player.GoldMoney);
+            LoginTests.RunUntil(() => GameClient.instance.playerContext.VIPLevel == vip && GameClient.instance.playerContext.goldMoney == this._server.Player.GoldMoney);
         }
 
         [Fact]
@@ -199,12 +137,12 @@ namespace Client.Tests
         {
             PlayerContext playerContext = LogIn(1, 100);
             GuildListAndCreateUIController ui = StartGuildList(playerContext);
-            Click(ui.GuildListUIRoot.CreateGuildButton);
+            LoginTests.Click(ui.GuildListUIRoot.CreateGuildButton);
             ui.GuildCreatUIRoot.GuildNameUIInput.value = "Heroes";
-            Click(ui.GuildCreatUIRoot.CreateButton);
+            LoginTests.Click(ui.GuildCreatUIRoot.CreateButton);
 
-            GuildDetailInfoUIController detail = Screen<GuildDetailInfoUIController>("GuildDetailInfoUIPrefab");
-            RunUntil(() => detail.GuildNameLabel.text == "Heroes");
+            GuildDetailInfoUIController detail = CardsTests.Screen<GuildDetailInfoUIController>("GuildDetailInfoUIPrefab");
+            LoginTests.RunUntil(() => detail.GuildNameLabel.text == "Heroes");
             Assert.Null(UITaskManager.Instance.GetUITask("GuildListAndCreateUITak"));
             GuildMemberInfoUIController row = detail.GuildMemberItemListRoot.GetComponentInChildren<GuildMemberInfoUIController>();
             Assert.Equal("hero", row.MemberNameLabel.text);
@@ -220,50 +158,50 @@ namespace Client.Tests
             bool created = false;
             playerContext.EventOnGuildCreateAck += ack => created = ack.Result == 0;
             playerContext.OnGuildCreateReq("Heroes");
-            RunUntil(() => created);
+            LoginTests.RunUntil(() => created);
             Guild guild = this._server.Guilds.FindGuildOf("hero");
             this._server.Guilds.Join(guild, new ProGuildMemberInfo { UserId = "u2", Name = "Ann", Level = 12, BattleTeamCardId = 2, LastOnlineTime = DateTime.Now.AddHours(-3).AddMinutes(-10).Ticks });
             this._server.Guilds.Join(guild, new ProGuildMemberInfo { UserId = "u3", Name = "Bob", Level = 8, BattleTeamCardId = 1, LastOnlineTime = DateTime.Now.AddDays(-2).Ticks });
             RefreshGuildInfo(playerContext);
             UITaskManager.Instance.StartUITask<GuildDetailInfoUITak>("GuildDetailInfoUITak", task => task.SetupForStart());
-            GuildDetailInfoUIController ui = Screen<GuildDetailInfoUIController>("GuildDetailInfoUIPrefab");
-            RunUntil(() => Rows(ui).Length == 3);
+            GuildDetailInfoUIController ui = CardsTests.Screen<GuildDetailInfoUIController>("GuildDetailInfoUIPrefab");
+            LoginTests.RunUntil(() => Rows(ui).Length == 3);
             GuildMemberInfoUIController ann = Rows(ui).Single(row => row.MemberNameLabel.text == "Ann");
             Assert.Equal("12", ann.MemberLevelLabel.text);
             Assert.Equal("3", ann.LastOnLineTimeLabel.text);
             Assert.True(ann.LastOnLineTime_Hour.activeSelf);
             Assert.True(Rows(ui).Single(row => row.MemberNameLabel.text == "Bob").LastOnLineTime_Day.activeSelf);
 
-            Click(ann.DetailInfoButton);
+            LoginTests.Click(ann.DetailInfoButton);
             GuildMemberManageUIController manage = ui.GuildMemberDetailInfoRoot.GuildMemberManageUIRoot;
             Assert.True(ui.GuildMemberDetailInfoRoot.gameObject.activeSelf);
             Assert.Equal("Ann", ui.GuildMemberDetailInfoRoot.MemberNameLabel.text);
             Assert.True(manage.PromotionButton.gameObject.activeSelf);
             Assert.False(manage.DemotionButton.gameObject.activeSelf);
-            Click(manage.PromotionButton);
-            RunUntil(() => guild.Members.Single(member => member.Name == "Ann").TitleId == GuildHandlers.TitleVP && Rows(ui).Single(row => row.MemberNameLabel.text == "Ann").TitleBG_VP.activeSelf);
+            LoginTests.Click(manage.PromotionButton);
+            LoginTests.RunUntil(() => guild.Members.Single(member => member.Name == "Ann").TitleId == GuildHandlers.TitleVP && Rows(ui).Single(row => row.MemberNameLabel.text == "Ann").TitleBG_VP.activeSelf);
 
-            Click(Rows(ui).Single(row => row.MemberNameLabel.text == "Ann").DetailInfoButton);
+            LoginTests.Click(Rows(ui).Single(row => row.MemberNameLabel.text == "Ann").DetailInfoButton);
             Assert.True(manage.DemotionButton.gameObject.activeSelf);
-            Click(manage.DemotionButton);
-            RunUntil(() => guild.Members.Single(member => member.Name == "Ann").TitleId == GuildHandlers.TitleStaff && Rows(ui).Single(row => row.MemberNameLabel.text == "Ann").TitleBG_Staff.activeSelf);
+            LoginTests.Click(manage.DemotionButton);
+            LoginTests.RunUntil(() => guild.Members.Single(member => member.Name == "Ann").TitleId == GuildHandlers.TitleStaff && Rows(ui).Single(row => row.MemberNameLabel.text == "Ann").TitleBG_Staff.activeSelf);
 
-            Click(Rows(ui).Single(row => row.MemberNameLabel.text == "Bob").DetailInfoButton);
-            Click(manage.BFireButton);
-            RunUntil(() => Rows(ui).Length == 2);
+            LoginTests.Click(Rows(ui).Single(row => row.MemberNameLabel.text == "Bob").DetailInfoButton);
+            LoginTests.Click(manage.BFireButton);
+            LoginTests.RunUntil(() => Rows(ui).Length == 2);
             Assert.DoesNotContain(guild.Members, member => member.Name == "Bob");
 
-            Click(ui.GuildLogButton);
-            RunUntil(() => ui.GuildLogRoot.gameObject.activeSelf);
+            LoginTests.Click(ui.GuildLogButton);
+            LoginTests.RunUntil(() => ui.GuildLogRoot.gameObject.activeSelf);
             string[] log = Shown<GuildLogItemUIController>(ui.GuildLogRoot.GuildLogItemListRoot.gameObject, item => item.MessageLabel.text);
-            Assert.Equal(string.Format(Text("GuildEventFired"), "Bob"), log[0]);
-            Assert.Equal(string.Format(Text("GuildEventCreate"), "hero"), log.Last());
+            Assert.Equal(string.Format(LoginTests.Text("GuildEventFired"), "Bob"), log[0]);
+            Assert.Equal(string.Format(LoginTests.Text("GuildEventCreate"), "hero"), log.Last());
             Assert.Equal(6, log.Length);
 
-            Click(ui.GuildLogRoot.CloseButton);
-            Click(ui.GuildResignButton);
-            GuildListAndCreateUIController list = Screen<GuildListAndCreateUIController>("GuildListAndCreateUIPrefab");
-            RunUntil(() => UITaskManager.Instance.GetUITask("GuildDetailInfoUITak") == null && GuildNames(list).Length == 3);
+            LoginTests.Click(ui.GuildLogRoot.CloseButton);
+            LoginTests.Click(ui.GuildResignButton);
+            GuildListAndCreateUIController list = CardsTests.Screen<GuildListAndCreateUIController>("GuildListAndCreateUIPrefab");
+            LoginTests.RunUntil(() => UITaskManager.Instance.GetUITask("GuildDetailInfoUITak") == null && GuildNames(list).Length == 3);
             Assert.Null(this._server.Guilds.FindGuildOf("hero"));
             Assert.Null(playerContext.GuildCtx.proGuildDetailInfo);
         }
@@ -278,10 +216,10 @@ namespace Client.Tests
         {
             GuildListAndCreateUIController ui = StartGuildList(LogIn(0, 100));
             GuildItemUIController row = ui.GuildListUIRoot.GuildItemUIRoot.GetComponentsInChildren<GuildItemUIController>().Single(item => item.GuildName.text == "逍遥派");
-            Click(row.JoinButton);
+            LoginTests.Click(row.JoinButton);
 
-            GuildDetailInfoUIController detail = Screen<GuildDetailInfoUIController>("GuildDetailInfoUIPrefab");
-            RunUntil(() => detail.GuildNameLabel.text == "逍遥派" && Rows(detail).Length == 2);
+            GuildDetailInfoUIController detail = CardsTests.Screen<GuildDetailInfoUIController>("GuildDetailInfoUIPrefab");
+            LoginTests.RunUntil(() => detail.GuildNameLabel.text == "逍遥派" && Rows(detail).Length == 2);
             Assert.True(Rows(detail).Single(member => member.MemberNameLabel.text == "hero").TitleBG_Staff.activeSelf);
             Assert.Equal(2, this._server.Guilds.FindGuildOf("hero").Members.Count);
         }
