@@ -9,28 +9,27 @@ using Xunit;
 namespace Client.Tests
 {
     /// <summary>
-    /// A player past the new-player guide logged in to the main scene, through LoginTests' server and
-    /// client (used by the book and chat tests).
+    /// A player past the new-player guide logged in to the main scene, through MainSceneTests' login
+    /// (used by the book and chat tests).
     /// </summary>
     internal sealed class MainSceneClient : IDisposable
     {
-        private readonly LoginTests _login = new LoginTests();
+        private readonly MainSceneTests _main = new MainSceneTests();
 
         public MainSceneClient()
         {
-            this._login.StartServer("1.0.0");
-            this._login._server.Player = Player.Create("alice", this._login._server.Data);
-            this._login._server.Player.UserGuideStep = 1;
-            LoginTests.Click(this._login.StartClient("alice").EnterGameButton);
-            this.MainScene = Shown<MainSceneUIController>("MainSceneUI");
+            this._main.EnterMainScene();
         }
 
         public Server Server
         {
-            get { return this._login._server; }
+            get { return this._main._login._server; }
         }
 
-        public MainSceneUIController MainScene { get; private set; }
+        public MainSceneUIController MainScene
+        {
+            get { return this._main._ui; }
+        }
 
         public PlayerContext Context
         {
@@ -39,7 +38,7 @@ namespace Client.Tests
 
         public void Dispose()
         {
-            this._login.Dispose();
+            this._main.Dispose();
             Assert.Empty(EngineLoop.Exceptions);
         }
 
