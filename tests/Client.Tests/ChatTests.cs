@@ -1,5 +1,4 @@
 using System.Linq;
-using Quaterex.ProjectM.LogicData;
 using Quaterex.ProjectM.Protocol;
 using UnityEngine;
 using Xunit;
@@ -19,17 +18,6 @@ namespace Client.Tests
         {
             return chat.ChatLogUIItemUIPrefab.transform.parent.Cast<Transform>().Where(row => row.name == chat.ChatLogUIItemUIPrefab.name + "(Clone)" && row.gameObject.activeSelf)
                 .Select(row => row.GetComponent<ChatLogItemUIController>().ChatLogUIItem.text).ToArray();
-        }
-
-        private static string Tip()
-        {
-            GameObject tips = MainSceneClient.Root("TipsBoxUI");
-            return tips == null ? null : tips.GetComponentInChildren<TipsBoxUIController>(true).infoLabel.text;
-        }
-
-        private static string Text(string stringId)
-        {
-            return LogicDataHelper.ConfigDataLoader.GetStringTableInfo(stringId).Value;
         }
 
         private static void Send(ChatLogUIController chat, string text)
@@ -63,11 +51,11 @@ namespace Client.Tests
                 MainSceneClient.Frames(330);
                 Assert.True(chat.SendEnableButton.gameObject.activeSelf);
                 Send(chat, "again");
-                MainSceneClient.RunUntil(() => Tip() == Text("ChatTimeSoQuick"));
+                MainSceneClient.RunUntil(() => MainSceneTests.Tip() == LoginTests.Text("ChatTimeSoQuick"));
                 Assert.Equal(new string[] { row }, Rows(chat));
                 MainSceneClient.Frames(330);
                 Send(chat, new string('a', 51));
-                MainSceneClient.RunUntil(() => Tip() == Text("ChatMessageSoLength"));
+                MainSceneClient.RunUntil(() => MainSceneTests.Tip() == LoginTests.Text("ChatMessageSoLength"));
 
                 // Another channel shows the log too; a push there is not added until the word channel is back.
                 UICamera.Notify(chat.SystemTipsToggle.gameObject, "OnClick", null);

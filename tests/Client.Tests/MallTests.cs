@@ -37,7 +37,7 @@ namespace Client.Tests
         private PlayerContext LogIn()
         {
             LoginTests.Click(this._login.StartClient("hero").EnterGameButton);
-            LoginTests.RunUntil(() => Shown("MainSceneUI"));
+            LoginTests.RunUntil(() => MainSceneTests.Shown("MainSceneUI"));
             return GameClient.instance.playerContext;
         }
 
@@ -46,29 +46,16 @@ namespace Client.Tests
         /// </summary>
         private static MallItemGiftUIController OpenMall(MallItemType type, string mode)
         {
-            Assert.True(Run(new MallItemListReqNetTask(type)).isSuccess);
+            Assert.True(CardsTests.Run(new MallItemListReqNetTask(type)).isSuccess);
             UITaskManager.Instance.StartUITask<MallItemGiftListUITask>("MallItemGiftListUITask", task => task.SetupForStart(mode));
             MallItemGiftUIController ui = Screen<MallItemGiftUIController>("MallItemGiftUI");
             LoginTests.RunUntil(() => ui.Mode == mode);
             return ui;
         }
 
-        private static T Run<T>(T task) where T : NetworkTransactionTask
-        {
-            task.Start();
-            LoginTests.RunUntil(() => task.state == TaskState.Stopped);
-            return task;
-        }
-
-        private static bool Shown(string layerName)
-        {
-            GameObject root = LoginTests.Root(layerName);
-            return root != null && SceneManager.instance.GetDepthInStack(root.GetComponent<QuaterexScreenLayer>()) >= 0;
-        }
-
         private static T Screen<T>(string layerName) where T : Component
         {
-            LoginTests.RunUntil(() => Shown(layerName));
+            LoginTests.RunUntil(() => MainSceneTests.Shown(layerName));
             return LoginTests.Root(layerName).GetComponentInChildren<T>(true);
         }
 
@@ -85,13 +72,6 @@ namespace Client.Tests
         private static void Click(Component control)
         {
             UICamera.Notify(control.gameObject, "OnClick", null);
-        }
-
-        private static string Tip()
-        {
-            GameObject root = LoginTests.Root("TipsBoxUI");
-            TipsBoxUIController tips = root == null ? null : root.GetComponentInChildren<TipsBoxUIController>(true);
-            return tips == null ? null : tips.infoLabel.text;
         }
 
         [Fact]
@@ -117,14 +97,14 @@ namespace Client.Tests
                 Click(picker.AddButton);
             }
             Assert.Equal("5", picker.NumberValueLabel.text);
-            LoginTests.RunUntil(() => Tip() == LoginTests.Text("TotalPurchaseOut"));
+            LoginTests.RunUntil(() => MainSceneTests.Tip() == LoginTests.Text("TotalPurchaseOut"));
             for (int i = 0; i < 3; i++)
             {
                 Click(picker.SubButton);
             }
             Assert.Equal(new[] { "0/5", "2", "20" }, new[] { picker.ReleaseTimesValueLabel.text, picker.NumberValueLabel.text, picker.TotalCostGoldValueLabel.text });
             Click(picker.ConfirmButton);
-            LoginTests.RunUntil(() => Tip() == LoginTests.Text("MallItemGiftBuySucceed") && ui.GoldMoneyLabel.text == "50");
+            LoginTests.RunUntil(() => MainSceneTests.Tip() == LoginTests.Text("MallItemGiftBuySucceed") && ui.GoldMoneyLabel.text == "50");
             Assert.Equal(new object[] { 50, 5u, 2 }, new object[] { Hero.GoldMoney, playerContext.GetItemCountById(1), Hero.MallTodayBuyCounts[1] });
             Assert.Equal(2, playerContext.MallItemList[0].TodayBuyCount);
 
@@ -132,11 +112,11 @@ namespace Client.Tests
             Click(picker.AddButton);
             Click(picker.AddButton);
             Click(picker.ConfirmButton);
-            LoginTests.RunUntil(() => Shown("LackMoneyMsgBoxUI"));
+            LoginTests.RunUntil(() => MainSceneTests.Shown("LackMoneyMsgBoxUI"));
             Assert.False(Hero.MallTotalBuyCounts.ContainsKey(2));
-            Assert.Equal(MallHandlers.ResultLimit, Run(new MallItemBuyReqNetTask { MallItemID = 2, PurchaseCount = 4 }).Result);
-            Assert.Equal(MallHandlers.ResultGoldMoneyLack, Run(new MallItemBuyReqNetTask { MallItemID = 2, PurchaseCount = 3 }).Result);
-            Assert.True(Run(new MallItemBuyReqNetTask { MallItemID = 2, PurchaseCount = 2 }).isSuccess);
+            Assert.Equal(MallHandlers.ResultLimit, CardsTests.Run(new MallItemBuyReqNetTask { MallItemID = 2, PurchaseCount = 4 }).Result);
+            Assert.Equal(MallHandlers.ResultGoldMoneyLack, CardsTests.Run(new MallItemBuyReqNetTask { MallItemID = 2, PurchaseCount = 3 }).Result);
+            Assert.True(CardsTests.Run(new MallItemBuyReqNetTask { MallItemID = 2, PurchaseCount = 2 }).isSuccess);
             Assert.Equal(new object[] { 10, 20u }, new object[] { Hero.GoldMoney, Hero.GetItemCount(3) });
         }
 
@@ -164,7 +144,7 @@ namespace Client.Tests
             Assert.Equal(new[] { LoginTests.Text("GameMoney"), "体力药水" }, Labels<GetItemUIItemController>(preview, item => item.NameLabel));
             Assert.Equal(new[] { "500", "1" }, Labels<GetItemUIItemController>(preview, item => item.NumLabel));
             Click(preview.CloseButton);
-            Assert.False(Shown("GiftPreviewUI"));
+            Assert.False(MainSceneTests.Shown("GiftPreviewUI"));
 
             Click(ui.ItemButton);
             LoginTests.RunUntil(() => ui.Mode == "Item");
@@ -187,7 +167,7 @@ namespace Client.Tests
         {
             AdventureHandlers.GetAdventure(this._login._server).HonourBufList.AddRange(new[] { 1, 2 });
             LogIn();
-            Assert.True(Run(new AdventrueInfoReqNetTask()).isSuccess);
+            Assert.True(CardsTests.Run(new AdventrueInfoReqNetTask()).isSuccess);
             UITaskManager.Instance.StartUITask<AdventureUITask>(typeof(AdventureUITask).Name, task => task.SetupForStart(null));
             Click(Screen<AdventureUIController>("AdventureUIPrefab").CommonRoot.transform.Find("InquireHonourButton"));
             InfoListUIController infoList = Screen<InfoListUIController>("InfoListUIPrefab");

@@ -60,11 +60,11 @@ namespace Client.Tests
             {
                 if (Ctrl<UIButton>("OpeningUI") != null)
                 {
-                    Click(Ctrl<UIButton>("OpeningUI").gameObject);
+                    MainSceneTests.Click(Ctrl<UIButton>("OpeningUI").gameObject);
                 }
-                if (IsRunning("MainSceneUITask") && Ctrl<MainSceneUIController>("MainSceneUI") != null)
+                if (MainSceneClient.IsRunning("MainSceneUITask") && Ctrl<MainSceneUIController>("MainSceneUI") != null)
                 {
-                    Click(Ctrl<MainSceneUIController>("MainSceneUI").PVEButton.gameObject);
+                    MainSceneTests.Click(Ctrl<MainSceneUIController>("MainSceneUI").PVEButton.gameObject);
                 }
                 return Chapters != null && Chapters.chapterItemList.Count > 0;
             });
@@ -73,8 +73,8 @@ namespace Client.Tests
         private void OpenLevels()
         {
             LogInAndOpenChapters();
-            Click(Chapters.enterChapterButton.gameObject);
-            RunUntil(() => Levels != null && Levels.LevelCtrlList.Count > 0 && IsRunning("PveInstanceLevelsTask"));
+            MainSceneTests.Click(Chapters.enterChapterButton.gameObject);
+            RunUntil(() => Levels != null && Levels.LevelCtrlList.Count > 0 && MainSceneClient.IsRunning("PveInstanceLevelsTask"));
         }
 
         private static void RunUntil(Func<bool> condition, float frameTime = 1f / 30f)
@@ -106,17 +106,6 @@ namespace Client.Tests
             return Ctrl<T>(layer);
         }
 
-        private static void Click(GameObject go)
-        {
-            UICamera.Notify(go, "OnClick", null);
-        }
-
-        private static bool IsRunning(string taskName)
-        {
-            Task task = UITaskManager.Instance.GetUITask(taskName);
-            return task != null && task.state == TaskState.Running;
-        }
-
         private static ChapterSelectionUIController Chapters
         {
             get { return Ctrl<ChapterSelectionUIController>("ChapterSelectionUI"); }
@@ -137,7 +126,7 @@ namespace Client.Tests
         /// </summary>
         private static void ConfirmGetItem()
         {
-            RunUntil(() => IsRunning("GetItemUITask"));
+            RunUntil(() => MainSceneClient.IsRunning("GetItemUITask"));
             Task task = UITaskManager.Instance.GetUITask("GetItemUITask");
             task.GetType().GetMethod("OnConfirmButtonClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(task, null);
         }
@@ -150,7 +139,7 @@ namespace Client.Tests
             Assert.True(Chapters.chapterItemList[1].isLocked);
             Assert.Equal("0/9", Chapters.chapterItemList[0].starNumLabel.text);
 
-            Click(Chapters.enterChapterButton.gameObject);
+            MainSceneTests.Click(Chapters.enterChapterButton.gameObject);
             RunUntil(() => Levels != null && Levels.LevelCtrlList.Count == 2);
             Assert.False(Levels.LevelCtrlList[0].Lock.gameObject.activeSelf);
             Assert.True(Levels.LevelCtrlList[1].Lock.gameObject.activeSelf);
@@ -165,14 +154,14 @@ namespace Client.Tests
         {
             this._server.Player.Strength = 3;
             OpenLevels();
-            Click(Levels.PlayButton.gameObject);
+            MainSceneTests.Click(Levels.PlayButton.gameObject);
             TipsWindowUIController tips = Shown<TipsWindowUIController>("TipsWindowUI");
             Assert.True(tips.EnergySupplyByItem.gameObject.activeSelf);
-            Click(tips.ConfirmButton.gameObject);
+            MainSceneTests.Click(tips.ConfirmButton.gameObject);
             RunUntil(() => Levels.StrengthLabel.text == "63/100");
 
-            Click(Levels.PlayButton.gameObject);
-            RunUntil(() => IsRunning("PveBattleTask") && ((PveBattleTask)UITaskManager.Instance.GetUITask("PveBattleTask")).Battle != null);
+            MainSceneTests.Click(Levels.PlayButton.gameObject);
+            RunUntil(() => MainSceneClient.IsRunning("PveBattleTask") && ((PveBattleTask)UITaskManager.Instance.GetUITask("PveBattleTask")).Battle != null);
             PveBattleTask battle = (PveBattleTask)UITaskManager.Instance.GetUITask("PveBattleTask");
             RunUntil(() => battle.Battle.IsEnd, 0.5f);
             BattleUIController view = Ctrl<BattleUIController>("PveBattleUI");
@@ -183,8 +172,8 @@ namespace Client.Tests
             Assert.False(ServerLevel(12).IsLock);
             Assert.Equal(57, this._server.Player.Strength);
 
-            Click(view.ConfirmButton.gameObject);
-            RunUntil(() => IsRunning("PveInstanceLevelsTask") && Levels.ChallengeCountLabel.text == "2");
+            MainSceneTests.Click(view.ConfirmButton.gameObject);
+            RunUntil(() => MainSceneClient.IsRunning("PveInstanceLevelsTask") && Levels.ChallengeCountLabel.text == "2");
             Assert.False(Levels.LevelCtrlList[1].Lock.gameObject.activeSelf);
         }
 
@@ -193,17 +182,17 @@ namespace Client.Tests
         {
             ServerLevel(11).IsCompleted = true;
             OpenLevels();
-            Click(Levels.SweepButton.gameObject);
-            Click(Shown<SimpleFunctionalDlgUIController>("SimpleFunctionalDlgUI").transform.Find("SweepCountSelectionDlg/ButtonSweepOnce").gameObject);
-            RunUntil(() => IsRunning("SweepMsgBoxUITask") && Ctrl<SweepMsgUIController>("PveInstanceLeveSweepResultUI").SweepMsgTimesBox.sweepBoxItemList.Count == 1);
+            MainSceneTests.Click(Levels.SweepButton.gameObject);
+            MainSceneTests.Click(Shown<SimpleFunctionalDlgUIController>("SimpleFunctionalDlgUI").transform.Find("SweepCountSelectionDlg/ButtonSweepOnce").gameObject);
+            RunUntil(() => MainSceneClient.IsRunning("SweepMsgBoxUITask") && Ctrl<SweepMsgUIController>("PveInstanceLeveSweepResultUI").SweepMsgTimesBox.sweepBoxItemList.Count == 1);
             Assert.Equal(94, Ctx.strength);
             Assert.Equal("2", Levels.ChallengeCountLabel.text);
-            Click(Ctrl<SweepMsgUIController>("PveInstanceLeveSweepResultUI").SweepMsgTimesBox.ConfirmButton.gameObject);
-            RunUntil(() => !IsRunning("SweepMsgBoxUITask"));
+            MainSceneTests.Click(Ctrl<SweepMsgUIController>("PveInstanceLeveSweepResultUI").SweepMsgTimesBox.ConfirmButton.gameObject);
+            RunUntil(() => !MainSceneClient.IsRunning("SweepMsgBoxUITask"));
 
-            Click(Levels.SweepButton.gameObject);
-            Click(Shown<SimpleFunctionalDlgUIController>("SimpleFunctionalDlgUI").transform.Find("SweepCountSelectionDlg/ButtonSweepMulti").gameObject);
-            RunUntil(() => IsRunning("SweepMsgBoxUITask") && Ctrl<SweepMsgUIController>("PveInstanceLeveSweepResultUI").SweepMsgTimesBox.sweepBoxItemList.Count == 2);
+            MainSceneTests.Click(Levels.SweepButton.gameObject);
+            MainSceneTests.Click(Shown<SimpleFunctionalDlgUIController>("SimpleFunctionalDlgUI").transform.Find("SweepCountSelectionDlg/ButtonSweepMulti").gameObject);
+            RunUntil(() => MainSceneClient.IsRunning("SweepMsgBoxUITask") && Ctrl<SweepMsgUIController>("PveInstanceLeveSweepResultUI").SweepMsgTimesBox.sweepBoxItemList.Count == 2);
             Assert.Equal(82, Ctx.strength);
             Assert.Equal(3u, ServerLevel(11).CompletedCountToday);
             SweepMsgBoxItemController firstRun = Ctrl<SweepMsgUIController>("PveInstanceLeveSweepResultUI").SweepMsgTimesBox.sweepBoxItemList[0];
@@ -219,11 +208,11 @@ namespace Client.Tests
             this._server.Player.Strength = 0;
             this._server.Player.Items[1] = itemCount;
             OpenLevels();
-            Click(Levels.PlayButton.gameObject);
+            MainSceneTests.Click(Levels.PlayButton.gameObject);
             TipsWindowUIController tips = Shown<TipsWindowUIController>("TipsWindowUI");
             Assert.Equal(itemCount > 0, tips.EnergySupplyByItem.gameObject.activeSelf);
             Assert.Equal(itemCount == 0, tips.EnergySupplement.gameObject.activeSelf);
-            Click(tips.ConfirmButton.gameObject);
+            MainSceneTests.Click(tips.ConfirmButton.gameObject);
             RunUntil(() => Levels.StrengthLabel.text == "60/100");
             Assert.Equal(itemCount > 0 ? 100 : 50, this._server.Player.GoldMoney);
             Assert.Equal(0u, this._server.Player.Items[1]);
@@ -236,18 +225,18 @@ namespace Client.Tests
             ServerLevel(11).CompletedCountToday = 3;
             ServerLevel(11).StarNum = 3;
             OpenLevels();
-            Click(Levels.PlayButton.gameObject);
+            MainSceneTests.Click(Levels.PlayButton.gameObject);
             TipsWindowUIController tips = Shown<TipsWindowUIController>("TipsWindowUI");
             Assert.Equal("20", tips.PveLevelsRefreshGoldNumLabel.text);
-            Click(tips.ConfirmButton.gameObject);
+            MainSceneTests.Click(tips.ConfirmButton.gameObject);
             RunUntil(() => Levels.ChallengeCountLabel.text == "3");
             Assert.Equal(80, this._server.Player.GoldMoney);
             Assert.Equal(1u, ServerLevel(11).RefreshCountToday);
 
             PveInstanceLevelsBoxItemController box = Levels.transform.Find("BoxRoot/Box0").GetComponent<PveInstanceLevelsBoxItemController>();
             Assert.Equal("CanTake", box.StateLabel.text);
-            Click(box.gameObject);
-            Click(Shown<SimpleFunctionalDlgUIController>("PveInstanceLevelsBoxRewardUI").transform.Find("PveInstanceLevelsBoxReward/ButtonGet").gameObject);
+            MainSceneTests.Click(box.gameObject);
+            MainSceneTests.Click(Shown<SimpleFunctionalDlgUIController>("PveInstanceLevelsBoxRewardUI").transform.Find("PveInstanceLevelsBoxReward/ButtonGet").gameObject);
             RunUntil(() => box.StateLabel.text == "Taken");
             Assert.Equal(1u, ServerPve.Instances[1].EasyLevelStarBonusTaken);
             Assert.Equal(5500, this._server.Player.GameMoney);
@@ -275,10 +264,10 @@ namespace Client.Tests
             AdventureUIIncidentController incident = Shown<AdventureUIController>("AdventureUIPrefab").IncidentRoot;
             RunUntil(() => incident.ActivityWinRoot.gameObject.activeSelf);
 
-            Click(incident.ActivityWinRoot.transform.Find("RestartAdventureButton").gameObject);
+            MainSceneTests.Click(incident.ActivityWinRoot.transform.Find("RestartAdventureButton").gameObject);
             RunUntil(() => incident.InitRoot.gameObject.activeSelf);
             Assert.Equal(1, serverRun.RefreshCountLeftNum);
-            Click(incident.InitRoot.transform.Find("StartAdventureButton").gameObject);
+            MainSceneTests.Click(incident.InitRoot.transform.Find("StartAdventureButton").gameObject);
 
             // The server's roads: boxes, then fights, then boxes to the special way point 3.
             foreach (int road in new[] { 1, 4, 1 })
@@ -286,25 +275,25 @@ namespace Client.Tests
                 RunUntil(() => incident.SelectingPathRoot.gameObject.activeSelf);
                 serverRun.RoadEventList.Clear();
                 serverRun.RoadEventList.AddRange(new[] { road, road, road });
-                Click(incident.SelectingPathRoot.transform.Find("Path0/PathButton").gameObject);
+                MainSceneTests.Click(incident.SelectingPathRoot.transform.Find("Path0/PathButton").gameObject);
                 if (road == 4)
                 {
                     RunUntil(() => incident.PreparingFightRoot.gameObject.activeSelf);
-                    Click(incident.PreparingFightRoot.transform.Find("StartBattleButton").gameObject);
+                    MainSceneTests.Click(incident.PreparingFightRoot.transform.Find("StartBattleButton").gameObject);
                     RunBattleToItsResult("PveBattleUI");
-                    Click(Ctrl<BattleUIController>("PveBattleUI").ConfirmButton.gameObject);
+                    MainSceneTests.Click(Ctrl<BattleUIController>("PveBattleUI").ConfirmButton.gameObject);
                     incident = Shown<AdventureUIController>("AdventureUIPrefab").IncidentRoot;
                 }
                 RunUntil(() => incident.BattleWinRoot.gameObject.activeSelf);
                 Assert.Equal(road == 4, incident.BattleWinRoot.FightWinRoot.activeSelf);
-                Click(incident.BattleWinRoot.transform.Find("ContinueAdventureButton").gameObject);
+                MainSceneTests.Click(incident.BattleWinRoot.transform.Find("ContinueAdventureButton").gameObject);
                 ConfirmGetItem();
             }
             Assert.Equal(5200, this._server.Player.GameMoney);
             RunUntil(() => incident.SelectingHonourBufRoot.gameObject.activeSelf);
             int honour = serverRun.Honour;
             Assert.True(honour >= 10);
-            Click(incident.SelectingHonourBufRoot.transform.Find("Buf0").gameObject);
+            MainSceneTests.Click(incident.SelectingHonourBufRoot.transform.Find("Buf0").gameObject);
             RunUntil(() => incident.SelectingPathRoot.gameObject.activeSelf);
             Assert.Equal(honour - 10, serverRun.Honour);
             Assert.Equal(new[] { 1 }, serverRun.HonourBufList.ToArray());
@@ -327,7 +316,7 @@ namespace Client.Tests
             Assert.Equal(0, battle.Battle.CurrTime);
             for (int i = 0; i < 4; i++)
             {
-                Click(guide.touchCollider);
+                MainSceneTests.Click(guide.touchCollider);
             }
             Assert.False(guide.userGuide01.activeSelf);
             RunUntil(() => battle.Battle.CurrTime > 0);
@@ -348,7 +337,7 @@ namespace Client.Tests
                 winners[index] = -1;
                 UITaskManager.Instance.StartUITask<PvpBattleTask>(typeof(PvpBattleTask).Name, task => task.SetupForStart(fightInfo, winner => winners[index] = winner));
                 RunBattleToItsResult("PvpBattleUI");
-                Click(Ctrl<BattleUIController>("PvpBattleUI").ConfirmButton.gameObject);
+                MainSceneTests.Click(Ctrl<BattleUIController>("PvpBattleUI").ConfirmButton.gameObject);
                 RunUntil(() => winners[index] >= 0 && Root("PvpBattleUI") == null);
             }
             Assert.Equal(winners[0], winners[1]);
