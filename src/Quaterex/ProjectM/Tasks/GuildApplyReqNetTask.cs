@@ -9,7 +9,6 @@ namespace Quaterex.ProjectM.Tasks
     internal class GuildApplyReqNetTask : NetworkTransactionTask
     {
         private string _guildId;
-        public int result;
 
         public GuildApplyReqNetTask(string guildId)
             : base(typeof(GuildApplyReqNetTask).Name, 0, 10f)
@@ -38,7 +37,6 @@ namespace Quaterex.ProjectM.Tasks
         private void OnGuildApplyAck(GuildApplyAck ack)
         {
             isSuccess = ack.Result == 0;
-            result = ack.Result;
             Stop();
         }
     }

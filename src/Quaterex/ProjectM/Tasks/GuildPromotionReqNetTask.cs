@@ -14,7 +14,6 @@ namespace Quaterex.ProjectM.Tasks
         private bool _setVP;
         private bool _setStaff;
         private bool _fire;
-        public int result;
 
         public GuildPromotionReqNetTask(string memberUserId, bool setCEO, bool setVP, bool setStaff, bool fire)
             : base(typeof(GuildPromotionReqNetTask).Name, 0, 10f)
@@ -47,7 +46,6 @@ namespace Quaterex.ProjectM.Tasks
         private void OnGuildPromotionAck(GuildPromotionAck ack)
         {
             isSuccess = ack.Result == 0;
-            result = ack.Result;
             Stop();
         }
     }

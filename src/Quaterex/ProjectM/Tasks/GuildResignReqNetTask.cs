@@ -8,8 +8,6 @@ namespace Quaterex.ProjectM.Tasks
     /// </summary>
     internal class GuildResignReqNetTask : NetworkTransactionTask
     {
-        public int result;
-
         public GuildResignReqNetTask()
             : base(typeof(GuildResignReqNetTask).Name, 0, 10f)
         { }
@@ -35,7 +33,6 @@ namespace Quaterex.ProjectM.Tasks
         private void OnGuildResignAck(GuildResignAck ack)
         {
             isSuccess = ack.Result == 0;
-            result = ack.Result;
             Stop();
         }
     }
