@@ -1,10 +1,9 @@
-using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.Protocol;
 
 namespace Quaterex.ProjectM.LogicData
 {
     /// <summary>
-    /// A stack of owned items with its design row.
+    /// A stack of owned items.
     /// </summary>
     public class ClientItemInfo
     {
@@ -12,13 +11,10 @@ namespace Quaterex.ProjectM.LogicData
         {
             this.ItemId = proInfo.ItemId;
             this.Count = proInfo.Count;
-            this.ConfItemInfo = LogicDataHelper.ConfigDataLoader.GetItemInfo(this.ItemId);
         }
 
         public int ItemId { get; private set; }
 
         public uint Count { get; private set; }
-
-        public ConfItem ConfItemInfo { get; private set; }
     }
 }
