@@ -194,9 +194,9 @@ public class AdventureUIIncidentSubSelectingHonourBufRootController : UIControll
 }
 
 /// <summary>
-/// The run lost: refreshes left and the restart.
+/// The run over, lost or won: refreshes left and the restart.
 /// </summary>
-public class AdventureUIIncidentSubActivityLostRootController : UIControllerBase
+public class AdventureUIIncidentSubActivityEndRootController : UIControllerBase
 {
     [AutoBind]
     public UILabel ResidueNumberLabel;
@@ -215,24 +215,17 @@ public class AdventureUIIncidentSubActivityLostRootController : UIControllerBase
 }
 
 /// <summary>
-/// The run won: refreshes left and the restart.
+/// The run lost.
 /// </summary>
-public class AdventureUIIncidentSubActivityWinRootController : UIControllerBase
+public class AdventureUIIncidentSubActivityLostRootController : AdventureUIIncidentSubActivityEndRootController
 {
-    [AutoBind]
-    public UILabel ResidueNumberLabel;
+}
 
-    public event Action eventOnRestartAdventureButtonClick;
-
-    void Awake()
-    {
-        AdventureUIHelper.BindClick(transform.Find("RestartAdventureButton").gameObject, () => eventOnRestartAdventureButtonClick);
-    }
-
-    public void SetResidueNumber(int num)
-    {
-        ResidueNumberLabel.text = num.ToString();
-    }
+/// <summary>
+/// The run won.
+/// </summary>
+public class AdventureUIIncidentSubActivityWinRootController : AdventureUIIncidentSubActivityEndRootController
+{
 }
 
 /// <summary>
