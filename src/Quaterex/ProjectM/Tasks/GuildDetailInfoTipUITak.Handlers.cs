@@ -31,21 +31,8 @@ namespace Quaterex.ProjectM.Tasks
             {
                 return;
             }
-            GuildEventReqNetTask task = new GuildEventReqNetTask();
             _blockUIInput = true;
-            task.onStop += (Task stoppedTask) =>
-            {
-                _blockUIInput = false;
-                if (((GuildEventReqNetTask)stoppedTask).isSuccess)
-                {
-                    GuildUITakHelper.ShowLog(_guildDetailInfoUIController, playerContext.GuildCtx.proGuildEventList);
-                }
-                else
-                {
-                    GuildUITakHelper.ShowFail((GuildEventReqNetTask)stoppedTask, "NetTaskFail");
-                }
-            };
-            task.Start();
+            GuildUITakHelper.RequestLog(_guildDetailInfoUIController, UnblockUIInput);
         }
 
         /// <summary>
@@ -62,21 +49,8 @@ namespace Quaterex.ProjectM.Tasks
             {
                 return;
             }
-            GuildResignReqNetTask task = new GuildResignReqNetTask();
             _blockUIInput = true;
-            task.onStop += (Task stoppedTask) =>
-            {
-                _blockUIInput = false;
-                if (((GuildResignReqNetTask)stoppedTask).isSuccess)
-                {
-                    GuildUITakHelper.ReturnToGuildList(this);
-                }
-                else
-                {
-                    GuildUITakHelper.ShowFail((GuildResignReqNetTask)stoppedTask, "GuildResignFail");
-                }
-            };
-            task.Start();
+            GuildUITakHelper.Resign(this, UnblockUIInput);
         }
     }
 }

@@ -36,21 +36,8 @@ namespace Quaterex.ProjectM.Tasks
             {
                 return;
             }
-            GuildEventReqNetTask task = new GuildEventReqNetTask();
             _blockUIInput = true;
-            task.onStop += (Task stoppedTask) =>
-            {
-                _blockUIInput = false;
-                if (((GuildEventReqNetTask)stoppedTask).isSuccess)
-                {
-                    GuildUITakHelper.ShowLog(_guildDetailInfoUIController, playerContext.GuildCtx.proGuildEventList);
-                }
-                else
-                {
-                    GuildUITakHelper.ShowFail((GuildEventReqNetTask)stoppedTask, "NetTaskFail");
-                }
-            };
-            task.Start();
+            GuildUITakHelper.RequestLog(_guildDetailInfoUIController, UnblockUIInput);
         }
 
         /// <summary>
@@ -67,21 +54,8 @@ namespace Quaterex.ProjectM.Tasks
             {
                 return;
             }
-            GuildResignReqNetTask task = new GuildResignReqNetTask();
             _blockUIInput = true;
-            task.onStop += (Task stoppedTask) =>
-            {
-                _blockUIInput = false;
-                if (((GuildResignReqNetTask)stoppedTask).isSuccess)
-                {
-                    GuildUITakHelper.ReturnToGuildList(this);
-                }
-                else
-                {
-                    GuildUITakHelper.ShowFail((GuildResignReqNetTask)stoppedTask, "GuildResignFail");
-                }
-            };
-            task.Start();
+            GuildUITakHelper.Resign(this, UnblockUIInput);
         }
 
         private void OnMemberDetailInfoPromotionButtonClick()

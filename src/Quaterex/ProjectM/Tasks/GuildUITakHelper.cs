@@ -1,13 +1,13 @@
-using System.Collections.Generic;
+using System;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.LogicData;
-using Quaterex.ProjectM.Protocol;
 
 namespace Quaterex.ProjectM.Tasks
 {
     /// <summary>
     /// What the two guild detail screens (GuildDetailInfoUITak and its twin GuildDetailInfoTipUITak)
-    /// do alike: their sub-panels, the tip of a failed request, and the way back to the guild list.
+    /// do alike: their sub-panels, the log and resign requests, the tip of a failed request, and the
+    /// way back to the guild list.
     /// </summary>
     internal static class GuildUITakHelper
     {
@@ -38,22 +38,57 @@ namespace Quaterex.ProjectM.Tasks
         }
 
         /// <summary>
-        /// The log panel with one row per event, over the others closed; its close button closes it.
+        /// Fetches the guild's log; once in, the log panel with one row per event, over the others
+        /// closed (its close button closes it). unblock runs when the answer is in.
         /// </summary>
-        public static void ShowLog(GuildDetailInfoUIController ctrl, List<ProGuildEventInfo> eventList)
+        public static void RequestLog(GuildDetailInfoUIController ctrl, Action unblock)
         {
-            ctrl.ShowMemberInfo();
-            ctrl.GuildLogRoot.gameObject.SetActive(true);
-            ctrl.GuildLogRoot.UpdateGuildLog(eventList);
-            ctrl.GuildLogRoot.EventOnCloseButtonClick -= ctrl.ShowMemberInfo;
-            ctrl.GuildLogRoot.EventOnCloseButtonClick += ctrl.ShowMemberInfo;
+            GuildEventReqNetTask task = new GuildEventReqNetTask();
+            task.onStop += (Task stoppedTask) =>
+            {
+                unblock();
+                if (task.isSuccess)
+                {
+                    ctrl.ShowMemberInfo();
+                    ctrl.GuildLogRoot.gameObject.SetActive(true);
+                    ctrl.GuildLogRoot.UpdateGuildLog(GameClient.instance.playerContext.GuildCtx.proGuildEventList);
+                    ctrl.GuildLogRoot.EventOnCloseButtonClick -= ctrl.ShowMemberInfo;
+                    ctrl.GuildLogRoot.EventOnCloseButtonClick += ctrl.ShowMemberInfo;
+                }
+                else
+                {
+                    ShowFail(task, "NetTaskFail");
+                }
+            };
+            task.Start();
+        }
+
+        /// <summary>
+        /// Leaves the guild, then goes back to the list; unblock runs when the answer is in.
+        /// </summary>
+        public static void Resign(Task detailTask, Action unblock)
+        {
+            GuildResignReqNetTask task = new GuildResignReqNetTask();
+            task.onStop += (Task stoppedTask) =>
+            {
+                unblock();
+                if (task.isSuccess)
+                {
+                    ReturnToGuildList(detailTask);
+                }
+                else
+                {
+                    ShowFail(task, "GuildResignFail");
+                }
+            };
+            task.Start();
         }
 
         /// <summary>
         /// Once the player is out of the guild: fetches the guilds, ends the detail screen and opens
         /// the list.
         /// </summary>
-        public static void ReturnToGuildList(Task detailTask)
+        private static void ReturnToGuildList(Task detailTask)
         {
             OnGuildInfoReqNetTask infoTask = new OnGuildInfoReqNetTask();
             infoTask.onStop += (Task stoppedTask) =>
