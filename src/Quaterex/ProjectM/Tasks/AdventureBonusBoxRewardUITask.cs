@@ -24,36 +24,12 @@ namespace Quaterex.ProjectM.Tasks
             List<string> contents = new List<string>();
             foreach (AdventrueLevelInfoContent content in (LogicDataHelper.ConfigDataLoader as ClientConfigDataLoader).GetAdventrueLevelInfo(wayPoint.Level).Content)
             {
-                string icon;
-                string name;
-                bool isFragment = false;
-                PlayerContext.GetDetailFromItemIdAndType(content.Type, content.Id, out icon, out name, ref isFragment);
-                contents.Add(name + " x" + content.Num);
+                contents.Add(GetContentText(content.Type, content.Id, content.Num));
             }
             Dictionary<string, string> labels = new Dictionary<string, string>();
             labels["ContentLabel"] = string.Join(", ", contents.ToArray());
             bool canTake = wayPoint.Level <= adventure.CurrentLevel && !adventure.BonusTaken.Contains(wayPoint.Level);
-            SetupDlg("AdventureBonusBoxReward", canTake ? new string[] { "ButtonGet", "ButtonClose" } : new string[] { "ButtonClose" }, labels, buttonName =>
-            {
-                if (buttonName != "ButtonGet")
-                {
-                    return;
-                }
-                AdventureBonusBoxReqNetTask task = new AdventureBonusBoxReqNetTask(wayPoint.Level);
-                task.onStop += t =>
-                {
-                    if (task.isSuccess)
-                    {
-                        wayPoint.SetState("Taken");
-                        UITaskManager.Instance.StartUITask<GetItemUITask>(typeof(GetItemUITask).Name, getItemTask => getItemTask.SetupForStart(task.Msg.ItemList));
-                    }
-                    else
-                    {
-                        TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo(task.isRelogin ? "NetTaskFailRelogin" : "NetTaskFail", string.Empty).Value);
-                    }
-                };
-                task.Start();
-            });
+            SetupBoxDlg("AdventureBonusBoxReward", labels, canTake, () => new AdventureBonusBoxReqNetTask(wayPoint.Level), task => task.Msg.ItemList, () => wayPoint.SetState("Taken"));
         }
     }
 }

@@ -24,38 +24,15 @@ namespace Quaterex.ProjectM.Tasks
             ConfItem boxItem = LogicDataHelper.ConfigDataLoader.GetItemInfo(boxItemId);
             foreach (StaticBoxContent content in LogicDataHelper.ConfigDataLoader.GetStaticBoxInfo(boxItem.UseParam).Content)
             {
-                string icon;
-                string name;
-                bool isFragment = false;
-                PlayerContext.GetDetailFromItemIdAndType(content.Type, content.Id, out icon, out name, ref isFragment);
-                contents.Add(name + " x" + content.Num);
+                contents.Add(GetContentText(content.Type, content.Id, content.Num));
             }
             Dictionary<string, string> labels = new Dictionary<string, string>();
             labels["StarNumLabel"] = starNum.ToString();
             labels["ContentLabel"] = string.Join(", ", contents.ToArray());
             bool canTake = boxState == ClientPveInstanceDifficultInfo.BoxStateCanTake;
-            SetupDlg("PveInstanceLevelsBoxReward", canTake ? new string[] { "ButtonGet", "ButtonClose" } : new string[] { "ButtonClose" }, labels, buttonName =>
-            {
-                if (buttonName != "ButtonGet")
-                {
-                    return;
-                }
-                InstanceDifficultType difficultType = (InstanceDifficultType)Enum.Parse(typeof(InstanceDifficultType), difficulty);
-                PveInstanceStarBonusReqNetTask task = new PveInstanceStarBonusReqNetTask(instanceId, difficultType, boxIndex);
-                task.onStop += t =>
-                {
-                    if (task.isSuccess)
-                    {
-                        sender.SetBoxState(PveInstanceLevelsBoxItemController.BoxStateType.Taken);
-                        UITaskManager.Instance.StartUITask<GetItemUITask>(typeof(GetItemUITask).Name, getItemTask => getItemTask.SetupForStart(task.Msg.ItemList));
-                    }
-                    else
-                    {
-                        TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo(task.isRelogin ? "NetTaskFailRelogin" : "NetTaskFail", string.Empty).Value);
-                    }
-                };
-                task.Start();
-            });
+            SetupBoxDlg("PveInstanceLevelsBoxReward", labels, canTake,
+                () => new PveInstanceStarBonusReqNetTask(instanceId, (InstanceDifficultType)Enum.Parse(typeof(InstanceDifficultType), difficulty), boxIndex),
+                task => task.Msg.ItemList, () => sender.SetBoxState(PveInstanceLevelsBoxItemController.BoxStateType.Taken));
         }
     }
 }

@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
 using Quaterex.ProjectM.CommonUtility;
+using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.Core;
+using Quaterex.ProjectM.LogicData;
+using Quaterex.ProjectM.Protocol;
 
 namespace Quaterex.ProjectM.Tasks
 {
@@ -45,6 +48,49 @@ namespace Quaterex.ProjectM.Tasks
             _buttonNames = buttonNames;
             _msgDict = msgDict;
             _onButtonClick = onButtonClick;
+        }
+
+        /// <summary>
+        /// A box's dialog: its labels, with "get" beside "close" while canTake. "get" sends the claim
+        /// newClaim makes; on success onTaken runs and the got-items popup shows the ack's items,
+        /// else the failure tip shows.
+        /// </summary>
+        protected void SetupBoxDlg<T>(string dlgName, Dictionary<string, string> labels, bool canTake, Func<T> newClaim, Func<T, List<ProDropItemInfo>> itemsOf, Action onTaken)
+            where T : NetworkTransactionTask
+        {
+            SetupDlg(dlgName, canTake ? new string[] { "ButtonGet", "ButtonClose" } : new string[] { "ButtonClose" }, labels, buttonName =>
+            {
+                if (buttonName != "ButtonGet")
+                {
+                    return;
+                }
+                T task = newClaim();
+                task.onStop += t =>
+                {
+                    if (task.isSuccess)
+                    {
+                        onTaken();
+                        UITaskManager.Instance.StartUITask<GetItemUITask>(typeof(GetItemUITask).Name, getItemTask => getItemTask.SetupForStart(itemsOf(task)));
+                    }
+                    else
+                    {
+                        TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo(task.isRelogin ? "NetTaskFailRelogin" : "NetTaskFail", string.Empty).Value);
+                    }
+                };
+                task.Start();
+            });
+        }
+
+        /// <summary>
+        /// One of a box's contents as its dialog lists it: "name xN".
+        /// </summary>
+        protected static string GetContentText(ItemType type, int id, uint num)
+        {
+            string icon;
+            string name;
+            bool isFragment = false;
+            PlayerContext.GetDetailFromItemIdAndType(type, id, out icon, out name, ref isFragment);
+            return name + " x" + num;
         }
 
         protected override void StartLoadLayerRes(ScreenLayerDelegate OnLayerLoadFinished)
