@@ -19,22 +19,7 @@ namespace Quaterex.ProjectM.Tasks
                 return;
 
             PMCommonUtility.PlaySoundWithID("CommonButton");
-            GuildSearchReqNetTask task = new GuildSearchReqNetTask(_guildListUIController.GuildListUIRoot.GetSearchUIInputValue());
-            _blockUIInput = true;
-            task.onStop += (Task stoppedTask) =>
-            {
-                _blockUIInput = false;
-                if (((GuildSearchReqNetTask)stoppedTask).isSuccess)
-                {
-                    _mode = "GuildList";
-                    UpdateDynamicDataAndView();
-                }
-                else
-                {
-                    GuildUITakHelper.ShowFail((GuildSearchReqNetTask)stoppedTask, "NetTaskFail");
-                }
-            };
-            task.Start();
+            SendAndShow(new GuildSearchReqNetTask(_guildListUIController.GuildListUIRoot.GetSearchUIInputValue()), "GuildList", "NetTaskFail");
         }
 
         /// <summary>
@@ -47,19 +32,27 @@ namespace Quaterex.ProjectM.Tasks
                 return;
 
             PMCommonUtility.PlaySoundWithID("CommonButton");
-            GuildApplyReqNetTask task = new GuildApplyReqNetTask(guildId);
+            SendAndShow(new GuildApplyReqNetTask(guildId), "GuildDetailInfo", "GuildApplyFail");
+        }
+
+        /// <summary>
+        /// Sends the request with input blocked; once it succeeds the screen shows mode, else the
+        /// failKey tip.
+        /// </summary>
+        private void SendAndShow(NetworkTransactionTask task, string mode, string failKey)
+        {
             _blockUIInput = true;
             task.onStop += (Task stoppedTask) =>
             {
                 _blockUIInput = false;
-                if (((GuildApplyReqNetTask)stoppedTask).isSuccess)
+                if (task.isSuccess)
                 {
-                    _mode = "GuildDetailInfo";
+                    _mode = mode;
                     UpdateDynamicDataAndView();
                 }
                 else
                 {
-                    GuildUITakHelper.ShowFail((GuildApplyReqNetTask)stoppedTask, "GuildApplyFail");
+                    GuildUITakHelper.ShowFail(task, failKey);
                 }
             };
             task.Start();
