@@ -166,7 +166,7 @@ namespace UnityEngine
             return true;
         }
 
-        internal static void Send(GameObject go, string name, object value, SendMessageOptions options, bool broadcast)
+        internal static void Send(GameObject go, string name, object value, SendMessageOptions options)
         {
             bool received = false;
             foreach (Component c in go.components.ToArray())
@@ -177,17 +177,7 @@ namespace UnityEngine
                     received |= Call(mb, name, value);
                 }
             }
-            if (broadcast)
-            {
-                foreach (Transform child in go.transform.children.ToArray())
-                {
-                    if (child.gameObject.activeInHierarchy)
-                    {
-                        Send(child.gameObject, name, value, SendMessageOptions.DontRequireReceiver, true);
-                    }
-                }
-            }
-            else if (!received && options == SendMessageOptions.RequireReceiver)
+            if (!received && options == SendMessageOptions.RequireReceiver)
             {
                 Debug.LogError("SendMessage " + name + " has no receiver!");
             }
@@ -652,7 +642,7 @@ namespace UnityEngine
 
         // ---- Instantiate
 
-        internal static Object Clone(Object original, Transform parent)
+        internal static Object Clone(Object original)
         {
             if ((object)original == null)
             {
@@ -672,12 +662,6 @@ namespace UnityEngine
             foreach (KeyValuePair<Component, Component> p in pairs)
             {
                 CopyFields(p.Key, p.Value, map, 0);
-            }
-            if (parent != null)
-            {
-                roots.Remove(root);
-                root.transform.m_parent = parent;
-                parent.children.Add(root.transform);
             }
             foreach (KeyValuePair<Component, Component> p in pairs)
             {

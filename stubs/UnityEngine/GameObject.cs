@@ -206,9 +206,9 @@ namespace UnityEngine
             return null;
         }
 
-        public void SendMessage(string methodName) { EngineLoop.Send(this, methodName, null, SendMessageOptions.RequireReceiver, false); }
-        public void SendMessage(string methodName, object value) { EngineLoop.Send(this, methodName, value, SendMessageOptions.RequireReceiver, false); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { EngineLoop.Send(this, methodName, value, options, false); }
-        public void SendMessage(string methodName, SendMessageOptions options) { EngineLoop.Send(this, methodName, null, options, false); }
+        public void SendMessage(string methodName) { EngineLoop.Send(this, methodName, null, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string methodName, object value) { EngineLoop.Send(this, methodName, value, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string methodName, object value, SendMessageOptions options) { EngineLoop.Send(this, methodName, value, options); }
+        public void SendMessage(string methodName, SendMessageOptions options) { EngineLoop.Send(this, methodName, null, options); }
     }
 }

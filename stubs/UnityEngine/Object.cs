@@ -35,7 +35,7 @@ namespace UnityEngine
         public override int GetHashCode() { return base.GetHashCode(); }
         public override string ToString() { return this.name + " (" + this.GetType().FullName + ")"; }
 
-        public static Object Instantiate(Object original) { return EngineLoop.Clone(original, null); }
+        public static Object Instantiate(Object original) { return EngineLoop.Clone(original); }
 
         public static void Destroy(Object obj) { EngineLoop.DestroyLater(obj, 0f); }
         public static void Destroy(Object obj, float t) { EngineLoop.DestroyLater(obj, t); }
