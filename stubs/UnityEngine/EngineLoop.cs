@@ -12,7 +12,7 @@ namespace UnityEngine
         private static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         private static readonly List<MonoBehaviour> pendingStart = new List<MonoBehaviour>();
         private static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        private static readonly List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
+        private static readonly List<Object> pendingDestroy = new List<Object>();
         private static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         private static float fixedTime;
         private static int bindDepth;
@@ -42,14 +42,11 @@ namespace UnityEngine
             Broadcast("Update");
             RunCoroutines();
             Broadcast("LateUpdate");
-            for (int i = 0; i < pendingDestroy.Count; i++)
+            while (pendingDestroy.Count > 0)
             {
-                if (pendingDestroy[i].Value <= Time.time)
-                {
-                    Object o = pendingDestroy[i].Key;
-                    pendingDestroy.RemoveAt(i--);
-                    DestroyNow(o);
-                }
+                Object o = pendingDestroy[0];
+                pendingDestroy.RemoveAt(0);
+                DestroyNow(o);
             }
         }
 
@@ -313,11 +310,11 @@ namespace UnityEngine
             }
         }
 
-        internal static void DestroyLater(Object o, float delay)
+        internal static void DestroyLater(Object o)
         {
             if ((object)o != null)
             {
-                pendingDestroy.Add(new KeyValuePair<Object, float>(o, Time.time + delay));
+                pendingDestroy.Add(o);
             }
         }
 

@@ -37,8 +37,7 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original) { return EngineLoop.Clone(original); }
 
-        public static void Destroy(Object obj) { EngineLoop.DestroyLater(obj, 0f); }
-        public static void Destroy(Object obj, float t) { EngineLoop.DestroyLater(obj, t); }
+        public static void Destroy(Object obj) { EngineLoop.DestroyLater(obj); }
         public static void DontDestroyOnLoad(Object target) { }
         public static T[] FindObjectsOfType<T>() where T : Object { return Array.ConvertAll(EngineLoop.FindActive(typeof(T)), o => (T)o); }
     }
