@@ -346,19 +346,8 @@ namespace UnityEngine
             }
             else if (c != null)
             {
-                MonoBehaviour mb = c as MonoBehaviour;
-                if (mb != null)
-                {
-                    Sleep(mb);
-                    StopCoroutines(mb, co => true);
-                    if (mb.awoken)
-                    {
-                        Call(mb, "OnDestroy", null);
-                    }
-                    behaviours.Remove(mb);
-                }
+                Retire(c);
                 c.gameObject.components.Remove(c);
-                c.destroyed = true;
             }
             else
             {
@@ -366,21 +355,28 @@ namespace UnityEngine
             }
         }
 
+        // A component's end: a script is disabled, its coroutines stop, it gets OnDestroy if it woke and leaves the loop.
+        private static void Retire(Component c)
+        {
+            MonoBehaviour mb = c as MonoBehaviour;
+            if (mb != null)
+            {
+                Sleep(mb);
+                StopCoroutines(mb, co => true);
+                if (mb.awoken && !mb.destroyed)
+                {
+                    Call(mb, "OnDestroy", null);
+                }
+                behaviours.Remove(mb);
+            }
+            c.destroyed = true;
+        }
+
         private static void Dispose(GameObject go)
         {
             foreach (Component c in go.components.ToArray())
             {
-                MonoBehaviour mb = c as MonoBehaviour;
-                if (mb != null)
-                {
-                    StopCoroutines(mb, co => true);
-                    if (mb.awoken && !mb.destroyed)
-                    {
-                        Call(mb, "OnDestroy", null);
-                    }
-                    behaviours.Remove(mb);
-                }
-                c.destroyed = true;
+                Retire(c);
             }
             go.destroyed = true;
             foreach (Transform child in go.transform.children.ToArray())
