@@ -34,13 +34,12 @@ namespace UnityEngine
         internal static bool inFixedStep;
         public static float time { get; internal set; }
         public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : m_deltaTime; } internal set { m_deltaTime = value; } }
-        public static float realtimeSinceStartup { get; internal set; }
         public static int frameCount { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
 
         internal static void Reset()
         {
-            time = m_deltaTime = realtimeSinceStartup = 0f;
+            time = m_deltaTime = 0f;
             frameCount = 0;
         }
     }

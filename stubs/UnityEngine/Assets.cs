@@ -26,21 +26,6 @@ namespace UnityEngine
             float px = Screen.height / 2f / half;
             return new Vector3(Screen.width / 2f + v.x * px, Screen.height / 2f + v.y * px, v.z);
         }
-
-        public static Camera main
-        {
-            get
-            {
-                foreach (Object o in EngineLoop.FindActive(typeof(Camera)))
-                {
-                    if (((Camera)o).gameObject.tag == "MainCamera")
-                    {
-                        return (Camera)o;
-                    }
-                }
-                return null;
-            }
-        }
     }
 
     public class AudioClip : Object

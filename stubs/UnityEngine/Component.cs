@@ -13,16 +13,10 @@ namespace UnityEngine
         internal override string GetName() { return this.m_gameObject == null ? null : this.m_gameObject.name; }
         internal override void SetName(string v) { this.m_gameObject.name = v; }
         public T GetComponent<T>() { return this.m_gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return this.m_gameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return this.m_gameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return this.m_gameObject.GetComponentInChildren<T>(false); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return this.m_gameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return this.m_gameObject.GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return this.m_gameObject.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return this.m_gameObject.GetComponentInParent<T>(); }
-        public void SendMessage(string methodName) { this.m_gameObject.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { this.m_gameObject.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { this.m_gameObject.SendMessage(methodName, value, options); }
     }
 
     public class Behaviour : Component
@@ -57,8 +51,6 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) { return EngineLoop.StartCoroutine(this, routine); }
 
-        public void StopCoroutine(Coroutine routine) { EngineLoop.StopCoroutines(this, c => c == routine); }
-        public void StopCoroutine(IEnumerator routine) { EngineLoop.StopCoroutines(this, c => c.routine == routine); }
         public void StopAllCoroutines() { EngineLoop.StopCoroutines(this, c => true); }
         public static void print(object message) { Debug.Log(message); }
     }
@@ -82,13 +74,5 @@ namespace UnityEngine
     {
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
-    }
-
-    public sealed class WaitForEndOfFrame : YieldInstruction
-    {
-    }
-
-    public sealed class WaitForFixedUpdate : YieldInstruction
-    {
     }
 }

@@ -7,8 +7,6 @@ namespace UnityEngine
         public static void LogWarning(object message) { System.Console.WriteLine("Warning: " + message); }
         public static void LogError(object message) { System.Console.WriteLine("Error: " + message); }
         public static void Log(object message, Object context) { Log(message); }
-        public static void LogError(object message, Object context) { LogError(message); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogException(System.Exception exception) { System.Console.WriteLine("Exception: " + exception); }
     }
 

@@ -26,7 +26,6 @@ namespace UnityEngine
         public static void Frame(float deltaTime)
         {
             Time.frameCount++;
-            Time.realtimeSinceStartup += deltaTime;
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
             RunStarts();
@@ -677,7 +676,6 @@ namespace UnityEngine
             g.m_active = src.m_active;
             g.placeholder = src.placeholder;
             g.layer = src.layer;
-            g.tag = src.tag;
             g.transform.localPosition = src.transform.localPosition;
             g.transform.localRotation = src.transform.localRotation;
             g.transform.localScale = src.transform.localScale;

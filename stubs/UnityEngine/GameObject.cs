@@ -45,7 +45,6 @@ namespace UnityEngine
         public Transform transform { get { return this.m_transform; } }
         public GameObject gameObject { get { return this; } }
         public int layer { get; set; }
-        public string tag { get; set; } = "Untagged";
         public bool activeSelf { get { return this.m_active; } }
 
         public bool activeInHierarchy
@@ -95,7 +94,6 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>() { return this.GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)this.GetComponentInChildren(typeof(T), includeInactive); }
-        public Component GetComponentInChildren(Type type) { return this.GetComponentInChildren(type, false); }
 
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
@@ -206,9 +204,7 @@ namespace UnityEngine
             return null;
         }
 
-        public void SendMessage(string methodName) { EngineLoop.Send(this, methodName, null, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, object value) { EngineLoop.Send(this, methodName, value, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) { EngineLoop.Send(this, methodName, value, options); }
-        public void SendMessage(string methodName, SendMessageOptions options) { EngineLoop.Send(this, methodName, null, options); }
     }
 }

@@ -17,7 +17,6 @@ namespace UnityEngine
         public static float Cos(float v) { return (float)Math.Cos(v); }
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
         public static float Clamp(float v, float min, float max) { return v < min ? min : (v > max ? max : v); }
-        public static int Clamp(int v, int min, int max) { return v < min ? min : (v > max ? max : v); }
         public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
     }
@@ -33,7 +32,6 @@ namespace UnityEngine
         public static bool operator ==(Vector2 a, Vector2 b) { return (a - b).magnitude < 1E-05f; }
         public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
-        public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
         public override bool Equals(object o) { return o is Vector2 && this == (Vector2)o; }
         public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2); }
         public override string ToString() { return string.Format("({0:F1}, {1:F1})", x, y); }
@@ -61,9 +59,7 @@ namespace UnityEngine
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-        public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-        public static Vector3 operator *(float d, Vector3 a) { return new Vector3(a.x * d, a.y * d, a.z * d); }
         public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
         public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).sqrMagnitude < 1E-10f; }
         public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
@@ -180,21 +176,5 @@ namespace UnityEngine
         public float right { get { return x + width; } }
         public float top { get { return y; } }
         public float bottom { get { return y + height; } }
-    }
-
-    public struct Bounds
-    {
-        public Vector3 center;
-        public Vector3 extents;
-        public Bounds(Vector3 center, Vector3 size) { this.center = center; this.extents = size * 0.5f; }
-        public Vector3 min { get { return center - extents; } }
-        public Vector3 max { get { return center + extents; } }
-    }
-
-    public struct Plane
-    {
-        public Vector3 normal;
-        public float distance;
-        public Plane(Vector3 inNormal, float d) { this.normal = inNormal.normalized; this.distance = d; }
     }
 }

@@ -51,7 +51,6 @@ namespace UnityEngine
     public class ScriptableObject : Object
     {
         public static ScriptableObject CreateInstance(Type type) { return (ScriptableObject)Activator.CreateInstance(type, true); }
-        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
     }
 
     [AttributeUsage(AttributeTargets.Field)]

@@ -42,16 +42,9 @@ namespace UnityEngine
 
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { object v = Get(key); return v is long || v is int ? System.Convert.ToInt32(v) : defaultValue; }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float defaultValue) { object v = Get(key); return v is double || v is float ? System.Convert.ToSingle(v) : defaultValue; }
-        public static string GetString(string key) { return GetString(key, ""); }
-        public static string GetString(string key, string defaultValue) { return Get(key) as string ?? defaultValue; }
+        public static string GetString(string key) { return Get(key) as string ?? ""; }
         public static void SetInt(string key, int value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, (double)value); }
         public static void SetString(string key, string value) { Set(key, value); }
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
 
         public static void Save()
         {

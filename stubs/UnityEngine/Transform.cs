@@ -29,7 +29,6 @@ namespace UnityEngine
             set { this.m_localRotation = this.m_parent == null ? value : Quaternion.Inverse(this.m_parent.rotation) * value; }
         }
 
-        public Vector3 eulerAngles { get { return this.rotation.eulerAngles; } set { this.rotation = Quaternion.Euler(value); } }
         public Vector3 lossyScale { get { return this.m_parent == null ? this.m_localScale : Vector3.Scale(this.m_parent.lossyScale, this.m_localScale); } }
 
         public Vector3 TransformPoint(Vector3 p) { return this.position + this.rotation * Vector3.Scale(this.lossyScale, p); }
