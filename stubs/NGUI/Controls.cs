@@ -66,11 +66,8 @@ public class UIButton : MonoBehaviour
 
 public class UIToggle : MonoBehaviour
 {
-    private static readonly List<UIToggle> list = new List<UIToggle>();
     public static UIToggle current;
-    public int group;
     public bool startsActive;
-    public bool optionCanBeNone;
     public List<EventDelegate> onChange = new List<EventDelegate>();
     [SerializeField] private bool mIsActive;
     private bool mStarted;
@@ -78,21 +75,8 @@ public class UIToggle : MonoBehaviour
     public bool value
     {
         get { return this.mStarted ? this.mIsActive : this.startsActive; }
-        set
-        {
-            if (!this.mStarted)
-            {
-                this.startsActive = value;
-            }
-            else if (this.group == 0 || value || this.optionCanBeNone)
-            {
-                this.Set(value);
-            }
-        }
+        set { this.Set(value); }
     }
-
-    void OnEnable() { list.Add(this); }
-    void OnDisable() { list.Remove(this); }
 
     void Start()
     {
@@ -112,7 +96,7 @@ public class UIToggle : MonoBehaviour
         }
     }
 
-    // A toggle switched on turns off the others of its group; onChange runs with current set to it.
+    // A change runs onChange with current set to this toggle; a change made inside it runs none.
     public void Set(bool state)
     {
         if (!this.mStarted)
@@ -124,16 +108,6 @@ public class UIToggle : MonoBehaviour
         if (this.mIsActive == state)
         {
             return;
-        }
-        if (this.group != 0 && state)
-        {
-            foreach (UIToggle t in list.ToArray())
-            {
-                if (t != this && t.group == this.group)
-                {
-                    t.Set(false);
-                }
-            }
         }
         this.mIsActive = state;
         if (current == null)
@@ -153,7 +127,6 @@ public class UIToggle : MonoBehaviour
 
 public class UIInput : MonoBehaviour
 {
-    public static UIInput current;
     public UILabel label;
     public List<EventDelegate> onChange = new List<EventDelegate>();
     [SerializeField] protected string mValue = "";
@@ -173,23 +146,13 @@ public class UIInput : MonoBehaviour
             {
                 this.label.text = value;
             }
-            UIInput was = current;
-            current = this;
-            try
-            {
-                EventDelegate.Execute(this.onChange);
-            }
-            finally
-            {
-                current = was;
-            }
+            EventDelegate.Execute(this.onChange);
         }
     }
 }
 
 public class UIProgressBar : MonoBehaviour
 {
-    public static UIProgressBar current;
     public List<EventDelegate> onChange = new List<EventDelegate>();
     [SerializeField] protected float mValue = 1f;
 
@@ -204,24 +167,11 @@ public class UIProgressBar : MonoBehaviour
                 return;
             }
             this.mValue = v;
-            UIProgressBar was = current;
-            current = this;
-            try
-            {
-                EventDelegate.Execute(this.onChange);
-            }
-            finally
-            {
-                current = was;
-            }
+            EventDelegate.Execute(this.onChange);
         }
     }
 }
 
-public class UISlider : UIProgressBar
-{
-}
-
-public class UIScrollBar : UISlider
+public class UIScrollBar : UIProgressBar
 {
 }

@@ -3,8 +3,6 @@ using UnityEngine;
 
 public static class NGUITools
 {
-    public static bool GetActive(GameObject go) { return go != null && go.activeInHierarchy; }
-
     // As NGUI: turning an object on also turns on its children when all of them are off (compatibility mode).
     public static void SetActive(GameObject go, bool state) { SetActive(go, state, true); }
 
@@ -71,20 +69,6 @@ public static class NGUITools
         t.localPosition = Vector3.zero;
         t.localRotation = Quaternion.identity;
         t.localScale = Vector3.one;
-        go.layer = parent.layer;
-    }
-
-    public static T FindInParents<T>(GameObject go) where T : Component
-    {
-        for (Transform t = go == null ? null : go.transform; t != null; t = t.parent)
-        {
-            T comp = t.gameObject.GetComponent<T>();
-            if (comp != null)
-            {
-                return comp;
-            }
-        }
-        return null;
     }
 
     public static void Destroy(Object obj)

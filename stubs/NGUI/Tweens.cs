@@ -158,7 +158,6 @@ public abstract class UITweener : MonoBehaviour
     }
 
     public void PlayForward() { this.Play(true); }
-    public void PlayReverse() { this.Play(false); }
 
     public void Play(bool forward)
     {

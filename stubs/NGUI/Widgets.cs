@@ -1,5 +1,4 @@
 // Stand-in for NGUI: widgets (label, sprite, texture), atlases, panels and the UI root, holding their state.
-using System.Collections.Generic;
 using UnityEngine;
 
 public abstract class UIRect : MonoBehaviour
@@ -29,31 +28,8 @@ public class UILabel : UIWidget
     public string text { get { return this.mText; } set { this.mText = value ?? ""; } }
 }
 
-[System.Serializable]
-public class UISpriteData
-{
-    public string name = "Sprite";
-}
-
 public class UIAtlas : MonoBehaviour
 {
-    [SerializeField] private List<UISpriteData> mSprites = new List<UISpriteData>();
-
-    // A blank atlas (placeholder) holds every sprite asked of it.
-    public UISpriteData GetSprite(string name)
-    {
-        if (string.IsNullOrEmpty(name))
-        {
-            return null;
-        }
-        UISpriteData s = this.mSprites.Find(d => d.name == name);
-        if (s == null && this.gameObject.placeholder)
-        {
-            s = new UISpriteData { name = name };
-            this.mSprites.Add(s);
-        }
-        return s;
-    }
 }
 
 public class UISprite : UIWidget
@@ -63,13 +39,6 @@ public class UISprite : UIWidget
 
     public UIAtlas atlas { get { return this.mAtlas; } set { this.mAtlas = value; } }
     public string spriteName { get { return this.mSpriteName; } set { this.mSpriteName = value; } }
-}
-
-public class UITexture : UIWidget
-{
-    [SerializeField] private Texture mTexture;
-
-    public Texture mainTexture { get { return this.mTexture; } set { this.mTexture = value; } }
 }
 
 public class UIPanel : UIRect
@@ -89,9 +58,4 @@ public class UIPanel : UIRect
     {
         return this.baseClipRegion.z > 0f ? new Vector2(this.baseClipRegion.z, this.baseClipRegion.w) : new Vector2(Screen.width, Screen.height);
     }
-}
-
-public class UIRoot : MonoBehaviour
-{
-    public int manualHeight = 720;
 }

@@ -675,7 +675,6 @@ namespace UnityEngine
             GameObject g = new GameObject(src.name, true);
             g.m_active = src.m_active;
             g.placeholder = src.placeholder;
-            g.layer = src.layer;
             g.transform.localPosition = src.transform.localPosition;
             g.transform.localRotation = src.transform.localRotation;
             g.transform.localScale = src.transform.localScale;

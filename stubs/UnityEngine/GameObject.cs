@@ -44,7 +44,6 @@ namespace UnityEngine
 
         public Transform transform { get { return this.m_transform; } }
         public GameObject gameObject { get { return this; } }
-        public int layer { get; set; }
         public bool activeSelf { get { return this.m_active; } }
 
         public bool activeInHierarchy
