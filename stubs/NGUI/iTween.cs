@@ -55,11 +55,7 @@ public class iTween : MonoBehaviour
         }
         else
         {
-            Vector3 to = args["position"] is Vector3 ? (Vector3)args["position"] : now;
-            to.x = args.Contains("x") ? Num(args["x"]) : to.x;
-            to.y = args.Contains("y") ? Num(args["y"]) : to.y;
-            to.z = args.Contains("z") ? Num(args["z"]) : to.z;
-            t.points = new Vector3[] { now, to };
+            t.points = new Vector3[] { now, Vec(args, "position", now) };
         }
     }
 
@@ -69,11 +65,7 @@ public class iTween : MonoBehaviour
         t.Init(args);
         t.rotate = true;
         t.rotateFrom = target.transform.localEulerAngles;
-        Vector3 by = args["amount"] is Vector3 ? (Vector3)args["amount"] : Vector3.zero;
-        by.x = args.Contains("x") ? Num(args["x"]) : by.x;
-        by.y = args.Contains("y") ? Num(args["y"]) : by.y;
-        by.z = args.Contains("z") ? Num(args["z"]) : by.z;
-        t.rotateBy = by;
+        t.rotateBy = Vec(args, "amount", Vector3.zero);
     }
 
     public static void Pause(GameObject target)
@@ -93,6 +85,16 @@ public class iTween : MonoBehaviour
     }
 
     private static float Num(object o) { return System.Convert.ToSingle(o); }
+
+    // The vector under key (else v), with any of "x", "y", "z" given on their own in its place.
+    private static Vector3 Vec(Hashtable args, string key, Vector3 v)
+    {
+        v = args[key] is Vector3 ? (Vector3)args[key] : v;
+        v.x = args.Contains("x") ? Num(args["x"]) : v.x;
+        v.y = args.Contains("y") ? Num(args["y"]) : v.y;
+        v.z = args.Contains("z") ? Num(args["z"]) : v.z;
+        return v;
+    }
 
     private void Init(Hashtable a)
     {
