@@ -12,7 +12,7 @@ namespace UnityEngine
         private static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         private static readonly List<MonoBehaviour> pendingStart = new List<MonoBehaviour>();
         private static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        private static readonly List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
+        private static readonly List<Object> pendingDestroy = new List<Object>();
         private static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         private static float fixedTime;
         private static int bindDepth;
@@ -26,7 +26,6 @@ namespace UnityEngine
         public static void Frame(float deltaTime)
         {
             Time.frameCount++;
-            Time.realtimeSinceStartup += deltaTime;
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
             RunStarts();
@@ -42,14 +41,11 @@ namespace UnityEngine
             Broadcast("Update");
             RunCoroutines();
             Broadcast("LateUpdate");
-            for (int i = 0; i < pendingDestroy.Count; i++)
+            while (pendingDestroy.Count > 0)
             {
-                if (pendingDestroy[i].Value <= Time.time)
-                {
-                    Object o = pendingDestroy[i].Key;
-                    pendingDestroy.RemoveAt(i--);
-                    DestroyNow(o);
-                }
+                Object o = pendingDestroy[0];
+                pendingDestroy.RemoveAt(0);
+                DestroyNow(o);
             }
         }
 
@@ -166,7 +162,7 @@ namespace UnityEngine
             return true;
         }
 
-        internal static void Send(GameObject go, string name, object value, SendMessageOptions options, bool broadcast)
+        internal static void Send(GameObject go, string name, object value, SendMessageOptions options)
         {
             bool received = false;
             foreach (Component c in go.components.ToArray())
@@ -177,17 +173,7 @@ namespace UnityEngine
                     received |= Call(mb, name, value);
                 }
             }
-            if (broadcast)
-            {
-                foreach (Transform child in go.transform.children.ToArray())
-                {
-                    if (child.gameObject.activeInHierarchy)
-                    {
-                        Send(child.gameObject, name, value, SendMessageOptions.DontRequireReceiver, true);
-                    }
-                }
-            }
-            else if (!received && options == SendMessageOptions.RequireReceiver)
+            if (!received && options == SendMessageOptions.RequireReceiver)
             {
                 Debug.LogError("SendMessage " + name + " has no receiver!");
             }
@@ -323,11 +309,11 @@ namespace UnityEngine
             }
         }
 
-        internal static void DestroyLater(Object o, float delay)
+        internal static void DestroyLater(Object o)
         {
             if ((object)o != null)
             {
-                pendingDestroy.Add(new KeyValuePair<Object, float>(o, Time.time + delay));
+                pendingDestroy.Add(o);
             }
         }
 
@@ -359,19 +345,8 @@ namespace UnityEngine
             }
             else if (c != null)
             {
-                MonoBehaviour mb = c as MonoBehaviour;
-                if (mb != null)
-                {
-                    Sleep(mb);
-                    StopCoroutines(mb, co => true);
-                    if (mb.awoken)
-                    {
-                        Call(mb, "OnDestroy", null);
-                    }
-                    behaviours.Remove(mb);
-                }
+                Retire(c);
                 c.gameObject.components.Remove(c);
-                c.destroyed = true;
             }
             else
             {
@@ -379,21 +354,28 @@ namespace UnityEngine
             }
         }
 
+        // A component's end: a script is disabled, its coroutines stop, it gets OnDestroy if it woke and leaves the loop.
+        private static void Retire(Component c)
+        {
+            MonoBehaviour mb = c as MonoBehaviour;
+            if (mb != null)
+            {
+                Sleep(mb);
+                StopCoroutines(mb, co => true);
+                if (mb.awoken && !mb.destroyed)
+                {
+                    Call(mb, "OnDestroy", null);
+                }
+                behaviours.Remove(mb);
+            }
+            c.destroyed = true;
+        }
+
         private static void Dispose(GameObject go)
         {
             foreach (Component c in go.components.ToArray())
             {
-                MonoBehaviour mb = c as MonoBehaviour;
-                if (mb != null)
-                {
-                    StopCoroutines(mb, co => true);
-                    if (mb.awoken && !mb.destroyed)
-                    {
-                        Call(mb, "OnDestroy", null);
-                    }
-                    behaviours.Remove(mb);
-                }
-                c.destroyed = true;
+                Retire(c);
             }
             go.destroyed = true;
             foreach (Transform child in go.transform.children.ToArray())
@@ -652,7 +634,7 @@ namespace UnityEngine
 
         // ---- Instantiate
 
-        internal static Object Clone(Object original, Transform parent)
+        internal static Object Clone(Object original)
         {
             if ((object)original == null)
             {
@@ -672,12 +654,6 @@ namespace UnityEngine
             foreach (KeyValuePair<Component, Component> p in pairs)
             {
                 CopyFields(p.Key, p.Value, map, 0);
-            }
-            if (parent != null)
-            {
-                roots.Remove(root);
-                root.transform.m_parent = parent;
-                parent.children.Add(root.transform);
             }
             foreach (KeyValuePair<Component, Component> p in pairs)
             {
@@ -699,8 +675,6 @@ namespace UnityEngine
             GameObject g = new GameObject(src.name, true);
             g.m_active = src.m_active;
             g.placeholder = src.placeholder;
-            g.layer = src.layer;
-            g.tag = src.tag;
             g.transform.localPosition = src.transform.localPosition;
             g.transform.localRotation = src.transform.localRotation;
             g.transform.localScale = src.transform.localScale;

@@ -35,10 +35,9 @@ namespace UnityEngine
         public override int GetHashCode() { return base.GetHashCode(); }
         public override string ToString() { return this.name + " (" + this.GetType().FullName + ")"; }
 
-        public static Object Instantiate(Object original) { return EngineLoop.Clone(original, null); }
+        public static Object Instantiate(Object original) { return EngineLoop.Clone(original); }
 
-        public static void Destroy(Object obj) { EngineLoop.DestroyLater(obj, 0f); }
-        public static void Destroy(Object obj, float t) { EngineLoop.DestroyLater(obj, t); }
+        public static void Destroy(Object obj) { EngineLoop.DestroyLater(obj); }
         public static void DontDestroyOnLoad(Object target) { }
         public static T[] FindObjectsOfType<T>() where T : Object { return Array.ConvertAll(EngineLoop.FindActive(typeof(T)), o => (T)o); }
     }
@@ -52,7 +51,6 @@ namespace UnityEngine
     public class ScriptableObject : Object
     {
         public static ScriptableObject CreateInstance(Type type) { return (ScriptableObject)Activator.CreateInstance(type, true); }
-        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
