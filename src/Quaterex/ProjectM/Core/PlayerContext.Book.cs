@@ -20,10 +20,7 @@ namespace Quaterex.ProjectM.Core
 
         public void OnGalleryInfoReq()
         {
-            if (!serverConnection.SendMessage(new GalleryInfoReq()))
-            {
-                Raise(EventOnSendDataFail);
-            }
+            Send(new GalleryInfoReq());
         }
 
         private List<ConfCardInfo> _allCardInfoList;

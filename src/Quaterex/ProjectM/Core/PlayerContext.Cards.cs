@@ -116,14 +116,6 @@ namespace Quaterex.ProjectM.Core
             Raise(EventOnShopListAck, ack);
         }
 
-        private void SendCardsRequest(object req)
-        {
-            if (!serverConnection.SendMessage(req))
-            {
-                Raise(EventOnSendDataFail);
-            }
-        }
-
         #endregion
 
         #region Cards
@@ -141,56 +133,56 @@ namespace Quaterex.ProjectM.Core
 
         public void OnCardEnhanceReq(ulong cardInstanceId, bool isContinuous)
         {
-            SendCardsRequest(new CardEnhanceReq { InstanceId = cardInstanceId, IsContinuous = isContinuous });
+            Send(new CardEnhanceReq { InstanceId = cardInstanceId, IsContinuous = isContinuous });
         }
 
         public void OnCardEvolutionReq(ulong cardInstanceId)
         {
-            SendCardsRequest(new CardEvolutionReq { InstanceId = cardInstanceId });
+            Send(new CardEvolutionReq { InstanceId = cardInstanceId });
         }
 
         public void OnCardSetLock(ulong cardInstanceId, bool isLock)
         {
-            SendCardsRequest(new CardSetLockReq { InstanceId = cardInstanceId, IsLock = isLock });
+            Send(new CardSetLockReq { InstanceId = cardInstanceId, IsLock = isLock });
         }
 
         public void OnCardOverFlyReq(ulong cardInstanceId)
         {
-            SendCardsRequest(new CardOverFlyReq { InstanceId = cardInstanceId });
+            Send(new CardOverFlyReq { InstanceId = cardInstanceId });
         }
 
         public void OnCardSelectOneInThreeReq(int index)
         {
-            SendCardsRequest(new PlayerSelectOneInThreeReq { Index = index });
+            Send(new PlayerSelectOneInThreeReq { Index = index });
         }
 
         public void OnCardDecomposeReq(List<ulong> cardInstanceIdList)
         {
             CardSacrificeReq req = new CardSacrificeReq();
             req.InstanceIdList.AddRange(cardInstanceIdList);
-            SendCardsRequest(req);
+            Send(req);
         }
 
         public void OnCardRebornReq(ulong cardInstanceId)
         {
-            SendCardsRequest(new CardRebornReq { InstanceId = cardInstanceId });
+            Send(new CardRebornReq { InstanceId = cardInstanceId });
         }
 
         public void OnCardSell(List<ulong> cardInstanceIdList)
         {
             CardSellReq req = new CardSellReq();
             req.InstanceIdList.AddRange(cardInstanceIdList);
-            SendCardsRequest(req);
+            Send(req);
         }
 
         public void OnCardFragmentCombine(int cardId)
         {
-            SendCardsRequest(new CardFragmentCombineReq { CardId = cardId });
+            Send(new CardFragmentCombineReq { CardId = cardId });
         }
 
         public void OnCardSoulShopListReq()
         {
-            SendCardsRequest(new CardSoulShopListReq());
+            Send(new CardSoulShopListReq());
         }
 
         #endregion
@@ -211,51 +203,51 @@ namespace Quaterex.ProjectM.Core
         {
             EquipDecomposeReq req = new EquipDecomposeReq();
             req.InstanceIdList.AddRange(equipInstanceIdList);
-            SendCardsRequest(req);
+            Send(req);
         }
 
         public void OnBattleTeamChangeEquip(int slotIndex, int equipIndex, ulong equipInstanceId)
         {
-            SendCardsRequest(new EquipSetReq { SlotIndex = slotIndex, EquipIndex = equipIndex, InstanceId = equipInstanceId });
+            Send(new EquipSetReq { SlotIndex = slotIndex, EquipIndex = equipIndex, InstanceId = equipInstanceId });
         }
 
         public void OnBattleTeamEquipUnSet(int slotIndex, int equipIndex)
         {
-            SendCardsRequest(new EquipUnSetReq { SlotIndex = slotIndex, EquipIndex = equipIndex });
+            Send(new EquipUnSetReq { SlotIndex = slotIndex, EquipIndex = equipIndex });
         }
 
         public void OnBattleTeamChangeKongfu(int slotIndex, int kongfuIndex, ulong kongfuInstanceId)
         {
-            SendCardsRequest(new KongfuSetReq { SlotIndex = slotIndex, KongfuIndex = kongfuIndex, InstanceId = kongfuInstanceId });
+            Send(new KongfuSetReq { SlotIndex = slotIndex, KongfuIndex = kongfuIndex, InstanceId = kongfuInstanceId });
         }
 
         public void OnBattleTeamKongfuUnSet(int slotIndex, int kongfuIndex)
         {
-            SendCardsRequest(new KongfuUnSetReq { SlotIndex = slotIndex, KongfuIndex = kongfuIndex });
+            Send(new KongfuUnSetReq { SlotIndex = slotIndex, KongfuIndex = kongfuIndex });
         }
 
         public void OnKongfuEnhance(ulong kongfuInstanceId, List<ulong> costKongfuList)
         {
             KongfuEnhanceReq req = new KongfuEnhanceReq { InstanceId = kongfuInstanceId };
             req.CostInstanceIdList.AddRange(costKongfuList);
-            SendCardsRequest(req);
+            Send(req);
         }
 
         public void OnKongfuReform(ulong kongfuInstanceId)
         {
-            SendCardsRequest(new KongfuReformReq { InstanceId = kongfuInstanceId });
+            Send(new KongfuReformReq { InstanceId = kongfuInstanceId });
         }
 
         public void OnKongfuDecompose(List<ulong> kongfuInstanceIdList)
         {
             KongfuDecomposeReq req = new KongfuDecomposeReq();
             req.InstanceIdList.AddRange(kongfuInstanceIdList);
-            SendCardsRequest(req);
+            Send(req);
         }
 
         public void OnKongfuRobAvoidingFightReq()
         {
-            SendCardsRequest(new KongfuRobAvoidingFightReq());
+            Send(new KongfuRobAvoidingFightReq());
         }
 
         #endregion
@@ -274,42 +266,42 @@ namespace Quaterex.ProjectM.Core
 
         public void OnAutoEquipReq(uint slotIndex)
         {
-            SendCardsRequest(new AutoEquipReq { SlotIndex = slotIndex });
+            Send(new AutoEquipReq { SlotIndex = slotIndex });
         }
 
         public void OnAccompanyAutoEquipReq(uint slotIndex)
         {
-            SendCardsRequest(new AccompanyAutoEquipReq { SlotIndex = slotIndex });
+            Send(new AccompanyAutoEquipReq { SlotIndex = slotIndex });
         }
 
         public void OnBattleTeamChangeAccompanyEquip(int masterCardIndex, int equipIndex, ulong equipInstanceId)
         {
-            SendCardsRequest(new AccompanyEquipSetReq { MasterCardIndex = masterCardIndex, EquipIndex = equipIndex, InstanceId = equipInstanceId });
+            Send(new AccompanyEquipSetReq { MasterCardIndex = masterCardIndex, EquipIndex = equipIndex, InstanceId = equipInstanceId });
         }
 
         public void OnBattleTeamAccompanyEquipUnSet(int masterCardIndex, int equipIndex)
         {
-            SendCardsRequest(new AccompanyEquipUnSetReq { MasterCardIndex = masterCardIndex, EquipIndex = equipIndex });
+            Send(new AccompanyEquipUnSetReq { MasterCardIndex = masterCardIndex, EquipIndex = equipIndex });
         }
 
         public void OnBattleTeamChangeAccompanyKongfu(int masterCardIndex, int kongfuIndex, ulong kongfuInstanceId)
         {
-            SendCardsRequest(new AccompanyKongfuSetReq { MasterCardIndex = masterCardIndex, KongfuIndex = kongfuIndex, InstanceId = kongfuInstanceId });
+            Send(new AccompanyKongfuSetReq { MasterCardIndex = masterCardIndex, KongfuIndex = kongfuIndex, InstanceId = kongfuInstanceId });
         }
 
         public void OnBattleTeamAccompanyKongfuUnSet(int masterCardIndex, int kongfuIndex)
         {
-            SendCardsRequest(new AccompanyKongfuUnSetReq { MasterCardIndex = masterCardIndex, KongfuIndex = kongfuIndex });
+            Send(new AccompanyKongfuUnSetReq { MasterCardIndex = masterCardIndex, KongfuIndex = kongfuIndex });
         }
 
         public void OnBattleTeamChangeCard(uint index, ulong srcCardInstanceId, ulong destCardInstanceId)
         {
-            SendCardsRequest(new BattleTeamChangeCardReq { Index = index, SrcInstanceId = srcCardInstanceId, DstInstanceId = destCardInstanceId });
+            Send(new BattleTeamChangeCardReq { Index = index, SrcInstanceId = srcCardInstanceId, DstInstanceId = destCardInstanceId });
         }
 
         public void OnBattleTeamChangeAccompanyCard(uint index, ulong srcCardInstanceId, ulong destCardInstanceId)
         {
-            SendCardsRequest(new BattleTeamChangeAccompanyCardReq { Index = index, SrcInstanceId = srcCardInstanceId, DstInstanceId = destCardInstanceId });
+            Send(new BattleTeamChangeAccompanyCardReq { Index = index, SrcInstanceId = srcCardInstanceId, DstInstanceId = destCardInstanceId });
         }
 
         /// <summary>
@@ -321,7 +313,7 @@ namespace Quaterex.ProjectM.Core
             req.CardInstanceIdList.AddRange(cardInstanceIdList);
             req.CardIndexList.AddRange(cardIndexList);
             req.GridList.AddRange(gridList);
-            SendCardsRequest(req);
+            Send(req);
         }
 
         #endregion

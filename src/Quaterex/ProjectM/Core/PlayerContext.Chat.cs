@@ -56,10 +56,7 @@ namespace Quaterex.ProjectM.Core
 
         public void OnUserChatReq(int chatType, string userID, string content)
         {
-            if (!serverConnection.SendMessage(new UserChatReq { ChatType = chatType, UserID = userID, Content = content }))
-            {
-                Raise(EventOnSendDataFail);
-            }
+            Send(new UserChatReq { ChatType = chatType, UserID = userID, Content = content });
         }
 
         public void ClearLastSendMessageTime()

@@ -77,32 +77,32 @@ namespace Quaterex.ProjectM.Core
 
         public void OnGuildInfoReq()
         {
-            SendGuildReq(new GuildInfoReq());
+            Send(new GuildInfoReq());
         }
 
         public void OnGuildCreateReq(string guildName)
         {
-            SendGuildReq(new GuildCreateReq { GuildName = guildName });
+            Send(new GuildCreateReq { GuildName = guildName });
         }
 
         public void OnGuildSearchReq(string strSearch)
         {
-            SendGuildReq(new GuildSearchReq { StrSearch = strSearch ?? string.Empty });
+            Send(new GuildSearchReq { StrSearch = strSearch ?? string.Empty });
         }
 
         public void OnGuildApplyReq(string guildId)
         {
-            SendGuildReq(new GuildApplyReq { GuildId = guildId });
+            Send(new GuildApplyReq { GuildId = guildId });
         }
 
         public void OnGuildEventReq()
         {
-            SendGuildReq(new GuildEventReq());
+            Send(new GuildEventReq());
         }
 
         public void OnGuildResignReq()
         {
-            SendGuildReq(new GuildResignReq());
+            Send(new GuildResignReq());
         }
 
         /// <summary>
@@ -110,12 +110,12 @@ namespace Quaterex.ProjectM.Core
         /// </summary>
         public void OnGuildPromotionReq(string memberUserId, bool setCEO, bool setVP, bool setStaff, bool fire)
         {
-            SendGuildReq(new GuildPromotionReq { MemberUserId = memberUserId, BSetCEO = setCEO, BSetVP = setVP, BSetStaff = setStaff, BFire = fire });
+            Send(new GuildPromotionReq { MemberUserId = memberUserId, BSetCEO = setCEO, BSetVP = setVP, BSetStaff = setStaff, BFire = fire });
         }
 
         public void OnGuildMemberObserveReq(string memberUserId)
         {
-            SendGuildReq(new GuildMemberObserveReq { MemberUserId = memberUserId });
+            Send(new GuildMemberObserveReq { MemberUserId = memberUserId });
         }
 
         private void RegisterGuildHandlers()
@@ -128,14 +128,6 @@ namespace Quaterex.ProjectM.Core
             Register<GuildResignAck>(OnGuildResignAck);
             Register<GuildPromotionAck>(ack => OnGuildDetailAck(ack.Result, ack.DetailInfo, EventOnGuildPromotionAck, ack));
             Register<GuildMemberObserveAck>(ack => Raise(EventOnGuildMemberObserveAck, ack));
-        }
-
-        private void SendGuildReq(object req)
-        {
-            if (!serverConnection.SendMessage(req))
-            {
-                Raise(EventOnSendDataFail);
-            }
         }
 
         private void OnGuildInfoAck(GuildInfoAck ack)

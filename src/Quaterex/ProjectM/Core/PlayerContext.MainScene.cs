@@ -36,14 +36,6 @@ namespace Quaterex.ProjectM.Core
             Register<DaoChangInfoAck>(OnDaoChangInfoAck);
         }
 
-        private void Send(object req)
-        {
-            if (!serverConnection.SendMessage(req))
-            {
-                Raise(EventOnSendDataFail);
-            }
-        }
-
         #region Team card on show
 
         /// <summary>

@@ -34,14 +34,6 @@ namespace Quaterex.ProjectM.Core
             Register<AdventureBonusBoxAck>(msg => Raise(EventOnAdventureBonusBoxAck, msg));
         }
 
-        private void SendPveReq(object req)
-        {
-            if (!serverConnection.SendMessage(req))
-            {
-                Raise(EventOnSendDataFail);
-            }
-        }
-
         #region Instances and levels
 
         private Dictionary<int, ClientPveInstanceInfo> _pveInstanceDict;
@@ -189,37 +181,37 @@ namespace Quaterex.ProjectM.Core
 
         public void OnPveBattleStartReq(int instanceId, int difficulty, int levelId, bool isAdventure)
         {
-            SendPveReq(new PveBattleStartReq { InstanceId = instanceId, Difficulty = difficulty, LevelId = levelId, IsAdventure = isAdventure });
+            Send(new PveBattleStartReq { InstanceId = instanceId, Difficulty = difficulty, LevelId = levelId, IsAdventure = isAdventure });
         }
 
         public void OnPveBattleEndReq(ProPveBattleSimCtx simCtx)
         {
-            SendPveReq(new PveBattleEndReq { SimCtx = simCtx });
+            Send(new PveBattleEndReq { SimCtx = simCtx });
         }
 
         public void OnInstanceSweepReq(int instanceId, InstanceDifficultType difficulty, int levelId, int count)
         {
-            SendPveReq(new InstanceSweepReq { InstanceId = instanceId, Difficulty = (int)difficulty, LevelId = levelId, Count = count });
+            Send(new InstanceSweepReq { InstanceId = instanceId, Difficulty = (int)difficulty, LevelId = levelId, Count = count });
         }
 
         public void OnInstanceChallengeRefreshReq(int instanceId, uint difficulty, int levelId)
         {
-            SendPveReq(new InstanceChallengeRefreshReq { InstanceId = instanceId, Difficulty = difficulty, LevelId = levelId });
+            Send(new InstanceChallengeRefreshReq { InstanceId = instanceId, Difficulty = difficulty, LevelId = levelId });
         }
 
         public void OnStrengthEnergySupplementReq(bool isStrength, bool isEnergy)
         {
-            SendPveReq(new StrengthEnergySupplementReq { IsStrength = isStrength, IsEnergy = isEnergy });
+            Send(new StrengthEnergySupplementReq { IsStrength = isStrength, IsEnergy = isEnergy });
         }
 
         public void OnItemUseReq(int itemId, int count)
         {
-            SendPveReq(new ItemUseReq { ItemId = itemId, Count = count });
+            Send(new ItemUseReq { ItemId = itemId, Count = count });
         }
 
         public void OnPveInstanceStarBonusReq(int instanceId, InstanceDifficultType difficulty, int boxIndex)
         {
-            SendPveReq(new PveInstanceStarBonusReq { InstanceId = instanceId, Difficulty = (int)difficulty, BoxIndex = boxIndex });
+            Send(new PveInstanceStarBonusReq { InstanceId = instanceId, Difficulty = (int)difficulty, BoxIndex = boxIndex });
         }
 
         #endregion
@@ -238,37 +230,37 @@ namespace Quaterex.ProjectM.Core
 
         public void OnAdventrueInfoReq()
         {
-            SendPveReq(new AdventrueInfoReq());
+            Send(new AdventrueInfoReq());
         }
 
         public void OnAdventureRoadListReq()
         {
-            SendPveReq(new AdventureRoadListReq());
+            Send(new AdventureRoadListReq());
         }
 
         public void OnAdventureRoadChoooseReq(int index)
         {
-            SendPveReq(new AdventureRoadChoooseReq { Index = index });
+            Send(new AdventureRoadChoooseReq { Index = index });
         }
 
         public void OnAdventureGetRewardReq()
         {
-            SendPveReq(new AdventureGetRewardReq());
+            Send(new AdventureGetRewardReq());
         }
 
         public void OnAdventureHonourExchangeReq(int index)
         {
-            SendPveReq(new AdventureHonourExchangeReq { Index = index });
+            Send(new AdventureHonourExchangeReq { Index = index });
         }
 
         public void OnAdventureRefreshReq()
         {
-            SendPveReq(new AdventureRefreshReq());
+            Send(new AdventureRefreshReq());
         }
 
         public void OnAdventureBonusBoxReq(int level)
         {
-            SendPveReq(new AdventureBonusBoxReq { Level = level });
+            Send(new AdventureBonusBoxReq { Level = level });
         }
 
         #endregion

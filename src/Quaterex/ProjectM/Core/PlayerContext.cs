@@ -101,6 +101,17 @@ namespace Quaterex.ProjectM.Core
             this._handlers[typeof(T)] = msg => handler((T)msg);
         }
 
+        /// <summary>
+        /// Sends a request; a message the connection does not take raises EventOnSendDataFail.
+        /// </summary>
+        private void Send(object req)
+        {
+            if (!serverConnection.SendMessage(req))
+            {
+                Raise(EventOnSendDataFail);
+            }
+        }
+
         private static void Raise(Action evt)
         {
             if (evt != null)
@@ -165,10 +176,7 @@ namespace Quaterex.ProjectM.Core
             LoginByAuthTokenReq req = new LoginByAuthTokenReq();
             req.AuthToken = this._authToken;
             req.ClientVersion = this._clientVersion;
-            if (!serverConnection.SendMessage(req))
-            {
-                Raise(EventOnSendDataFail);
-            }
+            Send(req);
         }
 
         private void OnConfigDataMD5Ntf(ConfigDataMD5Ntf ntf)
