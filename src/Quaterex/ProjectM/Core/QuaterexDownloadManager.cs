@@ -243,7 +243,7 @@ namespace Quaterex.ProjectM.Core
                 throw new InvalidDataException("FileList.txt does not match FileListMD5.txt");
             }
             this._fileList = JsonConvert.DeserializeObject<FileListInfo>(text);
-            this._changedFiles = this._fileList.Files.FindAll(file => !File.Exists(GetLocalPath(file.Path)) || GetMD5(File.ReadAllBytes(GetLocalPath(file.Path))) != file.MD5);
+            this._changedFiles = this._fileList.Files.FindAll(file => !File.Exists(ResourceManager.GetShippedFilePath(file.Path)) || GetMD5(File.ReadAllBytes(ResourceManager.GetShippedFilePath(file.Path))) != file.MD5);
             return true;
         }
 
@@ -296,16 +296,6 @@ namespace Quaterex.ProjectM.Core
             UnityEngine.PlayerPrefs.SetInt(PrefKeyForDownloadSeq, this._fileList.Seq);
             UnityEngine.PlayerPrefs.Save();
             this.State = StateId.DataUpdateComplete;
-        }
-
-        /// <summary>
-        /// The file the client reads for that path: the downloaded copy if there is one, else the
-        /// shipped one.
-        /// </summary>
-        private static string GetLocalPath(string path)
-        {
-            string downloaded = Path.Combine(UnityEngine.Application.persistentDataPath, path);
-            return File.Exists(downloaded) ? downloaded : Path.Combine(UnityEngine.Application.streamingAssetsPath, path);
         }
 
         private static string DownloadText(string url)

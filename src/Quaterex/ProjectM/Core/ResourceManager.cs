@@ -103,7 +103,7 @@ namespace Quaterex.ProjectM.Core
         /// <summary>
         /// A data file that the update downloaded (QuaterexDownloadManager) stands in for the shipped one.
         /// </summary>
-        private string GetShippedFilePath(string path)
+        internal static string GetShippedFilePath(string path)
         {
             string relativePath = path.TrimStart('/', '\\');
             string downloaded = Application.persistentDataPath == null ? null : Path.Combine(Application.persistentDataPath, relativePath);
