@@ -196,7 +196,6 @@ namespace Quaterex.ProjectM.Core
 
         public event Action<PlayerSignInfoAck> EventOnSignInInfoAck;
 
-        public int SignedDays { get; private set; }
         public bool TodaySigned { get; private set; }
 
         public void OnSignInReq()
@@ -211,7 +210,6 @@ namespace Quaterex.ProjectM.Core
 
         private void OnPlayerSignInfoAck(PlayerSignInfoAck ack)
         {
-            SignedDays = ack.SignedDays;
             TodaySigned = ack.TodaySigned;
             Raise(EventOnSignInInfoAck, ack);
         }
