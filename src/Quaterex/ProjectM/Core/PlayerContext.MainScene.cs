@@ -36,14 +36,6 @@ namespace Quaterex.ProjectM.Core
             Register<DaoChangInfoAck>(OnDaoChangInfoAck);
         }
 
-        private void Send(object req)
-        {
-            if (!serverConnection.SendMessage(req))
-            {
-                Raise(EventOnSendDataFail);
-            }
-        }
-
         #region Team card on show
 
         /// <summary>
@@ -204,7 +196,6 @@ namespace Quaterex.ProjectM.Core
 
         public event Action<PlayerSignInfoAck> EventOnSignInInfoAck;
 
-        public int SignedDays { get; private set; }
         public bool TodaySigned { get; private set; }
 
         public void OnSignInReq()
@@ -219,7 +210,6 @@ namespace Quaterex.ProjectM.Core
 
         private void OnPlayerSignInfoAck(PlayerSignInfoAck ack)
         {
-            SignedDays = ack.SignedDays;
             TodaySigned = ack.TodaySigned;
             Raise(EventOnSignInInfoAck, ack);
         }
