@@ -14,7 +14,7 @@ namespace Client.Tests
     {
         public FrameworkTests()
         {
-            EngineLoop.Reset();
+            LoginTests.Restart();
             Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "FrameworkTests", Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Application.persistentDataPath);
             Quaterex_HeartBeat.instance.onUpdating += () =>
