@@ -23,6 +23,7 @@ namespace GameServer
         public readonly string ClientVersion;
         private readonly string _shippedDir;
         private readonly string _patchDir;
+        private readonly Dictionary<string, object> _tables = new Dictionary<string, object>();
 
         public ServerData(string clientVersion, string streamingAssetsDir, string patchDir)
         {
@@ -64,11 +65,22 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A design table by its file name, read the way the client's loader reads tables.
+        /// A design table by its file name, read the way the client's loader reads tables; parsed
+        /// again only when its live file changes.
         /// </summary>
         public Dictionary<TKey, T> LoadTable<TKey, T>(string fileName)
         {
-            return ClientConfigDataLoader.LoadJson<TKey, T>(File.ReadAllText(GetFilePath(ConfigDataDir + fileName), Encoding.UTF8));
+            string path = GetFilePath(ConfigDataDir + fileName);
+            string key = path + "|" + File.GetLastWriteTimeUtc(path).Ticks + "|" + typeof(Dictionary<TKey, T>);
+            lock (this._tables)
+            {
+                object table;
+                if (!this._tables.TryGetValue(key, out table))
+                {
+                    table = this._tables[key] = ClientConfigDataLoader.LoadJson<TKey, T>(File.ReadAllText(path, Encoding.UTF8));
+                }
+                return (Dictionary<TKey, T>)table;
+            }
         }
 
         public ConfigDataMD5Ntf MakeConfigDataMD5Ntf()
