@@ -72,15 +72,14 @@ namespace GameServer
                 }
                 return Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(list));
             }
-            string fileList = this._server.Data.MakeFileList();
             string relativePath = Uri.UnescapeDataString(path.TrimStart('/'));
             if (relativePath == "FileList.txt")
             {
-                return Encoding.UTF8.GetBytes(fileList);
+                return Encoding.UTF8.GetBytes(this._server.Data.MakeFileList());
             }
             if (relativePath == "FileListMD5.txt")
             {
-                return Encoding.UTF8.GetBytes(QuaterexDownloadManager.GetMD5(Encoding.UTF8.GetBytes(fileList)));
+                return Encoding.UTF8.GetBytes(QuaterexDownloadManager.GetMD5(Encoding.UTF8.GetBytes(this._server.Data.MakeFileList())));
             }
             return this._server.Data.GetDataFiles().Contains(relativePath) ? File.ReadAllBytes(this._server.Data.GetFilePath(relativePath)) : null;
         }
