@@ -8,7 +8,7 @@ namespace GameServer
     {
         public static void Register(Server server)
         {
-            server.Handle<GalleryInfoReq>(OnGalleryInfoReq);
+            server.HandleAfterLogin<GalleryInfoReq>(OnGalleryInfoReq);
         }
 
         /// <summary>
@@ -16,10 +16,6 @@ namespace GameServer
         /// </summary>
         private static void OnGalleryInfoReq(Session session, GalleryInfoReq req)
         {
-            if (session.Account == null)
-            {
-                return;
-            }
             Player player = session.Server.Player;
             GalleryInfoAck ack = new GalleryInfoAck();
             AddOnce(ack.Cards, player.Cards.ConvertAll(card => card.CardId));

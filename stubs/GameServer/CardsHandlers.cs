@@ -80,12 +80,8 @@ namespace GameServer
         /// </summary>
         private static void On<TReq>(Server server, Func<Player, ServerData, TReq, object> handler)
         {
-            server.Handle<TReq>((session, req) =>
+            server.HandleAfterLogin<TReq>((session, req) =>
             {
-                if (session.Account == null)
-                {
-                    return;
-                }
                 Player player = session.Server.Player;
                 object ack = handler(player, session.Server.Data, req);
                 session.Send(player.ToInfoNtf());

@@ -25,7 +25,7 @@ namespace GameServer
 
         public static void Register(Server server)
         {
-            server.Handle<UserChatReq>(new ChatHandlers().OnUserChatReq);
+            server.HandleAfterLogin<UserChatReq>(new ChatHandlers().OnUserChatReq);
         }
 
         /// <summary>
@@ -33,10 +33,6 @@ namespace GameServer
         /// </summary>
         private void OnUserChatReq(Session session, UserChatReq req)
         {
-            if (session.Account == null)
-            {
-                return;
-            }
             UserChatAck ack = new UserChatAck();
             DateTime last;
             DateTime now = DateTime.UtcNow;

@@ -58,29 +58,15 @@ namespace GameServer
         public static GuildHandlers Register(Server server)
         {
             GuildHandlers guilds = new GuildHandlers(server);
-            HandleAfterLogin<GuildInfoReq>(server, guilds.OnGuildInfoReq);
-            HandleAfterLogin<GuildCreateReq>(server, guilds.OnGuildCreateReq);
-            HandleAfterLogin<GuildSearchReq>(server, guilds.OnGuildSearchReq);
-            HandleAfterLogin<GuildApplyReq>(server, guilds.OnGuildApplyReq);
-            HandleAfterLogin<GuildEventReq>(server, guilds.OnGuildEventReq);
-            HandleAfterLogin<GuildResignReq>(server, guilds.OnGuildResignReq);
-            HandleAfterLogin<GuildPromotionReq>(server, guilds.OnGuildPromotionReq);
-            HandleAfterLogin<GuildMemberObserveReq>(server, guilds.OnGuildMemberObserveReq);
+            server.HandleAfterLogin<GuildInfoReq>(guilds.OnGuildInfoReq);
+            server.HandleAfterLogin<GuildCreateReq>(guilds.OnGuildCreateReq);
+            server.HandleAfterLogin<GuildSearchReq>(guilds.OnGuildSearchReq);
+            server.HandleAfterLogin<GuildApplyReq>(guilds.OnGuildApplyReq);
+            server.HandleAfterLogin<GuildEventReq>(guilds.OnGuildEventReq);
+            server.HandleAfterLogin<GuildResignReq>(guilds.OnGuildResignReq);
+            server.HandleAfterLogin<GuildPromotionReq>(guilds.OnGuildPromotionReq);
+            server.HandleAfterLogin<GuildMemberObserveReq>(guilds.OnGuildMemberObserveReq);
             return guilds;
-        }
-
-        /// <summary>
-        /// A request before login gets no answer.
-        /// </summary>
-        private static void HandleAfterLogin<T>(Server server, Action<Session, T> handler)
-        {
-            server.Handle<T>((session, req) =>
-            {
-                if (session.Account != null)
-                {
-                    handler(session, req);
-                }
-            });
         }
 
         /// <summary>

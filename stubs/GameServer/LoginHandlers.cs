@@ -13,7 +13,7 @@ namespace GameServer
         public static void Register(Server server)
         {
             server.Handle<LoginByAuthTokenReq>(OnLoginByAuthTokenReq);
-            server.Handle<PlayerInfoReq>(OnPlayerInfoReq);
+            server.HandleAfterLogin<PlayerInfoReq>(OnPlayerInfoReq);
         }
 
         /// <summary>
@@ -43,10 +43,6 @@ namespace GameServer
         /// </summary>
         private static void OnPlayerInfoReq(Session session, PlayerInfoReq req)
         {
-            if (session.Account == null)
-            {
-                return;
-            }
             Player player = session.Server.Player;
             session.Send(player.ToInfoNtf());
             session.Send(player.ToCardListNtf());

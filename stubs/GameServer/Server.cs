@@ -53,6 +53,20 @@ namespace GameServer
         }
 
         /// <summary>
+        /// A request before login gets no answer.
+        /// </summary>
+        public void HandleAfterLogin<T>(Action<Session, T> handler)
+        {
+            Handle<T>((session, req) =>
+            {
+                if (session.Account != null)
+                {
+                    handler(session, req);
+                }
+            });
+        }
+
+        /// <summary>
         /// Port 0 takes a free one; Port tells which.
         /// </summary>
         public void Start(int port)
