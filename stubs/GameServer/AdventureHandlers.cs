@@ -46,14 +46,9 @@ namespace GameServer
             {
                 state.Adventure = new ProAdventrueInfo();
                 Reset(server, state.Adventure);
-                state.Adventure.RefreshCountLeftNum = Const(server, ConfigableConstId.AdventureRefreshNumMax);
+                state.Adventure.RefreshCountLeftNum = server.Data.GetConst(ConfigableConstId.AdventureRefreshNumMax);
             }
             return state.Adventure;
-        }
-
-        private static int Const(Server server, ConfigableConstId id)
-        {
-            return PveHandlers.Loader(server).GetConfigableConst(id).Value;
         }
 
         private static void Reset(Server server, ProAdventrueInfo info)
@@ -61,7 +56,7 @@ namespace GameServer
             info.State = (int)AdventrueState.None;
             info.CurrentLevel = 0;
             info.Honour = 0;
-            info.RebornCountLeftNum = Const(server, ConfigableConstId.AdventureRebornNumMax);
+            info.RebornCountLeftNum = server.Data.GetConst(ConfigableConstId.AdventureRebornNumMax);
             info.HonourBufList.Clear();
             info.BonusTaken.Clear();
             ClearEvent(info);

@@ -210,7 +210,7 @@ namespace GameServer
             {
                 return ResultInvalid;
             }
-            ProCardInfo card = player.AddCard(Const(data, ConfigableConstId.CardSelectOneInThreeCardId1 + index));
+            ProCardInfo card = player.AddCard(data.GetConst(ConfigableConstId.CardSelectOneInThreeCardId1 + index));
             foreach (ConfBattleTeamSlotUnlock slot in data.LoadTable<int, ConfBattleTeamSlotUnlock>("BattleTeamSlotUnlock.json").Values.OrderBy(slot => slot.Index))
             {
                 if (slot.UnlockPlayerLevel <= player.Level && player.GetTeamCard(slot.Index) == null)
@@ -315,7 +315,7 @@ namespace GameServer
         /// </summary>
         private static int CardSoulShopFreeRefreshNum(Player player, ServerData data)
         {
-            int hours = Const(data, ConfigableConstId.CardSoulShopFreeRefreshCD);
+            int hours = data.GetConst(ConfigableConstId.CardSoulShopFreeRefreshCD);
             return DateTime.Now >= player.CardSoulShopLastFreeRefreshTime.AddHours(hours) ? 1 : 0;
         }
 
@@ -364,7 +364,7 @@ namespace GameServer
             int result = CheckFree(player, kongfus, kongfu => kongfu.InstanceId);
             if (result == ResultOk)
             {
-                player.AddItem(ItemType.Item, Const(data, ConfigableConstId.KongfuDecomposeKongfuId), kongfus.Count);
+                player.AddItem(ItemType.Item, data.GetConst(ConfigableConstId.KongfuDecomposeKongfuId), kongfus.Count);
                 player.Kongfus.RemoveAll(kongfus.Contains);
             }
             return result;
@@ -405,7 +405,7 @@ namespace GameServer
                 return ResultNotFree;
             }
             int exp = costs.Sum(cost => Row<ConfKongfu>(data, "Kongfu.json", cost.KongfuId).EnhanceExp);
-            int money = exp * Const(data, ConfigableConstId.KongfuEnhanceGameMoneyRatio) / 100;
+            int money = exp * data.GetConst(ConfigableConstId.KongfuEnhanceGameMoneyRatio) / 100;
             if (money > player.GameMoney)
             {
                 return ResultGameMoneyLack;
@@ -463,9 +463,9 @@ namespace GameServer
         /// </summary>
         private static int AvoidFight(Player player, ServerData data)
         {
-            if (!player.SpendItem(Const(data, ConfigableConstId.KongfuRobAvoidFightItemCost), 1))
+            if (!player.SpendItem(data.GetConst(ConfigableConstId.KongfuRobAvoidFightItemCost), 1))
             {
-                int gold = Const(data, ConfigableConstId.KongfuRobAvoidFightGoldCost);
+                int gold = data.GetConst(ConfigableConstId.KongfuRobAvoidFightGoldCost);
                 if (gold > player.GoldMoney)
                 {
                     return ResultGoldMoneyLack;
@@ -473,7 +473,7 @@ namespace GameServer
                 player.GoldMoney -= gold;
             }
             DateTime from = player.AvoidBattleEndTime > DateTime.Now ? player.AvoidBattleEndTime : DateTime.Now;
-            player.AvoidBattleEndTime = from.AddMinutes(Const(data, ConfigableConstId.KongfuRobAvoidFightOneShootTime));
+            player.AvoidBattleEndTime = from.AddMinutes(data.GetConst(ConfigableConstId.KongfuRobAvoidFightOneShootTime));
             return ResultOk;
         }
 
@@ -688,11 +688,6 @@ namespace GameServer
         {
             T row;
             return data.LoadTable<int, T>(fileName).TryGetValue(id, out row) ? row : null;
-        }
-
-        private static int Const(ServerData data, ConfigableConstId id)
-        {
-            return data.LoadTable<ConfigableConstId, ConfConfigableConst>("ConfigableConst.json")[id].Value;
         }
     }
 }

@@ -112,11 +112,6 @@ namespace GameServer
             guild.Events.Insert(0, new ProGuildEventInfo { EventType = (int)type, MemberName = memberName, EventTime = DateTime.Now.Ticks });
         }
 
-        private int GetConst(ConfigableConstId id)
-        {
-            return _server.Data.LoadTable<ConfigableConstId, ConfConfigableConst>("ConfigableConst.json")[id].Value;
-        }
-
         private int GetMemberMax(int level)
         {
             ConfGuildLevelInfo levelInfo;
@@ -202,15 +197,15 @@ namespace GameServer
             {
                 ack.Result = (int)GuildCreateResult.PlayerHaveGuildError;
             }
-            else if (player.Level < GetConst(ConfigableConstId.GuildCreateLevelNeed))
+            else if (player.Level < _server.Data.GetConst(ConfigableConstId.GuildCreateLevelNeed))
             {
                 ack.Result = (int)GuildCreateResult.BjCountError;
             }
-            else if (player.VIPLevel < GetConst(ConfigableConstId.GuildCreateVIPNeed))
+            else if (player.VIPLevel < _server.Data.GetConst(ConfigableConstId.GuildCreateVIPNeed))
             {
                 ack.Result = (int)GuildCreateResult.DailyCountError;
             }
-            else if (player.GoldMoney < GetConst(ConfigableConstId.GuildCreateCost))
+            else if (player.GoldMoney < _server.Data.GetConst(ConfigableConstId.GuildCreateCost))
             {
                 ack.Result = (int)GuildCreateResult.GoldCountError;
             }
@@ -220,7 +215,7 @@ namespace GameServer
             }
             else
             {
-                player.GoldMoney -= GetConst(ConfigableConstId.GuildCreateCost);
+                player.GoldMoney -= _server.Data.GetConst(ConfigableConstId.GuildCreateCost);
                 Guild guild = new Guild { Id = (++_lastGuildId).ToString(), Name = name, Level = 1, Notice = string.Empty };
                 ProGuildMemberInfo member = MakeMember(player);
                 member.TitleId = TitleCEO;
@@ -334,7 +329,7 @@ namespace GameServer
                 self.TitleId = TitleStaff;
                 AddEvent(guild, GuildEventType.SetCEO, target.Name);
             }
-            else if (req.BSetVP && guild.Members.FindAll(member => member.TitleId == TitleVP).Count >= GetConst(ConfigableConstId.GuildMaxVPNum))
+            else if (req.BSetVP && guild.Members.FindAll(member => member.TitleId == TitleVP).Count >= _server.Data.GetConst(ConfigableConstId.GuildMaxVPNum))
             {
                 ack.Result = ResultVPFull;
             }

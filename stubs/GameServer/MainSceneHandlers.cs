@@ -141,7 +141,7 @@ namespace GameServer
         {
             Player player = session.Server.Player;
             PlayerNameChangeAck ack = new PlayerNameChangeAck { NewName = player.Name };
-            int itemId = session.Server.Data.LoadTable<ConfigableConstId, ConfConfigableConst>("ConfigableConst.json")[ConfigableConstId.NameChangeItemId].Value;
+            int itemId = session.Server.Data.GetConst(ConfigableConstId.NameChangeItemId);
             string name = req.NewName ?? string.Empty;
             if (name.Length == 0 || !PveHandlers.Loader(session).NameCharacterValidCheck(name))
             {
@@ -253,11 +253,10 @@ namespace GameServer
         /// </summary>
         private static bool Recover(ServerData data, Player player, DateTime now)
         {
-            Dictionary<ConfigableConstId, ConfConfigableConst> consts = data.LoadTable<ConfigableConstId, ConfConfigableConst>("ConfigableConst.json");
             int strength = player.Strength;
             int energy = player.Energy;
-            player.Strength = Recover(player.Strength, player.StrengthMax, ref player.StrengthRecoverTime, TimeSpan.FromHours(consts[ConfigableConstId.StrengthRecoverthPeriod].Value), now);
-            player.Energy = Recover(player.Energy, player.EnergyMax, ref player.EnergyRecoverTime, TimeSpan.FromMinutes(consts[ConfigableConstId.EnergyRecoverthPeriod].Value), now);
+            player.Strength = Recover(player.Strength, player.StrengthMax, ref player.StrengthRecoverTime, TimeSpan.FromHours(data.GetConst(ConfigableConstId.StrengthRecoverthPeriod)), now);
+            player.Energy = Recover(player.Energy, player.EnergyMax, ref player.EnergyRecoverTime, TimeSpan.FromMinutes(data.GetConst(ConfigableConstId.EnergyRecoverthPeriod)), now);
             return strength != player.Strength || energy != player.Energy;
         }
 

@@ -32,12 +32,11 @@ namespace GameServer
         /// </summary>
         public static Player Create(string name, ServerData data)
         {
-            Dictionary<ConfigableConstId, ConfConfigableConst> consts = data.LoadTable<ConfigableConstId, ConfConfigableConst>("ConfigableConst.json");
             Player player = new Player();
             player.Name = name;
             player.Level = 1;
-            player.StrengthMax = player.Strength = consts[ConfigableConstId.PlayerStrengthMax].Value;
-            player.EnergyMax = player.Energy = consts[ConfigableConstId.PlayerEnergyMax].Value;
+            player.StrengthMax = player.Strength = data.GetConst(ConfigableConstId.PlayerStrengthMax);
+            player.EnergyMax = player.Energy = data.GetConst(ConfigableConstId.PlayerEnergyMax);
             foreach (ConfInitCard initCard in data.LoadTable<int, ConfInitCard>("InitCard.json").Values)
             {
                 player.Cards.Add(new ProCardInfo

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using Newtonsoft.Json;
+using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.ConfigDataLoader;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.Protocol;
@@ -81,6 +82,14 @@ namespace GameServer
                 }
                 return (Dictionary<TKey, T>)table;
             }
+        }
+
+        /// <summary>
+        /// The Value of a ConfigableConst.json row.
+        /// </summary>
+        public int GetConst(ConfigableConstId id)
+        {
+            return LoadTable<ConfigableConstId, ConfConfigableConst>("ConfigableConst.json")[id].Value;
         }
 
         public ConfigDataMD5Ntf MakeConfigDataMD5Ntf()
