@@ -325,15 +325,7 @@ namespace GameServer
         private static int TakeFreeCards(Player player, List<ulong> instanceIds, out List<ProCardInfo> cards)
         {
             cards = instanceIds.Distinct().Select(player.FindCard).ToList();
-            if (cards.Count == 0)
-            {
-                return ResultInvalid;
-            }
-            if (cards.Contains(null))
-            {
-                return ResultDirtyData;
-            }
-            return cards.All(player.IsCardFree) ? ResultOk : ResultNotFree;
+            return CheckFree(cards, player.IsCardFree);
         }
 
         #endregion
@@ -346,7 +338,7 @@ namespace GameServer
         private static int EquipDecompose(Player player, ServerData data, List<ulong> instanceIds)
         {
             List<ProEquipInfo> equips = instanceIds.Distinct().Select(id => player.Equips.Find(equip => equip.InstanceId == id)).ToList();
-            int result = CheckFree(player, equips, equip => equip.InstanceId);
+            int result = CheckFree(equips, equip => !player.IsWorn(equip.InstanceId));
             if (result == ResultOk)
             {
                 player.GameMoney += equips.Sum(equip => Row<ConfEquip>(data, "Equip.json", equip.EquipId).Price + (int)equip.EnhanceGameMoney);
@@ -361,7 +353,7 @@ namespace GameServer
         private static int KongfuDecompose(Player player, ServerData data, List<ulong> instanceIds)
         {
             List<ProKongfuInfo> kongfus = instanceIds.Distinct().Select(id => player.Kongfus.Find(kongfu => kongfu.InstanceId == id)).ToList();
-            int result = CheckFree(player, kongfus, kongfu => kongfu.InstanceId);
+            int result = CheckFree(kongfus, kongfu => !player.IsWorn(kongfu.InstanceId));
             if (result == ResultOk)
             {
                 player.AddItem(ItemType.Item, data.GetConst(ConfigableConstId.KongfuDecomposeKongfuId), kongfus.Count);
@@ -370,7 +362,10 @@ namespace GameServer
             return result;
         }
 
-        private static int CheckFree<T>(Player player, List<T> things, Func<T, ulong> instanceId) where T : class
+        /// <summary>
+        /// Some were named, each found, and all free.
+        /// </summary>
+        private static int CheckFree<T>(List<T> things, Func<T, bool> isFree) where T : class
         {
             if (things.Count == 0)
             {
@@ -380,7 +375,7 @@ namespace GameServer
             {
                 return ResultDirtyData;
             }
-            return things.Any(thing => player.IsWorn(instanceId(thing))) ? ResultNotFree : ResultOk;
+            return things.All(isFree) ? ResultOk : ResultNotFree;
         }
 
         /// <summary>
@@ -604,7 +599,7 @@ namespace GameServer
             {
                 return ResultDirtyData;
             }
-            if (dst == null ? player.Cards.Count(card => card.BattleTeamSlotIndex >= 0) <= 1 : !IsOutOfTeam(player, dst))
+            if (dst == null ? player.Cards.Count(card => card.BattleTeamSlotIndex >= 0) <= 1 : !player.IsOutOfTeam(dst))
             {
                 return ResultInvalid;
             }
@@ -635,17 +630,12 @@ namespace GameServer
             {
                 return ResultDirtyData;
             }
-            if (dst != null && !IsOutOfTeam(player, dst))
+            if (dst != null && !player.IsOutOfTeam(dst))
             {
                 return ResultInvalid;
             }
             slot.AccompanyCardInstanceId = dstId;
             return ResultOk;
-        }
-
-        private static bool IsOutOfTeam(Player player, ProCardInfo card)
-        {
-            return card.BattleTeamSlotIndex < 0 && !player.TeamSlots.Exists(slot => slot.AccompanyCardInstanceId == card.InstanceId);
         }
 
         /// <summary>

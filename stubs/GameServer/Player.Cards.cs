@@ -108,7 +108,15 @@ namespace GameServer
         /// </summary>
         public bool IsCardFree(ProCardInfo card)
         {
-            return !card.IsLocked && card.BattleTeamSlotIndex < 0 && !TeamSlots.Exists(slot => slot.AccompanyCardInstanceId == card.InstanceId);
+            return !card.IsLocked && IsOutOfTeam(card);
+        }
+
+        /// <summary>
+        /// Neither in the team nor an accompany card.
+        /// </summary>
+        public bool IsOutOfTeam(ProCardInfo card)
+        {
+            return card.BattleTeamSlotIndex < 0 && !TeamSlots.Exists(slot => slot.AccompanyCardInstanceId == card.InstanceId);
         }
 
         /// <summary>
