@@ -599,7 +599,7 @@ namespace GameServer
             {
                 return ResultDirtyData;
             }
-            if (dst == null ? player.Cards.Count(card => card.BattleTeamSlotIndex >= 0) <= 1 : !player.IsOutOfTeam(dst))
+            if (dst == null ? player.GetTeamCards().Count <= 1 : !player.IsOutOfTeam(dst))
             {
                 return ResultInvalid;
             }
@@ -645,7 +645,7 @@ namespace GameServer
         {
             List<ProCardInfo> cards = req.CardInstanceIdList.Select(player.FindCard).ToList();
             if (cards.Contains(null) || cards.Distinct().Count() != cards.Count
-                || !player.Cards.Where(card => card.BattleTeamSlotIndex >= 0).All(cards.Contains) || cards.Any(card => card.BattleTeamSlotIndex < 0))
+                || !player.GetTeamCards().All(cards.Contains) || cards.Any(card => card.BattleTeamSlotIndex < 0))
             {
                 return ResultDirtyData;
             }

@@ -141,8 +141,7 @@ namespace GameServer
             {
                 player.DaoChangChallengeCount--;
                 ProPVPFightInfo fight = new ProPVPFightInfo { RandomSeed = PveHandlers.Rand.Next(), FightTime = DateTime.Now.Ticks };
-                fight.Team0.AddRange(player.Cards.Where(card => card.BattleTeamSlotIndex >= 0).OrderBy(card => card.BattleTeamSlotIndex)
-                    .Select(card => new ProBattleSlotInfo { CardId = card.CardId }));
+                fight.Team0.AddRange(player.GetTeamCards().Select(card => new ProBattleSlotInfo { CardId = card.CardId }));
                 fight.Team1.Add(new ProBattleSlotInfo { CardId = opponent.BattleTeamCardId });
                 PvpBattle battle = new PvpBattle(fight, null);
                 battle.Start();

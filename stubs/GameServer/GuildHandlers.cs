@@ -364,7 +364,7 @@ namespace GameServer
             }
             else
             {
-                int slots = target.UserId == _server.Player.Name ? _server.Player.Cards.FindAll(card => card.BattleTeamSlotIndex >= 0).Count : 1;
+                int slots = target.UserId == _server.Player.Name ? _server.Player.GetTeamCards().Count : 1;
                 for (int i = 0; i < slots; i++)
                 {
                     ack.MemberBattleTeam.Add(new ProBattleSlotInfo());

@@ -233,7 +233,7 @@ namespace GameServer
         private static PlayerMainSceneInfoNtf MakeMainSceneInfo(ServerData data, Player player)
         {
             Dictionary<int, ConfCardInfo> cards = data.LoadTable<int, ConfCardInfo>("CardInfo.json");
-            List<ProCardInfo> team = player.Cards.FindAll(card => card.BattleTeamSlotIndex >= 0);
+            List<ProCardInfo> team = player.GetTeamCards();
             PlayerMainSceneInfoNtf ntf = new PlayerMainSceneInfoNtf { IsNextRechargeFirstRecharge = true };
             ntf.FightPower = team.Sum(card => cards[card.CardId].InitPropertiesAttack + cards[card.CardId].InitPropertiesDefend + cards[card.CardId].InitPropertiesHP / 10);
             if (team.Count < ConstDefine.BattleTeamFightingCount && team.Count < player.Cards.Count)

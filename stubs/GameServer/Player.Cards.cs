@@ -1,6 +1,7 @@
 // Stand-in for the game server: the player's state of the Cards area (kongfu, equipment, battle team slots, fragments, card soul).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.Protocol;
 
@@ -96,6 +97,14 @@ namespace GameServer
         public ProCardInfo FindCard(ulong instanceId)
         {
             return Cards.Find(card => card.InstanceId == instanceId);
+        }
+
+        /// <summary>
+        /// The battle team's cards, by slot index.
+        /// </summary>
+        public List<ProCardInfo> GetTeamCards()
+        {
+            return Cards.Where(card => card.BattleTeamSlotIndex >= 0).OrderBy(card => card.BattleTeamSlotIndex).ToList();
         }
 
         public ProCardInfo GetTeamCard(int slotIndex)

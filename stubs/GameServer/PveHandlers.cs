@@ -195,8 +195,7 @@ namespace GameServer
             }
             int levelId = started.IsAdventure ? AdventureHandlers.GetAdventure(session).PveLevelId : started.LevelId;
             int monsterLevel = started.IsAdventure ? AdventureHandlers.GetAdventure(session).PveMonsterLevel : 0;
-            List<CardInfo> team = player.Cards.Where(card => card.BattleTeamSlotIndex >= 0).OrderBy(card => card.BattleTeamSlotIndex)
-                .Select(card => new CardInfo(card.CardId)).ToList();
+            List<CardInfo> team = player.GetTeamCards().ConvertAll(card => new CardInfo(card.CardId));
             PveBattle battle = new PveBattle(levelId, monsterLevel, team, state.BattleSeed, null);
             battle.Start();
             foreach (ProPlayerInputCmd cmd in req.SimCtx.PlayerInput)
