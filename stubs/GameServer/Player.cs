@@ -27,6 +27,11 @@ namespace GameServer
         public readonly Dictionary<int, uint> Items = new Dictionary<int, uint>();
 
         /// <summary>
+        /// Made at first use (PveHandlers.GetState).
+        /// </summary>
+        public PveHandlers.PveState PveState;
+
+        /// <summary>
         /// A new player: level 1, full strength and energy, the starting cards (InitCard.json) and
         /// the starting money and items (InitItem.json).
         /// </summary>

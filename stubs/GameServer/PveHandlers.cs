@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using Quaterex.ProjectM;
 using Quaterex.ProjectM.BattleSimulater;
 using Quaterex.ProjectM.Config;
@@ -35,7 +34,6 @@ namespace GameServer
             public ProAdventrueInfo Adventure;
         }
 
-        private static readonly ConditionalWeakTable<Player, PveState> States = new ConditionalWeakTable<Player, PveState>();
         internal static readonly Random Rand = new Random();
 
         public static void Register(Server server)
@@ -81,8 +79,8 @@ namespace GameServer
         /// </summary>
         public static PveState GetState(Server server)
         {
-            PveState state;
-            if (!States.TryGetValue(server.Player, out state))
+            PveState state = server.Player.PveState;
+            if (state == null)
             {
                 state = new PveState();
                 ClientConfigDataLoader loader = Loader(server);
@@ -100,7 +98,7 @@ namespace GameServer
                         Unlock(info);
                     }
                 }
-                States.Add(server.Player, state);
+                server.Player.PveState = state;
             }
             return state;
         }
