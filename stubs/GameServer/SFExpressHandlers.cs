@@ -121,7 +121,7 @@ namespace GameServer
         private static bool CardsFit(Session session, ConfSFExpressTaskInfo task, List<ulong> cardIds)
         {
             ClientConfigDataLoader loader = PveHandlers.Loader(session);
-            List<ProCardInfo> cards = cardIds.Distinct().Select(id => session.Server.Player.Cards.Find(card => card.InstanceId == id)).ToList();
+            List<ProCardInfo> cards = cardIds.Distinct().Select(session.Server.Player.FindCard).ToList();
             if (cards.Count == 0 || cards.Count != cardIds.Count || cards.Contains(null) || Slots(session).Any(s => s.Cards.Intersect(cardIds).Any()))
             {
                 return false;
@@ -157,7 +157,7 @@ namespace GameServer
             else
             {
                 Player player = session.Server.Player;
-                int points = slot.Cards.Sum(id => loader.GetCardSubStartInfo(loader.GetCardInfo(player.Cards.Find(card => card.InstanceId == id).CardId).SubStar).SFExpressPoint);
+                int points = slot.Cards.Sum(id => loader.GetCardSubStartInfo(loader.GetCardInfo(player.FindCard(id).CardId).SubStar).SFExpressPoint);
                 List<int> reward = points >= task.SubStarNeed2 ? task.Reward3 : points >= task.SubStarNeed1 ? task.Reward2 : task.Reward1;
                 for (int i = 0; i < task.RewardItemList.Count && i < reward.Count; i++)
                 {
