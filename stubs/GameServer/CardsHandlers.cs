@@ -80,12 +80,8 @@ namespace GameServer
         /// </summary>
         private static void On<TReq>(Server server, Func<Player, ServerData, TReq, object> handler)
         {
-            server.Handle<TReq>((session, req) =>
+            server.HandleAfterLogin<TReq>((session, req) =>
             {
-                if (session.Account == null)
-                {
-                    return;
-                }
                 Player player = session.Server.Player;
                 object ack = handler(player, session.Server.Data, req);
                 session.Send(player.ToInfoNtf());
@@ -214,7 +210,7 @@ namespace GameServer
             {
                 return ResultInvalid;
             }
-            ProCardInfo card = player.AddCard(Const(data, ConfigableConstId.CardSelectOneInThreeCardId1 + index));
+            ProCardInfo card = player.AddCard(data.GetConst(ConfigableConstId.CardSelectOneInThreeCardId1 + index));
             foreach (ConfBattleTeamSlotUnlock slot in data.LoadTable<int, ConfBattleTeamSlotUnlock>("BattleTeamSlotUnlock.json").Values.OrderBy(slot => slot.Index))
             {
                 if (slot.UnlockPlayerLevel <= player.Level && player.GetTeamCard(slot.Index) == null)
@@ -319,7 +315,7 @@ namespace GameServer
         /// </summary>
         private static int CardSoulShopFreeRefreshNum(Player player, ServerData data)
         {
-            int hours = Const(data, ConfigableConstId.CardSoulShopFreeRefreshCD);
+            int hours = data.GetConst(ConfigableConstId.CardSoulShopFreeRefreshCD);
             return DateTime.Now >= player.CardSoulShopLastFreeRefreshTime.AddHours(hours) ? 1 : 0;
         }
 
@@ -329,15 +325,7 @@ namespace GameServer
         private static int TakeFreeCards(Player player, List<ulong> instanceIds, out List<ProCardInfo> cards)
         {
             cards = instanceIds.Distinct().Select(player.FindCard).ToList();
-            if (cards.Count == 0)
-            {
-                return ResultInvalid;
-            }
-            if (cards.Contains(null))
-            {
-                return ResultDirtyData;
-            }
-            return cards.All(player.IsCardFree) ? ResultOk : ResultNotFree;
+            return CheckFree(cards, player.IsCardFree);
         }
 
         #endregion
@@ -350,7 +338,7 @@ namespace GameServer
         private static int EquipDecompose(Player player, ServerData data, List<ulong> instanceIds)
         {
             List<ProEquipInfo> equips = instanceIds.Distinct().Select(id => player.Equips.Find(equip => equip.InstanceId == id)).ToList();
-            int result = CheckFree(player, equips, equip => equip.InstanceId);
+            int result = CheckFree(equips, equip => !player.IsWorn(equip.InstanceId));
             if (result == ResultOk)
             {
                 player.GameMoney += equips.Sum(equip => Row<ConfEquip>(data, "Equip.json", equip.EquipId).Price + (int)equip.EnhanceGameMoney);
@@ -365,16 +353,19 @@ namespace GameServer
         private static int KongfuDecompose(Player player, ServerData data, List<ulong> instanceIds)
         {
             List<ProKongfuInfo> kongfus = instanceIds.Distinct().Select(id => player.Kongfus.Find(kongfu => kongfu.InstanceId == id)).ToList();
-            int result = CheckFree(player, kongfus, kongfu => kongfu.InstanceId);
+            int result = CheckFree(kongfus, kongfu => !player.IsWorn(kongfu.InstanceId));
             if (result == ResultOk)
             {
-                player.AddItem(ItemType.Item, Const(data, ConfigableConstId.KongfuDecomposeKongfuId), kongfus.Count);
+                player.AddItem(ItemType.Item, data.GetConst(ConfigableConstId.KongfuDecomposeKongfuId), kongfus.Count);
                 player.Kongfus.RemoveAll(kongfus.Contains);
             }
             return result;
         }
 
-        private static int CheckFree<T>(Player player, List<T> things, Func<T, ulong> instanceId) where T : class
+        /// <summary>
+        /// Some were named, each found, and all free.
+        /// </summary>
+        private static int CheckFree<T>(List<T> things, Func<T, bool> isFree) where T : class
         {
             if (things.Count == 0)
             {
@@ -384,7 +375,7 @@ namespace GameServer
             {
                 return ResultDirtyData;
             }
-            return things.Any(thing => player.IsWorn(instanceId(thing))) ? ResultNotFree : ResultOk;
+            return things.All(isFree) ? ResultOk : ResultNotFree;
         }
 
         /// <summary>
@@ -409,7 +400,7 @@ namespace GameServer
                 return ResultNotFree;
             }
             int exp = costs.Sum(cost => Row<ConfKongfu>(data, "Kongfu.json", cost.KongfuId).EnhanceExp);
-            int money = exp * Const(data, ConfigableConstId.KongfuEnhanceGameMoneyRatio) / 100;
+            int money = exp * data.GetConst(ConfigableConstId.KongfuEnhanceGameMoneyRatio) / 100;
             if (money > player.GameMoney)
             {
                 return ResultGameMoneyLack;
@@ -467,9 +458,9 @@ namespace GameServer
         /// </summary>
         private static int AvoidFight(Player player, ServerData data)
         {
-            if (!player.SpendItem(Const(data, ConfigableConstId.KongfuRobAvoidFightItemCost), 1))
+            if (!player.SpendItem(data.GetConst(ConfigableConstId.KongfuRobAvoidFightItemCost), 1))
             {
-                int gold = Const(data, ConfigableConstId.KongfuRobAvoidFightGoldCost);
+                int gold = data.GetConst(ConfigableConstId.KongfuRobAvoidFightGoldCost);
                 if (gold > player.GoldMoney)
                 {
                     return ResultGoldMoneyLack;
@@ -477,7 +468,7 @@ namespace GameServer
                 player.GoldMoney -= gold;
             }
             DateTime from = player.AvoidBattleEndTime > DateTime.Now ? player.AvoidBattleEndTime : DateTime.Now;
-            player.AvoidBattleEndTime = from.AddMinutes(Const(data, ConfigableConstId.KongfuRobAvoidFightOneShootTime));
+            player.AvoidBattleEndTime = from.AddMinutes(data.GetConst(ConfigableConstId.KongfuRobAvoidFightOneShootTime));
             return ResultOk;
         }
 
@@ -608,7 +599,7 @@ namespace GameServer
             {
                 return ResultDirtyData;
             }
-            if (dst == null ? player.Cards.Count(card => card.BattleTeamSlotIndex >= 0) <= 1 : !IsOutOfTeam(player, dst))
+            if (dst == null ? player.GetTeamCards().Count <= 1 : !player.IsOutOfTeam(dst))
             {
                 return ResultInvalid;
             }
@@ -639,17 +630,12 @@ namespace GameServer
             {
                 return ResultDirtyData;
             }
-            if (dst != null && !IsOutOfTeam(player, dst))
+            if (dst != null && !player.IsOutOfTeam(dst))
             {
                 return ResultInvalid;
             }
             slot.AccompanyCardInstanceId = dstId;
             return ResultOk;
-        }
-
-        private static bool IsOutOfTeam(Player player, ProCardInfo card)
-        {
-            return card.BattleTeamSlotIndex < 0 && !player.TeamSlots.Exists(slot => slot.AccompanyCardInstanceId == card.InstanceId);
         }
 
         /// <summary>
@@ -659,7 +645,7 @@ namespace GameServer
         {
             List<ProCardInfo> cards = req.CardInstanceIdList.Select(player.FindCard).ToList();
             if (cards.Contains(null) || cards.Distinct().Count() != cards.Count
-                || !player.Cards.Where(card => card.BattleTeamSlotIndex >= 0).All(cards.Contains) || cards.Any(card => card.BattleTeamSlotIndex < 0))
+                || !player.GetTeamCards().All(cards.Contains) || cards.Any(card => card.BattleTeamSlotIndex < 0))
             {
                 return ResultDirtyData;
             }
@@ -692,11 +678,6 @@ namespace GameServer
         {
             T row;
             return data.LoadTable<int, T>(fileName).TryGetValue(id, out row) ? row : null;
-        }
-
-        private static int Const(ServerData data, ConfigableConstId id)
-        {
-            return data.LoadTable<ConfigableConstId, ConfConfigableConst>("ConfigableConst.json")[id].Value;
         }
     }
 }

@@ -58,29 +58,15 @@ namespace GameServer
         public static GuildHandlers Register(Server server)
         {
             GuildHandlers guilds = new GuildHandlers(server);
-            HandleAfterLogin<GuildInfoReq>(server, guilds.OnGuildInfoReq);
-            HandleAfterLogin<GuildCreateReq>(server, guilds.OnGuildCreateReq);
-            HandleAfterLogin<GuildSearchReq>(server, guilds.OnGuildSearchReq);
-            HandleAfterLogin<GuildApplyReq>(server, guilds.OnGuildApplyReq);
-            HandleAfterLogin<GuildEventReq>(server, guilds.OnGuildEventReq);
-            HandleAfterLogin<GuildResignReq>(server, guilds.OnGuildResignReq);
-            HandleAfterLogin<GuildPromotionReq>(server, guilds.OnGuildPromotionReq);
-            HandleAfterLogin<GuildMemberObserveReq>(server, guilds.OnGuildMemberObserveReq);
+            server.HandleAfterLogin<GuildInfoReq>(guilds.OnGuildInfoReq);
+            server.HandleAfterLogin<GuildCreateReq>(guilds.OnGuildCreateReq);
+            server.HandleAfterLogin<GuildSearchReq>(guilds.OnGuildSearchReq);
+            server.HandleAfterLogin<GuildApplyReq>(guilds.OnGuildApplyReq);
+            server.HandleAfterLogin<GuildEventReq>(guilds.OnGuildEventReq);
+            server.HandleAfterLogin<GuildResignReq>(guilds.OnGuildResignReq);
+            server.HandleAfterLogin<GuildPromotionReq>(guilds.OnGuildPromotionReq);
+            server.HandleAfterLogin<GuildMemberObserveReq>(guilds.OnGuildMemberObserveReq);
             return guilds;
-        }
-
-        /// <summary>
-        /// A request before login gets no answer.
-        /// </summary>
-        private static void HandleAfterLogin<T>(Server server, Action<Session, T> handler)
-        {
-            server.Handle<T>((session, req) =>
-            {
-                if (session.Account != null)
-                {
-                    handler(session, req);
-                }
-            });
         }
 
         /// <summary>
@@ -124,11 +110,6 @@ namespace GameServer
         private static void AddEvent(Guild guild, GuildEventType type, string memberName)
         {
             guild.Events.Insert(0, new ProGuildEventInfo { EventType = (int)type, MemberName = memberName, EventTime = DateTime.Now.Ticks });
-        }
-
-        private int GetConst(ConfigableConstId id)
-        {
-            return _server.Data.LoadTable<ConfigableConstId, ConfConfigableConst>("ConfigableConst.json")[id].Value;
         }
 
         private int GetMemberMax(int level)
@@ -216,15 +197,15 @@ namespace GameServer
             {
                 ack.Result = (int)GuildCreateResult.PlayerHaveGuildError;
             }
-            else if (player.Level < GetConst(ConfigableConstId.GuildCreateLevelNeed))
+            else if (player.Level < _server.Data.GetConst(ConfigableConstId.GuildCreateLevelNeed))
             {
                 ack.Result = (int)GuildCreateResult.BjCountError;
             }
-            else if (player.VIPLevel < GetConst(ConfigableConstId.GuildCreateVIPNeed))
+            else if (player.VIPLevel < _server.Data.GetConst(ConfigableConstId.GuildCreateVIPNeed))
             {
                 ack.Result = (int)GuildCreateResult.DailyCountError;
             }
-            else if (player.GoldMoney < GetConst(ConfigableConstId.GuildCreateCost))
+            else if (player.GoldMoney < _server.Data.GetConst(ConfigableConstId.GuildCreateCost))
             {
                 ack.Result = (int)GuildCreateResult.GoldCountError;
             }
@@ -234,7 +215,7 @@ namespace GameServer
             }
             else
             {
-                player.GoldMoney -= GetConst(ConfigableConstId.GuildCreateCost);
+                player.GoldMoney -= _server.Data.GetConst(ConfigableConstId.GuildCreateCost);
                 Guild guild = new Guild { Id = (++_lastGuildId).ToString(), Name = name, Level = 1, Notice = string.Empty };
                 ProGuildMemberInfo member = MakeMember(player);
                 member.TitleId = TitleCEO;
@@ -348,7 +329,7 @@ namespace GameServer
                 self.TitleId = TitleStaff;
                 AddEvent(guild, GuildEventType.SetCEO, target.Name);
             }
-            else if (req.BSetVP && guild.Members.FindAll(member => member.TitleId == TitleVP).Count >= GetConst(ConfigableConstId.GuildMaxVPNum))
+            else if (req.BSetVP && guild.Members.FindAll(member => member.TitleId == TitleVP).Count >= _server.Data.GetConst(ConfigableConstId.GuildMaxVPNum))
             {
                 ack.Result = ResultVPFull;
             }
@@ -383,7 +364,7 @@ namespace GameServer
             }
             else
             {
-                int slots = target.UserId == _server.Player.Name ? _server.Player.Cards.FindAll(card => card.BattleTeamSlotIndex >= 0).Count : 1;
+                int slots = target.UserId == _server.Player.Name ? _server.Player.GetTeamCards().Count : 1;
                 for (int i = 0; i < slots; i++)
                 {
                     ack.MemberBattleTeam.Add(new ProBattleSlotInfo());

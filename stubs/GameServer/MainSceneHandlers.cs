@@ -141,7 +141,7 @@ namespace GameServer
         {
             Player player = session.Server.Player;
             PlayerNameChangeAck ack = new PlayerNameChangeAck { NewName = player.Name };
-            int itemId = session.Server.Data.LoadTable<ConfigableConstId, ConfConfigableConst>("ConfigableConst.json")[ConfigableConstId.NameChangeItemId].Value;
+            int itemId = session.Server.Data.GetConst(ConfigableConstId.NameChangeItemId);
             string name = req.NewName ?? string.Empty;
             if (name.Length == 0 || !PveHandlers.Loader(session).NameCharacterValidCheck(name))
             {
@@ -233,7 +233,7 @@ namespace GameServer
         private static PlayerMainSceneInfoNtf MakeMainSceneInfo(ServerData data, Player player)
         {
             Dictionary<int, ConfCardInfo> cards = data.LoadTable<int, ConfCardInfo>("CardInfo.json");
-            List<ProCardInfo> team = player.Cards.FindAll(card => card.BattleTeamSlotIndex >= 0);
+            List<ProCardInfo> team = player.GetTeamCards();
             PlayerMainSceneInfoNtf ntf = new PlayerMainSceneInfoNtf { IsNextRechargeFirstRecharge = true };
             ntf.FightPower = team.Sum(card => cards[card.CardId].InitPropertiesAttack + cards[card.CardId].InitPropertiesDefend + cards[card.CardId].InitPropertiesHP / 10);
             if (team.Count < ConstDefine.BattleTeamFightingCount && team.Count < player.Cards.Count)
@@ -253,11 +253,10 @@ namespace GameServer
         /// </summary>
         private static bool Recover(ServerData data, Player player, DateTime now)
         {
-            Dictionary<ConfigableConstId, ConfConfigableConst> consts = data.LoadTable<ConfigableConstId, ConfConfigableConst>("ConfigableConst.json");
             int strength = player.Strength;
             int energy = player.Energy;
-            player.Strength = Recover(player.Strength, player.StrengthMax, ref player.StrengthRecoverTime, TimeSpan.FromHours(consts[ConfigableConstId.StrengthRecoverthPeriod].Value), now);
-            player.Energy = Recover(player.Energy, player.EnergyMax, ref player.EnergyRecoverTime, TimeSpan.FromMinutes(consts[ConfigableConstId.EnergyRecoverthPeriod].Value), now);
+            player.Strength = Recover(player.Strength, player.StrengthMax, ref player.StrengthRecoverTime, TimeSpan.FromHours(data.GetConst(ConfigableConstId.StrengthRecoverthPeriod)), now);
+            player.Energy = Recover(player.Energy, player.EnergyMax, ref player.EnergyRecoverTime, TimeSpan.FromMinutes(data.GetConst(ConfigableConstId.EnergyRecoverthPeriod)), now);
             return strength != player.Strength || energy != player.Energy;
         }
 

@@ -1,6 +1,7 @@
 // Stand-in for the game server: the player's state of the Cards area (kongfu, equipment, battle team slots, fragments, card soul).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.Protocol;
 
@@ -98,6 +99,14 @@ namespace GameServer
             return Cards.Find(card => card.InstanceId == instanceId);
         }
 
+        /// <summary>
+        /// The battle team's cards, by slot index.
+        /// </summary>
+        public List<ProCardInfo> GetTeamCards()
+        {
+            return Cards.Where(card => card.BattleTeamSlotIndex >= 0).OrderBy(card => card.BattleTeamSlotIndex).ToList();
+        }
+
         public ProCardInfo GetTeamCard(int slotIndex)
         {
             return Cards.Find(card => card.BattleTeamSlotIndex == slotIndex);
@@ -108,7 +117,15 @@ namespace GameServer
         /// </summary>
         public bool IsCardFree(ProCardInfo card)
         {
-            return !card.IsLocked && card.BattleTeamSlotIndex < 0 && !TeamSlots.Exists(slot => slot.AccompanyCardInstanceId == card.InstanceId);
+            return !card.IsLocked && IsOutOfTeam(card);
+        }
+
+        /// <summary>
+        /// Neither in the team nor an accompany card.
+        /// </summary>
+        public bool IsOutOfTeam(ProCardInfo card)
+        {
+            return card.BattleTeamSlotIndex < 0 && !TeamSlots.Exists(slot => slot.AccompanyCardInstanceId == card.InstanceId);
         }
 
         /// <summary>

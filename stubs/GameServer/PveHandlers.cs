@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using Quaterex.ProjectM;
 using Quaterex.ProjectM.BattleSimulater;
 using Quaterex.ProjectM.Config;
@@ -35,7 +34,6 @@ namespace GameServer
             public ProAdventrueInfo Adventure;
         }
 
-        private static readonly ConditionalWeakTable<Player, PveState> States = new ConditionalWeakTable<Player, PveState>();
         internal static readonly Random Rand = new Random();
 
         public static void Register(Server server)
@@ -81,8 +79,8 @@ namespace GameServer
         /// </summary>
         public static PveState GetState(Server server)
         {
-            PveState state;
-            if (!States.TryGetValue(server.Player, out state))
+            PveState state = server.Player.PveState;
+            if (state == null)
             {
                 state = new PveState();
                 ClientConfigDataLoader loader = Loader(server);
@@ -100,7 +98,7 @@ namespace GameServer
                         Unlock(info);
                     }
                 }
-                States.Add(server.Player, state);
+                server.Player.PveState = state;
             }
             return state;
         }
@@ -195,8 +193,7 @@ namespace GameServer
             }
             int levelId = started.IsAdventure ? AdventureHandlers.GetAdventure(session).PveLevelId : started.LevelId;
             int monsterLevel = started.IsAdventure ? AdventureHandlers.GetAdventure(session).PveMonsterLevel : 0;
-            List<CardInfo> team = player.Cards.Where(card => card.BattleTeamSlotIndex >= 0).OrderBy(card => card.BattleTeamSlotIndex)
-                .Select(card => new CardInfo(card.CardId)).ToList();
+            List<CardInfo> team = player.GetTeamCards().ConvertAll(card => new CardInfo(card.CardId));
             PveBattle battle = new PveBattle(levelId, monsterLevel, team, state.BattleSeed, null);
             battle.Start();
             foreach (ProPlayerInputCmd cmd in req.SimCtx.PlayerInput)
