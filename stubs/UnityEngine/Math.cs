@@ -172,9 +172,5 @@ namespace UnityEngine
         public float width;
         public float height;
         public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-        public float left { get { return x; } }
-        public float right { get { return x + width; } }
-        public float top { get { return y; } }
-        public float bottom { get { return y + height; } }
     }
 }

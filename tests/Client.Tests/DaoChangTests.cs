@@ -2,17 +2,14 @@ using System;
 using GameServer;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.Core;
-using Quaterex.ProjectM.Protocol;
 using Quaterex.ProjectM.Tasks;
-using UnityEngine;
 using Xunit;
 
 namespace Client.Tests
 {
     /// <summary>
     /// The dao chang: its info opens its screen from the main scene; the application, the purchase
-    /// and the fight check have no screen in this version and are sent by their net tasks, and the
-    /// checked fight is replayed on the PVP battle screen.
+    /// and the fight check have no screen in this version and are sent by their net tasks.
     /// </summary>
     public class DaoChangTests : IDisposable
     {
@@ -24,7 +21,7 @@ namespace Client.Tests
         }
 
         [Fact]
-        public void ApplyBuyAChallengeAndFightAnOpponentWhoseResultTheReplayShows()
+        public void ApplyBuyAChallengeAndCheckAFightAgainstAnOpponent()
         {
             _main.EnterMainScene();
             Player player = _main._login._server.Player;
@@ -53,18 +50,6 @@ namespace Client.Tests
             Assert.True(verify.isSuccess);
             Assert.Equal(5u, verify.Msg.ChallengeNumLeft);
             Assert.Equal(2, verify.Msg.FightInfo.Team0.Count);
-
-            int winTeamId = -1;
-            UITaskManager.Instance.StartUITask<PvpBattleTask>(typeof(PvpBattleTask).Name, task => task.SetupForStart(verify.Msg.FightInfo, id => winTeamId = id));
-            LoginTests.RunUntil(() => MainSceneTests.Shown("PvpBattleUI"));
-            BattleUIController view = LoginTests.Root("PvpBattleUI").GetComponentInChildren<BattleUIController>(true);
-            for (int i = 0; i < 1000 && !view.ResultRoot.activeSelf; i++)
-            {
-                EngineLoop.Frame(0.5f);
-            }
-            Assert.Equal(verify.Msg.FightInfo.Result == 0 ? "Win" : "Lose", view.ResultLabel.text);
-            MainSceneTests.Click(view.ConfirmButton.gameObject);
-            Assert.Equal(verify.Msg.FightInfo.Result, winTeamId);
         }
     }
 }

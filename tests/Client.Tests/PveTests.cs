@@ -242,10 +242,10 @@ namespace Client.Tests
             Assert.Equal(5500, this._server.Player.GameMoney);
         }
 
-        private static void RunBattleToItsResult(string battleLayer)
+        private static void RunBattleToItsResult()
         {
-            RunUntil(() => UITaskManager.Instance.GetUITask(battleLayer == "PveBattleUI" ? "PveBattleTask" : "PvpBattleTask") != null);
-            BattleUIController view = Shown<BattleUIController>(battleLayer);
+            RunUntil(() => UITaskManager.Instance.GetUITask("PveBattleTask") != null);
+            BattleUIController view = Shown<BattleUIController>("PveBattleUI");
             PveBattleTask pve = UITaskManager.Instance.GetUITask("PveBattleTask") as PveBattleTask;
             RunUntil(() => view.ResultRoot.activeSelf || (pve != null && pve.Battle != null && pve.Battle.IsEnd), 0.5f);
             RunUntil(() => view.ResultRoot.activeSelf);
@@ -280,7 +280,7 @@ namespace Client.Tests
                 {
                     RunUntil(() => incident.PreparingFightRoot.gameObject.activeSelf);
                     MainSceneTests.Click(incident.PreparingFightRoot.transform.Find("StartBattleButton").gameObject);
-                    RunBattleToItsResult("PveBattleUI");
+                    RunBattleToItsResult();
                     MainSceneTests.Click(Ctrl<BattleUIController>("PveBattleUI").ConfirmButton.gameObject);
                     incident = Shown<AdventureUIController>("AdventureUIPrefab").IncidentRoot;
                 }
@@ -320,27 +320,6 @@ namespace Client.Tests
             }
             Assert.False(guide.userGuide01.activeSelf);
             RunUntil(() => battle.Battle.CurrTime > 0);
-        }
-
-        [Fact]
-        public void APvpFightEndsWithAWinnerAndEndsTheSameRunTwice()
-        {
-            LogInAndOpenChapters();
-            ProPVPFightInfo fightInfo = new ProPVPFightInfo { RandomSeed = 5 };
-            fightInfo.Team0.Add(new ProBattleSlotInfo { CardId = 1 });
-            fightInfo.Team0.Add(new ProBattleSlotInfo { CardId = 2 });
-            fightInfo.Team1.Add(new ProBattleSlotInfo { CardId = 3 });
-            int[] winners = new int[2];
-            for (int run = 0; run < 2; run++)
-            {
-                int index = run;
-                winners[index] = -1;
-                UITaskManager.Instance.StartUITask<PvpBattleTask>(typeof(PvpBattleTask).Name, task => task.SetupForStart(fightInfo, winner => winners[index] = winner));
-                RunBattleToItsResult("PvpBattleUI");
-                MainSceneTests.Click(Ctrl<BattleUIController>("PvpBattleUI").ConfirmButton.gameObject);
-                RunUntil(() => winners[index] >= 0 && Root("PvpBattleUI") == null);
-            }
-            Assert.Equal(winners[0], winners[1]);
         }
     }
 }

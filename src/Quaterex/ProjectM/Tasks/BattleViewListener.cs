@@ -14,7 +14,7 @@ namespace Quaterex.ProjectM.Tasks
     /// go, their places and HP after each step, a buff's label over its fighter, the waves, and the
     /// boss wave's skill ball, which flies in as the wave starts and out with the ball the wave gives.
     /// </summary>
-    public class BattleViewListener : IPveBattleListener, IPvpBattleListener
+    public class BattleViewListener : IPveBattleListener
     {
         private readonly BattleUIController _ctrl;
         private readonly int _waveCount;
@@ -117,9 +117,5 @@ namespace Quaterex.ProjectM.Tasks
         public void OnRandomBallDisappear() { }
         public void OnRandomBallChangeColor(ProfessionType newColor) { }
         public void OnWaveEndDropItem(MonsterFightActor deadActor, bool isBossDrop) { }
-        public void OnPvpFightStart() { }
-        public void OnPvpFightActorTakeSkillBallPreNtf(FightActor actor) { }
-        public void OnPvpFightActorTakeSkillBall(bool taken, FightActor actor) { }
-        public void OnPvpDecreaseSkillBall(FightActor actor, int cost) { }
     }
 }
