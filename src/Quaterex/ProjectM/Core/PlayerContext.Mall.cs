@@ -77,7 +77,7 @@ namespace Quaterex.ProjectM.Core
         {
             if (ack.Result == 0 && ack.MallItem != null)
             {
-                foreach (List<ClientMallItemInfo> list in new List<ClientMallItemInfo>[] { MallItemList, MallGiftList })
+                foreach (List<ClientMallItemInfo> list in new List<ClientMallItemInfo>[] { MallItemList, MallGiftList, VIPGiftList })
                 {
                     int index = list.FindIndex(info => info.MallItemID == ack.MallItem.MallItemId);
                     if (index >= 0)

@@ -388,22 +388,8 @@ namespace Quaterex.ProjectM.Tasks
             // in UseParam. Anything else opens the normal item info screen.
             if (confItemTemp.UseFunId == ItemUseFunctionType.StaticBox)
             {
-                UITaskManager.Instance.StartUITask<GiftPreviewUITask>(PMCommon.GetTypeName<GiftPreviewUITask>(), delegate (GiftPreviewUITask task)
-                {
-                    List<Protocol.ProDropItemInfo> itemList = new List<Protocol.ProDropItemInfo>();
-                    ConfStaticBox confBoxInfo = LogicDataHelper.ConfigDataLoader.GetStaticBoxInfo(confItemTemp.UseParam);
-                    List<StaticBoxContent> list = confBoxInfo.Content;
-                    foreach (StaticBoxContent _content in list)
-                    {
-                        itemList.Add(new Protocol.ProDropItemInfo()
-                        {
-                            Type = (int)_content.Type,
-                            Id = _content.Id,
-                            Num = (int)_content.Num
-                        });
-                    }
-                    task.SetupForStart(itemList);
-                });
+                ConfStaticBox confBoxInfo = LogicDataHelper.ConfigDataLoader.GetStaticBoxInfo(confItemTemp.UseParam);
+                StartGiftPreview(confBoxInfo.Content);
             }
             else
             {
@@ -416,6 +402,27 @@ namespace Quaterex.ProjectM.Tasks
             }
 
             return;
+        }
+
+        /// <summary>
+        /// Opens the gift preview on a box's contents.
+        /// </summary>
+        internal static void StartGiftPreview(List<StaticBoxContent> list)
+        {
+            UITaskManager.Instance.StartUITask<GiftPreviewUITask>(PMCommon.GetTypeName<GiftPreviewUITask>(), delegate (GiftPreviewUITask task)
+            {
+                List<Protocol.ProDropItemInfo> itemList = new List<Protocol.ProDropItemInfo>();
+                foreach (StaticBoxContent _content in list)
+                {
+                    itemList.Add(new Protocol.ProDropItemInfo()
+                    {
+                        Type = (int)_content.Type,
+                        Id = _content.Id,
+                        Num = (int)_content.Num
+                    });
+                }
+                task.SetupForStart(itemList);
+            });
         }
 
         private void OnMallItemBuyButtonClick(MallListItemUIController ctrl)
@@ -455,13 +462,34 @@ namespace Quaterex.ProjectM.Tasks
             // the lack-of-money box opens.
             SceneManager.instance.RemoveFromStack(_selectMultiItemUILayer);
 
+            Buy(this, currentMallItemUIController.MallItemInfo.MallItemID, selectBuyNum, currentMallItemUIController.MallItemInfo.CurrentGoldPrice, delegate ()
+            {
+                // _mode is passed as the param, which never holds "NoUpdateList", so lists and
+                // gold refresh after every reply, success or not.
+                UpdateDynamicDataToViewImpl(_mode);
+            }, delegate ()
+            {
+                UITaskManager.Instance.StartUITask<MallItemGiftListUITask>(PMCommon.GetTypeName<MallItemGiftListUITask>(), delegate (MallItemGiftListUITask uiTask)
+                {
+                    uiTask.SetupForStart(_mode);
+                });
+            });
+        }
+
+        /// <summary>
+        /// Buys count of a mall entry at goldPrice each, shows the reply's tip and then runs onReply. With too
+        /// little gold the lack-of-money box opens instead: its recharge button pauses from, and onRechargeReturn
+        /// opens the buyer's screen again.
+        /// </summary>
+        internal static void Buy(UITaskBase from, int mallItemID, int count, int goldPrice, System.Action onReply, System.Action onRechargeReturn)
+        {
             // Funds are checked on the client against price × quantity; the server's result still
             // decides the purchase.
-            if (GameClient.instance.playerContext.goldMoney >= (currentMallItemUIController.MallItemInfo.CurrentGoldPrice * selectBuyNum))
+            if (GameClient.instance.playerContext.goldMoney >= (goldPrice * count))
             {
                 MallItemBuyReqNetTask task = new MallItemBuyReqNetTask();
-                task.MallItemID = currentMallItemUIController.MallItemInfo.MallItemID;
-                task.PurchaseCount = selectBuyNum;
+                task.MallItemID = mallItemID;
+                task.PurchaseCount = count;
                 task.onStop += delegate (Task t)
                 {
                     MallItemBuyReqNetTask buyTask = t as MallItemBuyReqNetTask;
@@ -485,28 +513,20 @@ namespace Quaterex.ProjectM.Tasks
                         }
                     }
 
-                    // _mode is passed as the param, which never holds "NoUpdateList", so lists and
-                    // gold refresh after every reply, success or not.
-                    UpdateDynamicDataToViewImpl(_mode);
+                    onReply();
                     return;
                 };
                 task.Start();
             }
             else
             {
-                // Not enough gold: the message box's first callback opens this shop again in the
-                // current mode, and the second pauses this task.
+                // Not enough gold: the message box's first callback opens the buyer's screen again,
+                // and the second pauses it.
                 UITaskManager.Instance.StartUITask<LackMoneyMsgBoxUITask>(PMCommon.GetTypeName<LackMoneyMsgBoxUITask>(), delegate (LackMoneyMsgBoxUITask task)
                 {
-                    task.SetupForStart(delegate ()
+                    task.SetupForStart(onRechargeReturn, delegate ()
                     {
-                        UITaskManager.Instance.StartUITask<MallItemGiftListUITask>(PMCommon.GetTypeName<MallItemGiftListUITask>(), delegate (MallItemGiftListUITask uiTask)
-                        {
-                            uiTask.SetupForStart(_mode);
-                        });
-                    }, delegate ()
-                    {
-                        this.Pause();
+                        from.Pause();
                     });
                 });
                 return;

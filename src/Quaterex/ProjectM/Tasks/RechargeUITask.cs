@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Quaterex.ProjectM.ClientLogicData;
+using Quaterex.ProjectM.CommonUtility;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.ConfigDataLoader;
 using Quaterex.ProjectM.Core;
@@ -12,7 +13,8 @@ namespace Quaterex.ProjectM.Tasks
     /// <summary>
     /// The recharge screen (its "Recharge" and "VIPPrivilege" pages), as far as this version holds it:
     /// its layer, the way back, and on the VIP page one VipPrivilegeUIController a VIP level (its child
-    /// "VipPrivilege" + level) with the level's row and the mall's entry for its gift box, fetched first.
+    /// "VipPrivilege" + level) with the level's row and the mall's entry for its gift box, fetched first; the
+    /// box is bought and previewed as the mall's gift list does.
     /// </summary>
     public class RechargeUITask : ReturnButtonUITask
     {
@@ -91,9 +93,52 @@ namespace Quaterex.ProjectM.Tasks
             }
             foreach (KeyValuePair<ConfVIPPrivilege, ClientMallItemInfo> page in GetVIPPages())
             {
-                VipPrivilegeUIController pageCtrl = _baseController.transform.Find("VipPrivilege" + page.Key.VIPLevel).GetComponent<VipPrivilegeUIController>();
+                VipPrivilegeUIController pageCtrl = GetVIPPage(page.Key.VIPLevel);
                 pageCtrl.InitWithInfo(page.Key, page.Value, page.Key.LevelUpRechargeNum, _spriteDict);
+                pageCtrl.EventOnVIPGiftBoxBuyButtonClick -= OnVIPGiftBoxBuyButtonClick;
+                pageCtrl.EventOnVIPGiftBoxBuyButtonClick += OnVIPGiftBoxBuyButtonClick;
+                pageCtrl.EventOnVIPGiftBoxItemSpriteClick -= OnVIPGiftBoxItemSpriteClick;
+                pageCtrl.EventOnVIPGiftBoxItemSpriteClick += OnVIPGiftBoxItemSpriteClick;
             }
+        }
+
+        private VipPrivilegeUIController GetVIPPage(int vipLevel)
+        {
+            return _baseController.transform.Find("VipPrivilege" + vipLevel).GetComponent<VipPrivilegeUIController>();
+        }
+
+        /// <summary>
+        /// Buys the level's gift box once as the mall's gift list buys (its gold check, lack-of-gold box and
+        /// tips); the level's page then shows the entry's new counts. A recharge from the lack-of-gold box comes
+        /// back to this page with the opener's return action, kept here since the recharge page is this task again.
+        /// </summary>
+        private void OnVIPGiftBoxBuyButtonClick(int mallItemId, int price, int vipLevel)
+        {
+            Debug.Log("RechargeUITask::OnVIPGiftBoxBuyButtonClick");
+            if (_blockUIInput || state != TaskState.Running)
+            {
+                return;
+            }
+            PMCommonUtility.PlaySoundWithID("CommonButton");
+            Action onReturn = _onReturn;
+            MallItemGiftListUITask.Buy(this, mallItemId, 1, price, delegate
+            {
+                GetVIPPage(vipLevel).UpdateWithMallInfo(GameClient.instance.playerContext.VIPGiftList.Find(info => info.MallItemID == mallItemId));
+            }, delegate
+            {
+                UITaskManager.Instance.StartUITask<RechargeUITask>(typeof(RechargeUITask).Name, task => task.SetupForStart(VIPPrivilegeMode, onReturn));
+            });
+        }
+
+        private void OnVIPGiftBoxItemSpriteClick(List<StaticBoxContent> boxContents)
+        {
+            Debug.Log("RechargeUITask::OnVIPGiftBoxItemSpriteClick");
+            if (_blockUIInput || state != TaskState.Running)
+            {
+                return;
+            }
+            PMCommonUtility.PlaySoundWithID("CommonButton");
+            MallItemGiftListUITask.StartGiftPreview(boxContents);
         }
 
         /// <summary>
