@@ -72,7 +72,9 @@ public abstract class QuaterexScreenLayer : MonoBehaviour
   void Awake()
   {
     // 在这里先这样临时处理
-    mountTrans = (new GameObject("MountPoint")).transform;
+    // The mount point is the layer's camera object, as in an NGUI layer (root, camera, panels): what the
+    // layer loads hangs under its Camera and UICamera.
+    mountTrans = (new GameObject("MountPoint", typeof(Camera), typeof(UICamera))).transform;
     mountTrans.parent = this.transform;
     mountTrans.localPosition = Vector3.zero;
     mountTrans.localScale = Vector3.one;

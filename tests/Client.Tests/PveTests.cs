@@ -187,7 +187,10 @@ namespace Client.Tests
             RunUntil(() => MainSceneClient.IsRunning("SweepMsgBoxUITask") && Ctrl<SweepMsgUIController>("PveInstanceLeveSweepResultUI").SweepMsgTimesBox.sweepBoxItemList.Count == 1);
             Assert.Equal(94, Ctx.strength);
             Assert.Equal("2", Levels.ChallengeCountLabel.text);
-            MainSceneTests.Click(Ctrl<SweepMsgUIController>("PveInstanceLeveSweepResultUI").SweepMsgTimesBox.ConfirmButton.gameObject);
+            // Confirm comes back once the reveal has shown the rows and the finish effect.
+            SweepMsgTimesBoxUIController box = Ctrl<SweepMsgUIController>("PveInstanceLeveSweepResultUI").SweepMsgTimesBox;
+            RunUntil(() => box.SweepFinishedEffect.activeSelf && box.ConfirmButton.gameObject.activeSelf);
+            MainSceneTests.Click(box.ConfirmButton.gameObject);
             RunUntil(() => !MainSceneClient.IsRunning("SweepMsgBoxUITask"));
 
             MainSceneTests.Click(Levels.SweepButton.gameObject);
@@ -198,6 +201,10 @@ namespace Client.Tests
             SweepMsgBoxItemController firstRun = Ctrl<SweepMsgUIController>("PveInstanceLeveSweepResultUI").SweepMsgTimesBox.sweepBoxItemList[0];
             Assert.Equal("100", firstRun.GameMoneyValueLabel.text);
             Assert.Equal("0", Levels.ChallengeCountLabel.text);
+            box = Ctrl<SweepMsgUIController>("PveInstanceLeveSweepResultUI").SweepMsgTimesBox;
+            RunUntil(() => box.SweepFinishedEffect.activeSelf && box.ConfirmButton.gameObject.activeSelf);
+            MainSceneTests.Click(box.ConfirmButton.gameObject);
+            RunUntil(() => !MainSceneClient.IsRunning("SweepMsgBoxUITask"));
         }
 
         [Theory]
