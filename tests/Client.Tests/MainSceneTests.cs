@@ -32,7 +32,8 @@ namespace Client.Tests
         }
 
         /// <summary>
-        /// Logs "alice" in and runs until the main scene takes input; change alters her first.
+        /// Logs "alice" in and runs until the main scene takes input (its announcement closed); change
+        /// alters her first.
         /// </summary>
         internal void EnterMainScene(Action<Player> change = null)
         {
@@ -48,6 +49,16 @@ namespace Client.Tests
             LoginTests.RunUntil(() => LoginTests.Root("MainSceneUI") != null && Shown("MainSceneUI"));
             _ui = LoginTests.Root("MainSceneUI").GetComponentInChildren<MainSceneUIController>(true);
             LoginTests.RunUntil(() => _ui.BJNameLable.text == player.Name);
+            CloseAnnouncement();
+        }
+
+        /// <summary>
+        /// Closes the announcement that a returning player's main scene opens at login and waits on.
+        /// </summary>
+        internal static void CloseAnnouncement()
+        {
+            LoginTests.RunUntil(() => Shown("AnnouncementUI"));
+            Click(Child("AnnouncementUI", "MainUIButton"));
         }
 
         internal static bool Shown(string layerName)
@@ -237,6 +248,63 @@ namespace Client.Tests
             ClientConfigDataLoader loader = (ClientConfigDataLoader)LogicDataHelper.ConfigDataLoader;
             LoginTests.RunUntil(() => _ui.TitleAdvertiseText.text == loader.GetSystemAnnouncement(2).Content);
             LoginTests.RunUntil(() => _ui.TitleAdvertiseText.text == loader.GetSystemAnnouncement(3).Content);
+        }
+
+        [Fact]
+        public void AButtonAsksForItsSoundWithTheSoundOnAndNotWithItOff()
+        {
+            EnterMainScene();
+            LoginTests.RunUntil(() => !AudioManager.Instance.IsSoundPlaying());
+            PlayerPrefs.SetInt("GameSound", 0);
+            Click(_ui.DailyButton.gameObject);
+            MainSceneClient.Frames(2);
+            Assert.False(AudioManager.Instance.IsSoundPlaying());
+
+            PlayerPrefs.SetInt("GameSound", 1);
+            Click(_ui.DailyButton.gameObject);
+            LoginTests.RunUntil(() => AudioManager.Instance.IsSoundPlaying());
+        }
+
+        [Fact]
+        public void TheCharacterTalksALineOfTheTeamCardAfterItsPeriod()
+        {
+            EnterMainScene();
+            PlayerContext context = GameClient.instance.playerContext;
+            List<string> lines = context.GetCardInfoByBattleTeamIndex(context.CurrentSelectCardIndex).ConfCardInfo.TalkText;
+            LoginTests.RunUntil(() => lines.Contains(_ui.CharacterTalkLabel.text));
+        }
+
+        [Fact]
+        public void TheAnnouncementShowsAgainAtTheNextLogin()
+        {
+            EnterMainScene();
+            LoginTests.Restart();
+            Application.temporaryCachePath += "2";
+            LoginTests.Click(_login.StartClient("alice").EnterGameButton);
+            CloseAnnouncement();
+            ClientConfigDataLoader loader = (ClientConfigDataLoader)LogicDataHelper.ConfigDataLoader;
+            Assert.Equal(loader.GetSystemAnnouncement(4).Content, GameClient.instance.playerContext.proLoginAnnouncementInfo.Single().Content);
+        }
+
+        [Fact]
+        public void TheDailyKongfuRobActiveInstanceAndJuxianzhuangTasksGoToTheirScreens()
+        {
+            EnterMainScene();
+            var goTos = new[]
+            {
+                new { Task = "TaskItemKongfuRob", Layer = "KongfuRobUI" },
+                new { Task = "TaskItemActiveInstance", Layer = "ChuangWangBaoZangUI" },
+                new { Task = "TaskItemJuxianzhuangTask", Layer = "JuXianZhuangWeiRenUI" },
+            };
+            foreach (var g in goTos)
+            {
+                Click(_ui.DailyButton.gameObject);
+                Click(Child("DailyTaskUI", g.Task).GetComponent<DailyTaskListItemController>().GoToButton.gameObject);
+                LoginTests.RunUntil(() => Shown(g.Layer) && UITaskManager.Instance.GetUITask(g.Layer + "Task").state == TaskState.Running);
+
+                Click(Child(g.Layer, "ReturnButton"));
+                LoginTests.RunUntil(() => !Shown(g.Layer) && UITaskManager.Instance.GetUITask("MainSceneUITask").state == TaskState.Running);
+            }
         }
     }
 }

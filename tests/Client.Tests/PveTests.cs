@@ -62,6 +62,10 @@ namespace Client.Tests
                 {
                     MainSceneTests.Click(Ctrl<UIButton>("OpeningUI").gameObject);
                 }
+                if (MainSceneTests.Shown("AnnouncementUI"))
+                {
+                    MainSceneTests.Click(MainSceneTests.Child("AnnouncementUI", "MainUIButton"));
+                }
                 if (MainSceneClient.IsRunning("MainSceneUITask") && Ctrl<MainSceneUIController>("MainSceneUI") != null)
                 {
                     MainSceneTests.Click(Ctrl<MainSceneUIController>("MainSceneUI").PVEButton.gameObject);

@@ -51,6 +51,7 @@ namespace Client.Tests
             LoginTests.Click(_main._login.StartClient("alice").EnterGameButton);
             LoginTests.RunUntil(() => MainSceneTests.Shown("MainSceneUI"));
             _main._ui = LoginTests.Root("MainSceneUI").GetComponentInChildren<MainSceneUIController>(true);
+            MainSceneTests.CloseAnnouncement();
             ui = OpenSettings();
             Assert.False(ui.MusicToggle.value);
             Assert.True(ui.SoundToggle.value);
