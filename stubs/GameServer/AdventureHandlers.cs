@@ -14,7 +14,8 @@ namespace GameServer
     /// shows its text (the buffs, double honour) or moves the run one more point on or back. A
     /// won fight gives honour (FightHonour a star); honour buys the buffs offered at special way
     /// points (rows with content), whose boxes are claimed apart. A lost fight costs a reborn; with
-    /// none left, or at the last way point, the run ends and may be refreshed.
+    /// none left, or at the last way point, the run ends, counting for the daily adventure task, and
+    /// may be refreshed.
     /// </summary>
     public static class AdventureHandlers
     {
@@ -191,6 +192,10 @@ namespace GameServer
             {
                 info.State = (int)(info.RebornCountLeftNum > 0 ? AdventrueState.FightFail : AdventrueState.CompleteFail);
             }
+            if (info.State == (int)AdventrueState.CompleteFail)
+            {
+                MainSceneHandlers.OnDailyTaskProgress(session, DailyTaskType.Adventure, 1);
+            }
             session.Send(new AdventrueInfoNtf { Info = info });
         }
 
@@ -218,6 +223,7 @@ namespace GameServer
             if (loader.GetAdventrueLevelInfo(info.CurrentLevel + 1) == null)
             {
                 info.State = (int)AdventrueState.CompleteSuccess;
+                MainSceneHandlers.OnDailyTaskProgress(session, DailyTaskType.Adventure, 1);
             }
             else if (point != null && point.Content.Count > 0)
             {

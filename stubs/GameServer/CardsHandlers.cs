@@ -9,7 +9,7 @@ namespace GameServer
 {
     /// <summary>
     /// Each request changes the player only when every check passes. The player's data (info, cards,
-    /// items, PlayerCardsStateNtf) goes out before each ack.
+    /// items, PlayerCardsStateNtf, the main scene's figures) goes out before each ack.
     /// </summary>
     public static class CardsHandlers
     {
@@ -88,6 +88,7 @@ namespace GameServer
                 session.Send(player.ToCardListNtf());
                 session.Send(player.ToItemListNtf());
                 session.Send(player.ToCardsStateNtf());
+                session.Send(MainSceneHandlers.MakeMainSceneInfo(session.Server.Data, player));
                 session.Send(ack);
             });
         }

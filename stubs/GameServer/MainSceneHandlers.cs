@@ -228,9 +228,10 @@ namespace GameServer
         /// <summary>
         /// Fight power: the team cards' attack, defence and a tenth of their HP, summed. Red dots: the
         /// formation one while a team slot is free and a card is out of the team; the dao chang one
-        /// while its application is open and the player has not applied.
+        /// while its application is open and the player has not applied. Sent at login and after each
+        /// request of the Cards area, which may change the team.
         /// </summary>
-        private static PlayerMainSceneInfoNtf MakeMainSceneInfo(ServerData data, Player player)
+        public static PlayerMainSceneInfoNtf MakeMainSceneInfo(ServerData data, Player player)
         {
             Dictionary<int, ConfCardInfo> cards = data.LoadTable<int, ConfCardInfo>("CardInfo.json");
             List<ProCardInfo> team = player.GetTeamCards();

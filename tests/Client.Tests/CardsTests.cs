@@ -69,7 +69,7 @@ namespace Client.Tests
         }
 
         [Fact]
-        public void TheFirstCardPickAddsTheChosenCardToTheTeamOnce()
+        public void TheFirstCardPickAddsTheChosenCardToTheTeamOnceAndTheMainSceneShowsItsFightPower()
         {
             PlayerContext playerContext = LogIn();
             bool stopped = false;
@@ -81,6 +81,8 @@ namespace Client.Tests
             RunUntil(() => stopped && UITaskManager.Instance.GetUITask("MainSceneUITask") != null);
             Assert.True(playerContext.CardSelectOneInThreeFlag);
             Assert.Equal(7, playerContext.GetCardInfoByBattleTeamIndex(2).CardId);
+            MainSceneUIController mainScene = Screen<MainSceneUIController>("MainSceneUI");
+            RunUntil(() => mainScene.FightPowerValueLabel.text == "630");
 
             Assert.False(Run(new CardSelectReqNetTask(0)).isSuccess);
             Assert.Equal(1, Hero.Cards.Count(card => card.CardId == 7 || card.CardId == 6));

@@ -180,6 +180,32 @@ namespace Client.Tests
         }
 
         [Fact]
+        public void AnAdventureRunThatEndsCountsForItsDailyTask()
+        {
+            EnterMainScene();
+            ProAdventrueInfo run = AdventureHandlers.GetAdventure(_login._server);
+            run.State = (int)AdventrueState.GetReward;
+            run.CurrentLevel = 6;
+            run.CurrentEvent = (int)AdventrueEventType.MoveForward;
+            Click(_ui.DailyButton.gameObject);
+            Click(Child("DailyTaskUI", "TaskItemAdventure").GetComponent<DailyTaskListItemController>().GoToButton.gameObject);
+            LoginTests.RunUntil(() => Shown("AdventureUIPrefab") && Child("AdventureUIPrefab", "BattleWinRoot").activeInHierarchy);
+            Click(Child("AdventureUIPrefab", "ContinueAdventureButton"));
+            LoginTests.RunUntil(() => Shown("GetItemUI"));
+            Click(LoginTests.Root("GetItemUI").GetComponentInChildren<GetItemUIController>(true).ConfirmButton.gameObject);
+            LoginTests.RunUntil(() => Child("AdventureUIPrefab", "ActivityWinRoot").activeInHierarchy);
+            Click(Child("AdventureUIPrefab", "MainUIButton"));
+            LoginTests.RunUntil(() => !Shown("AdventureUIPrefab") && Shown("MainSceneUI"));
+
+            Click(_ui.DailyButton.gameObject);
+            DailyTaskListItemController adventure = Child("DailyTaskUI", "TaskItemAdventure").GetComponent<DailyTaskListItemController>();
+            Assert.Equal("1/1", adventure.ProgressLabel.text);
+            Click(adventure.GetAwardButton.gameObject);
+            LoginTests.RunUntil(() => Shown("GetItemUI") && Player.DailyTasks.Single(t => t.Type == (int)DailyTaskType.Adventure).RewardTaken);
+            Assert.Equal(5000 + 200, Player.GameMoney);
+        }
+
+        [Fact]
         public void EachButtonOpensItsScreenAndItsWayBackReturnsToTheMainScene()
         {
             EnterMainScene(player => player.Level = 10);
