@@ -90,7 +90,7 @@ namespace Client.Tests
         }
 
         [Fact]
-        public void ReloginReturnsToTheLoginScreen()
+        public void ReloginShowsTheLoginScreenAloneAndAnotherAccountStartsAFreshMainScene()
         {
             _main.EnterMainScene();
             SettingsUIController ui = OpenSettings();
@@ -99,6 +99,24 @@ namespace Client.Tests
             MainSceneTests.Click(ui.RLoginButton.gameObject);
             LoginTests.RunUntil(() => MainSceneTests.Shown("LoginUI"));
             Assert.Null(GameClient.instance.playerContext);
+            Assert.False(MainSceneTests.Shown("SettingsUI"));
+            Assert.False(MainSceneTests.Shown("MainSceneUI"));
+
+            _main._login.Dispose();
+            _main._login.StartServer("1.0.0");
+            Player bob = Player.Create("bob", _main._login._server.Data);
+            bob.UserGuideStep = 1;
+            bob.Level = 7;
+            _main._login._server.Player = bob;
+            LoginUIController login = LoginTests.Root("LoginUI").GetComponentInChildren<LoginUIController>(true);
+            LoginTests.Click(login.AccountNameButton);
+            login.AccountInput.value = "bob";
+            login.PasswardInput.value = "secret";
+            LoginTests.Click(login.LoginInputLoginButton);
+            LoginTests.RunUntil(() => MainSceneTests.Shown("MainSceneUI"));
+            MainSceneUIController main = LoginTests.Root("MainSceneUI").GetComponentInChildren<MainSceneUIController>(true);
+            LoginTests.RunUntil(() => main.BJNameLable.text == "bob");
+            Assert.Equal("7", main.LevelLable.text);
         }
     }
 }

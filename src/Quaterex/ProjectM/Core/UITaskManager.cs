@@ -22,10 +22,21 @@ namespace Quaterex.ProjectM.Core
 
         /// <summary>
         /// A task of that name that has not stopped gets onSetup and, when paused, is resumed. Otherwise a new
-        /// task is made, given onSetup and started. Returns the task.
+        /// task is made, given onSetup and started. Returns the task. Starting the login ends every other screen
+        /// task first: the session they show is over.
         /// </summary>
         public T StartUITask<T>(string name, Action<T> onSetup = null) where T : Task, new()
         {
+            if (typeof(T) == typeof(Quaterex.ProjectM.Tasks.LoginTask))
+            {
+                foreach (Task other in new List<Task>(_tasks.Values))
+                {
+                    if (!(other is T))
+                    {
+                        other.Stop();
+                    }
+                }
+            }
             Task existing;
             if (_tasks.TryGetValue(name, out existing) && existing.state != TaskState.Stopped && existing is T)
             {
