@@ -37,6 +37,7 @@ public class BuffEffectUIController : MonoBehaviour
     public void ShowBuffEffectUI(Camera _mainCamera, float _uiScreenScaleFactor, PMCharacterController _charCtrl, Quaterex.ProjectM.Config.ConfBufInfo _buffInfo)
     {
         mMainCamera = _mainCamera;
+        mTimer = 0;
         mScreenScaleFactor = _uiScreenScaleFactor;
         CharController = _charCtrl;
 
