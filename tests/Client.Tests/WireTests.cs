@@ -76,6 +76,24 @@ public class WireTests
         Assert.Null(ProtoHelper.DecodeMessage(block, this.provider));
     }
 
+    [Fact]
+    public void AReadThatFitsOnlyOnceTheDecodedBytesAreDroppedIsKept()
+    {
+        byte[][] frames = new[] { 20000, 64000, 50000 }.Select(size => ProtoHelper.EncodeMessage(new GuildSearchReq { StrSearch = new string('a', size) }, this.provider).ToArray()).ToArray();
+        MessageBlock block = new MessageBlock(0x20000);
+        block.Write(frames[0], frames[0].Length);
+        Assert.IsType<GuildSearchReq>(ProtoHelper.DecodeMessage(block, this.provider));
+        block.Crunch();
+        byte[] rest = frames[1].Concat(frames[2]).ToArray();
+        block.Write(rest, 60000);
+        Assert.Null(ProtoHelper.DecodeMessage(block, this.provider));
+        block.Crunch();
+        byte[] read = rest.Skip(60000).ToArray();
+        Assert.Equal(read.Length, block.Write(read, read.Length));
+        Assert.Equal(64000, Assert.IsType<GuildSearchReq>(ProtoHelper.DecodeMessage(block, this.provider)).StrSearch.Length);
+        Assert.Equal(50000, Assert.IsType<GuildSearchReq>(ProtoHelper.DecodeMessage(block, this.provider)).StrSearch.Length);
+    }
+
     [Theory]
     [InlineData(ProtoConst.MAX_PACKAGE_LENGTH + 1, 1101)]
     [InlineData(7, 1101)]

@@ -124,7 +124,10 @@ namespace Ice.LibClient
                     this.Peer.BeginReceive(@object.buffer, 0, 0x10000, SocketFlags.None, new AsyncCallback(this.RecvCallback), @object);
                     this.State = ConnectionState.ESTABLISHED;
                     CCMSGConnectionReady item = new CCMSGConnectionReady();
-                    this.RecvQueue.Enqueue(item);
+                    lock (this.RecvQueue)
+                    {
+                        this.RecvQueue.Enqueue(item);
+                    }
                     return;
                 }
             }
@@ -453,6 +456,13 @@ namespace Ice.LibClient
             Debug.Assert(objArray2);
             object[] objArray3 = new object[] { dataBlock.Length >= dataLen };
             Debug.Assert(objArray3);
+            if ((dataLen > this.Space) && (this._rdPtr != 0))
+            {
+                int length = this.Length;
+                Array.Copy(this._cache, this._rdPtr, this._cache, 0, length);
+                this._rdPtr = 0;
+                this._wrPtr = length;
+            }
             // Writes nothing and returns 0 when the data does not fit; a partial block is never
             // written.
             if (dataLen > this.Space)
