@@ -49,6 +49,10 @@ namespace Quaterex.ProjectM.BattleSimulater.Process
 		internal override void OnStart()
 		{
 			m_movedDistance = 0;
+			m_startMove = false;
+			m_moveEnd = false;
+			m_moveEndPassTime = 0;
+			OnHitCount = 0;
 			// Both values are read on every start, so config changes apply to the next charge.
 			m_chargeSpeed = LogicDataHelper.ConfigDataLoader.GetConfigableConst(ConfigableConstId.ChargeSpeed).Value;
 			m_xAbsMax = LogicDataHelper.ConfigDataLoader.GetConfigableConst(ConfigableConstId.ChargeXMax).Value;
