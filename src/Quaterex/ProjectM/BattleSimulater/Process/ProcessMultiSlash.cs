@@ -34,7 +34,7 @@ namespace Quaterex.ProjectM.BattleSimulater.Process
 					break;
 				}
 
-				if (i > 0 && m_processData.EventList[i].EventType != ProcessEventType.OnEnd)
+				if (i > 0 && m_processData.EventList[i].EventType == ProcessEventType.OnEnd)
 				{
 					bValid = true;
 					break;
