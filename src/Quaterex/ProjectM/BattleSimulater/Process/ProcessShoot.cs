@@ -22,7 +22,7 @@ namespace Quaterex.ProjectM.BattleSimulater.Process
 			// ProjectMException.
 			try
 			{
-				if (m_processData.EventList.Count != 1 && m_processData.EventList[0].EventType != ProcessEventType.OnHit && m_processData.EventList[0].Index != 0)
+				if (m_processData.EventList.Count != 1 || m_processData.EventList[0].EventType != ProcessEventType.OnHit || m_processData.EventList[0].Index != 0)
 				{
 					throw new ProjectMException("检查ProcessData错误，Type: ProcessShoot, Reason: 该类型的ProcessData只能有一个event，且event类型必须为OnHit, Index必须为0");
 				}
