@@ -378,10 +378,9 @@ namespace Quaterex.ProjectM.BattleSimulater.Skill
 
         protected void StartProcess(ProcessBase process)
         {
-            // OnStart runs before the process is added to either list. Any OnProcessStart or
-            // OnProcessEnd callback fired from inside OnStart therefore sees the lists without
+            // The process is added to its list before OnStart runs. Any OnProcessStart or
+            // OnProcessEnd callback fired from inside OnStart therefore sees the lists with
             // this process.
-            process.OnStart();
             if (process.IsGlobal())
             {
                 m_globalProcessList.Add(process);
@@ -390,6 +389,7 @@ namespace Quaterex.ProjectM.BattleSimulater.Skill
             {
                 m_processList.Add(process);
             }
+            process.OnStart();
         }
 
         protected ProcessBase CreateCastingProcess()
@@ -632,9 +632,9 @@ namespace Quaterex.ProjectM.BattleSimulater.Skill
             private void CalcTargetsAll()
             {
                 if (m_confActiveSkillInfo.Target2Friend)
-                    m_targetList.AddRange(m_battle.GetTeamActorList(m_ownerFightActor.TeamId));
+                    m_targetList.AddRange(m_battle.GetTeamActorList(m_ownerFightActor.TeamId).FindAll(elem => !elem.IsDead));
                 else
-                    m_targetList.AddRange(m_battle.GetTeamActorList(m_ownerFightActor.EnemyTeamId));
+                    m_targetList.AddRange(m_battle.GetTeamActorList(m_ownerFightActor.EnemyTeamId).FindAll(elem => !elem.IsDead));
                 SortTargetList(m_targetList);
                 ClipTargetList(m_targetList);
             }
