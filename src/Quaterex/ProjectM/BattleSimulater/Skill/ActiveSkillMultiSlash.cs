@@ -38,6 +38,7 @@ namespace Quaterex.ProjectM.BattleSimulater.Skill
             // start logic is skipped here.
             if (!ActiveSkillOnStartImpl(direction, preferTarget))
                 return false;
+            m_hitCountCurr = 0;
             ProcessMultiSlash p = ProcessFactory.CreateProcess(m_ownerFightActor, this, FightProcessType.MultiSlash, null) as ProcessMultiSlash;
             // The process aims at the first stored target, or null when the list is empty.
             p.TargetActor = TargetCtxx.GetTargetsStored().Count == 0 ? null : TargetCtxx.GetTargetsStored()[0];
