@@ -205,10 +205,10 @@ namespace Quaterex.ProjectM.ConfigDataLoader
         private Dictionary<int, ConfKongfuReformTemplate> m_KongfuReformTemplateMap;
 
         //ArenaFightStaticReward信息表
-        private Dictionary<int, ConfArenaFightStaticReward> m_ArenaFightStaticRewardMap;
+        private Dictionary<int, ConfArenaFightStaticReward> m_ArenaFightStaticRewardMap = new Dictionary<int, ConfArenaFightStaticReward>();
 
         //KongfuFightStaticReward信息表
-        private Dictionary<int, ConfKongfuFightStaticReward> m_KongfuFightStaticRewardMap;
+        private Dictionary<int, ConfKongfuFightStaticReward> m_KongfuFightStaticRewardMap = new Dictionary<int, ConfKongfuFightStaticReward>();
 
         //ConfProfessionSkillBall信息表
         private Dictionary<ProfessionType, ConfProfessionSkillBall> m_ProfessionSkillBallMap;
