@@ -31,12 +31,12 @@ namespace Quaterex.ProjectM.ConfigDataLoader
         }
 
         /// <summary>
-        /// Hashes with the object's own GetHashCode, not with its text form.
+        /// Hashes with the text form, so keys judged equal by Equals get the same hash.
         /// </summary>
         public int GetHashCode(T obj)
         {
             // A null obj throws NullReferenceException here.
-            return obj.GetHashCode();
+            return obj.ToString().GetHashCode();
         }
     }
 }
