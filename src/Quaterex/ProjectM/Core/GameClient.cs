@@ -298,7 +298,9 @@ namespace Quaterex.ProjectM.Core
                     catch (System.Runtime.Serialization.SerializationException e)
                     {
                         UnityEngine.Debug.LogError("InitlizeForGameStartForConfigureData Failed to Deserialize. Reason: " + e.Message);
-                        throw;
+                        configLoader = new ConfigDataLoader.ClientConfigDataLoader("/DataRoot/ConfigData/");
+                        LogicData.LogicDataHelper.ConfigDataLoader = configLoader;
+                        UpdateconfigDataSerializedSeq(downloadSeq - 1);
                     }
                     finally
                     {
