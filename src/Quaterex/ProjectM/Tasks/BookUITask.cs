@@ -244,15 +244,14 @@ namespace Quaterex.ProjectM.Tasks
         private void UpdateCardDataToView(int pageIndex)
         {
             int itemMaxCount = GetPageMaxCountByType(ItemType.Card);
-            // With zero items the page count is 0, so an index at or past it clamps to -1. The
-            // negative branch is not reached in that case, and the page list built for -1 starts
-            // at index -18 and ends at Math.Min(0, 0), so the loop runs no times and the page
-            // comes out empty.
+            // With zero items the page count is 0, so an index at or past it clamps to page 0.
+            // The page list built for page 0 starts at index 0 and ends at Math.Min(18, 0), so
+            // the loop runs no times and the page comes out empty.
             if (pageIndex >= itemMaxCount)
             {
                 // Clamping keeps a swipe past either end on the first or last page, e.g. with 3
                 // pages a swipe from page 2 by +1 asks for 3 and stays at 2.
-                _currCardPageIndex = itemMaxCount - 1;
+                _currCardPageIndex = Math.Max(itemMaxCount - 1, 0);
             }
             else if (pageIndex < 0)
             {
@@ -274,7 +273,7 @@ namespace Quaterex.ProjectM.Tasks
             int itemMaxCount = GetPageMaxCountByType(ItemType.Kongfu);
             if (pageIndex >= itemMaxCount)
             {
-                _currKongfuPageIndex = itemMaxCount - 1;
+                _currKongfuPageIndex = Math.Max(itemMaxCount - 1, 0);
             }
             else if (pageIndex < 0)
             {
@@ -296,7 +295,7 @@ namespace Quaterex.ProjectM.Tasks
             int itemMaxCount = GetPageMaxCountByType(ItemType.Equip);
             if (pageIndex >= itemMaxCount)
             {
-                _currEquipPageIndex = itemMaxCount - 1;
+                _currEquipPageIndex = Math.Max(itemMaxCount - 1, 0);
             }
             else if (pageIndex < 0)
             {
@@ -683,8 +682,9 @@ namespace Quaterex.ProjectM.Tasks
                 return;
             }
 
-            // Page turns do not call OnUserGuideEnd, so a guide in progress survives swiping.
+            // Page turns call OnUserGuideEnd, so a page switch ends a guide in progress.
             PMCommonUtility.PlaySoundWithID(@"HandbookButton");
+            OnUserGuideEnd();
 
             //计算页面index
             switch (_bookItemType)
