@@ -155,9 +155,9 @@ namespace Quaterex.ProjectM.Tasks
 		// @ 网络处理流程
 		void OnCardSetLockAck(CardSetLockAck msg)
 		{
-			// Any lock ack counts as success here, because its result field is never read; callers
-			// needing the outcome must inspect Msg.
-			isSuccess = true;
+			// Only Result equal to zero counts as success; callers can still inspect Msg for the
+			// code.
+			isSuccess = msg.Result == 0;
             Msg = msg;
 
 			Stop();
