@@ -548,10 +548,9 @@ namespace Quaterex.ProjectM.Tasks
 
             if (GameClient.instance.preferences.WorkWithPlatformSDK)
             {
-                BlockUIInput();
-
                 if (SDKManager.instance.Inited)
                 {
+                    BlockUIInput();
                     SDKManager.instance.SwitchAccount();
                 }
                 else
