@@ -346,14 +346,13 @@ namespace Quaterex.ProjectM.Tasks{
 		}
 
 		/// <summary>
-		/// True only when the five layers and the dynamic card resources have all loaded. The
-		/// rename layer is not waited for.
+		/// True only when the six layers and the dynamic card resources have all loaded.
 		/// </summary>
 		private bool CheckLoadResComplete()
 		{
 			bool loaded = _bgLayer.isLoaded &&  _mainSceneUILayer.isLoaded 
 				&& _characterShowLayer.isLoaded && _cardSpriteLoadFinished && _playerInfoUILayer.isLoaded
-				&& _dailyTaskUILayer.isLoaded;
+				&& _dailyTaskUILayer.isLoaded && _renameUILayer.isLoaded;
 			return loaded;
 		}
 
@@ -531,22 +530,23 @@ namespace Quaterex.ProjectM.Tasks{
 			else if (!needNewUserGuide && GameClient.instance.playerContext.canShowAnnouncement)
 			{
 				_blockUIInput = true;
-				// With no announcement entries, the method returns here with input still blocked.
-				// The new-tag, first recharge and dao chang updates below are skipped on this
-				// path.
+				// With no announcement entries, input is unblocked and no announcement is shown.
+				// The new-tag, first recharge and dao chang updates below still run.
 				if (GameClient.instance.playerContext.proLoginAnnouncementInfo.Count <= 0)
 				{
-					return;
+					_blockUIInput = false;
 				}
-
-				UITaskManager.Instance.StartUITask<AnnouncementUITask>(typeof(AnnouncementUITask).Name,
-				                                                       delegate (AnnouncementUITask task) {
-					task.SetupForStart( delegate() 
-					                   {
-						GameClient.instance.playerContext.canShowAnnouncement = false;
-						_blockUIInput = false;
+				else
+				{
+					UITaskManager.Instance.StartUITask<AnnouncementUITask>(typeof(AnnouncementUITask).Name,
+					                                                       delegate (AnnouncementUITask task) {
+						task.SetupForStart( delegate() 
+						                   {
+							GameClient.instance.playerContext.canShowAnnouncement = false;
+							_blockUIInput = false;
+						});
 					});
-				});
+				}
 			}
 
 			UpdateNewEventTag();
