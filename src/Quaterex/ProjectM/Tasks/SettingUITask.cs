@@ -406,11 +406,15 @@ namespace Quaterex.ProjectM.Tasks
                 }
                 else
                 {
-                    // On a relogin failure Msg may never have been set, so it is checked before
-                    // Msg.Result is read.
+                    // On a relogin or network failure Msg may never have been set, so it is checked
+                    // before Msg.Result is read.
                     if (returnTask.isRelogin)
                     {
                         TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFailRelogin").Value, 2);
+                    }
+                    else if (returnTask.Msg == null)
+                    {
+                        TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo("CouponErrorUnkonwn", "CouponErrorUnkonwn").Value, 2);
                     }
                     else
                     {
