@@ -102,8 +102,8 @@ internal class QuaterexScreenStack
       }
       if (layer.uiCamera != null)
       {
-        // Subtracting (-offsetX, offsetY) moves the camera by +offsetX in x and by -offsetY in y.
-        layer.uiCamera.transform.localPosition -= new Vector3(-offsetX, offsetY, 0);
+        // Subtracting (offsetX, offsetY) moves the camera by -offsetX in x and by -offsetY in y.
+        layer.uiCamera.transform.localPosition -= new Vector3(offsetX, offsetY, 0);
       }
 
       // Depth follows list order just above the UI camera. With a UI depth of 5, item 0 gets 6 and
