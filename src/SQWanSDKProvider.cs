@@ -238,7 +238,7 @@ public class SQWanSDKProvider : MonoBehaviour, ISDKProvider
 
     private void OnSDKAdPageBackNCB(string msg)
     {
-        Debug.WriteLine("SQWanSDKProvider::OnSDKAdPageBack");
+        Debug.Log("SQWanSDKProvider::OnSDKAdPageBack");
         SDKManager.instance.OnAppReturn();
     }
 
