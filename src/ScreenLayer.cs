@@ -125,7 +125,7 @@ public abstract class QuaterexScreenLayer : MonoBehaviour
       if (_cameraDepth == 0)
       {
         layerCamera.depth = _cameraDepth;
-        if (!mountTrans.gameObject.activeSelf)
+        if (!mountTrans.gameObject.activeSelf && this.visible)
         {
           mountTrans.gameObject.SetActive(true);
         }
@@ -136,7 +136,7 @@ public abstract class QuaterexScreenLayer : MonoBehaviour
       else
       {
         layerCamera.depth = _cameraDepth;
-        if (!mountTrans.gameObject.activeSelf)
+        if (!mountTrans.gameObject.activeSelf && this.visible)
         {
           mountTrans.gameObject.SetActive(true);
         }
