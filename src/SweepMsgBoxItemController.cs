@@ -169,9 +169,14 @@ public class SweepMsgBoxItemController : UIControllerBase
             return;
         }
 
-        // Only active slots are animated; with none active the loop never runs and
-        // AllTweensFinished stays false.
+        // Only active slots are animated; with none active there is nothing to play, so the
+        // row is flagged as finished at once.
         List<TweenScale> itemTweens = GetValidItemTweens();
+        if (itemTweens.Count == 0)
+        {
+            AllTweensFinished = true;
+            return;
+        }
         for (int i = 0; i < itemTweens.Count; i++)
         {
             TweenScale currTween = itemTweens[i];

@@ -352,8 +352,7 @@ public class SweepMsgTimesBoxUIController : UIControllerBase
             }
             yield return new WaitForSeconds(delay1);
             item.StartDropItemEffect();
-            // Waits for this row's items before moving on; a row whose item slots are all inactive
-            // keeps this loop waiting.
+            // Waits for this row's items before moving on.
             while (!item.AllTweensFinished)
             {
                 yield return new WaitForSeconds(0.01f);
