@@ -238,9 +238,8 @@ public class SweepMsgTimesBoxUIController : UIControllerBase
 
         for (int i = 0; i < robInfoList.Count; i++)
         {
-            // RandomDrop is counted here before the later null check, so a null list throws on
-            // this line.
-            SweepMsgBoxItemController currPrefabRef = robInfoList[i].DropInfo.RandomDrop.Count == 0 ? ItemRootForNoDropItem : ItemRootForExistDropItem;
+            // Rows with neither a fragment nor a random drop use the shorter template.
+            SweepMsgBoxItemController currPrefabRef = (robInfoList[i].KongfuFragment.Num == 0 && (robInfoList[i].DropInfo.RandomDrop == null || robInfoList[i].DropInfo.RandomDrop.Count == 0)) ? ItemRootForNoDropItem : ItemRootForExistDropItem;
             float additionalOffset = prevControllerRef == null
                                     ? 0
                                     : -(prevControllerRef.GetItemHeight() / 2f + currPrefabRef.GetItemHeight() / 2f + distanceBetweenItems);
