@@ -182,8 +182,9 @@ public class UCSDKProvider : MonoBehaviour, ISDKProvider
         }
         else
         {
-            // Other failure codes never reach SDKManager.
+            // Other failure codes are reported to SDKManager as Cancel so the login flow can end.
             Debug.Log("UCSDKProvider::OnSDKLoginEnd    LoginFail");
+            SDKManager.instance.OnSDKLoginEnd((int)SDKManager.SDKLoginRet.Cancel, string.Empty, string.Empty);
         }
     }
 
