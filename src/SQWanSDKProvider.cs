@@ -150,11 +150,12 @@ public class SQWanSDKProvider : MonoBehaviour, ISDKProvider
         string uid = null;
         string token = null;
         string[] paraments = msg.Split(':');
-        // On "0", and on any unlisted code, SDKManager is never told the login ended, so anything
-        // waiting on OnSDKLoginEnd keeps waiting.
+        // "0" is reported to SDKManager as Cancel so the login flow can end. On any unlisted code,
+        // SDKManager is never told the login ended.
         if (paraments[0] == "0")
         {
             Debug.LogError("SQWanSDKProvider::OnSDKLoginEndNCB    LoginFail " + msg);
+            SDKManager.instance.OnSDKLoginEnd((int)SDKManager.SDKLoginRet.Cancel, string.Empty, string.Empty);
         }
         else if (paraments[0] == "1")
         {

@@ -88,7 +88,7 @@ namespace Client.Tests
         [InlineData("IOSTBSDKProvider", "OnSDKLoginEnd", "userId=u7&sessionId=s7", "login -1 u7 ?uid=u7&token=s7")]
         [InlineData("SQWanSDKProvider", "OnSDKLoginEndNCB", "1:t8:u8", "login 0 u8 ?token=t8")]
         [InlineData("SQWanSDKProvider", "OnSDKLoginEndNCB", "-1", "login 1  ?token=")]
-        [InlineData("SQWanSDKProvider", "OnSDKLoginEndNCB", "0:failed", null)]
+        [InlineData("SQWanSDKProvider", "OnSDKLoginEndNCB", "0:failed", "login 1  ")]
         [InlineData("SQWanSDKProvider", "OnSDKRechargeEndNCB", "0:not logged in", "recharge NotLogin")]
         [InlineData("SQWanSDKProvider", "OnSDKRechargeEndNCB", "7", "recharge OthersError")]
         [InlineData("IOSCMGESDKProvider", "OnSDKPaymentEnd", "result=2", "recharge Submitted")]
