@@ -117,11 +117,11 @@ namespace Ice.LibClient
                 if (this._connectProc.EndInvoke(result))
                 {
                     this.RecvCache = new MessageBlock(0x20000);
-                    RecvStateObject @object = new RecvStateObject();
-                    @object.workSocket = this.Peer;
+                    RecvStateObject state = new RecvStateObject();
+                    state.workSocket = this.Peer;
                     // The per-read size of 0x10000 bytes is half of the 0x20000-byte cache, so a
                     // full read still fits when about 64 KB of a partial message is waiting.
-                    this.Peer.BeginReceive(@object.buffer, 0, 0x10000, SocketFlags.None, new AsyncCallback(this.RecvCallback), @object);
+                    this.Peer.BeginReceive(state.buffer, 0, 0x10000, SocketFlags.None, new AsyncCallback(this.RecvCallback), state);
                     this.State = ConnectionState.ESTABLISHED;
                     CCMSGConnectionReady item = new CCMSGConnectionReady();
                     lock (this.RecvQueue)
@@ -134,10 +134,10 @@ namespace Ice.LibClient
             catch
             {
             }
-            CCMSGConnectionFailure failure2 = new CCMSGConnectionFailure();
+            CCMSGConnectionFailure failure = new CCMSGConnectionFailure();
             lock (this.RecvQueue)
             {
-                this.RecvQueue.Enqueue(failure2);
+                this.RecvQueue.Enqueue(failure);
             }
             this.State = ConnectionState.CLOSED;
         }
@@ -160,8 +160,7 @@ namespace Ice.LibClient
             {
                 if (this.RecvQueue.Count > 0)
                 {
-                    object obj2 = this.RecvQueue.Dequeue();
-                    return obj2;
+                    return this.RecvQueue.Dequeue();
                 }
                 return null;
             }
@@ -194,25 +193,25 @@ namespace Ice.LibClient
             RecvStateObject asyncState = result.AsyncState as RecvStateObject;
             try
             {
-                int num = asyncState.workSocket.EndReceive(result);
-                if (num > 0)
+                int received = asyncState.workSocket.EndReceive(result);
+                if (received > 0)
                 {
-                    this.RecvCache.Write(asyncState.buffer, num);
+                    this.RecvCache.Write(asyncState.buffer, received);
                     // Decodes every complete message now buffered; one read can hold several
                     // messages or only part of one.
                     while (true)
                     {
-                        object obj2 = ProtoHelper.DecodeMessage(this.RecvCache, this.Provider);
+                        object message = ProtoHelper.DecodeMessage(this.RecvCache, this.Provider);
                         // A null result ends the loop. Leftover bytes stay in the cache, are
                         // compacted here and are completed by later reads.
-                        if (obj2 == null)
+                        if (message == null)
                         {
                             this.RecvCache.Crunch();
                             break;
                         }
                         lock (this.RecvQueue)
                         {
-                            this.RecvQueue.Enqueue(obj2);
+                            this.RecvQueue.Enqueue(message);
                         }
                     }
                     // The receive is only re-armed after a read of more than zero bytes. A
@@ -250,10 +249,10 @@ namespace Ice.LibClient
             SendStateObject asyncState = result.AsyncState as SendStateObject;
             try
             {
-                int num = asyncState.workSocket.EndSend(result);
+                int sent = asyncState.workSocket.EndSend(result);
                 // A short send counts as a failure. It queues CCMSGConnectionSendFailure and then
                 // breaks the connection below.
-                if (num != asyncState.messageSize)
+                if (sent != asyncState.messageSize)
                 {
                     throw new Exception("The result of EndSend is not correct");
                 }
@@ -291,7 +290,7 @@ namespace Ice.LibClient
             }
             else if (vMsg == null)
             {
-                Debug.WriteLine(string.Format("SendMessage Error:vMsg is null", new object[0]));
+                Debug.WriteLine("SendMessage Error:vMsg is null");
             }
             else
             {
@@ -408,8 +407,7 @@ namespace Ice.LibClient
         /// </summary>
         public MemoryStream GetStream(int dataLen)
         {
-            object[] cond = new object[] { dataLen <= this.Length };
-            Debug.Assert(cond);
+            Debug.Assert(dataLen <= this.Length);
             MemoryStream stream = new MemoryStream(this._cache, this._rdPtr, dataLen, false);
             this._rdPtr += dataLen;
             return stream;
@@ -421,8 +419,7 @@ namespace Ice.LibClient
         /// </summary>
         public int PeekInt32()
         {
-            object[] cond = new object[] { this.Length >= 4 };
-            Debug.Assert(cond);
+            Debug.Assert(this.Length >= 4);
             return BitConverter.ToInt32(this._cache, this._rdPtr);
         }
 
@@ -431,9 +428,9 @@ namespace Ice.LibClient
         /// </summary>
         public int ReadInt32()
         {
-            int num = BitConverter.ToInt32(this._cache, this._rdPtr);
+            int value = BitConverter.ToInt32(this._cache, this._rdPtr);
             this._rdPtr += 4;
-            return num;
+            return value;
         }
 
         /// <summary>
@@ -443,19 +440,15 @@ namespace Ice.LibClient
         public int ReadPtr(int ahOffset)
         {
             this._rdPtr += ahOffset;
-            object[] cond = new object[] { (this._rdPtr >= 0) && (this._rdPtr <= this._wrPtr) };
-            Debug.Assert(cond);
+            Debug.Assert((this._rdPtr >= 0) && (this._rdPtr <= this._wrPtr));
             return this._rdPtr;
         }
 
         public int Write(byte[] dataBlock, int dataLen)
         {
-            object[] cond = new object[] { dataBlock != null };
-            Debug.Assert(cond);
-            object[] objArray2 = new object[] { dataLen > 0 };
-            Debug.Assert(objArray2);
-            object[] objArray3 = new object[] { dataBlock.Length >= dataLen };
-            Debug.Assert(objArray3);
+            Debug.Assert(dataBlock != null);
+            Debug.Assert(dataLen > 0);
+            Debug.Assert(dataBlock.Length >= dataLen);
             if ((dataLen > this.Space) && (this._rdPtr != 0))
             {
                 int length = this.Length;
@@ -609,42 +602,42 @@ namespace Quaterex.ProjectM.LogicData
         /// </summary>
         public int GetPropertiesById(PropertiesId propertiesId)
         {
-            int num = 0;
+            int value = 0;
             switch (propertiesId)
             {
                 case PropertiesId.HPAdd:
-                    num = this.ConfEquipInfo.InitPropertiesHP + (this.GrowsTemplateConf.PropertiesHPGrows * (int) this.EnhanceLevel);
+                    value = this.ConfEquipInfo.InitPropertiesHP + (this.GrowsTemplateConf.PropertiesHPGrows * (int) this.EnhanceLevel);
                     if (this.ReformInfo != null)
                     {
-                        num += this.ReformInfo.HP;
+                        value += this.ReformInfo.HP;
                     }
                     break;
 
                 case PropertiesId.AttackAdd:
-                    num = this.ConfEquipInfo.InitPropertiesAttack + (this.GrowsTemplateConf.PropertiesAttackGrows * (int) this.EnhanceLevel);
+                    value = this.ConfEquipInfo.InitPropertiesAttack + (this.GrowsTemplateConf.PropertiesAttackGrows * (int) this.EnhanceLevel);
                     if (this.ReformInfo != null)
                     {
-                        num += this.ReformInfo.Attack;
+                        value += this.ReformInfo.Attack;
                     }
                     break;
 
                 case PropertiesId.DamageRecvAdd:
-                    num = 0;
+                    value = 0;
                     if (this.ReformInfo != null)
                     {
-                        num += this.ReformInfo.DamageRecvAdd;
+                        value += this.ReformInfo.DamageRecvAdd;
                     }
                     break;
 
                 case PropertiesId.DamageAdd:
-                    num = 0;
+                    value = 0;
                     if (this.ReformInfo != null)
                     {
-                        num += this.ReformInfo.DamageAdd;
+                        value += this.ReformInfo.DamageAdd;
                     }
                     break;
             }
-            return num;
+            return value;
         }
 
         public int AttackAdd
@@ -745,23 +738,23 @@ namespace Quaterex.ProjectM.LogicData
         /// </summary>
         public int GetEnhancePropertiesById(PropertiesId propertiesId)
         {
-            int num = 0;
+            int value = 0;
             if (this.GrowsTemplateConf != null)
             {
                 if (this.GrowsTemplateConf.PropertiesId1 == propertiesId)
                 {
-                    num += (int) (this.GrowsTemplateConf.PropertiesValueInit1 + (this.GrowsTemplateConf.PropertiesValueGrow1 * this.EnhanceLevel));
+                    value += (int) (this.GrowsTemplateConf.PropertiesValueInit1 + (this.GrowsTemplateConf.PropertiesValueGrow1 * this.EnhanceLevel));
                 }
                 if (this.GrowsTemplateConf.PropertiesId2 == propertiesId)
                 {
-                    num += (int) (this.GrowsTemplateConf.PropertiesValueInit2 + (this.GrowsTemplateConf.PropertiesValueGrow2 * this.EnhanceLevel));
+                    value += (int) (this.GrowsTemplateConf.PropertiesValueInit2 + (this.GrowsTemplateConf.PropertiesValueGrow2 * this.EnhanceLevel));
                 }
                 if (this.GrowsTemplateConf.PropertiesId3 == propertiesId)
                 {
-                    num += (int) (this.GrowsTemplateConf.PropertiesValueInit3 + (this.GrowsTemplateConf.PropertiesValueGrow3 * this.EnhanceLevel));
+                    value += (int) (this.GrowsTemplateConf.PropertiesValueInit3 + (this.GrowsTemplateConf.PropertiesValueGrow3 * this.EnhanceLevel));
                 }
             }
-            return num;
+            return value;
         }
 
         /// <summary>
@@ -769,9 +762,7 @@ namespace Quaterex.ProjectM.LogicData
         /// </summary>
         public int GetPropertiesById(PropertiesId propertiesId)
         {
-            int num = 0;
-            num += this.GetEnhancePropertiesById(propertiesId);
-            return (num + this.GetReformPropertiesById(propertiesId));
+            return this.GetEnhancePropertiesById(propertiesId) + this.GetReformPropertiesById(propertiesId);
         }
 
         /// <summary>
@@ -780,20 +771,20 @@ namespace Quaterex.ProjectM.LogicData
         /// </summary>
         public int GetReformPropertiesById(PropertiesId propertiesId)
         {
-            int num = 0;
+            int value = 0;
             if ((propertiesId == PropertiesId.HPAdd) && (this.ReformLevel > 0))
             {
-                num += this.ConfKongfuInfo.ReformPropertiesGrowHP * (int) this.ReformLevel;
+                value += this.ConfKongfuInfo.ReformPropertiesGrowHP * (int) this.ReformLevel;
             }
             if ((propertiesId == PropertiesId.AttackAdd) && (this.ReformLevel > 0))
             {
-                num += this.ConfKongfuInfo.ReformPropertiesGrowAttack * (int) this.ReformLevel;
+                value += this.ConfKongfuInfo.ReformPropertiesGrowAttack * (int) this.ReformLevel;
             }
             if ((propertiesId == PropertiesId.DefendAdd) && (this.ReformLevel > 0))
             {
-                num += this.ConfKongfuInfo.ReformPropertiesGrowDefence * (int) this.ReformLevel;
+                value += this.ConfKongfuInfo.ReformPropertiesGrowDefence * (int) this.ReformLevel;
             }
-            return num;
+            return value;
         }
 
         public int AttackAdd
