@@ -31,7 +31,7 @@ public class BookUIPageRootController : UIControllerBase
     /// This rebuilds the row. Old copies are destroyed and the selection is forgotten, so the next
     /// SetSelectedPoint sets every point.
     /// </summary>
-    public void InitPagePointGroup(int num)
+    public void InitPagePointGroup(int pointCount)
     {
         foreach (BookUIPagePointItemController controller in _pagePointList)
         {
@@ -46,22 +46,22 @@ public class BookUIPageRootController : UIControllerBase
         PagePoint.gameObject.SetActive(true);
 
         float curr = 0;
-        // The row is centred on the template's x with step = width + gap. With odd num the middle
-        // point sits on that x: for num 3 and step 30, the points are at -30, 0 and 30. With even
-        // num the centre falls between two points: for num 4, -45, -15, 15 and 45.
-        if ( (num & 1) == 1)
+        // The row is centred on the template's x with step = width + gap. With odd pointCount the middle
+        // point sits on that x: for pointCount 3 and step 30, the points are at -30, 0 and 30. With even
+        // pointCount the centre falls between two points: for pointCount 4, -45, -15, 15 and 45.
+        if ( (pointCount & 1) == 1)
         {
             curr = PagePoint.transform.localPosition.x
-                - (PagePoint.GetItemWidth() + distanceBetweenItems) * (num / 2);
+                - (PagePoint.GetItemWidth() + distanceBetweenItems) * (pointCount / 2);
         }
         else
         {
             curr = PagePoint.transform.localPosition.x
-                - (PagePoint.GetItemWidth() + distanceBetweenItems) * (num / 2 - 1)
+                - (PagePoint.GetItemWidth() + distanceBetweenItems) * (pointCount / 2 - 1)
                 - (PagePoint.GetItemWidth() / 2.0f + distanceBetweenItems / 2.0f);
         }
 
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < pointCount; i++)
         {
             GameObject go = Instantiate(PagePoint.gameObject) as GameObject;
             go.transform.parent = PagePoint.transform.parent;

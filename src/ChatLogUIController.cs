@@ -106,8 +106,7 @@ public class ChatLogUIController : UIControllerBase
         {
             while (chatLogItemUICtrls.Count > ChatLogMaxLength)
             {
-                var dequeueCtrl = chatLogItemUICtrls.Dequeue();
-                FreeChatLogUICtrl(dequeueCtrl);
+                FreeChatLogUICtrl(chatLogItemUICtrls.Dequeue());
             }
         }
 
@@ -196,7 +195,6 @@ public class ChatLogUIController : UIControllerBase
 
     private int GetLabeHeight(ChatLogItemUIController itemCtrl)
     {
-        int hight = 0;
         var chatlog = itemCtrl.GetComponent<UILabel>();
         if (chatlog != null)
         {
@@ -204,7 +202,7 @@ public class ChatLogUIController : UIControllerBase
             itemCtrl.GetComponent<BoxCollider>().size = new Vector2(702, chatlog.height + ChatLogLabelLineSpacing);
             return chatlog.height + ChatLogLabelLineSpacing;
         }
-        return hight;
+        return 0;
     }
 
     void ClearChatLogs()

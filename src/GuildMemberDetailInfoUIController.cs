@@ -48,11 +48,10 @@ public class GuildMemberDetailInfoUIController : UIControllerBase
         GuildMemberManageUIRoot.EventOnPromotionButtonClick += OnPromotionButtonClick;
     }
     internal void SetGuildMemberDetailInfo(ProGuildMemberInfo proGuildMemberInfo, Dictionary<string, SpriteInfo> spriteDict) {
-        int cardid = proGuildMemberInfo.BattleTeamCardId;
         string spriteName = null;
-        string atlasName = null;
+        string bigIconName = null;
         // The card's icon is looked up by the card id; a null sprite name means no icon was found.
-        PlayerContext.GetDetailIconPicFromCardID(cardid, out spriteName, out atlasName);
+        PlayerContext.GetDetailIconPicFromCardID(proGuildMemberInfo.BattleTeamCardId, out spriteName, out bigIconName);
         if (spriteName != null) {
             // The sprite name must be a key in spriteDict, or the indexer throws
             // KeyNotFoundException.

@@ -36,8 +36,8 @@ public class GuildMemberInfoUIController : UIControllerBase
         proGuildMemberInfo = _proGuildMemberInfo;
 
         string spriteName = null;
-        string atlasName = null;
-        PlayerContext.GetDetailIconPicFromCardID(_proGuildMemberInfo.BattleTeamCardId, out spriteName, out atlasName);
+        string bigIconName = null;
+        PlayerContext.GetDetailIconPicFromCardID(_proGuildMemberInfo.BattleTeamCardId, out spriteName, out bigIconName);
         if (spriteName != null) {
             // The sprite name must be a key in spriteDict, or this throws.
             MemberSprite.atlas = spriteDict[spriteName].atlas;

@@ -26,7 +26,7 @@ public class LoginServerListItemUIController : UIControllerBase
 
     public void Awake()
     {
-        UIEventListener.Get(RecentServer.gameObject).onClick += OnReconnectButtonClick;
+        UIEventListener.Get(RecentServer.gameObject).onClick += OnServerItemButtonClick;
     }
 
     public override void ClearContext()
@@ -74,7 +74,7 @@ public class LoginServerListItemUIController : UIControllerBase
     /// <summary>
     /// The item passes itself so one handler can tell which server entry was clicked.
     /// </summary>
-    private void OnReconnectButtonClick(GameObject go)
+    private void OnServerItemButtonClick(GameObject go)
     {
         if (EventOnSeverListItemButtonClick != null)
         {

@@ -14,13 +14,13 @@ public class Quaterex_CoroutineManager : MonoBehaviour
       // application is playing.
       if (_instance == null)
       {
-        GameObject lgo = new GameObject("[Singleton]CoroutineManager", typeof(Quaterex_CoroutineManager));
+        GameObject gameObj = new GameObject("[Singleton]CoroutineManager", typeof(Quaterex_CoroutineManager));
         if (Application.isPlaying)
         {
-          DontDestroyOnLoad(lgo);
+          DontDestroyOnLoad(gameObj);
         }
-        _instance = lgo.GetComponent<Quaterex_CoroutineManager>();
-        Debug.Log("[SingletonBehaviour] An inst of Quaterex_CoroutineManager is needed in the scene, so '" + lgo + "' was created with DontDestroyOnLoad.", lgo);
+        _instance = gameObj.GetComponent<Quaterex_CoroutineManager>();
+        Debug.Log("[SingletonBehaviour] An inst of Quaterex_CoroutineManager is needed in the scene, so '" + gameObj + "' was created with DontDestroyOnLoad.", gameObj);
       }
       return _instance;
     }

@@ -338,11 +338,11 @@ public abstract class QuaterexScreenLayer : MonoBehaviour
 
     // The last added object that has a QuaterexLayoutDesc decides opaque and fullScreen. Objects
     // without one leave the previous values.
-    QuaterexLayoutDesc lQuaterexLayoutDesc = go.GetComponent<QuaterexLayoutDesc>();
-    if (lQuaterexLayoutDesc != null)
+    QuaterexLayoutDesc layoutDesc = go.GetComponent<QuaterexLayoutDesc>();
+    if (layoutDesc != null)
     {
-      opaque = lQuaterexLayoutDesc.opaque;
-      fullScreen = lQuaterexLayoutDesc.fullScreen;
+      opaque = layoutDesc.opaque;
+      fullScreen = layoutDesc.fullScreen;
     }
   }
 

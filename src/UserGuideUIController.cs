@@ -67,7 +67,7 @@ public class UserGuideUIController : UIControllerBase
         }
     }
 
-    private GameObject currUsedGuildUIObj = null;
+    private GameObject currUsedGuideUIObj = null;
     private GameObject currUsedXiaomanObj = null;
 
     void Awake()
@@ -80,10 +80,10 @@ public class UserGuideUIController : UIControllerBase
     /// </summary>
     public void SetUserGuideUI(string userGuideUIName, string xiaomanUIName)
     {
-        if (currUsedGuildUIObj != null)
+        if (currUsedGuideUIObj != null)
         {
-            this.currUsedGuildUIObj.SetActive(false);
-            this.currUsedGuildUIObj = null;
+            this.currUsedGuideUIObj.SetActive(false);
+            this.currUsedGuideUIObj = null;
         }
         if (currUsedXiaomanObj != null)
         {
@@ -91,11 +91,11 @@ public class UserGuideUIController : UIControllerBase
             this.currUsedXiaomanObj = null;
         }
 
-        GameObject uiController = null;
-        if (!string.IsNullOrEmpty(userGuideUIName) && this.userGuideObjDic.TryGetValue(userGuideUIName, out uiController))
+        GameObject guideObj = null;
+        if (!string.IsNullOrEmpty(userGuideUIName) && this.userGuideObjDic.TryGetValue(userGuideUIName, out guideObj))
         {
-            uiController.SetActive(true);
-            currUsedGuildUIObj = uiController;
+            guideObj.SetActive(true);
+            currUsedGuideUIObj = guideObj;
         }
         GameObject xiaomanObj = null;
         if (!string.IsNullOrEmpty(xiaomanUIName) && this.xiaomanObjDic.TryGetValue(xiaomanUIName, out xiaomanObj))
@@ -105,9 +105,9 @@ public class UserGuideUIController : UIControllerBase
         }
 
         // If no guide screen is found, the hand keeps its previous parent and active state.
-        if (currUsedGuildUIObj != null)
+        if (currUsedGuideUIObj != null)
         {
-            Transform tempFingerTrans = currUsedGuildUIObj.transform.FindChild("Finger");
+            Transform tempFingerTrans = currUsedGuideUIObj.transform.FindChild("Finger");
             if (tempFingerTrans != null)
             {
                 GameObject fingerObj = tempFingerTrans.gameObject;

@@ -191,9 +191,9 @@ public class VipPrivilegeUIController : UIControllerBase
         for (int i = 0; i < VIPPrivilegeItemList.Count; i++)
         {
             string spriteName = null;
-            string alias = null;
-            bool isPackage = false;
-            if (PlayerContext.GetDetailFromItemIdAndType(staticBoxList[i].Type, staticBoxList[i].Id, out spriteName, out alias, ref isPackage))
+            string itemName = null;
+            bool isFragment = false;
+            if (PlayerContext.GetDetailFromItemIdAndType(staticBoxList[i].Type, staticBoxList[i].Id, out spriteName, out itemName, ref isFragment))
             {
                 SpriteInfo spriteInfo = _spriteDict[spriteName];
                 VIPPrivilegeItemList[i].atlas = spriteInfo.atlas;
