@@ -1,4 +1,5 @@
 using UnityEngine;
+using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.Protocol;
 using Quaterex.ProjectM.Tasks;
 using Quaterex.ProjectM.Core;
@@ -97,15 +98,15 @@ public class GuildMemberInfoUIController : UIControllerBase
 
         switch (titleId)
         {
-            case 1://CEO
+            case (int)GuildTitle.CEO:
                 TitleBG_CEO.SetActive(true);
                 break;
-            case 2://VP
+            case (int)GuildTitle.VP:
                 TitleBG_VP.SetActive(true);
                 break;
             // Zero, three and any unknown id all show the Staff badge.
-            case 0:
-            case 3://Staff
+            case (int)GuildTitle.Invalid:
+            case (int)GuildTitle.Staff:
             default:
                 TitleBG_Staff.SetActive(true);
                 break;

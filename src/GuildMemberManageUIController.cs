@@ -1,4 +1,5 @@
 using UnityEngine;
+using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.Protocol;
 
@@ -41,13 +42,13 @@ public class GuildMemberManageUIController : UIControllerBase
         PlayerContext playerContext = GameClient.instance.playerContext;
         ProGuildMemberInfo self = playerContext.GuildCtx.GetMemberInfoByName(playerContext.bjName);
         bool isOther = self != null && self.UserId != proGuildMemberInfo.UserId;
-        bool isCEO = isOther && self.TitleId == 1;
-        bool isStaff = proGuildMemberInfo.TitleId != 1 && proGuildMemberInfo.TitleId != 2;
+        bool isCEO = isOther && self.TitleId == (int)GuildTitle.CEO;
+        bool isStaff = proGuildMemberInfo.TitleId != (int)GuildTitle.CEO && proGuildMemberInfo.TitleId != (int)GuildTitle.VP;
         CheckButton.gameObject.SetActive(isOther);
         PromotionButton.gameObject.SetActive(isCEO && isStaff);
-        DemotionButton.gameObject.SetActive(isCEO && proGuildMemberInfo.TitleId == 2);
+        DemotionButton.gameObject.SetActive(isCEO && proGuildMemberInfo.TitleId == (int)GuildTitle.VP);
         DemiseButton.gameObject.SetActive(isCEO);
-        BFireButton.gameObject.SetActive(isCEO || (isOther && self.TitleId == 2 && isStaff));
+        BFireButton.gameObject.SetActive(isCEO || (isOther && self.TitleId == (int)GuildTitle.VP && isStaff));
     }
 
     private static void Raise(System.Action evt) {

@@ -9,14 +9,14 @@ class SampleSDKProvider : MonoBehaviour, ISDKProvider
 
     void ISDKProvider.StartInit()
     {
-        SDKManager.instance.OnInitEnd(0, string.Empty);
+        SDKManager.instance.OnInitEnd((int)SDKManager.SDKInitRet.Success, string.Empty);
     }
 
     void ISDKProvider.StartSDKLogin()
     {
         // Fixed test account "test001". Switching account returns the same login, so the player
         // never actually changes.
-        SDKManager.instance.OnSDKLoginEnd(0, "test001", "?userid=test001");
+        SDKManager.instance.OnSDKLoginEnd((int)SDKManager.SDKLoginRet.Ok, "test001", "?userid=test001");
     }
 
     void ISDKProvider.CreateGameRole(string roledId, string roleName, string roleLevel, int serverId, string serverName)
@@ -26,7 +26,7 @@ class SampleSDKProvider : MonoBehaviour, ISDKProvider
 
     void ISDKProvider.SwitchAccount()
     {
-        SDKManager.instance.OnSDKLoginEnd(0, "test001", "?userid=test001");
+        SDKManager.instance.OnSDKLoginEnd((int)SDKManager.SDKLoginRet.Ok, "test001", "?userid=test001");
     }
 
     void ISDKProvider.StartSDKRecharge(int rechargeId, int gameCurrency, int needPayRmb, string gameOrderId)

@@ -29,9 +29,9 @@ namespace GameServer
     /// </summary>
     public class GuildHandlers
     {
-        public const int TitleCEO = 1;
-        public const int TitleVP = 2;
-        public const int TitleStaff = 3;
+        public const int TitleCEO = (int)GuildTitle.CEO;
+        public const int TitleVP = (int)GuildTitle.VP;
+        public const int TitleStaff = (int)GuildTitle.Staff;
         public const int GuildNameMaxLength = 12;
 
         /// <summary>

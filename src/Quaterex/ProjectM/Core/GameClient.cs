@@ -158,7 +158,7 @@ namespace Quaterex.ProjectM.Core
             if(preferences.WorkWithPlatformSDK)
             {
                 SDK.SDKManager.instance.EventOnInitEnd += (ret, msg) => {
-                    if (ret != 0)
+                    if (ret != (int)SDK.SDKManager.SDKInitRet.Success)
                     {
                         Debug.LogError(string.Format( "SDKManager OnInitEnd fail ret={0} {1}", ret, msg));
                     }
