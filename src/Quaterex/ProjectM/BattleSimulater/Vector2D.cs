@@ -69,7 +69,7 @@ namespace Quaterex.ProjectM.BattleSimulater
 
         public static bool IsLocationInGrids(Vector2D location)
         {
-            return Math.Abs(location.X) <= GridXMax && Math.Abs(location.Y) <= LineSpace * 3 / 2;
+            return Math.Abs(location.X) <= GridXMax && Math.Abs(location.Y) <= LineSpace * LineCount / 2;
         }
 
         /// <summary>

@@ -98,18 +98,18 @@ namespace Quaterex.ProjectM.ClientLogicData
             int value = 0;
             // Preview of stats one enhance level ahead; e.g. at level 4 with base HP 100 and
             // growth 10 the HP part is 100 + 10*5 = 150, plus any reforge HP.
-            uint tempEnhanceLevel = EnhanceLevel + 1;
+            uint nextEnhanceLevel = EnhanceLevel + 1;
             switch (propertiesId)
             {
                 case PropertiesId.HPAdd:
-                    value = ConfEquipInfo.InitPropertiesHP + GrowsTemplateConf.PropertiesHPGrows * (int)tempEnhanceLevel;
+                    value = ConfEquipInfo.InitPropertiesHP + GrowsTemplateConf.PropertiesHPGrows * (int)nextEnhanceLevel;
                     if (ReformInfo != null)
                     {
                         value += ReformInfo.HP;
                     }
                     break;
                 case PropertiesId.AttackAdd:
-                    value = ConfEquipInfo.InitPropertiesAttack + GrowsTemplateConf.PropertiesAttackGrows * (int)tempEnhanceLevel;
+                    value = ConfEquipInfo.InitPropertiesAttack + GrowsTemplateConf.PropertiesAttackGrows * (int)nextEnhanceLevel;
                     if (ReformInfo != null)
                     {
                         value += ReformInfo.Attack;

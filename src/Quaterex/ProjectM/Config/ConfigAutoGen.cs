@@ -287,7 +287,7 @@ namespace Quaterex.ProjectM.Config
     public int CardId;
   }
 
-  //新增 公告表#151982
+  //新增 公告表
   [Serializable]
   public class ConfSystemAnnouncement
   {

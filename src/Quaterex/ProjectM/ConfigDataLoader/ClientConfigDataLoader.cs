@@ -746,9 +746,8 @@ namespace Quaterex.ProjectM.ConfigDataLoader
                 // text calls these 1/2/3 for the table authors.
                 if (!(KVPair.Value.StartLine >= 0 && KVPair.Value.StartLine <= 2))
                 {
-                    ApplicationException exception = new ApplicationException(string.Format("波次怪物数据表(BattleWaveMonsterInfo)检查失败：WaveMonsterInfoId={0}时的StartLine值={1}不合法，该值只能为0/1/2",
+                    throw new ApplicationException(string.Format("波次怪物数据表(BattleWaveMonsterInfo)检查失败：WaveMonsterInfoId={0}时的StartLine值={1}不合法，该值只能为0/1/2",
                                                                                     KVPair.Key.ToString(), KVPair.Value.StartLine));
-                    throw exception;
                 }
             }
 
@@ -758,8 +757,7 @@ namespace Quaterex.ProjectM.ConfigDataLoader
                 // CommonAnimationName is required alongside it.
                 if (!string.IsNullOrEmpty(KVPair.Value.AnimationRes) && string.IsNullOrEmpty(KVPair.Value.CommonAnimationName))
                 {
-                    ApplicationException exception = new ApplicationException(string.Format("通用动画信息表(CommonAnimationInfo)检查失败：CommonAnimationId={0}时，已经配置了AnimationRes，但没有配置CommonAnimationName", KVPair.Key.ToString()));
-                    throw exception;
+                    throw new ApplicationException(string.Format("通用动画信息表(CommonAnimationInfo)检查失败：CommonAnimationId={0}时，已经配置了AnimationRes，但没有配置CommonAnimationName", KVPair.Key.ToString()));
                 }
             }
 
@@ -768,9 +766,8 @@ namespace Quaterex.ProjectM.ConfigDataLoader
                 // Every wave must list exactly three skill ball chances, no more and no fewer.
                 if (KVPair.Value.SkillBallChanceList.Count != 3)
                 {
-                    ApplicationException exception = new ApplicationException(string.Format("波次信息表(ConfBattleWaveInfo)检查失败: BattleWaveId={0}时, " +
+                    throw new ApplicationException(string.Format("波次信息表(ConfBattleWaveInfo)检查失败: BattleWaveId={0}时, " +
                                                                                             "SkillBallChanceList中有{1}个数据, 只能有3个数据", KVPair.Key.ToString(), KVPair.Value.SkillBallChanceList.Count.ToString()));
-                    throw exception;
                 }
             }
         }
@@ -1864,13 +1861,13 @@ namespace Quaterex.ProjectM.ConfigDataLoader
         /// Returns null for an empty list. Otherwise UnityEngine.Random.Range with int bounds
         /// excludes the upper bound, so every index from 0 to Count - 1 is possible.
         /// </summary>
-        private string GetListRandomItem(List<string> mList)
+        private string GetListRandomItem(List<string> list)
         {
-            if(mList.Count == 0) return null;
+            if(list.Count == 0) return null;
 
-            int randomIndex = UnityEngine.Random.Range(0, mList.Count);
+            int randomIndex = UnityEngine.Random.Range(0, list.Count);
 
-            return mList[randomIndex];
+            return list[randomIndex];
         }
         #endregion
 

@@ -27,8 +27,7 @@ namespace Quaterex.ProjectM.Core
                 coroutine = CoroutineMethod();
 
             }
-            bool running = coroutine.MoveNext();
-            return running;
+            return coroutine.MoveNext();
         }
     }
 }

@@ -207,8 +207,7 @@ namespace Quaterex.ProjectM.Core
 
             if (BattleSimulater.BattleSimulaterManager.ProcessDataLoader == null)
             {
-                bool retLoadRes = LoadProcessData();
-                if (retLoadRes == false)
+                if (LoadProcessData() == false)
                 {
                     UnityEngine.Debug.LogError("LoadProcessData fail");
                     return false;
@@ -253,7 +252,6 @@ namespace Quaterex.ProjectM.Core
             }
             else
             {
-                string configDataSerializedSeqFilePath = Utils.GetFilePersistentPath("ConfigDataSerializedSeq.txt");
                 String configDataSerializedFilePath = Utils.GetFilePersistentPath("ConfigDataSerialized.dat");
                 int downloadSeq = QuaterexDownloadManager.Instance.GetDwonloadSeq();
                 int configDataSerializedSeq = GetConfigDataSerializedSeq();

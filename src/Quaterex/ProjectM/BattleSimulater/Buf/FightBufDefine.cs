@@ -309,7 +309,7 @@ namespace Quaterex.ProjectM.BattleSimulater.Buf
 
         private int m_damageType;//1百分比伤害, 2数值伤害
         private int m_damageValue;
-        private int m_finalhealResult;
+        private int m_finalDamageResult;
 
         private int m_nextTrigerTime;
 
@@ -321,7 +321,7 @@ namespace Quaterex.ProjectM.BattleSimulater.Buf
             m_damageType = m_confBufInfo.ParamList[1];
             m_damageValue = m_confBufInfo.ParamList[2];
 
-            m_finalhealResult = 0;
+            m_finalDamageResult = 0;
         }
 
         internal override void OnActive()
@@ -331,13 +331,13 @@ namespace Quaterex.ProjectM.BattleSimulater.Buf
                 // Type 1 is in parts per 10000 of the owner's MaxHP: 5% damage on 20000 MaxHP is
                 // 20000 * 500 / 10000 = 1000 per tick. Any other type value takes the formula
                 // branch.
-                m_finalhealResult = m_ownerFightActor.MaxHP * m_damageValue /10000;
+                m_finalDamageResult = m_ownerFightActor.MaxHP * m_damageValue /10000;
             }
             else
             {
                 // The damage is computed once, at activation, from the source's stats at that
                 // moment. Later stat changes do not alter the tick amount.
-                m_finalhealResult = Formula.CalcDotDamage(m_srcActor.CalcAttackFinal(), m_srcActor.GetPropertiesById(PropertiesId.DamageAdd), m_srcActor.GetPropertiesById(PropertiesId.DamageMulti), m_damageValue, m_ownerFightActor.GetPropertiesById(PropertiesId.DamageRecvMuiti));
+                m_finalDamageResult = Formula.CalcDotDamage(m_srcActor.CalcAttackFinal(), m_srcActor.GetPropertiesById(PropertiesId.DamageAdd), m_srcActor.GetPropertiesById(PropertiesId.DamageMulti), m_damageValue, m_ownerFightActor.GetPropertiesById(PropertiesId.DamageRecvMuiti));
             }
 
             m_ownerFightActor.EventOnTick += OnTick;
@@ -357,7 +357,7 @@ namespace Quaterex.ProjectM.BattleSimulater.Buf
             // period.
             if (m_nextTrigerTime <= m_battle.CurrTime)
             {
-                m_ownerFightActor.OnBufEventOnHit(this, m_finalhealResult);
+                m_ownerFightActor.OnBufEventOnHit(this, m_finalDamageResult);
                 m_nextTrigerTime += m_period;
             }
         }
@@ -536,15 +536,15 @@ namespace Quaterex.ProjectM.BattleSimulater.Buf
                 //援军期间有效
                 if (m_affectInReinforcement && m_ownerFightActor.IsInReinforcement)
                 {
-                    bool tmpBool;
-                    return base.GetPropertiesById(propertiesId, out tmpBool);
+                    bool stable;
+                    return base.GetPropertiesById(propertiesId, out stable);
                 }
 
                 //出战期间有效
                 if (m_affectInBattle && !m_ownerFightActor.IsInReinforcement)
                 {
-                    bool tmpBool;
-                    return base.GetPropertiesById(propertiesId, out tmpBool);
+                    bool stable;
+                    return base.GetPropertiesById(propertiesId, out stable);
                 }
             }
             return 0;
@@ -565,24 +565,24 @@ namespace Quaterex.ProjectM.BattleSimulater.Buf
         {
             // The starting value 100 is overwritten by the first actor. With an empty team,
             // nothing is healed.
-            int minHp = 100;
+            int minHpPercent = 100;
             FightActor minHpFightActor = null;
 
-            foreach (FightActor item in m_battle.GetTeamActorList(m_ownerFightActor.TeamId))
+            foreach (FightActor actor in m_battle.GetTeamActorList(m_ownerFightActor.TeamId))
             {
                 if (minHpFightActor == null)
                 {
-                    minHpFightActor = item;
-                    minHp = item.CurrHPPercent;
+                    minHpFightActor = actor;
+                    minHpPercent = actor.CurrHPPercent;
                 }
                 else
                 {
                     // Strict less-than, so on a tie the earliest actor in the team list keeps the
                     // heal.
-                    if (item.CurrHPPercent < minHp)
+                    if (actor.CurrHPPercent < minHpPercent)
                     {
-                        minHpFightActor = item;
-                        minHp = item.CurrHPPercent;
+                        minHpFightActor = actor;
+                        minHpPercent = actor.CurrHPPercent;
                     }
                 }
             }
@@ -643,12 +643,11 @@ namespace Quaterex.ProjectM.BattleSimulater.Buf
 
         protected override void OnWaveStart()
         {
-            List<FightActor> list = m_battle.GetTeamActorList(m_ownerFightActor.TeamId);
-            foreach (FightActor item in list)
+            foreach (FightActor actor in m_battle.GetTeamActorList(m_ownerFightActor.TeamId))
             {
                 // Every actor in the team list is healed, the owner included when it is in that
                 // list. Each heal uses that actor's own MaxHP.
-                item.OnBufEventOnHeal(this, item.MaxHP * m_healPercent / 100);
+                actor.OnBufEventOnHeal(this, actor.MaxHP * m_healPercent / 100);
             }
         }
     }
@@ -777,10 +776,10 @@ namespace Quaterex.ProjectM.BattleSimulater.Buf
         internal override int GetPropertiesById(PropertiesId propertiesId, out bool stable)
         {
             stable = true;
-            bool tmp;
+            bool baseStable;
             int value = 0;
 
-            value = base.GetPropertiesById(propertiesId, out tmp);
+            value = base.GetPropertiesById(propertiesId, out baseStable);
             // The condition is consulted only when the buff actually supplies a nonzero value for
             // this property.
             if (value != 0)
@@ -813,12 +812,12 @@ namespace Quaterex.ProjectM.BattleSimulater.Buf
 
         protected bool TestPropertiesCond()
         {
-            PveBattle tmp = m_battle as PveBattle;
-            if (tmp != null)
+            PveBattle pveBattle = m_battle as PveBattle;
+            if (pveBattle != null)
             {
                 // This is only ever true in PvE battles; any other battle type always fails the
                 // condition.
-                return tmp.IsInBossWave();
+                return pveBattle.IsInBossWave();
             }
             return false;
         }

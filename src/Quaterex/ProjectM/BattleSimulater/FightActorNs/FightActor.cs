@@ -12,36 +12,36 @@ namespace Quaterex.ProjectM.BattleSimulater.FightActorNs
 		/// </summary>
 		internal static FightActor.FightActorAIBase CreateAI(FightActor actor, int aiId)
 		{	
-			ConfAIInfo confAICardInfo = LogicDataHelper.ConfigDataLoader.GetAIInfo(aiId);
-			if(confAICardInfo == null)
+			ConfAIInfo confAIInfo = LogicDataHelper.ConfigDataLoader.GetAIInfo(aiId);
+			if(confAIInfo == null)
 			{
 				// Only a missing config entry throws; a found entry with an unhandled AIType still
 				// reaches the switch.
 				throw new InvalidConfIdException("invalid aiId", aiId);
 			}
 			
-			switch(confAICardInfo.AIType)
+			switch(confAIInfo.AIType)
 			{
 			case FightActorAIType.MonsterForward:
-				return new FightActor.FightActorAIMonserForward(actor, confAICardInfo);
+				return new FightActor.FightActorAIMonserForward(actor, confAIInfo);
 			case FightActorAIType.MonsterShooter:
-				return new FightActor.FightActorAIMonserShooter(actor, confAICardInfo);
+				return new FightActor.FightActorAIMonserShooter(actor, confAIInfo);
 			case FightActorAIType.MonsterHealer:
-				return new FightActor.FightActorAIMonserHealer(actor, confAICardInfo);
+				return new FightActor.FightActorAIMonserHealer(actor, confAIInfo);
 			case FightActorAIType.CardDefault:
-				return new FightActor.FightActorAICardDefault(actor, confAICardInfo);
+				return new FightActor.FightActorAICardDefault(actor, confAIInfo);
 			case FightActorAIType.CardShooter:
-				return new FightActor.FightActorAICardShooter(actor, confAICardInfo);
+				return new FightActor.FightActorAICardShooter(actor, confAIInfo);
 			case FightActorAIType.CardHealer:
-				return new FightActor.FightActorAICardHealer(actor, confAICardInfo);
+				return new FightActor.FightActorAICardHealer(actor, confAIInfo);
 			case FightActorAIType.PvpCardAttacker:
-				return new PvpCardFightActor.PvpFightActorAICardAttacker(actor, confAICardInfo);
+				return new PvpCardFightActor.PvpFightActorAICardAttacker(actor, confAIInfo);
 			case FightActorAIType.PvpCardDefender:
-				return new PvpCardFightActor.PvpFightActorAICardDefender(actor, confAICardInfo);
+				return new PvpCardFightActor.PvpFightActorAICardDefender(actor, confAIInfo);
 			case FightActorAIType.PvpCardHealer:
-				return new PvpCardFightActor.PvpFightActorAICardHealer(actor, confAICardInfo);
+				return new PvpCardFightActor.PvpFightActorAICardHealer(actor, confAIInfo);
 			case FightActorAIType.PvpCardShooter:
-				return new PvpCardFightActor.PvpFightActorAICardShooter(actor, confAICardInfo);			
+				return new PvpCardFightActor.PvpFightActorAICardShooter(actor, confAIInfo);			
 			}
 			// An AIType that matches no case returns null rather than throwing, so callers may
 			// receive an actor with no AI.

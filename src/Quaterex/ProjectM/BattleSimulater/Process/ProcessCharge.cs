@@ -105,14 +105,14 @@ namespace Quaterex.ProjectM.BattleSimulater.Process
 				List<FightActor> hitAvatars = this.OwnerActor.Battle.GetActorsInCapsuleOfX(OwnerActor.CurrLocation,
 					m_chargeColisionRadius, destLocation.X - OwnerActor.CurrLocation.X, OwnerActor.EnemyTeamId, m_collidedActorIdList);
 
-				foreach (var csr in hitAvatars)
+				foreach (var hitActor in hitAvatars)
 				{
-					m_collidedActorIdList.Add(csr.ActorId);
+					m_collidedActorIdList.Add(hitActor.ActorId);
 					// Actors past the cap are still counted and marked as collided, but no hit
 					// event is sent for them.
 					if (OnHitCount < m_onHitCountMax)
 					{
-						OnHitFightActor = csr;
+						OnHitFightActor = hitActor;
 						m_source.OnProcessEvent(this, ProcessEventType.OnHit, 0);
 					}
 					this.OnHitCount++;

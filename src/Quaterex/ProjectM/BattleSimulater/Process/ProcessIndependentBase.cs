@@ -57,15 +57,13 @@ namespace Quaterex.ProjectM.BattleSimulater.Process
 		{
 			// The critical flag passed in is used, not m_isCritical, so the caller decides crits
 			// for each hit.
-			int damage = Formula.CalcDamage(m_attackFinal, m_propertiesDamageAdd, m_propertiesDamageMulti,
+			return Formula.CalcDamage(m_attackFinal, m_propertiesDamageAdd, m_propertiesDamageMulti,
 				m_propertiesDamageMultiOnActiveSkill, m_propertiesCriticalDamageMulti,
 				LogicDataHelper.ConfigDataLoader.GetConfigableConst(ConfigableConstId.InitCriticalDamageMulti).Value,
 				confSkillInfo.IsActiveSkill, critical, m_skillPower, destActor.CalcDefendFinal(),
 				destActor.GetPropertiesById(PropertiesId.DamageRecvMuiti),
 				destActor.GetPropertiesById(PropertiesId.DamageRecvMultiOnActiveSkill),
 				destActor.GetPropertiesById(PropertiesId.DamageRecvAdd));
-
-			return damage;
 		}
 
 		public bool IsCritical { get { return m_isCritical; } }

@@ -260,13 +260,11 @@ namespace Quaterex.ProjectM.BattleSimulater.Skill
 
         protected virtual int CalcSkillDamage(FightActor destActor, bool critical)
         {
-            int damage = Formula.CalcDamage(m_ownerFightActor.CalcAttackFinalWithTarget(destActor), m_ownerFightActor.GetPropertiesByIdWithTarget(PropertiesId.DamageAdd, destActor),
+            return Formula.CalcDamage(m_ownerFightActor.CalcAttackFinalWithTarget(destActor), m_ownerFightActor.GetPropertiesByIdWithTarget(PropertiesId.DamageAdd, destActor),
                                             m_ownerFightActor.GetPropertiesByIdWithTarget(PropertiesId.DamageMulti, destActor), m_ownerFightActor.GetPropertiesById(PropertiesId.DamageMultiOnActiveSkill), 
                                             m_ownerFightActor.GetPropertiesById(PropertiesId.CriticalDamageMulti), LogicDataHelper.ConfigDataLoader.
                                             GetConfigableConst(ConfigableConstId.InitCriticalDamageMulti).Value, m_confActiveSkillInfo.IsActiveSkill,
                 critical, GetSkillPower(), destActor.CalcDefendFinal(), destActor.GetPropertiesById(PropertiesId.DamageRecvMuiti), destActor.GetPropertiesById(PropertiesId.DamageRecvMultiOnActiveSkill), destActor.GetPropertiesById(PropertiesId.DamageRecvAdd));
-
-            return damage;
         }
 
         //获取技能攻击力倍率，带有角色修正
@@ -367,8 +365,7 @@ namespace Quaterex.ProjectM.BattleSimulater.Skill
 
         protected bool DecreaseSkillBall()
         {
-            var cost = m_confActiveSkillInfo.Cost;
-            return m_battle.DecreaseSkillBall(m_ownerFightActor, cost, false);
+            return m_battle.DecreaseSkillBall(m_ownerFightActor, m_confActiveSkillInfo.Cost, false);
         }
 
         public bool IsInvincibleInCasting()
@@ -818,13 +815,13 @@ namespace Quaterex.ProjectM.BattleSimulater.Skill
                         {
                             // HP is scaled to 1/10000 of MaxHP. For example, 350/1000 HP gives
                             // 3500. Equal percentages are ordered by ActorId.
-                            var nAp1 = a1.CurrHP * 10000 / a1.MaxHP;
-                            var nAp2 = a2.CurrHP * 10000 / a2.MaxHP;
-                            if (nAp1 > nAp2)
+                            var hpRatio1 = a1.CurrHP * 10000 / a1.MaxHP;
+                            var hpRatio2 = a2.CurrHP * 10000 / a2.MaxHP;
+                            if (hpRatio1 > hpRatio2)
                             {
                                 return 1;
                             }
-                            if (nAp1 < nAp2)
+                            if (hpRatio1 < hpRatio2)
                             {
                                 return -1;
                             }

@@ -51,8 +51,7 @@ namespace Quaterex.ProjectM.BattleSimulater.Skill
 
         protected override void OnProcessEvent(ProcessBase process, ProcessEventType eventType, int index)
         {
-            FightProcessType pt = process.ProcessType;
-            switch (pt)
+            switch (process.ProcessType)
             {
                 case FightProcessType.Charge:
                     // Each OnHit carries one actor, so damage, hit and buffs are applied per actor

@@ -50,8 +50,7 @@ namespace Quaterex.ProjectM.BattleSimulater.Skill
 
         protected override void OnProcessEvent(ProcessBase process, ProcessEventType eventType, int index)
         {
-            FightProcessType pt = process.ProcessType;
-            switch (pt)
+            switch (process.ProcessType)
             {
                 case FightProcessType.MultiSlash:
                     if (eventType == ProcessEventType.OnHit)
