@@ -61,10 +61,10 @@ namespace GameServer
         {
             if (LogicDataHelper.ConfigDataLoader == null)
             {
-                string processData = server.Data.GetFilePath(ServerData.ConfigDataDir + "ProcessData.json");
-                UnityEngine.Application.streamingAssetsPath = processData.Substring(0, processData.Length - (ServerData.ConfigDataDir + "ProcessData.json").Length);
+                string processDataPath = server.Data.GetFilePath(ServerData.ConfigDataDir + "ProcessData.json");
+                UnityEngine.Application.streamingAssetsPath = processDataPath.Substring(0, processDataPath.Length - (ServerData.ConfigDataDir + "ProcessData.json").Length);
                 LogicDataHelper.ConfigDataLoader = new ClientConfigDataLoader(PlayerContext.ConfigDataPath);
-                BattleSimulaterManager.ProcessDataLoader = new ClientProcessDataLoader(File.ReadAllText(processData));
+                BattleSimulaterManager.ProcessDataLoader = new ClientProcessDataLoader(File.ReadAllText(processDataPath));
             }
             return (ClientConfigDataLoader)LogicDataHelper.ConfigDataLoader;
         }
@@ -108,8 +108,7 @@ namespace GameServer
         /// </summary>
         public static void SendPlayerPveInfo(Session session)
         {
-            PveState state = GetState(session);
-            SendPveInfo(session, state.Instances.Values);
+            SendPveInfo(session, GetState(session).Instances.Values);
         }
 
         private static void SendPveInfo(Session session, IEnumerable<ProPveInstanceInfo> instances)

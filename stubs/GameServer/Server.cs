@@ -200,7 +200,7 @@ namespace GameServer
 
         internal void Run()
         {
-            MessageBlock block = new MessageBlock(0x20000);
+            MessageBlock block = new MessageBlock((int)ConnectionConst.CACHE_MAX_BYTE);
             byte[] buffer = new byte[0x10000];
             try
             {

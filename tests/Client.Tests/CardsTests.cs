@@ -98,13 +98,13 @@ namespace Client.Tests
 
             Assert.True(Run(new CardEnhanceReqTask(card.InstanceId, true)).isSuccess);
             Assert.Equal(5, card.Level);
-            Assert.Equal(-4, Run(new CardEnhanceReqTask(card.InstanceId)).Msg.Result);
+            Assert.Equal(CardsHandlers.ResultLevelMax, Run(new CardEnhanceReqTask(card.InstanceId)).Msg.Result);
             Assert.True(Run(new CardOverflyReqTask(card.InstanceId)).isSuccess);
             Assert.True(Run(new CardEvolutionReqTask(card.InstanceId)).isSuccess);
             Assert.True(Run(new CardEnhanceReqTask(card.InstanceId)).isSuccess);
             Assert.Equal(0, playerContext.gameMoney);
 
-            Assert.Equal(-2, Run(new CardEnhanceReqTask(card.InstanceId)).Msg.Result);
+            Assert.Equal(CardsHandlers.ResultGameMoneyLack, Run(new CardEnhanceReqTask(card.InstanceId)).Msg.Result);
             Assert.Equal(2, card.Level);
             Assert.True(Run(new CardRebornNetTask(card.InstanceId)).isSuccess);
             Assert.Equal(new object[] { 1, 1, 1u }, new object[] { card.Level, card.OverFlyLevel, card.EvolutionLevel });
@@ -121,7 +121,7 @@ namespace Client.Tests
             PlayerContext playerContext = LogIn();
 
             Run(new CardSetLockReqTask(sacrificed.InstanceId, true));
-            Assert.Equal(-5, Run(new CardDecomposeNetTask(Ids(sacrificed))).Ack.Result);
+            Assert.Equal(CardsHandlers.ResultNotFree, Run(new CardDecomposeNetTask(Ids(sacrificed))).Ack.Result);
             Run(new CardSetLockReqTask(sacrificed.InstanceId, false));
             Assert.True(Run(new CardDecomposeNetTask(Ids(sacrificed))).isSuccess);
             Assert.Equal(20, Hero.CardSoul);
@@ -142,17 +142,17 @@ namespace Client.Tests
             Hero.AddItem(ItemType.Equip, 3, 1);
             PlayerContext playerContext = LogIn();
             ClientCardInfo leader = playerContext.GetCardInfoByBattleTeamIndex(0);
-            Func<int, ulong> equip = id => playerContext.equipInfoList.First(e => e.EquipId == id).InstanceId;
+            Func<int, ulong> equipInstanceId = id => playerContext.equipInfoList.First(e => e.EquipId == id).InstanceId;
             List<ulong> taiji = playerContext.kongfuInfoList.Where(k => k.KongfuId == 1).Select(k => k.InstanceId).ToList();
 
-            Assert.False(Run(new EquipSetNetTask(leader, 1, equip(1))).isSuccess);
-            Assert.True(Run(new EquipSetNetTask(leader, 0, equip(3))).isSuccess);
+            Assert.False(Run(new EquipSetNetTask(leader, 1, equipInstanceId(1))).isSuccess);
+            Assert.True(Run(new EquipSetNetTask(leader, 0, equipInstanceId(3))).isSuccess);
             Assert.True(Run(new EquipUnsetNetTask(leader, 0)).isSuccess);
             Assert.True(Run(new AutoEquipReqNetTask { slotIndex = 0 }).isSuccess);
-            Assert.Equal(new[] { equip(1), equip(2), 0ul }, playerContext.battleTeamSlotInfoList[0].EquipList);
+            Assert.Equal(new[] { equipInstanceId(1), equipInstanceId(2), 0ul }, playerContext.battleTeamSlotInfoList[0].EquipList);
             Assert.Equal(leader.CardInstanceId, playerContext.equipInfoList.First(e => e.EquipId == 1).OwnerCard.CardInstanceId);
-            Assert.False(Run(new EquipDecomposeNetTask(new List<ulong> { equip(1) })).isSuccess);
-            Assert.True(Run(new EquipDecomposeNetTask(new List<ulong> { equip(3) })).isSuccess);
+            Assert.False(Run(new EquipDecomposeNetTask(new List<ulong> { equipInstanceId(1) })).isSuccess);
+            Assert.True(Run(new EquipDecomposeNetTask(new List<ulong> { equipInstanceId(3) })).isSuccess);
 
             Assert.True(Run(new KongfuSetNetTask(leader, 0, taiji[0])).isSuccess);
             Assert.True(Run(new KongfuUnsetNetTask(leader, 0)).isSuccess);
@@ -181,7 +181,7 @@ namespace Client.Tests
             Assert.True(Run(new AccompanyKongfuSetReqNetTask(0, 1, playerContext.kongfuInfoList.First(k => k.KongfuId == 2).InstanceId)).isSuccess);
             Assert.True(Run(new AccompanyKongfuUnSetReqNetTask(0, 1)).isSuccess);
             bool formationDone = false;
-            playerContext.EventOnBattleTeamChangeFormationAck += result => formationDone = result == 0;
+            playerContext.EventOnBattleTeamChangeFormationAck += result => formationDone = result == CardsHandlers.ResultOk;
             playerContext.OnBattleTeamChangeFormation(new List<ulong> { first, Hero.GetTeamCard(1).InstanceId, newcomer.InstanceId }, new List<uint> { 2, 1, 0 }, new List<int> { 7, 4, 1 });
             RunUntil(() => formationDone);
 

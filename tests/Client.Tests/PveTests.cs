@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Threading;
 using GameServer;
 using Quaterex.ProjectM.ClientLogicData;
+using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.Protocol;
 using Quaterex.ProjectM.Tasks;
@@ -281,13 +282,13 @@ namespace Client.Tests
             MainSceneTests.Click(incident.InitRoot.transform.Find("StartAdventureButton").gameObject);
 
             // The server's roads: boxes, then fights, then boxes to the special way point 3.
-            foreach (int road in new[] { 1, 4, 1 })
+            foreach (int road in new[] { (int)AdventrueEventType.CopperBox, (int)AdventrueEventType.Fight, (int)AdventrueEventType.CopperBox })
             {
                 RunUntil(() => incident.SelectingPathRoot.gameObject.activeSelf);
                 serverRun.RoadEventList.Clear();
                 serverRun.RoadEventList.AddRange(new[] { road, road, road });
                 MainSceneTests.Click(incident.SelectingPathRoot.transform.Find("Path0/PathButton").gameObject);
-                if (road == 4)
+                if (road == (int)AdventrueEventType.Fight)
                 {
                     RunUntil(() => incident.PreparingFightRoot.gameObject.activeSelf);
                     MainSceneTests.Click(incident.PreparingFightRoot.transform.Find("StartBattleButton").gameObject);
@@ -296,7 +297,7 @@ namespace Client.Tests
                     incident = Shown<AdventureUIController>("AdventureUIPrefab").IncidentRoot;
                 }
                 RunUntil(() => incident.BattleWinRoot.gameObject.activeSelf);
-                Assert.Equal(road == 4, incident.BattleWinRoot.FightWinRoot.activeSelf);
+                Assert.Equal(road == (int)AdventrueEventType.Fight, incident.BattleWinRoot.FightWinRoot.activeSelf);
                 MainSceneTests.Click(incident.BattleWinRoot.transform.Find("ContinueAdventureButton").gameObject);
                 ConfirmGetItem();
             }

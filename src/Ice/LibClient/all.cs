@@ -116,7 +116,7 @@ namespace Ice.LibClient
             {
                 if (this._connectProc.EndInvoke(result))
                 {
-                    this.RecvCache = new MessageBlock(0x20000);
+                    this.RecvCache = new MessageBlock((int)ConnectionConst.CACHE_MAX_BYTE);
                     RecvStateObject state = new RecvStateObject();
                     state.workSocket = this.Peer;
                     // The per-read size of 0x10000 bytes is half of the 0x20000-byte cache, so a
@@ -183,7 +183,7 @@ namespace Ice.LibClient
             // this one.
             this.RecvQueue.Clear();
             this.State = ConnectionState.CONNECTING;
-            this.RecvCache = new MessageBlock(0x20000);
+            this.RecvCache = new MessageBlock((int)ConnectionConst.CACHE_MAX_BYTE);
             this.DoWorkProc();
             return true;
         }
