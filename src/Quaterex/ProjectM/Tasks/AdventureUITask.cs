@@ -252,9 +252,9 @@ namespace Quaterex.ProjectM.Tasks
             selectingHonourBufRoot.SetChallengeArrivedPointInfo(_adventureInfo.CurrLevelInfo.Name);
 
             List<ConfAdventrueHonourBufInfo> honourBufInfoList = new List<ConfAdventrueHonourBufInfo>();
-            foreach (int index in _adventureInfo.HonourExchangeBufList)
+            foreach (int bufId in _adventureInfo.HonourExchangeBufList)
             {
-                honourBufInfoList.Add(LogicDataHelper.ConfigDataLoader.GetAdventrueHonourBufInfo(index));
+                honourBufInfoList.Add(LogicDataHelper.ConfigDataLoader.GetAdventrueHonourBufInfo(bufId));
             }
             selectingHonourBufRoot.UpdateHonourBufItems(honourBufInfoList, OnIncidentSelectingHonourBufUIBufItemClick);  		 		
         }

@@ -243,15 +243,15 @@ namespace Quaterex.ProjectM.Tasks
         /// </summary>
         private void UpdateCardDataToView(int pageIndex)
         {
-            int itemMaxCount = GetPageMaxCountByType(ItemType.Card);
+            int pageCount = GetPageMaxCountByType(ItemType.Card);
             // With zero items the page count is 0, so an index at or past it clamps to page 0.
             // The page list built for page 0 starts at index 0 and ends at Math.Min(18, 0), so
             // the loop runs no times and the page comes out empty.
-            if (pageIndex >= itemMaxCount)
+            if (pageIndex >= pageCount)
             {
                 // Clamping keeps a swipe past either end on the first or last page, e.g. with 3
                 // pages a swipe from page 2 by +1 asks for 3 and stays at 2.
-                _currCardPageIndex = Math.Max(itemMaxCount - 1, 0);
+                _currCardPageIndex = Math.Max(pageCount - 1, 0);
             }
             else if (pageIndex < 0)
             {
@@ -270,10 +270,10 @@ namespace Quaterex.ProjectM.Tasks
         /// </summary>
         private void UpdateKongfuDataToView(int pageIndex)
         {
-            int itemMaxCount = GetPageMaxCountByType(ItemType.Kongfu);
-            if (pageIndex >= itemMaxCount)
+            int pageCount = GetPageMaxCountByType(ItemType.Kongfu);
+            if (pageIndex >= pageCount)
             {
-                _currKongfuPageIndex = Math.Max(itemMaxCount - 1, 0);
+                _currKongfuPageIndex = Math.Max(pageCount - 1, 0);
             }
             else if (pageIndex < 0)
             {
@@ -292,10 +292,10 @@ namespace Quaterex.ProjectM.Tasks
         /// </summary>
         private void UpdateEquipDataToView(int pageIndex)
         {
-            int itemMaxCount = GetPageMaxCountByType(ItemType.Equip);
-            if (pageIndex >= itemMaxCount)
+            int pageCount = GetPageMaxCountByType(ItemType.Equip);
+            if (pageIndex >= pageCount)
             {
-                _currEquipPageIndex = Math.Max(itemMaxCount - 1, 0);
+                _currEquipPageIndex = Math.Max(pageCount - 1, 0);
             }
             else if (pageIndex < 0)
             {
@@ -671,7 +671,7 @@ namespace Quaterex.ProjectM.Tasks
             });
         }
 
-        private void OnBookBackgroundDrag(int pageCount)
+        private void OnBookBackgroundDrag(int pageStep)
         {
             if (state != TaskState.Running)
             {
@@ -691,20 +691,20 @@ namespace Quaterex.ProjectM.Tasks
             {
                 case ItemType.Card:
                     {
-                        // pageCount is a relative step added to the current page of the active
+                        // pageStep is a relative step added to the current page of the active
                         // tab, not an absolute page, and the update method clamps the sum into
                         // range.
-                        UpdateCardDataToView(_currCardPageIndex.Value + pageCount);
+                        UpdateCardDataToView(_currCardPageIndex.Value + pageStep);
                         break;
                     }
                 case ItemType.Kongfu:
                     {
-                        UpdateKongfuDataToView(_currKongfuPageIndex.Value + pageCount);
+                        UpdateKongfuDataToView(_currKongfuPageIndex.Value + pageStep);
                         break;
                     }
                 case ItemType.Equip:
                     {
-                        UpdateEquipDataToView(_currEquipPageIndex.Value + pageCount);
+                        UpdateEquipDataToView(_currEquipPageIndex.Value + pageStep);
                         break;
                     }
                 default:

@@ -368,13 +368,13 @@ namespace Quaterex.ProjectM.Tasks
         public void OnCardSelectConfirm(int cardIdx)
         {
             CardSelectReqNetTask task = new CardSelectReqNetTask(cardIdx);
-            task.onStop += (_task) =>
+            task.onStop += (stoppedTask) =>
             {
                 // Input is unblocked on every outcome, so a failed pick leaves the screen usable
                 // for a retry.
                 UnblockUIInput();
-                CardSelectReqNetTask tmpTask = _task as CardSelectReqNetTask;
-                if (tmpTask.isSuccess)
+                CardSelectReqNetTask selectTask = stoppedTask as CardSelectReqNetTask;
+                if (selectTask.isSuccess)
                 {
                     // On success this screen stops first and the main screen starts next; the stop
                     // callback set in SetupForStart therefore runs before the main screen opens.
@@ -386,9 +386,9 @@ namespace Quaterex.ProjectM.Tasks
                 {
                     // Relogin failures get their own tip; both other branches show the generic
                     // failure text.
-                    if (tmpTask.isRelogin)
+                    if (selectTask.isRelogin)
                         TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo(StringConstId.NetTaskFailRelogin).Value);
-                    else if (tmpTask.Msg == null)
+                    else if (selectTask.Msg == null)
                         TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo(StringConstId.NetTaskFail).Value);
                     else
                     {

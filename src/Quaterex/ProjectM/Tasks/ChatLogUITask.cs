@@ -195,41 +195,41 @@ namespace Quaterex.ProjectM.Tasks
             BlockUIInput(); // @ 等待回应期间屏蔽UI点击
             // Chat type 1 is sent with the player's name as the user id.
             ChatLogSendMessageNetTask task = new ChatLogSendMessageNetTask(1, GameClient.instance.playerContext.bjName, content);
-            task.onStop += (_task) =>
+            task.onStop += (stoppedTask) =>
             {
                 // Input is unblocked before the result is checked, so every outcome leaves the
                 // screen usable.
                 UnblockUIInput(); // @ 取消屏蔽UI点击
-                ChatLogSendMessageNetTask tmpTask = _task as ChatLogSendMessageNetTask;
-                if (tmpTask.isSuccess)
+                ChatLogSendMessageNetTask sendTask = stoppedTask as ChatLogSendMessageNetTask;
+                if (sendTask.isSuccess)
                 {
                 }
                 else
                 {
-                    if (tmpTask.isRelogin)
+                    if (sendTask.isRelogin)
                         TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo(StringConstId.NetTaskFailRelogin).Value);
-                    else if (tmpTask == null)
+                    else if (sendTask == null)
                         TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo(StringConstId.NetTaskFail, "NetTaskFail").Value);
-                    else if (tmpTask.Result == -1)
+                    else if (sendTask.Result == -1)
                     {
                         Debug.LogError("ChatLogUITask::OnSendEnableButtonClick SendMessage   -1");
                         TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo(StringConstId.ChatTimeSoQuick, "ChatTimeSoQuick").Value);
                     }
-                    else if (tmpTask.Result == -2)
+                    else if (sendTask.Result == -2)
                     {
                         Debug.LogError("ChatLogUITask::OnSendEnableButtonClick SendMessage   -2");
                         TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo(StringConstId.ChatMessageSoLength, "ChatMessageSoLength").Value);
                     }
-                    else if (tmpTask.Result == -3)
+                    else if (sendTask.Result == -3)
                     {
                         Debug.LogError("ChatLogUITask::OnSendEnableButtonClick SendMessage   -3");
                         TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo(StringConstId.ChatIllegal, "ChatIllegal").Value);
                     }
-                    else if (tmpTask.Result == -4)
+                    else if (sendTask.Result == -4)
                     {
                         Debug.LogError("ChatLogUITask::OnSendEnableButtonClick SendMessage   -4  Parameters is Error");
                     }
-                    else if (tmpTask.Result == -5)
+                    else if (sendTask.Result == -5)
                     {
                         Debug.LogError("ChatLogUITask::OnSendEnableButtonClick SendMessage   -5");
                         string str = LogicDataHelper.ConfigDataLoader.GetStringTableInfo(StringConstId.ActiveInstance_NeedBjLevel, "ActiveInstance_NeedBjLevel").Value;
@@ -237,7 +237,7 @@ namespace Quaterex.ProjectM.Tasks
                         str = string.Format(str, 20);
                         TipsBoxTask.Show(str);
                     }
-                    else if (tmpTask.Result == -6)
+                    else if (sendTask.Result == -6)
                     {
                         Debug.LogError("ChatLogUITask::OnSendEnableButtonClick SendMessage   -6");
                         TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo(StringConstId.ChatBanned, "ChatBanned").Value);

@@ -126,10 +126,10 @@ namespace Quaterex.ProjectM.Tasks
                 foreach (ProDropItemInfo item in _itemList)
                 {
                     string itemAtlasName = null;
-                    string itemSpriteName = null;
-                    bool isIconBG = false;
+                    string itemName = null;
+                    bool isFragment = false;
 
-                    if (PlayerContext.GetDetailFromDropItemInfo(item, out itemAtlasName, out itemSpriteName, ref isIconBG))
+                    if (PlayerContext.GetDetailFromDropItemInfo(item, out itemAtlasName, out itemName, ref isFragment))
                     {
                         // Items with no atlas are skipped, and each atlas is added once even when
                         // several items share it.
@@ -163,12 +163,12 @@ namespace Quaterex.ProjectM.Tasks
             _getItemUiCtrl.SetGetItemUIEffect();
 
             //打开获得物界面后 开启新手引导
-            ConfUserGuideData newAssetData = UserGuideUITask.QueryUserGuide(UserGuideUITask.GetLocationByUITaskName(typeof(GetItemUITask).Name));
+            ConfUserGuideData userGuideData = UserGuideUITask.QueryUserGuide(UserGuideUITask.GetLocationByUITaskName(typeof(GetItemUITask).Name));
             // When a guide starts on loading, the handler queued below pauses the tutorial task at
             // the first click, not right away.
-            if (newAssetData != null && newAssetData.IsActivateByUILoading)
+            if (userGuideData != null && userGuideData.IsActivateByUILoading)
             {
-                UserGuideUITask.LaunchUserGuide(newAssetData, null, ()=>{ this.BlockUIInput(); }, ()=>{ this.UnblockUIInput(); });
+                UserGuideUITask.LaunchUserGuide(userGuideData, null, ()=>{ this.BlockUIInput(); }, ()=>{ this.UnblockUIInput(); });
                 //延迟关闭新手引导（pause）
                 eventOnUserGuideEnd += () =>
                 {
@@ -221,12 +221,12 @@ namespace Quaterex.ProjectM.Tasks
                 eventOnUserGuideEnd = null;
             }
 
-            ConfUserGuideData newAssetData = UserGuideUITask.QueryUserGuide(UserGuideUITask.GetLocationByUITaskName(typeof(GetItemUITask).Name));
+            ConfUserGuideData userGuideData = UserGuideUITask.QueryUserGuide(UserGuideUITask.GetLocationByUITaskName(typeof(GetItemUITask).Name));
             // A guide may start on click as well as on loading; both paths use the same location
             // lookup.
-            if (newAssetData != null && newAssetData.IsActivateByUIClicked)
+            if (userGuideData != null && userGuideData.IsActivateByUIClicked)
             {
-                UserGuideUITask.LaunchUserGuide(newAssetData, null, ()=>{ this.BlockUIInput(); }, ()=>{ this.UnblockUIInput(); });
+                UserGuideUITask.LaunchUserGuide(userGuideData, null, ()=>{ this.BlockUIInput(); }, ()=>{ this.UnblockUIInput(); });
                 //延迟关闭新手引导（pause）
                 eventOnUserGuideEnd += () =>
                 {

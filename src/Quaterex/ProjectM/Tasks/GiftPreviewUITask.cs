@@ -46,12 +46,12 @@ namespace Quaterex.ProjectM.Tasks
             {
                 //道具
                 string itemAtlasName = null;
-                string itemSpriteName = null;
-                bool isIconBG = false;
+                string itemName = null;
+                bool isFragment = false;
 
                 // The icon is looked up by item type and id; items with no atlas are skipped, and
                 // each atlas is added only once.
-                PlayerContext.GetDetailFromItemIdAndType((ItemType)item.Type, item.Id, out itemAtlasName, out itemSpriteName, ref isIconBG);
+                PlayerContext.GetDetailFromItemIdAndType((ItemType)item.Type, item.Id, out itemAtlasName, out itemName, ref isFragment);
 
                 if (!string.IsNullOrEmpty(itemAtlasName) && !spriteDict.ContainsKey(itemAtlasName))
                 {

@@ -56,10 +56,10 @@ namespace Quaterex.ProjectM.Tasks
         protected override void StartLoadLayerRes(ScreenLayerDelegate OnLayerLoadFinished)
         {
             SceneManager manager = SceneManager.instance;
-            _guildListUILayer = manager.FindOrCreateLayer("GuildDetailInfoUIPrefab", ScreenLayerType.UI,
+            _guildDetailInfoUILayer = manager.FindOrCreateLayer("GuildDetailInfoUIPrefab", ScreenLayerType.UI,
                 new string[] { ResourcePathHelper.GetResPath("GuildDetailInfoUIPrefab") });
 
-            _guildListUILayer.events += OnLayerLoadFinished;
+            _guildDetailInfoUILayer.events += OnLayerLoadFinished;
         }
         protected override void OnLoadResComplete()
         {
@@ -118,8 +118,8 @@ namespace Quaterex.ProjectM.Tasks
 
                     int cardID = info.BattleTeamCardId;
                     string atlasName = null;
-                    string spriteName = null;
-                    PlayerContext.GetDetailIconPicFromCardID(cardID, out atlasName, out spriteName);
+                    string bigIcon = null;
+                    PlayerContext.GetDetailIconPicFromCardID(cardID, out atlasName, out bigIcon);
                     if (atlasName != null)
                     {
                         if (!spriteDict.ContainsKey(atlasName))
@@ -318,7 +318,7 @@ namespace Quaterex.ProjectM.Tasks
 
         float _lastTickTime;
 
-        QuaterexScreenLayer _guildListUILayer
+        QuaterexScreenLayer _guildDetailInfoUILayer
         {
             get { return _uiLayer; }
             set { _uiLayer = value; }

@@ -178,16 +178,16 @@ namespace Quaterex.ProjectM.Tasks
 
             // Hands the lookup screen the source task and this one; the first entry is whatever
             // GetUITask returns for _srcTask.
-            UITaskBase[] paramTask = new UITaskBase[2];
-            paramTask[0] = UITaskManager.Instance.GetUITask(_srcTask) as UITaskBase;
-            paramTask[1] = this;
+            UITaskBase[] srcTasks = new UITaskBase[2];
+            srcTasks[0] = UITaskManager.Instance.GetUITask(_srcTask) as UITaskBase;
+            srcTasks[1] = this;
 
-            ClientItemInfo testclientItemInfo = GameClient.instance.playerContext.GetItemInfoById(_itemInfo.ID);
+            ClientItemInfo clientItemInfo = GameClient.instance.playerContext.GetItemInfoById(_itemInfo.ID);
             // Falls back to an item the player does not own so drop sources can still be looked
             // up.
-            if(testclientItemInfo == null)
+            if(clientItemInfo == null)
             {
-                testclientItemInfo = GameClient.instance.playerContext.GetItemInfoByIdNotInContext(_itemInfo.ID);
+                clientItemInfo = GameClient.instance.playerContext.GetItemInfoByIdNotInContext(_itemInfo.ID);
             }
 
 
@@ -195,7 +195,7 @@ namespace Quaterex.ProjectM.Tasks
             delegate(LookForDropUITask task)
             {
                 
-                task.SetupForStart(testclientItemInfo, paramTask,
+                task.SetupForStart(clientItemInfo, srcTasks,
                 () =>
 
                 {

@@ -182,11 +182,11 @@ namespace Quaterex.ProjectM.Tasks
             // duplicate requests.
             BlockUIInput();
             var task = new KongfuRobAvoidingFightReqNetTask();
-            task.onStop += (Task task1) =>
+            task.onStop += (Task stoppedTask) =>
                 {
                     // Unblocked on every outcome, so the dialog stays usable after a failure.
                     UnblockUIInput();
-                    var t = task1 as KongfuRobAvoidingFightReqNetTask;
+                    var t = stoppedTask as KongfuRobAvoidingFightReqNetTask;
                     if (t.isSuccess)
                     {
                         if (_onGetAvoidBattleTime != null)

@@ -276,9 +276,9 @@ namespace Quaterex.ProjectM.Tasks
 
                             if (QuaterexDownloadManager.Instance.State == QuaterexDownloadManager.StateId.DownloadServerListOk)
                             {
-                                int recommendServerId = PlayerPrefs.GetInt(strPrefKeyForLastLoginServerId);
+                                int lastLoginServerId = PlayerPrefs.GetInt(strPrefKeyForLastLoginServerId);
 
-                                ServerListItem firstServer = QuaterexDownloadManager.Instance.GetServerListItem(recommendServerId);
+                                ServerListItem firstServer = QuaterexDownloadManager.Instance.GetServerListItem(lastLoginServerId);
                                 if (firstServer == null)
                                 {
                                     firstServer = QuaterexDownloadManager.Instance.GetRecommendServerListItem();
@@ -798,13 +798,13 @@ namespace Quaterex.ProjectM.Tasks
                     return;
                 }
 
-                int recommendServerId = PlayerPrefs.GetInt(strPrefKeyForLastLoginServerId, -1);
-                if (recommendServerId != -1)
+                int lastLoginServerId = PlayerPrefs.GetInt(strPrefKeyForLastLoginServerId, -1);
+                if (lastLoginServerId != -1)
                 {
-                    if (recommendServerId != _loginServer.ServerId)
+                    if (lastLoginServerId != _loginServer.ServerId)
                     {
                         PlayerPrefs.SetInt(strPrefKeyForLastLoginServerId, _loginServer.ServerId);
-                        PlayerPrefs.SetInt(strPrefKeyForLastLoginServerIdSecond, recommendServerId);
+                        PlayerPrefs.SetInt(strPrefKeyForLastLoginServerIdSecond, lastLoginServerId);
                     }
                     else
                     {
@@ -898,7 +898,7 @@ namespace Quaterex.ProjectM.Tasks
                     {
                         PlayerPrefs.SetInt(OPPlayedKey, 1);
                         PlayerPrefs.Save();
-                        var task = UITaskManager.Instance.StartUITask<OpeningUITask>(typeof(OpeningUITask).Name, null);
+                        UITaskManager.Instance.StartUITask<OpeningUITask>(typeof(OpeningUITask).Name, null);
                     }
                     else
                     {

@@ -350,10 +350,9 @@ namespace Quaterex.ProjectM.Tasks{
 		/// </summary>
 		private bool CheckLoadResComplete()
 		{
-			bool loaded = _bgLayer.isLoaded &&  _mainSceneUILayer.isLoaded 
+			return _bgLayer.isLoaded &&  _mainSceneUILayer.isLoaded 
 				&& _characterShowLayer.isLoaded && _cardSpriteLoadFinished && _playerInfoUILayer.isLoaded
 				&& _dailyTaskUILayer.isLoaded && _renameUILayer.isLoaded;
-			return loaded;
 		}
 
 		void UpdateDynamicDataToView()
@@ -370,10 +369,10 @@ namespace Quaterex.ProjectM.Tasks{
 				RewardIndexListCache = GetRewardList();
 			}
 
-			List<int> _CurrentRewardIndexList = RewardIndexListCache;
+			List<int> rewardIndexList = RewardIndexListCache;
 			// The player context receives the same list instance as the cache. Later removals from
 			// the cache are visible through the context too.
-			GameClient.instance.playerContext.TimeRewardIndexList = _CurrentRewardIndexList;
+			GameClient.instance.playerContext.TimeRewardIndexList = rewardIndexList;
 
 			_mainSceneUICtrl.SetVIPLevel(GameClient.instance.playerContext.VIPLevel);
 			_mainSceneUICtrl.SetMoney(GameClient.instance.playerContext.gameMoney, GameClient.instance.playerContext.goldMoney);
@@ -392,7 +391,7 @@ namespace Quaterex.ProjectM.Tasks{
 			_mainSceneUICtrl.SetEvolution(0, cardInfo.EvolutionLevel);
 			_mainSceneUICtrl.SetOverflyLevel(0, cardInfo.OverFlyLevel);
 
-			if (_CurrentRewardIndexList.Contains(0)) 
+			if (rewardIndexList.Contains(0)) 
 			{
 				_mainSceneUICtrl.ActiveRewardTip (0);
 			}
@@ -409,7 +408,7 @@ namespace Quaterex.ProjectM.Tasks{
 					_mainSceneUICtrl.SetEvolution(i, cardInfo.EvolutionLevel);
 					_mainSceneUICtrl.SetOverflyLevel(i, cardInfo.OverFlyLevel);
 					
-					if (_CurrentRewardIndexList.Contains(i)) 
+					if (rewardIndexList.Contains(i)) 
 					{
 						_mainSceneUICtrl.ActiveRewardTip (i);
 					}
@@ -749,9 +748,9 @@ namespace Quaterex.ProjectM.Tasks{
 				// roll is 0 to 9999. The character talks only when the roll is above the
 				// configured value. With a value of 3000, the 6999 rolls from 3001 to 9999 talk,
 				// about a 70% chance per period.
-				int probability = UnityEngine.Random.Range(0, 10000);
+				int roll = UnityEngine.Random.Range(0, 10000);
 
-				if (probability > characterTalkProbability)
+				if (roll > characterTalkProbability)
 				{
 
 					if (CurrentClientCardInfo != null) 
@@ -1024,7 +1023,7 @@ namespace Quaterex.ProjectM.Tasks{
 					continue;
 				}
 
-				GameObject asset = ((UnityEngine.Object)(loadTask.loadedAssets[cardInfo.ConfAvatarInfo.BodyModelRes])) as GameObject;
+				GameObject asset = loadTask.loadedAssets[cardInfo.ConfAvatarInfo.BodyModelRes] as GameObject;
 				if (asset == null)
 				{
 					Debug.LogError("Can't get gameobject from asset" + cardInfo.ConfAvatarInfo.BodyModelRes);
@@ -1140,7 +1139,7 @@ namespace Quaterex.ProjectM.Tasks{
 
 			// pve intance ui is a advanture map.
 			Pause();
-			PveInstanceTask task = UITaskManager.Instance.StartUITask<PveInstanceTask>( typeof( PveInstanceTask ).Name );
+			UITaskManager.Instance.StartUITask<PveInstanceTask>( typeof( PveInstanceTask ).Name );
 		}
 
 		private void OnPlayerInfoButtonClick()
@@ -1181,8 +1180,7 @@ namespace Quaterex.ProjectM.Tasks{
 			UITaskManager.Instance.StartUITask<RechargeUITask>( typeof( RechargeUITask ).Name, 
 				delegate (RechargeUITask uiTask) 
 			                                                    {
-					RechargeUITask task = uiTask as RechargeUITask;
-					task.SetupForStart("Recharge", null);
+					uiTask.SetupForStart("Recharge", null);
             });
 
 		}
@@ -1378,8 +1376,7 @@ namespace Quaterex.ProjectM.Tasks{
 				if (returnTask.isSuccess)
 				{
 					Pause();
-					GameActivityUITask gameActivityUITask = 
-						UITaskManager.Instance.StartUITask<GameActivityUITask>( typeof( GameActivityUITask ).Name );
+					UITaskManager.Instance.StartUITask<GameActivityUITask>( typeof( GameActivityUITask ).Name );
 				}
 				else if( returnTask.isRelogin )
 				{
@@ -1553,10 +1550,9 @@ namespace Quaterex.ProjectM.Tasks{
 							UITaskManager.Instance.StartUITask<ChuangWangBaoZangUITask>( typeof( ChuangWangBaoZangUITask ).Name,
 								delegate (ChuangWangBaoZangUITask uiTask) 
 							{
-								ChuangWangBaoZangUITask task1 = uiTask as ChuangWangBaoZangUITask;
 								// The return action pauses the opened task before resuming this
 								// one, so both are never running at once.
-								task1.SetupForStart(returnTask.Msg, delegate( ) { task1.Pause(); Resume(); });
+								uiTask.SetupForStart(returnTask.Msg, delegate( ) { uiTask.Pause(); Resume(); });
 							});
 						} 
 						else if( returnTask.isRelogin )
@@ -1620,8 +1616,8 @@ namespace Quaterex.ProjectM.Tasks{
 					break;
 				case DailyTaskType.Adventure:
 					_blockUIInput = true;
-					AdventrueInfoReqNetTask returnTask1 = new AdventrueInfoReqNetTask();
-					returnTask1.onStop += delegate( Task obj ) 
+					AdventrueInfoReqNetTask infoTask = new AdventrueInfoReqNetTask();
+					infoTask.onStop += delegate( Task obj ) 
 					{
 						AdventrueInfoReqNetTask returnTask = obj as AdventrueInfoReqNetTask;
 						_blockUIInput = false;
@@ -1642,7 +1638,7 @@ namespace Quaterex.ProjectM.Tasks{
 							TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFail").Value, 2 );	
 						}
 					};
-					returnTask1.Start();break;
+					infoTask.Start();break;
 				case DailyTaskType.SFExpress:
 					_blockUIInput = true;
 					SFExpressInfoNetTask sfTask = new SFExpressInfoNetTask();
@@ -2100,10 +2096,7 @@ namespace Quaterex.ProjectM.Tasks{
 				return;
 			}
 			
-			string newName = String.Empty;
-			newName = LogicDataHelper.ConfigDataLoader.GetRandomName();
-
-	        _reNameTaskUICtrl.SetRandomName(newName);
+	        _reNameTaskUICtrl.SetRandomName(LogicDataHelper.ConfigDataLoader.GetRandomName());
 		}
 
 		private void OnGalleryButtonClick() 
@@ -2364,8 +2357,7 @@ namespace Quaterex.ProjectM.Tasks{
 						UITaskManager.Instance.StartUITask<MallUITask>( typeof( MallUITask ).Name,
 							delegate (MallUITask uiTask) 
 						                                                   {
-							MallUITask task1 = uiTask as MallUITask;
-							task1.SetupForStart("GambleCharacter");
+							uiTask.SetupForStart("GambleCharacter");
 						});
 					}
 					else if( returnTask.isRelogin )
@@ -2386,8 +2378,7 @@ namespace Quaterex.ProjectM.Tasks{
 				UITaskManager.Instance.StartUITask<MallUITask>( typeof( MallUITask ).Name,
 					delegate (MallUITask uiTask) 
 					{
-						MallUITask task1 = uiTask as MallUITask;
-						task1.SetupForStart("GambleCharacter");
+						uiTask.SetupForStart("GambleCharacter");
 				});
 			}
 		}

@@ -60,8 +60,7 @@ namespace Quaterex.ProjectM.Tasks
         protected override bool OnStart()
         {
             Debug.Log("MallItemGiftUITask::OnStart");
-            bool bRet = base.OnStart();
-            return bRet;
+            return base.OnStart();
         }
 
         protected override void OnStop()
@@ -76,8 +75,7 @@ namespace Quaterex.ProjectM.Tasks
         protected override bool OnResume()
         {
             Debug.Log("MallItemGiftUITask::OnResume");
-            bool bret = base.OnResume();
-            return bret;
+            return base.OnResume();
         }
 
         protected override void OnPause()
@@ -269,8 +267,7 @@ namespace Quaterex.ProjectM.Tasks
 
             UITaskManager.Instance.StartUITask<RechargeUITask>(PMCommon.GetTypeName<RechargeUITask>(), delegate (RechargeUITask uiTask)
             {
-                RechargeUITask realUITask = uiTask as RechargeUITask;
-                realUITask.SetupForStart("Recharge", null);
+                uiTask.SetupForStart("Recharge", null);
             });
             return;
         }
@@ -289,8 +286,7 @@ namespace Quaterex.ProjectM.Tasks
 
             UITaskManager.Instance.StartUITask<MallUITask>(PMCommon.GetTypeName<MallUITask>(), delegate (MallUITask uiTask)
             {
-                MallUITask realUITask = uiTask as MallUITask;
-                realUITask.SetupForStart("GambleCharacter");
+                uiTask.SetupForStart("GambleCharacter");
             });
             return;
         }
@@ -496,7 +492,7 @@ namespace Quaterex.ProjectM.Tasks
                     if (buyTask.isSuccess)
                     {
                         // A success tip appears only when the ack result is 0.
-                        if ((t as MallItemBuyReqNetTask).Result == 0)
+                        if (buyTask.Result == 0)
                         {
                             TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo("MallItemGiftBuySucceed").Value);
                         }
@@ -547,7 +543,7 @@ namespace Quaterex.ProjectM.Tasks
             return;
         }
 
-        private void OnUpdateSelectBuyNumButtonClick(int num)
+        private void OnUpdateSelectBuyNumButtonClick(int delta)
         {
             Debug.Log("MallItemGiftListUITask::OnUpdateBuyNumButtonClick");
             if (_blockUIInput || base.state != TaskState.Running)
@@ -564,11 +560,11 @@ namespace Quaterex.ProjectM.Tasks
                 int remainCount = currentMallItemUIController.MallItemInfo.TotalBuyCountMax - currentMallItemUIController.MallItemInfo.TotalBuyCount;
                 // The "sold out" tip appears when trying to go up while already at or past the
                 // remaining count.
-                if (selectBuyNum >= remainCount && num > 0)
+                if (selectBuyNum >= remainCount && delta > 0)
                 {
                     TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo("TotalPurchaseOut").Value);
                 }
-                selectBuyNum += num;
+                selectBuyNum += delta;
                 if (selectBuyNum > remainCount)
                 {
                     selectBuyNum = remainCount;
@@ -579,11 +575,11 @@ namespace Quaterex.ProjectM.Tasks
                 if (currentMallItemUIController.MallItemInfo.TodayBuyCountMax != 0)
                 {
                     int remainCount = currentMallItemUIController.MallItemInfo.TodayBuyCountMax - currentMallItemUIController.MallItemInfo.TodayBuyCount;
-                    if (selectBuyNum >= remainCount && num > 0)
+                    if (selectBuyNum >= remainCount && delta > 0)
                     {
                         TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo("TotalPurchaseOut").Value);
                     }
-                    selectBuyNum += num;
+                    selectBuyNum += delta;
                     if (selectBuyNum > remainCount)
                     {
                         selectBuyNum = remainCount;
@@ -593,7 +589,7 @@ namespace Quaterex.ProjectM.Tasks
                 {
                     // With no cap at all, the quantity is limited by gold instead: 500 gold at 120
                     // each gives 500 / 120 = 4 by integer division.
-                    selectBuyNum += num;
+                    selectBuyNum += delta;
                     if (GameClient.instance.playerContext.goldMoney < (selectBuyNum * currentMallItemUIController.MallItemInfo.CurrentGoldPrice))
                     {
                         // A price of 0 would make this a division by zero.

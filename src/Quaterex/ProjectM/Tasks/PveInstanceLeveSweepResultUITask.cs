@@ -128,8 +128,8 @@ namespace Quaterex.ProjectM.Tasks
                 {
                     string spriteName = null;
                     string itemName;
-                    bool isEquip = false;
-                    PlayerContext.GetDetailFromDropItemInfo(dropItemInfo, out spriteName, out itemName, ref isEquip);
+                    bool isFragment = false;
+                    PlayerContext.GetDetailFromDropItemInfo(dropItemInfo, out spriteName, out itemName, ref isFragment);
 
                     if(!string.IsNullOrEmpty(spriteName))
                     {
@@ -203,11 +203,11 @@ namespace Quaterex.ProjectM.Tasks
             {
                 case "SweepOnce":
                     _baseController.InitMsgForOnceSweep();
-                    var controller1 = _baseController.SweepMsg1TimeBox;
-                    controller1.SetSweepLevelName(_levelName);
+                    var onceBox = _baseController.SweepMsg1TimeBox;
+                    onceBox.SetSweepLevelName(_levelName);
                     // Once mode shows only the first run, so the list must hold at least one
                     // entry.
-                    controller1.SetDropItemInfo(_fightInfoList[0], _spriteDict);
+                    onceBox.SetDropItemInfo(_fightInfoList[0], _spriteDict);
                     break;
                 case "SweepMulti":
                     _baseController.InitMsgForMultiSweep();

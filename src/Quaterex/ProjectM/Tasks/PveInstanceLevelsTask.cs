@@ -776,19 +776,19 @@ namespace Quaterex.ProjectM.Tasks
             return levelInfo.IsCompleted;
         }
 
-        bool CheckSweepStrength(ClientPveLevelInfo levelInfo, int num)
+        bool CheckSweepStrength(ClientPveLevelInfo levelInfo, int sweepCount)
         {
             PlayerContext ctx = GameClient.instance.playerContext;
             // Stamina cost scales with the count. For example, 6 stamina per sweep times 5 sweeps
             // needs at least 30.
-            return ctx.strength >= levelInfo.ConfPveLevelInfo.StrengthCost * num;
+            return ctx.strength >= levelInfo.ConfPveLevelInfo.StrengthCost * sweepCount;
         }
 
-        bool CheckSweepChallengeCount(ClientPveLevelInfo levelInfo, int num)
+        bool CheckSweepChallengeCount(ClientPveLevelInfo levelInfo, int sweepCount)
         {
-            // Remaining attempts today must cover num. For example, a max of 3 with 2 done leaves
+            // Remaining attempts today must cover sweepCount. For example, a max of 3 with 2 done leaves
             // 1, so a request of 1 passes and 2 fails.
-            return levelInfo.MaxChallengeCount - levelInfo.CompletedCountToday >= num;    
+            return levelInfo.MaxChallengeCount - levelInfo.CompletedCountToday >= sweepCount;    
         }
 
         void ShowWindowForPveLevelsRefresh(int instanceId, InstanceDifficultType difficulty, int levelId)
@@ -833,10 +833,10 @@ namespace Quaterex.ProjectM.Tasks
         /// Input stays blocked until the sweep request finishes. On success it unblocks when the
         /// result box closes; on failure it unblocks immediately.
         /// </summary>
-        void BeginLevelSweepProcess(ClientPveInstanceInfo instance, ClientPveInstanceDifficultInfo difficulty, ClientPveLevelInfo level, int num)
+        void BeginLevelSweepProcess(ClientPveInstanceInfo instance, ClientPveInstanceDifficultInfo difficulty, ClientPveLevelInfo level, int sweepCount)
         {
             BlockUIInput();
-            var task = new InstanceSweepReqNetTask(instance.InstanceId, difficulty.diffcultType, level.LevelId, num);
+            var task = new InstanceSweepReqNetTask(instance.InstanceId, difficulty.diffcultType, level.LevelId, sweepCount);
             task.onStop += (t) => {
                 var returnTask = t as InstanceSweepReqNetTask;
                 if (returnTask.isSuccess)
@@ -1026,9 +1026,9 @@ namespace Quaterex.ProjectM.Tasks
         /// </summary>
         void OnStrengthRefreshByItemConfirm()
         {
-            ClientItemInfo energySupplyItem = GameClient.instance.playerContext.GetItemInfoById(LogicDataHelper.ConfigDataLoader.GetConfigableConst(ConfigableConstId.StrengthSupplyItemId).Value);
+            ClientItemInfo strengthSupplyItem = GameClient.instance.playerContext.GetItemInfoById(LogicDataHelper.ConfigDataLoader.GetConfigableConst(ConfigableConstId.StrengthSupplyItemId).Value);
             BlockUIInput();
-            var task = new ItemUseNetTask(energySupplyItem, 1);
+            var task = new ItemUseNetTask(strengthSupplyItem, 1);
             task.onStop += (t) =>
             {
                 UnblockUIInput();

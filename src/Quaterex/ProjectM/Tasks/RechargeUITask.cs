@@ -51,8 +51,8 @@ namespace Quaterex.ProjectM.Tasks
                 {
                     string icon;
                     string itemName;
-                    bool isPackage = false;
-                    if (PlayerContext.GetDetailFromItemIdAndType(content.Type, content.Id, out icon, out itemName, ref isPackage))
+                    bool isFragment = false;
+                    if (PlayerContext.GetDetailFromItemIdAndType(content.Type, content.Id, out icon, out itemName, ref isFragment))
                     {
                         icons.Add(icon);
                     }

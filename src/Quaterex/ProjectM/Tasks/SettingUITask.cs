@@ -145,11 +145,11 @@ namespace Quaterex.ProjectM.Tasks
             int strengthFull = UnityEngine.PlayerPrefs.GetInt("StrengthFull", 1);
             _settingsUICtrl.SetStrengthFullValue(strengthFull == 1);
 
-            int strengthOn = UnityEngine.PlayerPrefs.GetInt("EnergyFull", 1);
-            _settingsUICtrl.SetEnergyFullValue(strengthOn == 1);
+            int energyFullOn = UnityEngine.PlayerPrefs.GetInt("EnergyFull", 1);
+            _settingsUICtrl.SetEnergyFullValue(energyFullOn == 1);
 
-            int expStrengthOn = UnityEngine.PlayerPrefs.GetInt("Strength", 1);
-            _settingsUICtrl.SetStrengthValue(expStrengthOn == 1);
+            int strengthOn = UnityEngine.PlayerPrefs.GetInt("Strength", 1);
+            _settingsUICtrl.SetStrengthValue(strengthOn == 1);
 
             
             // Prefers the version sequence from the download manager; when that is null or empty
@@ -389,12 +389,12 @@ namespace Quaterex.ProjectM.Tasks
             _settingsUICtrl.ShowCouponDialog(false);
 
             CouponExchangeReqNetTask task = new CouponExchangeReqNetTask(couponString);
-            task.onStop += delegate (Task itask)
+            task.onStop += delegate (Task stoppedTask)
             {
                 // Unblocked first, so every path below leaves input enabled again.
                 UnblockUIInput();
 
-                var returnTask = itask as CouponExchangeReqNetTask;
+                var returnTask = stoppedTask as CouponExchangeReqNetTask;
                 if (returnTask.isSuccess)
                 {
                     UITaskManager.Instance.StartUITask<GetItemUITask>(typeof(GetItemUITask).Name, (getitemTask) =>
