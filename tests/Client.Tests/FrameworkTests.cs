@@ -80,7 +80,7 @@ namespace Client.Tests
         [Fact]
         public void TipBoxClosesByItselfAndOpensAgain()
         {
-            TipsBoxTask.Show("Not enough gold", 2);
+            TipsBoxTask.Show("Not enough gold", TipsType.Error);
             Frames(3);
             QuaterexScreenLayer layer = Root("TipsBoxUI").GetComponent<QuaterexScreenLayer>();
             TipsBoxUIController tips = layer.GetComponentsInChildren<TipsBoxUIController>(true)[0];

@@ -22,11 +22,6 @@ namespace Quaterex.ProjectM.Core
             Show(tips, TipsType.Normal);
         }
 
-        public static void Show(string tips, int type)
-        {
-            Show(tips, (TipsType)type);
-        }
-
         public static void Show(string tips, TipsType type)
         {
             UITaskManager.Instance.StartUITask<TipsBoxTask>(typeof(TipsBoxTask).Name, task => task.SetupForStart(tips, type));

@@ -1,7 +1,7 @@
 namespace Quaterex.ProjectM.Core
 {
     /// <summary>
-    /// Kind of a tip; callers also pass it as a number (2 for Error).
+    /// Kind of a tip.
     /// </summary>
     public enum TipsType
     {

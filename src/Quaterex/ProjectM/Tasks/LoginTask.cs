@@ -955,7 +955,7 @@ namespace Quaterex.ProjectM.Tasks
             else
             {
                 Debug.LogError("OnLoginAgentLoginEnd fail ret=" + ret);
-                TipsBoxTask.Show(GameClient.instance.preferences.StrSDKLoginAgentFail, 2);
+                TipsBoxTask.Show(GameClient.instance.preferences.StrSDKLoginAgentFail, TipsType.Error);
             }
         }
 

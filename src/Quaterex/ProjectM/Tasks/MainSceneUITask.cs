@@ -568,11 +568,11 @@ namespace Quaterex.ProjectM.Tasks{
 					}
 					else if(returnTask.isRelogin)
 					{
-						TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFailRelogin").Value, 2 );    
+						TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFailRelogin").Value, TipsType.Error );    
 					}
 					else
 					{
-						TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFail").Value, 2 );    
+						TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFail").Value, TipsType.Error );    
 					}
 				};
 				task.Start();
@@ -1133,7 +1133,7 @@ namespace Quaterex.ProjectM.Tasks{
 			// screen stays active.
 			if (GameClient.instance.playerContext.bjLevel < requirement.NeedLevel)
 			{
-				TipsBoxTask.Show(requirement.LowerLevelInfo, 2);
+				TipsBoxTask.Show(requirement.LowerLevelInfo, TipsType.Error);
 				return;
 			}
 
@@ -1241,7 +1241,7 @@ namespace Quaterex.ProjectM.Tasks{
 				LogicDataHelper.ConfigDataLoader.GetMainSceneUIFunctionLevelRequirement(UIFunctionType.SignIn);
 			if (GameClient.instance.playerContext.bjLevel < requirement.NeedLevel)
 			{
-				TipsBoxTask.Show(requirement.LowerLevelInfo, 2);
+				TipsBoxTask.Show(requirement.LowerLevelInfo, TipsType.Error);
 				return;
 			}
 
@@ -1266,11 +1266,11 @@ namespace Quaterex.ProjectM.Tasks{
 				}
 				else if( returnTask.isRelogin )
 				{
-					TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFailRelogin").Value, 2 );
+					TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFailRelogin").Value, TipsType.Error );
 				}
 				else
 				{
-					TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFail").Value, 2 );
+					TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFail").Value, TipsType.Error );
 				}
 					
 			};
@@ -1345,11 +1345,11 @@ namespace Quaterex.ProjectM.Tasks{
 				} 
 				else if( returnTask.isRelogin )
 				{
-					TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFailRelogin").Value, 2 );
+					TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFailRelogin").Value, TipsType.Error );
 				}
 				else
 				{
-					TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFail").Value, 2 );	
+					TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFail").Value, TipsType.Error );	
 				}
 			};
 			task.Start();
@@ -1380,11 +1380,11 @@ namespace Quaterex.ProjectM.Tasks{
 				}
 				else if( returnTask.isRelogin )
 				{
-					TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFailRelogin").Value, 2 );
+					TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFailRelogin").Value, TipsType.Error );
 				}
 				else
 				{
-					TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFail").Value, 2 );
+					TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFail").Value, TipsType.Error );
 				}	
 			};
 			task.Start();
@@ -1473,11 +1473,11 @@ namespace Quaterex.ProjectM.Tasks{
 				} 
 				else if( returnTask.isRelogin )
 				{
-					TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFailRelogin").Value, 2 );
+					TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFailRelogin").Value, TipsType.Error );
 				}
 				else
 				{
-					TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFail").Value, 2 );	
+					TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFail").Value, TipsType.Error );	
 				}
 			};
 			task.Start();
@@ -1557,11 +1557,11 @@ namespace Quaterex.ProjectM.Tasks{
 						} 
 						else if( returnTask.isRelogin )
 						{
-							TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFailRelogin").Value, 2 );
+							TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFailRelogin").Value, TipsType.Error );
 						}
 						else
 						{
-							TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFail").Value, 2 );	
+							TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFail").Value, TipsType.Error );	
 						}
 					};
 					task.Start();
@@ -1598,11 +1598,11 @@ namespace Quaterex.ProjectM.Tasks{
 							} 
 							else if( returnTask.isRelogin )
 							{
-								TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFailRelogin").Value, 2 );
+								TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFailRelogin").Value, TipsType.Error );
 							}
 							else
 							{
-								TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFail").Value, 2 );	
+								TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFail").Value, TipsType.Error );	
 							}
 						};
 						reqTask.Start();
@@ -1631,11 +1631,11 @@ namespace Quaterex.ProjectM.Tasks{
 						} 
 						else if( returnTask.isRelogin )
 						{
-							TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFailRelogin").Value, 2 );
+							TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFailRelogin").Value, TipsType.Error );
 						}
 						else
 						{
-							TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFail").Value, 2 );	
+							TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFail").Value, TipsType.Error );	
 						}
 					};
 					infoTask.Start();break;
@@ -1657,11 +1657,11 @@ namespace Quaterex.ProjectM.Tasks{
 						} 
 						else if( returnTask.isRelogin )
 						{
-							TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFailRelogin").Value, 2 );
+							TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFailRelogin").Value, TipsType.Error );
 						}
 						else
 						{
-							TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFail").Value, 2 );	
+							TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFail").Value, TipsType.Error );	
 						}
 					};
 					sfTask.Start();
@@ -1825,7 +1825,7 @@ namespace Quaterex.ProjectM.Tasks{
 				LogicDataHelper.ConfigDataLoader.GetMainSceneUIFunctionLevelRequirement(UIFunctionType.DailyTask);
 			if (GameClient.instance.playerContext.bjLevel < requirement.NeedLevel)
 			{
-				TipsBoxTask.Show(requirement.LowerLevelInfo, 2);
+				TipsBoxTask.Show(requirement.LowerLevelInfo, TipsType.Error);
 				return;
 			}
 
@@ -1884,7 +1884,7 @@ namespace Quaterex.ProjectM.Tasks{
 				LogicDataHelper.ConfigDataLoader.GetMainSceneUIFunctionLevelRequirement(UIFunctionType.Decompose);
 			if (GameClient.instance.playerContext.bjLevel < requirement.NeedLevel)
 			{
-				TipsBoxTask.Show(requirement.LowerLevelInfo, 2);
+				TipsBoxTask.Show(requirement.LowerLevelInfo, TipsType.Error);
 				return;
 			}
 
@@ -1951,12 +1951,12 @@ namespace Quaterex.ProjectM.Tasks{
 			// free.
 			if( itemNum <= 0 && _reNameTaskUICtrl.GetMode() != "UserGuide" )
 			{
-				TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NeedReNameItem", "NeedReNameItem").Value, 2 );
+				TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NeedReNameItem", "NeedReNameItem").Value, TipsType.Error );
 				return;
 			}
 			if( !LogicDataHelper.ConfigDataLoader.NameCharacterValidCheck(newName) )
 			{
-				TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("IllegalName", "IllegalName").Value, 2 );
+				TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("IllegalName", "IllegalName").Value, TipsType.Error );
 				return;
 			}
 			_blockUIInput = true;
@@ -1972,7 +1972,7 @@ namespace Quaterex.ProjectM.Tasks{
 				{
 					if (_reNameTaskUICtrl.GetMode() != "UserGuide")
                     {
-                        TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo("ReNameSucceed", "ReNameSucceed").Value, 2);
+                        TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo("ReNameSucceed", "ReNameSucceed").Value, TipsType.Error);
                     }
 
                     SceneManager.instance.RemoveFromStack( _renameUILayer );
@@ -1997,7 +1997,7 @@ namespace Quaterex.ProjectM.Tasks{
 				}
 				else if( returnTask.isRelogin )
 				{
-					TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFailRelogin").Value, 2 );
+					TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFailRelogin").Value, TipsType.Error );
 				}
 				else
 				{
@@ -2006,19 +2006,19 @@ namespace Quaterex.ProjectM.Tasks{
 					switch (returnTask.result) 
 					{
 					case -1:
-						TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("IllegalName", "IllegalName").Value, 2 );	
+						TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("IllegalName", "IllegalName").Value, TipsType.Error );	
 						break;
 					case -2:
-						TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo("Repetitive", "Repetitive").Value, 2);
+						TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo("Repetitive", "Repetitive").Value, TipsType.Error);
 						break;
 					case -3:
-						TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NeedReNameItem", "NeedReNameItem").Value, 2);
+						TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NeedReNameItem", "NeedReNameItem").Value, TipsType.Error);
 						break;
 					case -4:
-						TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo("TooLong", "TooLong").Value, 2);
+						TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo("TooLong", "TooLong").Value, TipsType.Error);
 						break;
 					default:
-						TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFail").Value, 2 );	
+						TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFail").Value, TipsType.Error );	
 						break;
 					}
 				}
@@ -2077,11 +2077,11 @@ namespace Quaterex.ProjectM.Tasks{
 				}
 				else if( returnTask.isRelogin )
 				{
-					TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFailRelogin").Value, 2 );
+					TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFailRelogin").Value, TipsType.Error );
 				}
 				else
 				{
-					TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFail").Value, 2 );	
+					TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFail").Value, TipsType.Error );	
 				}
 				
 			};
@@ -2114,7 +2114,7 @@ namespace Quaterex.ProjectM.Tasks{
 				LogicDataHelper.ConfigDataLoader.GetMainSceneUIFunctionLevelRequirement(UIFunctionType.Gallery);
 			if (GameClient.instance.playerContext.bjLevel < requirement.NeedLevel)
 			{
-				TipsBoxTask.Show(requirement.LowerLevelInfo, 2);
+				TipsBoxTask.Show(requirement.LowerLevelInfo, TipsType.Error);
 				return;
 			}
 			
@@ -2136,11 +2136,11 @@ namespace Quaterex.ProjectM.Tasks{
 				}
 				else if( returnTask.isRelogin )
 				{
-					TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFailRelogin").Value, 2 );
+					TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFailRelogin").Value, TipsType.Error );
 				}
 				else
 				{
-					TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFail").Value, 2 );	
+					TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFail").Value, TipsType.Error );	
 				}
 					
 			};
@@ -2250,7 +2250,7 @@ namespace Quaterex.ProjectM.Tasks{
 				LogicDataHelper.ConfigDataLoader.GetMainSceneUIFunctionLevelRequirement(UIFunctionType.DaoChang);
 			if (GameClient.instance.playerContext.bjLevel < requirement.NeedLevel)
 			{
-				TipsBoxTask.Show(requirement.LowerLevelInfo, 2);
+				TipsBoxTask.Show(requirement.LowerLevelInfo, TipsType.Error);
 				return;
 			}
 
@@ -2276,11 +2276,11 @@ namespace Quaterex.ProjectM.Tasks{
 				}
 				else if( returnTask.isRelogin )
 				{
-					TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFailRelogin").Value, 2 );
+					TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFailRelogin").Value, TipsType.Error );
 				}
 				else
 				{
-					TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFail").Value, 2 );	
+					TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFail").Value, TipsType.Error );	
 				}
 				
 			};
@@ -2311,11 +2311,11 @@ namespace Quaterex.ProjectM.Tasks{
 				}
 				else if( returnTask.isRelogin )
 				{
-					TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFailRelogin").Value, 2 );
+					TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFailRelogin").Value, TipsType.Error );
 				}
 				else
 				{
-					TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFail").Value, 2 );	
+					TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFail").Value, TipsType.Error );	
 				}			
 			};
 			task.Start();
@@ -2337,7 +2337,7 @@ namespace Quaterex.ProjectM.Tasks{
 				LogicDataHelper.ConfigDataLoader.GetMainSceneUIFunctionLevelRequirement(UIFunctionType.MallItem);
 			if (GameClient.instance.playerContext.bjLevel < requirement.NeedLevel)
 			{
-				TipsBoxTask.Show(requirement.LowerLevelInfo, 2);
+				TipsBoxTask.Show(requirement.LowerLevelInfo, TipsType.Error);
 				return;
 			}
 
@@ -2362,11 +2362,11 @@ namespace Quaterex.ProjectM.Tasks{
 					}
 					else if( returnTask.isRelogin )
 					{
-						TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFailRelogin").Value, 2 );
+						TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFailRelogin").Value, TipsType.Error );
 					}
 					else
 					{
-						TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFail").Value, 2 );	
+						TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFail").Value, TipsType.Error );	
 					}
 					
 				};
@@ -2417,7 +2417,7 @@ namespace Quaterex.ProjectM.Tasks{
 				LogicDataHelper.ConfigDataLoader.GetMainSceneUIFunctionLevelRequirement(UIFunctionType.GameEvent);
 			if (GameClient.instance.playerContext.bjLevel < requirement.NeedLevel)
 			{
-				TipsBoxTask.Show(requirement.LowerLevelInfo, 2);
+				TipsBoxTask.Show(requirement.LowerLevelInfo, TipsType.Error);
 				return;
 			}
 
@@ -2438,11 +2438,11 @@ namespace Quaterex.ProjectM.Tasks{
 				} 
 				else if( returnTask.isRelogin )
 				{
-					TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFailRelogin").Value, 2 );
+					TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFailRelogin").Value, TipsType.Error );
 				}
 				else
 				{
-					TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFail").Value, 2 );	
+					TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFail").Value, TipsType.Error );	
 				}
 			};
 			task.Start();
@@ -2480,7 +2480,7 @@ namespace Quaterex.ProjectM.Tasks{
 				LogicDataHelper.ConfigDataLoader.GetMainSceneUIFunctionLevelRequirement(UIFunctionType.Arena);
 			if (GameClient.instance.playerContext.bjLevel < requirement.NeedLevel)
 			{
-				TipsBoxTask.Show(requirement.LowerLevelInfo, 2);
+				TipsBoxTask.Show(requirement.LowerLevelInfo, TipsType.Error);
 				return;
 			}
 			_blockUIInput = true;
@@ -2499,11 +2499,11 @@ namespace Quaterex.ProjectM.Tasks{
 				}
 				else if( returnTask.isRelogin )
 				{
-					TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFailRelogin").Value, 2 );
+					TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFailRelogin").Value, TipsType.Error );
 				}
 				else
 				{
-					TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFail").Value, 2 );	
+					TipsBoxTask.Show( LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFail").Value, TipsType.Error );	
 				}
 			};
 			task.Start();

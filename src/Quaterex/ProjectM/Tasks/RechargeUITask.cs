@@ -85,7 +85,7 @@ namespace Quaterex.ProjectM.Tasks
                     }
                     else
                     {
-                        TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo(task.isRelogin ? "NetTaskFailRelogin" : "NetTaskFail").Value, 2);
+                        TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo(task.isRelogin ? "NetTaskFailRelogin" : "NetTaskFail").Value, TipsType.Error);
                     }
                 };
                 task.Start();

@@ -370,7 +370,7 @@ namespace Quaterex.ProjectM.Tasks
             // invalid tip.
             if (string.IsNullOrEmpty(couponString) || (couponString.Length < 6))
             {
-                TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo("CouponStringInvalid", "CouponStringInvalid").Value, 2);
+                TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo("CouponStringInvalid", "CouponStringInvalid").Value, TipsType.Error);
                 return;
             }
 
@@ -379,7 +379,7 @@ namespace Quaterex.ProjectM.Tasks
                 if (c >= '0' && c <= '9') continue;
                 if (c >= 'a' && c <= 'z') continue;
                 if (c >= 'A' && c <= 'Z') continue;
-                TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo("CouponStringInvalid", "CouponStringInvalid").Value, 2);
+                TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo("CouponStringInvalid", "CouponStringInvalid").Value, TipsType.Error);
                 return;               
             }
 
@@ -410,11 +410,11 @@ namespace Quaterex.ProjectM.Tasks
                     // before Msg.Result is read.
                     if (returnTask.isRelogin)
                     {
-                        TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFailRelogin").Value, 2);
+                        TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo("NetTaskFailRelogin").Value, TipsType.Error);
                     }
                     else if (returnTask.Msg == null)
                     {
-                        TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo("CouponErrorUnkonwn", "CouponErrorUnkonwn").Value, 2);
+                        TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo("CouponErrorUnkonwn", "CouponErrorUnkonwn").Value, TipsType.Error);
                     }
                     else
                     {
@@ -423,25 +423,25 @@ namespace Quaterex.ProjectM.Tasks
                         switch (returnTask.Msg.Result)
                         {
                             case -2:
-                                TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo("CouponErrorWrongCode", "CouponErrorWrongCode").Value, 2);
+                                TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo("CouponErrorWrongCode", "CouponErrorWrongCode").Value, TipsType.Error);
                                 break;
                             case -3:
-                                TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo("CouponErrorTimeOut", "CouponErrorTimeOut").Value, 2);
+                                TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo("CouponErrorTimeOut", "CouponErrorTimeOut").Value, TipsType.Error);
                                 break;
                             case -4:
-                                TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo("CouponErrorWrongChannel", "CouponErrorWrongChannel").Value, 2);
+                                TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo("CouponErrorWrongChannel", "CouponErrorWrongChannel").Value, TipsType.Error);
                                 break;
                             case -5:
-                                TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo("CouponErrorAlreadyUsed", "CouponErrorAlreadyUsed").Value, 2);
+                                TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo("CouponErrorAlreadyUsed", "CouponErrorAlreadyUsed").Value, TipsType.Error);
                                 break;
                             case -6:
-                                TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo("CouponErrorAlreadyUsedSameType", "CouponErrorAlreadyUsedSameType").Value, 2);
+                                TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo("CouponErrorAlreadyUsedSameType", "CouponErrorAlreadyUsedSameType").Value, TipsType.Error);
                                 break;
                             case -7:
-                                TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo("CouponErrorBusy", "CouponErrorBusy").Value, 2);
+                                TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo("CouponErrorBusy", "CouponErrorBusy").Value, TipsType.Error);
                                 break;                         
                             default:
-                                TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo("CouponErrorUnkonwn", "CouponErrorUnkonwn").Value, 2);
+                                TipsBoxTask.Show(LogicDataHelper.ConfigDataLoader.GetStringTableInfo("CouponErrorUnkonwn", "CouponErrorUnkonwn").Value, TipsType.Error);
                                 break;
                         }
                     }
