@@ -21,7 +21,7 @@ namespace Quaterex.ProjectM.Tasks{
 		}
 
 		//随机广告随机对话随机回复不能衔接在一起的值，下一次计时更新的Timer <= 0 的值
-		private float NextBroadcastDelayUpdateTime;
+		private float broadcastScrollDuration;
 		float broadcastUpdateDateTime = 0;
 		//人物对话参数
 		private float lastTimeInfoUpdateTime;                               // to refrash data at exact secended
@@ -182,7 +182,7 @@ namespace Quaterex.ProjectM.Tasks{
 			Debug.Log("MainSceneUITask::OnResume");
 
 			ResetTalkRangTimeToDelayTime();
-			NextBroadcastDelayUpdateTime = 0;
+			broadcastScrollDuration = 0;
 		
 			PMCommonUtility.PlayBackgroundMusicWithID("MainBG");
 
@@ -777,7 +777,7 @@ namespace Quaterex.ProjectM.Tasks{
 			// SetTitleAdvertiseText plus the configured delay. If the last text returned 4 and the
 			// delay is 2, the next one is shown after just over 6 s. On resume the returned time
 			// is set to 0, so only the configured delay applies.
-			if (broadcastUpdateDateTime > (NextBroadcastDelayUpdateTime + nextBroadcastDelayUpdateTime)) 
+			if (broadcastUpdateDateTime > (broadcastScrollDuration + nextBroadcastDelayUpdateTime)) 
 			{
 				broadcastUpdateDateTime = 0;
 
@@ -786,7 +786,7 @@ namespace Quaterex.ProjectM.Tasks{
 				
 					// The return value is how long this text occupies the title bar. It becomes
 					// part of the wait before the next text.
-					NextBroadcastDelayUpdateTime= _mainSceneUICtrl.SetTitleAdvertiseText(GameClient.instance.playerContext.GetPlayerAnnouncement());
+					broadcastScrollDuration= _mainSceneUICtrl.SetTitleAdvertiseText(GameClient.instance.playerContext.GetPlayerAnnouncement());
 				}
 			}
 			return true;
