@@ -628,10 +628,7 @@ namespace Quaterex.ProjectM.BattleSimulater.Skill
 
             private void CalcTargetsAll()
             {
-                if (m_confActiveSkillInfo.Target2Friend)
-                    m_targetList.AddRange(m_battle.GetTeamActorList(m_ownerFightActor.TeamId).FindAll(elem => !elem.IsDead));
-                else
-                    m_targetList.AddRange(m_battle.GetTeamActorList(m_ownerFightActor.EnemyTeamId).FindAll(elem => !elem.IsDead));
+                CalcPossibleTargetsAll(m_targetList);
                 SortTargetList(m_targetList);
                 ClipTargetList(m_targetList);
             }
