@@ -391,13 +391,18 @@ namespace Ice.LibClient
                     }
                     else
                     {
-                        int length = this.Length;
-                        Array.Copy(this._cache, this._rdPtr, this._cache, 0, length);
-                        this._rdPtr = 0;
-                        this._wrPtr = length;
+                        this.MoveUnreadToFront();
                     }
                 }
             }
+        }
+
+        private void MoveUnreadToFront()
+        {
+            int length = this.Length;
+            Array.Copy(this._cache, this._rdPtr, this._cache, 0, length);
+            this._rdPtr = 0;
+            this._wrPtr = length;
         }
 
         /// <summary>
@@ -451,10 +456,7 @@ namespace Ice.LibClient
             Debug.Assert(dataBlock.Length >= dataLen);
             if ((dataLen > this.Space) && (this._rdPtr != 0))
             {
-                int length = this.Length;
-                Array.Copy(this._cache, this._rdPtr, this._cache, 0, length);
-                this._rdPtr = 0;
-                this._wrPtr = length;
+                this.MoveUnreadToFront();
             }
             // Writes nothing and returns 0 when the data does not fit; a partial block is never
             // written.
