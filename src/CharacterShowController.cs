@@ -111,10 +111,13 @@ public class CharacterShowController : UIControllerBase
 
     public void ShowCelebrateAnimation()
     {
-        // Assumes a character is already shown; showCharacter is null until ShowCharacter
+        // Nothing plays while no character is shown; showCharacter is null until ShowCharacter
         // succeeds.
-        PMCharacterController character = showCharacter.GetComponent<PMCharacterController>();
-        character.ShowCelebrateAnimation();
+        if (showCharacter != null)
+        {
+            PMCharacterController character = showCharacter.GetComponent<PMCharacterController>();
+            character.ShowCelebrateAnimation();
+        }
     }
 
     public void CharacterShowAnimation(FightProcessType type)
@@ -125,9 +128,9 @@ public class CharacterShowController : UIControllerBase
             // animation starts.
             showCharacter.SetActive(false);
             showCharacter.SetActive(true);
+            PMCharacterController character = showCharacter.GetComponent<PMCharacterController>();
+            character.ShowAnimation(type);
         }
-        PMCharacterController character = showCharacter.GetComponent<PMCharacterController>();
-        character.ShowAnimation(type);
     }
 
     private void SmoothRotate()

@@ -125,7 +125,7 @@ public class IOSCMGESDKProvider : MonoBehaviour, ISDKProvider {
                 pToken = content.Replace("paramToken=",string.Empty);
             }
         }
-        string token = "?userId=" + userName;
+        string token = "?userId=" + userName + "&token=" + pToken;
         
 
         SDKManager.instance.OnSDKLoginEnd(result,userName,token);

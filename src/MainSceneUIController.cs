@@ -167,6 +167,7 @@ public class MainSceneUIController : UIControllerBase
     #region Events
 
     public event Action EventOnSettingsButtonClick;
+    public event Action EventOnFriendButtonClick;
     public event Action EventOnPVPButtonClick;
     public event Action EventOnPlayerInfoButtonClick;
     public event Action EventOnGoldMoneyButtonClick;
@@ -335,14 +336,14 @@ public class MainSceneUIController : UIControllerBase
     /// </summary>
     public void SetStrangth(int curr, int max)
     {
-        EnergyValueLabel.text = string.Format("{0}/{1}", curr.ToString(), max.ToString());
-        EnergyProgressBar.value = curr * 1.0f / max;
+        StrangthValueLabel.text = string.Format("{0}/{1}", curr.ToString(), max.ToString());
+        StrangthProgressBar.value = curr * 1.0f / max;
     }
 
     public void SetEnergy(int curr, int max)
     {
-        StrangthValueLabel.text = string.Format("{0}/{1}", curr.ToString(), max.ToString());
-        StrangthProgressBar.value = curr * 1.0f / max;
+        EnergyValueLabel.text = string.Format("{0}/{1}", curr.ToString(), max.ToString());
+        EnergyProgressBar.value = curr * 1.0f / max;
     }
 
     public void SetFightPower(int value)
@@ -629,6 +630,11 @@ public class MainSceneUIController : UIControllerBase
         EventOnGoldMoneyButtonClick = null;
         EventOnFirstRechargeButtonClick = null;
         EventOnDaoChangButtonClick = null;
+        EventOnFriendButtonClick = null;
+        EventOnCharacterShowClick = null;
+        EventOnCharacterRewardButtonClick = null;
+        EventOnHandBookButtonClick = null;
+        EventOnChatButtonClick = null;
     }
 
     private void OnSettingsButtonClick(GameObject go)
@@ -685,8 +691,8 @@ public class MainSceneUIController : UIControllerBase
 
     private void OnFriendButtonClick(GameObject go)
     {
-        if(EventOnSettingsButtonClick != null)
-            EventOnSettingsButtonClick();
+        if(EventOnFriendButtonClick != null)
+            EventOnFriendButtonClick();
     }
 
     private void OnExplodeButtonClick(GameObject go)

@@ -149,6 +149,7 @@ namespace Client.Tests
             Assert.Equal(1, GameClient.instance.playerContext.bjLevel);
             Assert.Equal(2, GameClient.instance.playerContext.battleTeamCardList.Count);
             Assert.Equal(3u, GameClient.instance.playerContext.GetItemCountById(1));
+            Assert.Equal(string.Empty, PlayerPrefs.GetString("Password"));
 
             RunUntil(() => Root("OpeningUI") != null);
             UICamera.Notify(Root("OpeningUI").GetComponentInChildren<UIButton>(true).gameObject, "OnClick", null);

@@ -100,9 +100,8 @@ namespace Client.Tests
             Assert.Equal("7", _ui.LevelLable.text);
             Assert.Equal("1234", _ui.GameMoneyLabel.text);
             Assert.Equal("56", _ui.GoldMoneyLabel.text);
-            // The scene's SetStrangth writes the label named for energy and SetEnergy the other.
-            Assert.Equal("40/100", _ui.EnergyValueLabel.text);
-            Assert.Equal("20/50", _ui.StrangthValueLabel.text);
+            Assert.Equal("40/100", _ui.StrangthValueLabel.text);
+            Assert.Equal("20/50", _ui.EnergyValueLabel.text);
         }
 
         [Fact]
@@ -226,7 +225,6 @@ namespace Client.Tests
                 new { Button = "PVEExButton", Task = "PVEEventUITask", Layer = "PVEEventUI", Back = "MainUIButton" },
                 new { Button = "PVPButton", Task = "PvpArenaUITask", Layer = "PvpArenaUI", Back = "MainUIButton" },
                 new { Button = "SetupButton", Task = "SettingsUITask", Layer = "SettingsUI", Back = "MainUIButton" },
-                new { Button = "FriendButton", Task = "SettingsUITask", Layer = "SettingsUI", Back = "MainUIButton" },
                 new { Button = "GoldMoneyButton", Task = "RechargeUITask", Layer = "RechargeUI", Back = "MainUIButton" },
                 new { Button = "FormationButton", Task = "BattleTeamUITask", Layer = "BattleTeamUI", Back = "MainUIButton" },
                 new { Button = "SignInyButton", Task = "SignInUITask", Layer = "SignInUI", Back = "MainUIButton" },
@@ -253,6 +251,23 @@ namespace Client.Tests
                 LoginTests.RunUntil(() => !Shown(b.Layer) && Shown("MainSceneUI"));
                 Assert.Equal(TaskState.Running, UITaskManager.Instance.GetUITask("MainSceneUITask").state);
             }
+
+            // The friend feature is not in this version: its button opens nothing, settings neither.
+            Click(_ui.FriendButton.gameObject);
+            // Once the scene's controller is cleared, no button runs the scene's handlers.
+            _ui.ClearContext();
+            Click(_ui.ChatButton.gameObject);
+            Click(_ui.HandBookButton.gameObject);
+            MainSceneClient.Frames(30);
+            Assert.False(Shown("SettingsUI") || Shown("ChatLogUIPrefab") || Shown("BookUIPrefab"));
+        }
+
+        [Fact]
+        public void WithNoCharacterShownTheCharacterAnimationsPlayNothing()
+        {
+            CharacterShowController show = new GameObject("CharacterShow").AddComponent<CharacterShowController>();
+            show.CharacterShowAnimation(FightProcessType.Invalid);
+            show.ShowCelebrateAnimation();
         }
 
         [Fact]

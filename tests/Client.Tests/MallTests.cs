@@ -5,6 +5,7 @@ using GameServer;
 using Quaterex.ProjectM.Config;
 using Quaterex.ProjectM.Core;
 using Quaterex.ProjectM.LogicData;
+using Quaterex.ProjectM.Protocol;
 using Quaterex.ProjectM.Tasks;
 using UnityEngine;
 using Xunit;
@@ -160,6 +161,14 @@ namespace Client.Tests
             Click(info.FindButton);
             InfoListUIController drops = Screen<InfoListUIController>("LookForDropUI");
             Assert.Equal(new[] { "第一章 山道 山脚", "第一章 山道 山腰", "第一章 山道 山顶", "第二章 古寺 古寺" }, Labels<UILabel>(drops.InfoGrid, label => label));
+
+            Click(drops.CloseButton);
+            Click(info.CloseButton);
+            UITaskManager.Instance.StartUITask<ItemInfoUITask>("ItemInfoUITask", task => task.SetupForStart(new ProDropItemInfo { Type = (int)ItemType.Item, Id = 1 }, 2));
+            LoginTests.RunUntil(() => info.CountLabel.text == "2");
+            Click(info.FindButton);
+            drops = Screen<InfoListUIController>("LookForDropUI");
+            Assert.Equal(4, Labels<UILabel>(drops.InfoGrid, label => label).Count);
         }
 
         [Fact]

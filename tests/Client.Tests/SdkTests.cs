@@ -80,7 +80,7 @@ namespace Client.Tests
         /// </summary>
         [Theory]
         [InlineData("IOSAppStoreSDKProvider", "OnSDKLoginEnd", "result=0&userId=u1&accessToken=t1", "login 0 u1 ?code=t1")]
-        [InlineData("IOSCMGESDKProvider", "OnSDKLoginEnd", "result=0&userId=u2&paramToken=t2", "login 0 u2 ?userId=u2")]
+        [InlineData("IOSCMGESDKProvider", "OnSDKLoginEnd", "result=0&userId=u2&paramToken=t2", "login 0 u2 ?userId=u2&token=t2")]
         [InlineData("IOSHaimaSDKProvider", "OnSDKLoginEnd", "result=1&userName=u3&loginToken=t3", "login 1 u3 ?token=t3")]
         [InlineData("IOSI4Provider", "OnSDKLoginEnd", "result=0&uid=u4&paramToken=t4", "login 0 u4 ?token=t4")]
         [InlineData("IOSKYSDKProvider", "OnSDKLoginEnd", "result=0&tokenKey=t5", "login 0  ?token=t5")]

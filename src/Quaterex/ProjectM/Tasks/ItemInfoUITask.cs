@@ -54,7 +54,7 @@ namespace Quaterex.ProjectM.Tasks
         }
 
         /// <summary>
-        /// Builds a temporary ConfItem from the drop info; its ID is not set by this method.
+        /// Builds a temporary ConfItem from the drop info, with the drop's ID.
         /// </summary>
         public void SetupForStart (ProDropItemInfo dropItemInfo, Int32 num = 0)
         {
@@ -68,6 +68,7 @@ namespace Quaterex.ProjectM.Tasks
             
             
 			ConfItem config = new ConfItem();
+			config.ID = dropItemInfo.Id;
 			config.Name = name;
 			config.Icon = iconPath;
 			config.DetailDesc = detaildes;

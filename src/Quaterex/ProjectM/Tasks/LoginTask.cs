@@ -728,7 +728,8 @@ namespace Quaterex.ProjectM.Tasks
 
             // 记录这个玩家的id
             PlayerPrefs.SetString(strPrefKeyForAccountName, _userId);
-            PlayerPrefs.SetString(strPrefKeyForPassword, _passwd);
+            // The password is not kept; one kept before is cleared.
+            PlayerPrefs.SetString(strPrefKeyForPassword, string.Empty);
             PlayerPrefs.Save();
 
             _loginUICtrl.SwitchMode("LoginMsg");
